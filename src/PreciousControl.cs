@@ -1,0 +1,16 @@
+using UnityEngine;
+using LitJson;
+
+public class PreciousControl : MonoBehaviour
+{
+   
+    void Start()
+    {
+        
+    }
+    
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+using Proto;
+	
+public class Rule : PopUIPanel
+{
+	//ui
+	public UILabel Msg;
+
+	/// <summary>
+	/// "0" means no text; the label keeps whatever it showed before.
+	/// </summary>
+	public void Show(string msg)
+	{
+		if(msg != "0"){
+			Msg.text = msg;
+		}
+	}
+	public void OnBrtClose()
+	{
+		Close();
+	}
+}

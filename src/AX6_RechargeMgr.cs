@@ -1,12 +1,8 @@
 using System;
-using Assets.Scripts.Event;
-using Assets.Scripts.Event.UIEventArgs;
 using JetBrains.Annotations;
 using UnityEngine;
 using LitJson;
 using Object = UnityEngine.Object;
-using Assets.Scripts.Common.MVC;
-using CnoumInterFace;
 
 #region 响应消息结构
 [Serializable]

@@ -1,5 +1,3 @@
-using AppDto;
-using AssetPipeline;
 using LitJson;
 using LinKingLib;
 using System;

@@ -72,6 +72,14 @@ public class AvatarCreator : MonoBehaviour
     {
         m_avatar = GetComponent<AvatarContainer>();
     }
+
+    /// <summary>
+    /// Drops the avatar's parts before its object is destroyed.
+    /// </summary>
+    public void Release()
+    {
+        m_avatar.ClearAllParts();
+    }
     void Start()
     {
     }

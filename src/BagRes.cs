@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SerData;
-using PureMVC.Patterns;
 
 [Serializable]
 public class BagRes : GameResponseBase

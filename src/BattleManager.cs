@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using GameData;
-using LinKingLib.Loaders;
 using LitJson;
 using SerData;
 using UnityEngine;
-using GameSDKs;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ExitGames.Client.Exit_Games.Demos.DemoGraphics;
 using GameData;
 using SerData;
 using UnityEngine;

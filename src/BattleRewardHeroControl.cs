@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using ExitGames.Client.Exit_Games.Demos.DemoGraphics;
 
 using GameData;
 using UnityEngine;

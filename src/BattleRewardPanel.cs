@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using GameData;
-using GameLogic;
-using LinkingLib;
 using SerData;
 
 using UnityEngine;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class BattleUIDataCommon : MonoBehaviour
 {
-    public abstract void Init(object[] args = null);
+    public abstract void Init(params object[] args);
     public List<GameData.BlackHeroData> BlackHeros { get; set; }
 
     /// <summary>

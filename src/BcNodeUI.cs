@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameData;
+using SerData;
 
 public class BcNodeUI : PopUIPanel
 {

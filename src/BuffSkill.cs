@@ -25,7 +25,7 @@ public class BuffSkill : AttSkillBehavior
 	/// </summary>
 	void Start()
 	{
-		SetSkillAnimation(true);
+		SetSkillAnimation(true, false);
 		
 		base.Start();
 	}

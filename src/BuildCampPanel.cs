@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using COSMOS_PROTOCOL;
 using UnityEngine;
 /// <summary>兵营面板界面</summary>
 public class BuildCampPanel : PopUIPanel

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using LitJson;
 using GameData;
-using OrangeUtils;
 public class BuyEngryUI : PopUIPanel
 {
     public UISprite buyButton;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using LinKingLib;
 using SerData;
-using Assets.Scripts.LIB.Utility;
 using LitJson;
 //CDK兑换界面
 public class CdkExchangePanel : SUIMaskPanel

@@ -7,13 +7,7 @@ using UnityEngine;
 
 using GameData;
 
-using com.Game.Module;
 using LitJson;
-using com.Game.Message;
-using com.Game.Manager;
-using com.Game.Enum;
-using com.Game.Network;
-using com.Game.Data;
 
 	
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using LinKingLib.Utility;
 
 /// <summary>
 /// 新聊天界面

@@ -1,6 +1,5 @@
 using LinKingLib;
 using UnityEngine;
-using LinKingLib.Utility;
 
 /// <summary>
 /// Scripts for ChatTip

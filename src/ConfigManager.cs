@@ -19,6 +19,11 @@ public class ConfigManager : MonoBehaviour
 {
     public static Dictionary<EmAttribute,float> Factor;
 
+    /// <summary>
+    /// The town model of a lord with no grade skin: the male lord's model (ModelData 4999000).
+    /// </summary>
+    public const string TownDefaultPlayerModel = "4999000";
+
     readonly Dictionary<EmCfgType, ConfigData> m_cfglist = new Dictionary<EmCfgType, ConfigData>();
 
     // 游戏内部使用的数据

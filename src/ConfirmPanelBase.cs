@@ -1,4 +1,3 @@
-using LinKingLib.DelegateUtility;
 using System;
 using UnityEngine;
 

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public static class Const
 {
+	public const string TOWNLEVEL = "Game_Town2";
+	public const string BATTLELEVEL = "Game_Battle";
+
 	/// <summary>
 	/// Indexed by star level, e.g. star 3 needs 50. GetNextStarPieces returns 999 for any index
 	/// past the end.

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using GameData;
 
-using SerData = com.game.Utils.SerData;
 
 
 /// <summary>

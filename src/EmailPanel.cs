@@ -1,5 +1,3 @@
-using Msg.ClientMessage;
-using Msg.PiYingMessage;
 using SerData;
 using System;
 using System.Collections.Generic;

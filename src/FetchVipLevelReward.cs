@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Common.MVC;
 using JetBrains.Annotations;
 using LitJson;
 using Object = UnityEngine.Object;

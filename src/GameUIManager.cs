@@ -1,19 +1,15 @@
 using UnityEngine;
 using System;
 using System.Text;
+using NetFrame.Scripts;
 using System.IO;
 using System.Collections;
 using GameData;
 using LitJson;
 using System.Collections.Generic;
-using EMail;
 using System.Linq;
 using  Assets.Scripts.Game.Gem.UI.MainUI;
-using Assets.Scripts.Game.Gem.UI.UpgradeUI;
-using Assets.Scripts.Game.Gem.UI.OpterationUI;
 using Assets.Scripts.Game.Gem.UI.ShowInfoUI;
-using Assets.Scripts.Game.Gem.UI.LoadUI;
-using Assets.Scripts.Game.Gem.UI.SypathizeUI;
 
 
 /// <summary>
@@ -1773,7 +1769,7 @@ public class GameUIManager : SUIManager
             panel.Show(role,data,obj);
         }
     }
-    public void ShowLevelUpUI(RoleData role, LevelUpData curlv,SUIPanel obj, bool isDef=true)
+    public void ShowLevelUpUI(RoleData role, LevelUpData curlv,SUIPanel obj = null, bool isDef=true)
     {
         // A null parent panel gives a null GameObject, which is passed on as is.
         GameObject backgo = (obj == null) ? null : obj.gameObject; 

@@ -1,5 +1,3 @@
-using Game.UI;
-using Module.Log;
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.UGUI.Component.Control;

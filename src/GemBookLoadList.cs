@@ -1,4 +1,3 @@
-using Game.UI;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Common.DataConfig;
 
 /// <summary>
 /// Dialog for choosing how many of one gem to break down. The reward shown is the coins per gem

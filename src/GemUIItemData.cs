@@ -1,4 +1,3 @@
-using Game.UI;
 using GameData;
 using System;
 using System.Collections;

@@ -370,7 +370,7 @@ public class GetHeroPiece : SUIMaskPanel, INetReciver
         GameUIManager gameUIManager = AppRoot.GetInstance<GameUIManager>();
         StartCoroutine(gameUIManager.TryShowBuyEnergyUI());
     }
-    private void OnGetBuyEnergyCountSuccess(SerData.BuyEnergyCountRes obj)
+    private void OnGetBuyEnergyCountSuccess(BuyEnergyCountRes obj)
     {
         m_count = obj.count + 1;
     }

@@ -1,5 +1,4 @@
 using System;
-using Common;
 using System.Collections;
 using GameData;
 using UnityEngine;

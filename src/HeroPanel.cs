@@ -938,9 +938,9 @@ public class HeroPanel : PopUIPanel
         tempAttribute.HpMax = obj.general.hp_max - oldBattleData.HpMax;
         tempAttribute.Atk = obj.general.attack_max - oldBattleData.Atk;
         tempAttribute.Def = obj.general.defense - oldBattleData.Def;
-        tempAttribute.Hit = obj.general.agile - oldBattleData.Hit;
-        tempAttribute.Dge = obj.general.dodge - oldBattleData.Dge;
-        tempAttribute.Crit = obj.general.crit - oldBattleData.Crit;
+        tempAttribute.Hit = (float)(obj.general.agile - oldBattleData.Hit);
+        tempAttribute.Dge = (float)(obj.general.dodge - oldBattleData.Dge);
+        tempAttribute.Crit = (float)(obj.general.crit - oldBattleData.Crit);
         deltaAttribute = tempAttribute;
 
         float waittime = 0f;
@@ -3059,9 +3059,9 @@ public class HeroPanel : PopUIPanel
         tempAttribute.HpMax = obj.general.hp_max - oldBattleData.HpMax;
         tempAttribute.Atk = obj.general.attack_max - oldBattleData.Atk;
         tempAttribute.Def = obj.general.defense - oldBattleData.Def;
-        tempAttribute.Hit = obj.general.agile - oldBattleData.Hit;
-        tempAttribute.Dge = obj.general.dodge - oldBattleData.Dge;
-        tempAttribute.Crit = obj.general.crit - oldBattleData.Crit;
+        tempAttribute.Hit = (float)(obj.general.agile - oldBattleData.Hit);
+        tempAttribute.Dge = (float)(obj.general.dodge - oldBattleData.Dge);
+        tempAttribute.Crit = (float)(obj.general.crit - oldBattleData.Crit);
         deltaAttribute = tempAttribute;
 
         float waittime = 0f;

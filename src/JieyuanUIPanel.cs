@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using GameData;
-using Holoville.HOTween;
 /// <summary>
 /// Detail panel for one hero's bond: current bonus, a pending refreshed roll, refresh by item or by
 /// premium currency, apply, and dissolve.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Game.Item;
+using GameData;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

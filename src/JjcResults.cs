@@ -1,5 +1,4 @@
 using UnityEngine;
-using LinKingLib.Localizations;
 
 public class JjcResults : PopUIPanel
 {

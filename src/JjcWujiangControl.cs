@@ -1,5 +1,3 @@
-using LinKingLib.Data;
-using LinKingLib.Localizations;
 using UnityEngine;
 
 public class JjcWujiangControl : MonoBehaviour

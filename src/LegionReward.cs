@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AppDto;
 using GameData;
-using SDK;
 using SerData;
 
 /// <summary>

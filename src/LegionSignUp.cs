@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using GameData;
-using AppDto;
-using SDK;
 
 /// <summary>
 /// 军团报名界面

@@ -1,8 +1,6 @@
 using UnityEngine;
-using AppDto;
 using GameData;
 using SerData;
-using SDK;
 
 /// <summary>
 /// 军团街区战斗详细信息类

@@ -1,7 +1,5 @@
 using UnityEngine;
 using SerData;
-using AppDto;
-using SDK;
 using GameData;
 using LitJson;
 

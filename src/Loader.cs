@@ -26,6 +26,36 @@ public class Loader
         get;
         private set;
     }
+    /// <summary>
+    /// A loader for a batch of paths (AddProgress), loaded from Resources by Start, which then
+    /// raises OnFinished.
+    /// </summary>
+    public Loader()
+    {
+        m_local = true;
+    }
+
+    private readonly List<string> m_progress = new List<string>();
+    public event Action OnFinished;
+
+    public void AddProgress(PATH type, string path)
+    {
+        m_progress.Add(path);
+    }
+
+    public void Start()
+    {
+        foreach (string path in m_progress)
+        {
+            m_ui = Resources.Load(path);
+        }
+        IsDone = true;
+        if (OnFinished != null)
+        {
+            OnFinished();
+        }
+    }
+
     public Loader(string fname, EmResType resType, float timeout = 9999f, string key = "", bool islocal = false)
     {
         m_fname = fname;

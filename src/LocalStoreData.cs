@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Common.Extension;
-using Assets.Scripts.Common.Contract;
 using UnityEngine;
 
 public static class LocalStoreData

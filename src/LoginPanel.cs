@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using LitJson;
-using LingKing.GameUpdater;
 using LinKingLib.Common;
 
 public class LoginPanel : MonoBehaviour, IGameUpdater

@@ -1,7 +1,5 @@
-using SDK;
 using UnityEngine;
 using GameData;
-using AppDto;
 using SerData;
 
 public class LotteryOneFa : MonoBehaviour

@@ -1,10 +1,9 @@
 using System;
 using UnityEngine;
 using System.Collections;
+using SerData;
 using System.Collections.Generic;
 using System.Linq;
-using GameUtils;
-using GameDefine;
 using GameData;
 using LinKingLib;
 

@@ -15,6 +15,8 @@ public enum EmOpCode
     Login,
     Chat,
     LianLianKan,
+    Ins,
+    Friend,
     Heart = 7,
 }
 

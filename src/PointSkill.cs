@@ -1,5 +1,4 @@
 using UnityEngine;
-using LinKingLib.ToolBox.CommonTool;
 using System.Collections.Generic;
 
 /// <summary>

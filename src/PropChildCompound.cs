@@ -632,16 +632,16 @@ public class PropChildCompound : MonoBehaviour, INetReciver
         }
         RedPointManager redPointMgr = AppRoot.GetInstance<RedPointManager>();
         redPointMgr.OnMapNodeSaodang(LastSaodangId.ToString(), true);
-        global::Debug.Log(PlayerData.Exp);
+        UnityEngine.Debug.Log(PlayerData.Exp);
         MapHardConfigItem cfg = ConfigManager.GetConfig<MapHardConfigItem>(Now_saodangId);
         BattleManager battleMgr = AppRoot.GetInstance<BattleManager>();
         RewardOldData rData = battleMgr.DealResultValueInPVE(obj, true, cfg.Energy, true);
-        global::Debug.Log(PlayerData.Exp);
+        UnityEngine.Debug.Log(PlayerData.Exp);
         M_parentLeft.SetActive(false);
         Mardp.gameObject.SetActive(true);
         Mardp.Show(obj, rData, obj.exp, null);
         base.gameObject.SetActive(false);
-        global::Debug.Log(PlayerData.Exp);
+        UnityEngine.Debug.Log(PlayerData.Exp);
         GameUIManager wordMgr = AppRoot.GetInstance<GameUIManager>();
         wordMgr.ShowWord("" + LocalizationManager.Instance.GATData.Get("PropChildCompound.cs_29") + "", new Vector3(0, 0, -400), new Vector3(0, 200, -400), Color.green);
         PlayerCost cd = new PlayerCost();

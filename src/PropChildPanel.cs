@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using LinKingLib.Component;
 using UnityEngine;
 
 public class PropChildPanel : MonoBehaviour

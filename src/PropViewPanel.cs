@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameData;
-using Module.Log;
 /// <summary>
 /// Detail panel for one inventory item. Each ShowInfo call rebuilds the layout from the defaults in
 /// InitControls and then applies either the gem layout or the general one. The buttons close the

@@ -1,6 +1,4 @@
 using UnityEngine;
-using AppDto ;
-using Logic;
 
 /// <summary>
 /// One row of the revenge list, filled from a HateData. It keeps the attacker's uid so the btn_fc

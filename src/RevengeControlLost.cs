@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AppDto;
-using Logic;
 using System;
 /// <summary>
 /// Row built by AddControlLost, for entries whose is_win is not 0. It shows the opponent, resources

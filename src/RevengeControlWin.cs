@@ -1,6 +1,4 @@
 using UnityEngine;
-using AppDto;
-using Logic;
 using System;
 /// <summary>
 /// Row built by AddControlWin, for entries whose is_win is 0. It has the same layout as the lost

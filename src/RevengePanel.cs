@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 using System.Linq;
 using System.Collections.Generic;
 

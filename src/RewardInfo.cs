@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Proto;
 using LinKingLib;
 using LitJson;
 using UnityEngine;
@@ -239,7 +238,7 @@ public class RewardInfo : SUIMaskPanel
 	/// <summary>
 	/// A null response is ignored and the panel stays open.
 	/// </summary>
-	private void OnGetBussinessRewardRes(Proto.GetBussinessRewardRes obj)
+	private void OnGetBussinessRewardRes(GetBussinessRewardRes obj)
 	{
 		#region countnow
 		if(obj == null){
@@ -248,13 +247,13 @@ public class RewardInfo : SUIMaskPanel
 		var updatecounts = new List<int> ();
 		var counts = obj.reward.items;
 		if(counts != null){
-			foreach (Proto.SerData.SerBagPropData item in counts) {
+			foreach (SerData.SerBagPropData item in counts) {
 				// The server sends the new total, so the amount gained is the total minus the
 				// current count. Example: had 3, server says 5, shown as 2. The count must be read
 				// before AddProp changes it.
 				int count = PlayerData.GetCountByBindex (item.b_index);
 				updatecounts.Add(item.item_count - count);
-				PlayerData.AddProp(new Proto.SerData.SerBagPropData[]{item});
+				PlayerData.AddProp(new SerData.SerBagPropData[]{item});
 			}
 		}
 
@@ -280,13 +279,13 @@ public class RewardInfo : SUIMaskPanel
 		// Sets each prop to the server total, so counts end as the server reports them even after
 		// the AddProp above.
 		if(obj.reward.items != null){
-			foreach (Proto.SerData.SerBagPropData item in obj.reward.items) {
+			foreach (SerData.SerBagPropData item in obj.reward.items) {
 				GameData.BagPropData o = PlayerData.GetPropByIndex(item.b_index);
 				if (o != null)
 					PlayerData.PropCountChangeTo(o, item.item_count);
 				else
 				{
-					PlayerData.AddProp(new Proto.SerData.SerBagPropData[]{item});
+					PlayerData.AddProp(new SerData.SerBagPropData[]{item});
 				}
 			}
 		}

@@ -63,4 +63,7 @@ public class RoleData
 	public string uid;
 	public int level;
 	public string league_name { get; set; }
+
+	// Skins the role shows, by kind (e.g. "wing" -> wing id).
+	public System.Collections.Generic.Dictionary<string, int> skinsInfo { get; set; }
 }

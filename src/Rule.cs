@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Proto;
 	
 public class Rule : PopUIPanel
 {

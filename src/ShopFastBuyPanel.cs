@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameCfg;
 
 /// <summary>
 /// Quick-buy dialog for one item priced in Ingot. The count runs from 1 up to a cap.

@@ -578,13 +578,13 @@ public class ShopPanel : PopUIPanel
         // Quality. All other items use the prop config and its Grade.
         if (tem_sCon.m_type == "2")//战甲
         {
-            WarcraftConfigItem wI = MiriVik.Config.ConfigManager.GetConfig<WarcraftConfigItem>(tem_sCon.m_item_id + "_1");
+            WarcraftConfigItem wI = ConfigManager.GetConfig<WarcraftConfigItem>(tem_sCon.m_item_id + "_1");
             ModelPropData modelPropData = new GameData.ModelPropData(tem_sCon.m_item_id, Convert.ToInt32(tem_sCon.m_item_count), wI.Quality);
             Gui.ShowPropTip(modelPropData, null, null, false, string.Empty);
         }
         else
         {
-            PropConfigItem pI = MiriVik.Config.ConfigManager.GetConfig<PropConfigItem>(tem_sCon.m_item_id);
+            PropConfigItem pI = ConfigManager.GetConfig<PropConfigItem>(tem_sCon.m_item_id);
             ModelPropData modelPropData = new GameData.ModelPropData(tem_sCon.m_item_id, Convert.ToInt32(tem_sCon.m_item_count), pI.Grade);
             Gui.ShowPropTip(modelPropData, null, null, false, string.Empty);
         }
@@ -617,7 +617,7 @@ public class ShopPanel : PopUIPanel
         }
 
         //道具
-        PropConfigItem p = MiriVik.Config.ConfigManager.GetConfig<PropConfigItem>(int.Parse(nowSp.m_item_id));
+        PropConfigItem p = ConfigManager.GetConfig<PropConfigItem>(int.Parse(nowSp.m_item_id));
         yijianBuy.gameObject.SetActive(true);
         // The third argument is the most the dialog allows: -1 for no limit, otherwise the
         // remaining count shown on the row. An empty count label means the offer has no limit,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LinKingLib.Extension;
 using UnityEngine;
 using GameData;
 using SerData;

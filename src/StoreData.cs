@@ -1,9 +1,6 @@
 using System;
-using Assets.Scripts.Common.Extension;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Common.Util;
-using Assets.Scripts.Common.Contract;
 using UnityEngine;
 
 /// <summary>

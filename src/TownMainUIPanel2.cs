@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GameData;
-using Guide;
 using LinKingLib;
 using UnityEngine;
 #endregion

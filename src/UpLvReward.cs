@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
-using Proto;
 	
 /// <summary>
 /// Claims VIP upgrades unlocked by player level, for three tiers.
@@ -157,7 +156,7 @@ public class UpLvReward : PopUIPanel
 	/// VIP level and exp are taken from the server, then the panel returns to the main UI and opens
 	/// the follow-up dialog.
 	/// </summary>
-	private void OnUpLvRewardRes(Proto.UpLvRewardRes obj)
+	private void OnUpLvRewardRes(UpLvRewardRes obj)
 	{
 		PlayerData.VipLevel = obj.vip_level;
 		PlayerData.VipExp = obj.vip_exp;

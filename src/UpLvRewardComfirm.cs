@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Proto;
 using LitJson;
 	
 /// <summary>

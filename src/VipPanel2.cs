@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using GameData;
-using GameScript.UI;
 using JetBrains.Annotations;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PureMVC.Patterns;
 using SerData;
 
 [Serializable]
@@ -16,7 +15,7 @@ public class VipRes:GameResponseBase
     /// <summary>
     /// Both keys and values are strings, so parse the values before treating them as numbers.
     /// </summary>
-    public Dictionary<string,string> txwy_first { get; set; }
+    public Dictionary<string,string> melvofen_first { get; set; }
 }
 
 [Serializable]

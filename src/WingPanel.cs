@@ -5,9 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GameData;
 using JetBrains.Annotations;
-using LinkingObjectSystem;
 using SerData;
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine;
 
 using GameData;
 
-using SerData = com.game.Utils.SerData;
 
 namespace NetFrame.Scripts
 {

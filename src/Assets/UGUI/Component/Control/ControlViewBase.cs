@@ -1,4 +1,3 @@
-using Game.UI;
 using UnityEngine;
 
 namespace Assets.UGUI.Component.Control

@@ -340,7 +340,7 @@ namespace Assets.Scripts.Game.Warcraft.MainUI
             CacheData.ClearWarcrafts();
             CacheData.ClearWarcraftsEqp();
             var cgmanger = AppRoot.GetInstance<GameUIManager>();
-            cgmanger.ShowHeroUIAgain(hide_sence: false);
+            cgmanger.ShowHeroUIAgain(0);
             base.OnClose();
         }
 

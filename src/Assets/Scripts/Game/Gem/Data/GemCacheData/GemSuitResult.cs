@@ -1,7 +1,4 @@
-using Module.Log;
 
-using Game.UI;
-using Cross;
 
 
 
@@ -21,7 +18,7 @@ namespace Assets.Scripts.Game.Gem.Data.GemCacheData
         public int HadNum;
         public bool IsGemSuit;
         public int Level;
-        public Assets.Scripts.Game.Gem.Data.GemCacheData.GemSuitConfigItem CurrentGemSuitConfigItem;
+        public GemSuitConfigItem CurrentGemSuitConfigItem;
 
         public GemSuitResult(int HadNum, bool IsGemSuit, int Level, GemSuitConfigItem gemSuitConfigItem)
         {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Assets.Scripts.Game.Gem.Data;
+using GemCacheData = Assets.Scripts.Game.Gem.Data.GemCacheData;
 using System.Collections.Generic;
 
 namespace Assets.Scripts.Game.Gem.UI.MainUI

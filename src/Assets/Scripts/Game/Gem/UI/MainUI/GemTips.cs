@@ -1,4 +1,5 @@
 using Assets.Scripts.Game.Gem.Data;
+using GemCacheData = Assets.Scripts.Game.Gem.Data.GemCacheData;
 using System.Collections.Generic;
 using UnityEngine;
 

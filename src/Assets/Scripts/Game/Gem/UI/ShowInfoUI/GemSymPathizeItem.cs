@@ -1,6 +1,5 @@
 using Assets.Scripts.Game.Gem.Data;
 using Assets.Scripts.Game.Gem.Data.GemCacheData;
-using Assets.Scripts.Game.Gem.SdkData;
 using UnityEngine;
 
 namespace Assets.Scripts.Game.Gem.UI.ShowInfoUI

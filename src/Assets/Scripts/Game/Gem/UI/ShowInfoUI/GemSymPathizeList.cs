@@ -1,6 +1,5 @@
 using Assets.Scripts.Game.Gem.Data;
 using Assets.Scripts.Game.Gem.Data.GemCacheData;
-using Assets.Scripts.Game.Gem.SdkData;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,192 @@
+// Plays Unity's part at the start: builds what the first scene holds, builds each level's root when src
+// loads a level, drives the frame loop and does the player's part (click, type, show).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class GameHost
+{
+    /// <summary>The src component that runs each level, created on the level's root object.</summary>
+    static readonly Dictionary<string, Type> s_levels = new Dictionary<string, Type>
+    {
+        { GameManager.LoginLevel, typeof(LoginPanel) },
+        { "Game_Town2", typeof(TownControl) },
+        { "Game_MapS1", typeof(MapUI) },
+        { "Game_Jjc", typeof(ArenaField) },
+        { "Game_Arena", typeof(ArenaField) },
+        { "Game_Legion", typeof(LegionMain) },
+        { "Game_Burning", typeof(BcMapField) },
+        { "Game_Def", typeof(BattleDefField) },
+        { "Game_Activity", typeof(ActivityField) },
+        { "Game_Battle", typeof(BattleField) },
+    };
+
+    /// <summary>The managers that the boot object holds, in the order the first scene wakes them.</summary>
+    static readonly Type[] s_managers =
+    {
+        typeof(GameManager), typeof(ConfigManager), typeof(LocalizationManager), typeof(NetworkManager),
+        typeof(CacheData), typeof(RedPointManager), typeof(GameUIManager), typeof(EffectManager),
+        typeof(BattleManager), typeof(TableManager), typeof(TaskManager), typeof(ChatManager),
+        typeof(GameUpdater), typeof(GuideManager), typeof(GameBattleSecurity), typeof(BgmHelp),
+        typeof(PlusinUnitySend),
+    };
+
+    public readonly StringBuilder Output = new StringBuilder();
+
+    /// <summary>Creates the first scene: the main camera and the boot object with its managers.</summary>
+    public void Boot()
+    {
+        Platform.PlatformSdk.Install();
+        EngineHost.LevelLoader = BuildLevel;
+        var cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        Object.DontDestroyOnLoad(cam);
+        GameObject root = Spawn("AppRoot");
+        foreach (Type type in s_managers)
+        {
+            root.GetComponent(type);
+        }
+        Spawn("GatMSDKCallBack").transform.parent = root.transform;
+        root.transform.Find("GatMSDKCallBack").GetComponent<GatMSDKCallBack>();
+    }
+
+    /// <summary>A blank object standing for the scene's object of that name (its components get wired).</summary>
+    static GameObject Spawn(string name)
+    {
+        var go = (GameObject)Object.Instantiate(Resources.Load(name));
+        go.name = name;
+        return go;
+    }
+
+    void BuildLevel(string level)
+    {
+        Type type;
+        if (!s_levels.TryGetValue(level, out type))
+        {
+            Debug.LogWarning("host: no root for level " + level);
+            return;
+        }
+        GameObject go = Spawn(type.Name);
+        if (typeof(SUIPanel).IsAssignableFrom(type) || type == typeof(LoginPanel))
+        {
+            go.transform.parent = SUIManager.UIRoot;
+        }
+        Component c = go.GetComponent(type);
+        var login = c as LoginPanel;
+        if (login != null)
+        {
+            login.Config = Resources.Load<LocalizationConfig>("Config/Localization_GAT");
+        }
+    }
+
+    public void Frames(int n)
+    {
+        for (int i = 0; i < n && !Application.QuitRequested; i++)
+        {
+            EngineHost.Step();
+        }
+    }
+
+    /// <summary>Runs frames until the condition holds; false when it never did within the limit.</summary>
+    public bool WaitUntil(Func<bool> condition, int maxFrames = 3000)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition())
+            {
+                return true;
+            }
+            EngineHost.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        return condition();
+    }
+
+    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are.</summary>
+    public static GameObject FindShown(string name)
+    {
+        return EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == name);
+    }
+
+    public bool Click(string name)
+    {
+        GameObject go = FindShown(name);
+        if (go == null)
+        {
+            return false;
+        }
+        UICamera.Notify(go, "OnClick", null);
+        return true;
+    }
+
+    public bool Type(string name, string text)
+    {
+        GameObject go = FindShown(name);
+        UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+        if (input == null)
+        {
+            return false;
+        }
+        input.text = text;
+        return true;
+    }
+
+    /// <summary>Each active panel with its labels' text, one panel a line.</summary>
+    public string Show()
+    {
+        var sb = new StringBuilder();
+        foreach (GameObject go in EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy))
+        {
+            var panel = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m is SUIPanel || m is LoginPanel);
+            if (panel == null)
+            {
+                continue;
+            }
+            var texts = go.GetComponentsInChildren<UILabel>()
+                .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.text))
+                .Select(l => l.name + "=" + l.text);
+            sb.AppendLine("[" + panel.GetType().Name + "] " + string.Join(" | ", texts));
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>Does one line of the player's input; returns false on quit.</summary>
+    public bool Command(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, 3);
+        switch (parts[0])
+        {
+            case "click":
+                Say(Click(parts[1]) ? "clicked " + parts[1] : "no " + parts[1] + " shown");
+                Frames(30);
+                break;
+            case "type":
+                Say(Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty) ? "typed into " + parts[1] : "no input " + parts[1]);
+                break;
+            case "show":
+                Say(Show());
+                break;
+            case "wait":
+                Frames(parts.Length > 1 ? int.Parse(parts[1]) : 30);
+                break;
+            case "quit":
+                return false;
+            case "":
+                break;
+            default:
+                Say("commands: click NAME | type NAME TEXT | show | wait FRAMES | quit");
+                break;
+        }
+        return !Application.QuitRequested;
+    }
+
+    void Say(string text)
+    {
+        Output.AppendLine(text);
+        Console.WriteLine(text);
+    }
+}

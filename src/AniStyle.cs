@@ -1,0 +1,8 @@
+/// <summary>
+/// How an avatar animation plays: once, or repeated.
+/// </summary>
+public enum AniStyle
+{
+    Once,
+    Repeat,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The music player of a battle field.
+/// </summary>
+public class BattleMusicPlayer : MusicPlayer
+{
+}

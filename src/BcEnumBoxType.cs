@@ -1,0 +1,9 @@
+/// <summary>
+/// States of a burning-battle box.
+/// </summary>
+public enum BcEnumBoxType
+{
+    BoxUnActive = 0,
+    BoxClose,
+    BoxOpen,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Frame event kinds (the Type of an animation event).
+/// </summary>
+public enum EmAnimationEventType
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Result of one hit.
+/// </summary>
+public enum EmHitState
+{
+    NoHit = 0,
+    Hit,
+    Crit,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Battle states.
+/// </summary>
+public enum EmState
+{
+    Prepare = 0,
+}

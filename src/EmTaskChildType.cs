@@ -1,0 +1,6 @@
+/// <summary>
+/// Task sub kinds.
+/// </summary>
+public enum EmTaskChildType
+{
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Conditions for taking a task.
+/// </summary>
+public enum EmTaskReciveConditionType
+{
+    None = 0,
+    PlayerLevelBetween,
+    BuildingLevelArrival,
+    MapNodeCompleted,
+    PropGet,
+    InTime,
+}

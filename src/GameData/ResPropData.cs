@@ -1,0 +1,68 @@
+namespace GameData
+{
+    /// <summary>
+    /// A resource reward (gold, food, ingot) shown as an item. Each resource has the prop id that
+    /// the screens use for its icon: gold 5500003, food 5500002, ingot 5500001.
+    /// </summary>
+    public class ResPropData : IProp
+    {
+        private ResPropData(EmResPropType type, string realId, int count)
+        {
+            ResType = type;
+            RealID = realId;
+            Count = count;
+        }
+
+        public static ResPropData GenResProp(EmResPropType type, int count)
+        {
+            string id;
+            switch (type)
+            {
+                case EmResPropType.Gold:
+                    id = "5500003";
+                    break;
+                case EmResPropType.Food:
+                    id = "5500002";
+                    break;
+                case EmResPropType.Ingot:
+                    id = "5500001";
+                    break;
+                default:
+                    id = string.Empty;
+                    break;
+            }
+            return new ResPropData(type, id, count);
+        }
+
+        public EmResPropType ResType { get; private set; }
+
+        public string RealID { get; private set; }
+
+        public int Count { get; private set; }
+
+        public int Grade
+        {
+            get { return 4; }
+        }
+
+        public EmPropType PropType
+        {
+            get { return EmPropType.None; }
+        }
+
+        public string Icon
+        {
+            get { return RealID; }
+        }
+
+        /// <summary>The resource's prop name, or the type's name when the prop has no row.</summary>
+        public string Name
+        {
+            get
+            {
+                var cfg = ConfigManager.GetConfig<PropConfigItem>(RealID);
+                return cfg != null ? cfg.Name : ResType.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a battle that is really fought (not a replay), so its result goes to the server.
+/// </summary>
+public interface IRealBattleArg
+{
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A battle reply carrying bag entries.
+/// </summary>
+public interface IReward
+{
+    List<SerData.SerBagPropData> items { get; }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A hero as the server sends it.
+/// </summary>
+public interface ISerHeroData
+{
+}

@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The player's tasks: one row (TaskControll) per task he holds, from the server's list and the
+/// task config. A finished task's button claims its reward (SubmitTask); the reward is added to
+/// the player and the tasks that follow it join the list. An unfinished task's button sends the
+/// player back to the town to do it.
+/// </summary>
+public class TaskPanel2 : PopUIPanel
+{
+    public UIGrid TaskGrid;
+    public GameObject TaskPrefab;
+
+    private readonly Dictionary<string, TaskRes> m_tasks = new Dictionary<string, TaskRes>();
+
+    protected override System.Collections.IEnumerator OnWaitStart()
+    {
+        var net = AppRoot.GetInstance<NetworkManager>();
+        yield return StartCoroutine(net.GetRecivedTasks(OnGetTasks));
+    }
+
+    private void OnGetTasks(RecivedTasksRes res)
+    {
+        m_tasks.Clear();
+        for (int i = TaskGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Destroy(TaskGrid.transform.GetChild(i).gameObject);
+        }
+        if (res.tasks != null)
+        {
+            foreach (var task in res.tasks.Values)
+            {
+                AddTask(task);
+            }
+        }
+        TaskGrid.Reposition();
+    }
+
+    private void AddTask(TaskRes task)
+    {
+        var cfg = ConfigManager.GetConfig<TaskConfigItem>(task.task_id);
+        if (cfg == null)
+        {
+            return;
+        }
+        m_tasks[task.task_id] = task;
+        GameObject go = TaskPrefab != null ? (GameObject)Instantiate(TaskPrefab) : new GameObject();
+        go.name = task.task_id;
+        go.transform.parent = TaskGrid.transform;
+        go.transform.localScale = Vector3.one;
+        var rows = go.GetComponents<TaskControll>();
+        if (rows.Length > 0)
+        {
+            rows[0].ShowData(task.task_id, (EmTaskType)cfg.TaskType, cfg.Icon, cfg.Name, cfg.Des, cfg.AwardDes, task.is_finish == 1);
+            rows[0].SetBtnsTarget(gameObject, "OnTaskBtnClick");
+        }
+        else
+        {
+            // A row without its control (no prefab): the task as text, the row is its button.
+            var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
+            label.text = cfg.Name + " " + (task.is_finish == 1 ? "OK" : task.finish_count + "/" + cfg.Com_num);
+            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+            msg.target = gameObject;
+            msg.functionName = "OnTaskBtnClick";
+        }
+    }
+
+    /// <summary>
+    /// A row's button: the row is the nearest parent named by a task id.
+    /// </summary>
+    public void OnTaskBtnClick(GameObject sender)
+    {
+        var t = sender.transform;
+        while (t != null && !m_tasks.ContainsKey(t.name))
+        {
+            t = t.parent;
+        }
+        if (t == null)
+        {
+            return;
+        }
+        var task = m_tasks[t.name];
+        if (task.is_finish != 1)
+        {
+            Close();
+            ShowMainUI();
+            return;
+        }
+        var net = AppRoot.GetInstance<NetworkManager>();
+        var row = t.gameObject;
+        StartCoroutine(net.SubmitTask(task.task_id, res => OnSubmit(row, res)));
+    }
+
+    private void OnSubmit(GameObject row, TaskSubmitRes res)
+    {
+        PlayerData.Cost(new PlayerCost { Gold = -res.gold, Ingot = -res.gold_bond, Food = -res.food });
+        if (res.roleUpgradeAwards != null)
+        {
+            PlayerData.LevelUp(res.roleUpgradeAwards);
+            Gui.ShowLevelUpUI(PlayerData.RoleData, res.roleUpgradeAwards, this);
+        }
+        else
+        {
+            PlayerData.Exp += res.exp;
+        }
+        if (res.bagItems != null)
+        {
+            PlayerData.AddProp(res.bagItems.Values);
+        }
+        Gui.ShowWord(LocalizationManager.Instance.GATData.Get("TaskPanel2.cs_0"));
+        m_tasks.Remove(row.name);
+        Destroy(row);
+        if (res.newTasks != null)
+        {
+            foreach (var task in res.newTasks)
+            {
+                AddTask(task);
+            }
+        }
+        TaskGrid.Reposition();
+    }
+
+    public void OnCloseClick()
+    {
+        Close();
+        ShowMainUI();
+    }
+}

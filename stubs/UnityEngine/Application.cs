@@ -1,0 +1,137 @@
+// The Unity engine's stand-in: Application, SceneManager, PlayerPrefs, Debug, Input, Screen, SystemInfo, Network.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Application
+    {
+        static string s_dataPath;
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived = handler; }
+        internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+
+        public static string loadedLevelName { get; private set; } = "";
+        public static int loadedLevel { get; private set; }
+        /// <summary>Level names in build order: loadedLevel is the index of a name here, LoadLevel(int) names it.</summary>
+        public static List<string> Levels { get; } = new List<string>();
+        /// <summary>Set by Quit(); the host stops its frame loop when it sees it.</summary>
+        public static bool QuitRequested { get; private set; }
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool isEditor { get { return false; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        /// <summary>A temp folder of this process.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_dataPath == null)
+                {
+                    s_dataPath = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+                    Directory.CreateDirectory(s_dataPath);
+                }
+                return s_dataPath;
+            }
+        }
+
+        public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
+        public static void LoadLevel(int index) { EngineHost.LoadLevel(index >= 0 && index < Levels.Count ? Levels[index] : index.ToString()); }
+        public static void Quit() { QuitRequested = true; }
+
+        internal static void SetLoadedLevel(string name) { loadedLevelName = name; loadedLevel = Math.Max(0, Levels.IndexOf(name)); }
+        internal static void ResetState() { QuitRequested = false; loadedLevelName = ""; loadedLevel = 0; }
+    }
+
+    /// <summary>In-memory player preferences (Save keeps nothing on disk).</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+        public static void SetInt(string key, int value) { s_values[key] = value; }
+        public static void SetString(string key, string value) { s_values[key] = value ?? ""; }
+        public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
+        public static void DeleteKey(string key) { s_values.Remove(key); }
+        public static void DeleteAll() { s_values.Clear(); }
+        public static void Save() { }
+    }
+
+    public static class Debug
+    {
+        static void Write(LogType type, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            if (type == LogType.Log) Console.WriteLine(text);
+            else Console.Error.WriteLine(type + ": " + text);
+            Application.RaiseLog(text, type == LogType.Log ? "" : Environment.StackTrace, type);
+        }
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+        public static void LogException(Exception exception)
+        {
+            Console.Error.WriteLine("Exception: " + exception);
+            Application.RaiseLog(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
+        }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+    }
+
+    /// <summary>No keyboard, mouse or touches: the host plays the player's part by clicks instead.</summary>
+    public static class Input
+    {
+        public static Vector3 mousePosition { get; set; }
+        public static int touchCount { get { return 0; } }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel { get; set; } = "StandIn Device";
+    }
+
+    public struct NetworkPlayer
+    {
+        public string ipAddress { get { return "127.0.0.1"; } }
+    }
+    /// <summary>The legacy networking class; only this device's own address is asked for.</summary>
+    public static class Network
+    {
+        public static NetworkPlayer player { get { return new NetworkPlayer(); } }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    /// <summary>Holds the scene-wide player object that TownControl makes sure exists.</summary>
+    public class SceneManager
+    {
+        static SceneManager s_instance;
+        public static SceneManager Instance { get { return s_instance ?? (s_instance = new SceneManager()); } }
+        public GameObject Player;
+    }
+}

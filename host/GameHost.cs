@@ -70,7 +70,7 @@ public class GameHost
             Debug.LogWarning("host: no root for level " + level);
             return;
         }
-        GameObject go = Spawn(type.Name);
+        GameObject go = Spawn(level == "Game_Town2" ? "home" : type.Name);
         if (typeof(SUIPanel).IsAssignableFrom(type) || type == typeof(LoginPanel))
         {
             go.transform.parent = SUIManager.UIRoot;
@@ -88,6 +88,7 @@ public class GameHost
         for (int i = 0; i < n && !Application.QuitRequested; i++)
         {
             EngineHost.Step();
+            System.Threading.Thread.Sleep(1);
         }
     }
 
@@ -112,14 +113,31 @@ public class GameHost
         return EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == name);
     }
 
+    /// <summary>
+    /// Clicks the shown object of that name. "Panel.Method" stands for a button of Panel's prefab
+    /// (missing art) whose UIButtonMessage calls Method on the panel, as NGUI does.
+    /// </summary>
     public bool Click(string name)
     {
         GameObject go = FindShown(name);
-        if (go == null)
+        if (go != null)
+        {
+            UICamera.Notify(go, "OnClick", null);
+            return true;
+        }
+        int dot = name.IndexOf('.');
+        if (dot < 0)
         {
             return false;
         }
-        UICamera.Notify(go, "OnClick", null);
+        string type = name.Substring(0, dot);
+        MonoBehaviour panel = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+            .SelectMany(o => o.GetComponents<MonoBehaviour>()).LastOrDefault(m => m.GetType().Name == type);
+        if (panel == null)
+        {
+            return false;
+        }
+        panel.SendMessage(name.Substring(dot + 1), panel.gameObject, SendMessageOptions.DontRequireReceiver);
         return true;
     }
 

@@ -65,6 +65,11 @@ public class AnimationChecker : MonoBehaviour
         }
         if (m_node != null)
         {
+            if (m_node.OriData == null)
+            {
+                // Not set up yet: it has no states to look at.
+                return true;
+            }
             var atk = m_node.CurState as AttackAction;
             atking = atk != null && atk.IsPlaying;
             aniTime = m_node.CurAniTime;

@@ -382,6 +382,12 @@ public class BattleField : BattleGame, INetReciver
     /// </summary>
     private IEnumerator SetupNode(BattleNode node, BattleNodeData data, bool isLeft, int row, int genid, bool isEmploy)
     {
+        // One frame first, so the node's parts have started (HurtAction finds its node in Start).
+        yield return null;
+        if (node == null)
+        {
+            yield break;
+        }
         var avatar = node.GetComponent<AvatarCreator>();
         if (!string.IsNullOrEmpty(data.ModelID))
         {

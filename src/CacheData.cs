@@ -475,7 +475,8 @@ public class CacheData : MonoBehaviour
         var list = new List<GemUIItemData>();
         foreach (var prop in PlayerData.GetBagProps())
         {
-            if (ConfigManager.GetConfig<GemConfigItem>(prop.RealID) == null) continue;
+            // Gems are the "7000..." props that have a gem row.
+            if (!prop.RealID.StartsWith("7000") || ConfigManager.GetConfig<GemConfigItem>(prop.RealID) == null) continue;
             var old = list.FirstOrDefault(g => g.ConfigItem.ID == prop.RealID);
             if (old != null)
             {

@@ -341,6 +341,11 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
     }
 
     public bool IsYk = false;
+
+    /// <summary>
+    /// The account server's sign-in address for the account-and-password path (Denglu).
+    /// </summary>
+    public string SignInUrl = "https://account.example/oapi/signin";
     void Update()
     {
         LabelNameDes.enabled = string.IsNullOrEmpty(LabelName.text);
@@ -376,7 +381,7 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
         Debug.Log(sig);
         Debug.Log(resetTimelong);
         string escapedPsw = WWW.EscapeURL(psw);
-        string url = "https://account.example/oapi/signin?uname=" + WWW.EscapeURL(name) + "&password=" + escapedPsw + "&fuid=abc&appid=" + appid + "&sig=" + sig + "&time=" + resetTimelong;
+        string url = SignInUrl + "?uname=" + WWW.EscapeURL(name) + "&password=" + escapedPsw + "&fuid=abc&appid=" + appid + "&sig=" + sig + "&time=" + resetTimelong;
         WWW req = new WWW(url);
 
         Debug.Log("URL::" + url.Replace("&password=" + escapedPsw + "&", "&password=***&"));
@@ -809,6 +814,22 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
 
     void OnGuestLogin(GameObject sender)
     {
+        m_plusin.OnLoginInfo -= OnGatLogin;
+        m_plusin.OnLoginInfo += OnGatLogin;
+        m_plusin.GatLogin();
+    }
+
+    /// <summary>
+    /// The platform's sign-in answer: its user stands for the account, as Test does for the
+    /// account server's answer.
+    /// </summary>
+    void OnGatLogin(GatLoginInfo info)
+    {
+        CacheData.M_GatLoginInfo = info;
+        Logininfo.Account = info.uid.ToString();
+        Logininfo.Token = info.sid;
+        CacheData.Tencent_Logininfo = Logininfo;
+        StartCoroutine(ConfirmServer());
     }
 
     void StartCountDown()

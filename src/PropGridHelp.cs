@@ -111,12 +111,16 @@ public static class PropGridHelp
         SetFrameAndLabel(grid, "frame" + grade, label);
     }
 
+    /// <summary>
+    /// The slot is the icon's parent; an icon placed straight under a screen (no slot object)
+    /// holds its frame and count itself.
+    /// </summary>
     private static void SetFrameAndLabel(PropUIData grid, string frameName, string label)
     {
         var parent = grid.transform.parent;
-        if (parent == null)
+        if (parent == null || parent.gameObject.GetComponents<SUIPanel>().Length > 0)
         {
-            return;
+            parent = grid.transform;
         }
         var frame = ObjectHelp.GetChildComponent<UISprite>(parent, "spframe");
         if (frame != null)

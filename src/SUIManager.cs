@@ -46,6 +46,7 @@ public class SUIManager : MonoBehaviour
                         cam = new GameObject("Camera").transform;
                         cam.parent = ui.transform;
                         cam.gameObject.AddComponent<Camera>();
+                        cam.gameObject.AddComponent<UICamera>();
                     }
                     Transform p = cam.Find("Panel");
                     if (p == null)
@@ -62,23 +63,25 @@ public class SUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The mask behind tip dialogs; made under the UI root on first use.
+    /// The mask behind tip dialogs; made under the UI root when the first masked panel shows
+    /// (null before, and after a level load until the next one).
     /// </summary>
     public SUIMask TipMask
     {
-        get
+        get { return m_tipMask; }
+    }
+
+    private SUIMask MakeTipMask()
+    {
+        if (m_tipMask == null)
         {
-            if (m_tipMask == null)
-            {
-                var go = new GameObject("TipMask");
-                go.transform.parent = UIRoot;
-                go.transform.localScale = Vector3.one;
-                m_tipMask = go.AddComponent<SUIMask>();
-                m_tipMask.Manager = this;
-                go.SetActive(false);
-            }
-            return m_tipMask;
+            var go = new GameObject("TipMask");
+            go.transform.parent = UIRoot;
+            go.transform.localScale = Vector3.one;
+            m_tipMask = go.AddComponent<SUIMask>();
+            m_tipMask.Manager = this;
         }
+        return m_tipMask;
     }
 
     /// <summary>
@@ -189,7 +192,7 @@ public class SUIManager : MonoBehaviour
         }
 
         panel.Show(this, uic.Layer, args);
-        UpdateMask();
+        UpdateMask(true);
     }
 
     /// <summary>
@@ -215,7 +218,8 @@ public class SUIManager : MonoBehaviour
         {
             s_shown.Remove(e);
         }
-        UpdateMask();
+        // A panel going away (also in a level unload) never makes the mask, only moves or hides it.
+        UpdateMask(false);
     }
 
     internal SUIPanel TopMaskedPanel()
@@ -242,7 +246,7 @@ public class SUIManager : MonoBehaviour
         }
     }
 
-    private void UpdateMask()
+    private void UpdateMask(bool create)
     {
         SUIPanel top = TopMaskedPanel();
         if (top == null)
@@ -250,7 +254,11 @@ public class SUIManager : MonoBehaviour
             HideBgMask();
             return;
         }
-        SUIMask mask = TipMask;
+        if (m_tipMask == null && !create)
+        {
+            return;
+        }
+        SUIMask mask = MakeTipMask();
         mask.gameObject.SetActive(true);
         Vector3 pos = top.transform.localPosition;
         mask.transform.localPosition = new Vector3(0f, 0f, pos.z + 1f);

@@ -154,6 +154,8 @@ namespace GameServer
                     return Reply("serverlist", args).ToJsonString(Json);
                 case "notice.php":
                     return Reply("notice", args).ToJsonString(Json);
+                case "oapi/signin":
+                    return Reply("signin", args).ToJsonString(Json);
                 case "melvofenApi.php":
                     return Encrypt(Reply("Login", args).ToJsonString(Json));
                 case "index.php":

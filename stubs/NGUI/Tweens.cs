@@ -249,20 +249,31 @@ public class TweenAlpha : Tweener
     public float from = 1f;
     public float to = 1f;
 
+    // GetComponents, not GetComponent: on a stand-in placeholder GetComponent would add the component.
+    private UIWidget Widget
+    {
+        get { UIWidget[] w = GetComponents<UIWidget>(); return w.Length > 0 ? w[0] : null; }
+    }
+
+    private UIPanel Panel
+    {
+        get { UIPanel[] p = GetComponents<UIPanel>(); return p.Length > 0 ? p[0] : null; }
+    }
+
     public float alpha
     {
         get
         {
-            UIWidget w = GetComponent<UIWidget>();
+            UIWidget w = Widget;
             if (w != null) return w.alpha;
-            UIPanel p = GetComponent<UIPanel>();
+            UIPanel p = Panel;
             return p != null ? p.alpha : 1f;
         }
         set
         {
-            UIWidget w = GetComponent<UIWidget>();
+            UIWidget w = Widget;
             if (w != null) { w.alpha = value; return; }
-            UIPanel p = GetComponent<UIPanel>();
+            UIPanel p = Panel;
             if (p != null) p.alpha = value;
         }
     }

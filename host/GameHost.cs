@@ -144,7 +144,7 @@ public class GameHost
     public bool Type(string name, string text)
     {
         GameObject go = FindShown(name);
-        UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+        UIInput input = go != null ? go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() : null;
         if (input == null)
         {
             return false;
@@ -159,7 +159,7 @@ public class GameHost
         var sb = new StringBuilder();
         foreach (GameObject go in EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy))
         {
-            var panel = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m is SUIPanel || m is LoginPanel);
+            var panel = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m is SUIPanel || m is LoginPanel || m is RiseWord);
             if (panel == null)
             {
                 continue;

@@ -91,18 +91,18 @@ public class BattleField : BattleGame, INetReciver
         {
             NodeLayer = NewChild("NodeLayer").transform;
         }
-        if (GetComponent<BattleFPS>() == null)
+        // GetComponents (not GetComponent) so a placeholder root does not get parts made for it.
+        if (GetComponents<BattleFPS>().Length == 0)
         {
             gameObject.AddComponent<BattleFPS>();
         }
-        if (GetComponent<BattleReportPlayer>() == null)
+        if (GetComponents<BattleReportPlayer>().Length == 0)
         {
             gameObject.AddComponent<BattleReportPlayer>();
         }
-        UI = GetComponent<BattleUI>();
-        if (UI == null)
+        // The dividing lines must exist before BattleUI wakes, since it collects them then.
+        if (GetComponentsInChildren<MidLineScript>().Length == 0)
         {
-            // The dividing lines must exist before BattleUI wakes, since it collects them then.
             for (int row = 0; row < 3; row++)
             {
                 GameObject line = NewChild("midline" + row);
@@ -111,8 +111,15 @@ public class BattleField : BattleGame, INetReciver
                 line.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 3.5f);
                 line.AddComponent<MidLineScript>().Row = row;
             }
-            UI = gameObject.AddComponent<BattleUI>();
+        }
+        BattleUI[] uis = GetComponents<BattleUI>();
+        UI = uis.Length > 0 ? uis[0] : gameObject.AddComponent<BattleUI>();
+        if (UI.Grid == null)
+        {
             UI.Grid = NewChild("grid").AddComponent<BattleGrid>();
+        }
+        if (UI.Kuang == null)
+        {
             GameObject kuang = NewChild("kuang");
             UI.Kuang = kuang.AddComponent<BattleOperationPos>();
             kuang.SetActive(false);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -80,6 +81,7 @@ public class GameHost
         if (login != null)
         {
             login.Config = Resources.Load<LocalizationConfig>("Config/Localization_GAT");
+            login.SignInUrl = NetworkManager.ServerUrl + "oapi/signin";
         }
     }
 
@@ -115,7 +117,8 @@ public class GameHost
 
     /// <summary>
     /// Clicks the shown object of that name. "Panel.Method" stands for a button of Panel's prefab
-    /// (missing art) whose UIButtonMessage calls Method on the panel, as NGUI does.
+    /// (missing art) whose UIButtonMessage calls Method on the panel, as NGUI does; "Panel.Method:Button" names
+    /// that button (e.g. a list row's "btn_buy", a tab "btn_1"), which the method gets as its sender.
     /// </summary>
     public bool Click(string name)
     {
@@ -137,8 +140,47 @@ public class GameHost
         {
             return false;
         }
-        panel.SendMessage(name.Substring(dot + 1), panel.gameObject, SendMessageOptions.DontRequireReceiver);
+        string method = name.Substring(dot + 1);
+        object sender = panel.gameObject;
+        int colon = method.IndexOf(':');
+        if (colon >= 0)
+        {
+            // "Panel.Method:Button": that button of the prefab (the shown one under the panel, else the blank
+            // placeholder child) is the sender; a method taking a component (a tab's UICheckbox) gets that.
+            string child = method.Substring(colon + 1);
+            method = method.Substring(0, colon);
+            GameObject button = EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == child && Under(o.transform, panel.transform))
+                ?? panel.transform.Find(child).gameObject;
+            var m = panel.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Type p = m != null && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
+            if (p != null && typeof(Component).IsAssignableFrom(p))
+            {
+                Component part = button.GetComponents<Component>().FirstOrDefault(p.IsInstanceOfType);
+                if (part == null && (part = button.GetComponent(p)) is Behaviour)
+                {
+                    ((Behaviour)part).enabled = false; // made only to carry this click: it does not run by itself
+                }
+                sender = part;
+            }
+            else
+            {
+                sender = button;
+            }
+        }
+        panel.SendMessage(method, sender, SendMessageOptions.DontRequireReceiver);
         return true;
+    }
+
+    static bool Under(Transform t, Transform root)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (t == root)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public bool Type(string name, string text)
@@ -147,7 +189,14 @@ public class GameHost
         UIInput input = go != null ? go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() : null;
         if (input == null)
         {
-            return false;
+            // An input's own label (the screens name it) shows the typed text, as NGUI's UIInput does.
+            UILabel label = go != null ? go.GetComponents<Component>().OfType<UILabel>().FirstOrDefault() : null;
+            if (label == null)
+            {
+                return false;
+            }
+            label.text = text;
+            return true;
         }
         input.text = text;
         return true;
@@ -191,12 +240,23 @@ public class GameHost
             case "wait":
                 Frames(parts.Length > 1 ? int.Parse(parts[1]) : 30);
                 break;
+            case "open":
+                // The town's menu buttons (missing art) open a function: GameUIManager.Show(EmMainUIBtnFuncType).
+                EmMainUIBtnFuncType func = EmMainUIBtnFuncType.None;
+                bool known = parts.Length > 1 && Enum.TryParse(parts[1], out func) && Enum.IsDefined(typeof(EmMainUIBtnFuncType), func);
+                if (known)
+                {
+                    GameUIManager.Show(func);
+                }
+                Say(known ? "opened " + parts[1] : "no function " + (parts.Length > 1 ? parts[1] : string.Empty));
+                Frames(30);
+                break;
             case "quit":
                 return false;
             case "":
                 break;
             default:
-                Say("commands: click NAME | type NAME TEXT | show | wait FRAMES | quit");
+                Say("commands: click NAME | type NAME TEXT | open FUNCTION | show | wait FRAMES | quit");
                 break;
         }
         return !Application.QuitRequested;

@@ -83,11 +83,11 @@ public class CacheData : MonoBehaviour
 
     #region friends, maps, misc
 
-    public FriendRes FriendUidDatas;
+    public FriendRes FriendUidDatas = new FriendRes();
     public FriendRes FriendSendEngrys;
-    public RandFriendRes RandFriendDatas;
+    public RandFriendRes RandFriendDatas = new RandFriendRes();
     public Dictionary<string, FriendBaseData> FriendDatas = new Dictionary<string, FriendBaseData>();
-    public EmployRes EmployDatas;
+    public EmployRes EmployDatas = new EmployRes();
     public int SendFoodTime;
     public Dictionary<string, MapClientData> MapData = new Dictionary<string, MapClientData>();
     public Dictionary<int, MapStarInfoRes> MapStarData = new Dictionary<int, MapStarInfoRes>();
@@ -599,8 +599,10 @@ public class CacheData : MonoBehaviour
         if (GemUIItemDatasEqp == null) InitGemsEqp();
         var pos = (GemConfigItem.GemPosType)(index + 1);
         var old = GemUIItemDatasEqp[index];
-        var slot = new GemUIItemData(gem) { mGemPosType = pos, GemNum = 1, mIsNew = gem.mIsNew };
-        GemUIItemDatasEqp[index] = slot;
+        // The slot holds the shown gem itself: unloading it (GemBookEqpList.ReflushData) empties the slot.
+        gem.mGemPosType = pos;
+        gem.GemNum = 1;
+        GemUIItemDatasEqp[index] = gem;
         if (ReferenceEquals(old, gem))
         {
             return new GemUIItemData(pos);

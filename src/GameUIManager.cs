@@ -494,9 +494,8 @@ public class GameUIManager : SUIManager
                 ui.ShowWorldBoss();
                 break;
 
-            // Reuses the BuyEngryUI panel type with a different prefab.
             case EmMainUIBtnFuncType.BuywineUI://购买酒（万能药）
-                ui.ShowInsUI<BuyEngryUI>("BuywineUI", 100);
+                ui.ShowInsUI<BuywineUI>("BuywineUI", 100);
                 break;
 
             case EmMainUIBtnFuncType.Gem://宝石
@@ -2587,6 +2586,7 @@ public class GameUIManager : SUIManager
     public IEnumerator WaitWingMain( RedHeroData Data, bool ischangehero=false)
     {
     	var uic = new SUIContainer<WingPanel>("wingui", layer: 100);
+      	yield return StartCoroutine(PlayerData.WaitGetBagProps()); // the wing screen lists the bag's wings and materials
       	yield return StartCoroutine(ShowInsTipDialog(uic));
       	var ui = uic.GetPanel ();
 		ui.ShowInfo (Data, ischangehero);

@@ -100,7 +100,9 @@ public class HeroListPanel2 : HeroListPanel
         foreach (var hero in SortedHeros())
         {
             var go = AddRow(ExpPrefab, hero.BattleData.GeneralID.ToString(), null);
-            var rows = go.GetComponents<HeroExpControl>();
+            // The exp row prefab holds its HeroExpControl (a placeholder for missing art gets it wired).
+            var row = ExpPrefab != null ? go.GetComponent<HeroExpControl>() : null;
+            var rows = row != null ? new[] { row } : new HeroExpControl[0];
             if (rows.Length > 0)
             {
                 rows[0].HaePanel = this;

@@ -67,16 +67,12 @@ public class OneClickUse : MonoBehaviour
 
     private GameObject FindOwner()
     {
-        var t = transform;
-        while (t != null)
+        Component owner = GetComponentInParent<PropViewPanel>();
+        if (owner == null)
         {
-            if (t.GetComponent<PropViewPanel>() != null || t.GetComponent<EquipViewPanel>() != null)
-            {
-                return t.gameObject;
-            }
-            t = t.parent;
+            owner = GetComponentInParent<EquipViewPanel>();
         }
-        return null;
+        return owner != null ? owner.gameObject : null;
     }
 
     private void Refresh()

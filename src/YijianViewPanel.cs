@@ -96,22 +96,15 @@ public class YijianViewPanel : MonoBehaviour
             { "tag_id", m_shop.m_tag_id },
             { "count", m_count.ToString() },
         };
-        var t = transform;
-        while (t != null)
+        var shop = GetComponentInParent<ShopPanel>();
+        var events = GetComponentInParent<EventsOperators>();
+        if (shop != null)
         {
-            var shop = t.GetComponent<ShopPanel>();
-            if (shop != null)
-            {
-                shop.YjTure(dic, m_count);
-                break;
-            }
-            var events = t.GetComponent<EventsOperators>();
-            if (events != null)
-            {
-                events.YjTure(dic, m_count);
-                break;
-            }
-            t = t.parent;
+            shop.YjTure(dic, m_count);
+        }
+        else if (events != null)
+        {
+            events.YjTure(dic, m_count);
         }
         gameObject.SetActive(false);
     }

@@ -86,7 +86,8 @@ namespace GameData
         public static int SweepCount { get; set; }
         public static int? PVPCount { get; set; }
         public static bool shoptag8red { get; set; }
-        public static bool PopCompleted { get; set; }
+        /// <summary>The town's entry pop-ups are done (the guide waits for them); none is started here, SignForAWeek's close sets it again.</summary>
+        public static bool PopCompleted { get; set; } = true;
         public static bool IsActiveBigSkillCam { get; set; }
 
         /// <summary>shop type -> month card end time.</summary>
@@ -216,7 +217,8 @@ namespace GameData
 
         public static RedHeroData[] RedHeros
         {
-            get { return s_redHeros.ToArray(); }
+            // null until the hero list is fetched (TownMainUIPanel2 and others test it).
+            get { return s_heroLoaded ? s_redHeros.ToArray() : null; }
         }
 
         public static List<BlackHeroData> BlackHeros

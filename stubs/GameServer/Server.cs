@@ -263,6 +263,8 @@ namespace GameServer
                     byte[] frame = Frame(Reply(name, msg).ToJsonString(Json));
                     // Chat lines go to everyone connected; other answers to the sender only.
                     var targets = cmd == 5 && (code == "1" || code == "2" || code == "3") ? Clients() : new List<TcpClient> { client };
+                    // A private line goes to the others (its target), not back to its sender.
+                    if (cmd == 5 && code == "2") targets.Remove(client);
                     foreach (var t in targets)
                     {
                         try { lock (t) t.GetStream().Write(frame, 0, frame.Length); } catch (Exception) { }

@@ -106,7 +106,13 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int index) { return m_children[index]; }
+        public Transform GetChild(int index)
+        {
+            // A placeholder (missing prefab) answers like Find: the prefab's child at that place, blank.
+            while (index >= m_children.Count && gameObject.IsPlaceholder)
+                Placeholders.Child(gameObject, "Child" + m_children.Count);
+            return m_children[index];
+        }
         public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
 
         /// <summary>Finds a child by name, or a descendant by a path such as "a/b/c" (inactive ones too).</summary>
@@ -119,7 +125,7 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform next = null;
                 foreach (Transform c in cur.m_children) if (c.name == part) { next = c; break; }
-                if (next == null && cur.gameObject.IsPlaceholder && cur.gameObject.m_placeholderDepth < Placeholders.MaxDepth)
+                if (next == null && cur.gameObject.IsPlaceholder)
                     next = Placeholders.Child(cur.gameObject, part).transform;
                 if (next == null) return null;
                 cur = next;

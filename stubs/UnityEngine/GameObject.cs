@@ -85,7 +85,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
-            if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && (type = Placeholders.Concrete(type)) != null)
                 c = Placeholders.AddWired(this, type);
             return c;
         }

@@ -13,12 +13,13 @@ public sealed class Play : IDisposable
     public readonly GameHost Host = new GameHost();
     private readonly GameServer.Server m_server;
 
-    public Play()
+    /// <param name="repliesDir">the server stand-in's reply files (default: stubs/GameServer/replies)</param>
+    public Play(string repliesDir = null)
     {
         EngineHost.Reset();
         Platform.PlatformSdk.Reset();
         int port = Program.FreePort();
-        m_server = GameServer.Server.Start(port);
+        m_server = GameServer.Server.Start(port, repliesDir);
         NetworkManager.ServerUrl = "http://127.0.0.1:" + port + "/";
         Host.Boot();
         Assert.True(Host.WaitUntil(() => Label("LabelServer") == "Local"), "the login screen shows no server");

@@ -1,0 +1,214 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GameData;
+using Xunit;
+
+public class AccountTests
+{
+    static string Word(string key)
+    {
+        return LocalizationManager.GetShowWord(key);
+    }
+
+    static bool Shows(Play play, string text)
+    {
+        return play.Host.Show().Contains(text);
+    }
+
+    /// <summary>A copy of the stand-in's replies where the sign-in answers an account without a role.</summary>
+    static string NewAccountReplies()
+    {
+        string src = RepliesDir();
+        string dir = Path.Combine(Path.GetTempPath(), "replies-newaccount-" + Environment.ProcessId);
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(src))
+        {
+            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
+        }
+        var login = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "Login.json"))).AsObject();
+        login.Remove("role");
+        File.WriteAllText(Path.Combine(dir, "Login.json"), login.ToJsonString());
+        return dir;
+    }
+
+    static string RepliesDir()
+    {
+        var up = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            up = up.Parent;
+        }
+        return Path.Combine(up.FullName, "stubs", "GameServer", "replies");
+    }
+
+    /// <summary>Runs the play with the server stand-in's log of the requests it answered.</summary>
+    static void WithRequests(Action<Play, Func<string>> run)
+    {
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(log));
+        try
+        {
+            using (var play = new Play())
+            {
+                run(play, () => string.Join("\n", log.ToString().Split('\n').Where(l => l.StartsWith("GameServer: "))));
+            }
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    [Fact]
+    public void AccountAndPasswordSignInThroughTheSignInServerEntersTheGame()
+    {
+        using (var play = new Play())
+        {
+            Assert.True(play.Host.Type("LabelName", "alice"));
+            Assert.True(play.Host.Type("LabelPsw", "secret"));
+            play.Click("LoginPanel.OnLoginClick");
+            // The click waits for the sign-in answer (signin.json: the sid of the typed account name).
+            Assert.Equal("sid_alice", CacheData.M_GatLoginInfo.sid);
+            Assert.True(play.Host.WaitUntil(() => play.Label("LabelID") == "Server 1"));
+
+            // Server choice: the list shows the reply's servers; picking one shows it as chosen.
+            var server = JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "serverlist.json")))["server_list"][0];
+            var login = play.Shown<LoginPanel>();
+            play.Click("LoginPanel.OnServerClick");
+            Assert.True(login.ServerListGo.activeSelf);
+            var entry = login.Grid.GetComponentsInChildren<ServerControl>().Single();
+            Assert.Equal((string)server["name"], entry.LbName.text);
+            play.Click("LoginPanel.OnServerControlSelect:" + entry.name);
+            Assert.False(login.ServerListGo.activeSelf);
+            Assert.Equal((string)server["name"], play.Label("LabelServer"));
+            Assert.Equal(string.Format(login.Config.Get("login_id"), (string)server["id"]), play.Label("LabelID"));
+
+            play.Click("LoginPanel.OnEnterGameBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Player"));
+            Assert.Equal("alice", LocalStoreData.SGame.Account);
+            Assert.Contains("1", LocalStoreData.SGame.GetRecentServers());
+        }
+    }
+
+    [Fact]
+    public void ANewAccountCreatesItsRoleAndTheTownShowsTheChosenName()
+    {
+        using (var play = new Play(NewAccountReplies()))
+        {
+            play.Click("LoginPanel.OnGuestLogin");
+            play.Click("LoginPanel.OnEnterGameBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RoleCreatePanel>() != null), "no role creation");
+
+            // An empty name is refused by the screen's own check.
+            play.Click("RoleCreatePanel.OnCreateBtnClick");
+            Assert.True(Shows(play, Word("UserNameNull")));
+            Assert.NotNull(play.Shown<RoleCreatePanel>());
+
+            play.Click("RoleCreatePanel.OnSexBtnClick:FSex");
+            Assert.Equal("create_03", play.Shown<RoleCreatePanel>().SpIcon.spriteName);
+            Assert.True(play.Host.Type("LbName", " Liu Bei "));
+            play.Click("RoleCreatePanel.OnCreateBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Liu Bei" && play.Shown<TownMainUIPanel2>() != null), "the town does not show the name");
+            Assert.Equal("Liu Bei", PlayerData.RoleData.r_name);
+            // The female look goes to the server as 0.
+            Assert.Equal(0, PlayerData.RoleData.sex);
+        }
+    }
+
+    [Fact]
+    public void TheNoticeScreenShowsTheServersNotices()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            var notices = JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "GetNotice.json")))["notices"].AsArray();
+            GameUIManager.Show(EmMainUIBtnFuncType.Notice);
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_title") == (string)notices[0]["title"]), "no notice shows");
+            Assert.Equal(((string)notices[0]["content"]).Replace("\\n", "\n"), play.Label("Lab_content"));
+            // A notice whose content is a notice record shows that record's title and text.
+            var panel = play.Shown<NoticePanel>();
+            UICamera.Notify(panel.TitleGrid.transform.GetChild(1).gameObject, "OnClick", null);
+            var record = JsonNode.Parse((string)notices[1]["content"]);
+            Assert.Equal((string)record["Title"], play.Label("Lab_title"));
+            Assert.Equal((string)record["Content"], play.Label("Lab_content"));
+        }
+    }
+
+    [Fact]
+    public void TheSettingsScreenShowsTheRoleAndLoggingOutReturnsToTheLogin()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.SettingUI);
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbPlayerName") == PlayerData.RoleData.r_name), "no settings");
+            play.Click("SettingPanle.OnLogoutBtnClick");
+            Assert.True(play.Host.WaitUntil(() => UnityEngine.Application.loadedLevelName == GameManager.LoginLevel && play.Label("LabelServer") == "Local"), "not back at the login");
+            Assert.Null(play.Shown<TownMainUIPanel2>());
+        }
+    }
+
+    [Fact]
+    public void ARenameCardChangesTheNameToTheTypedOne()
+    {
+        WithRequests((play, requests) =>
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID(5500101) > 0), "no rename card");
+            int cards = PlayerData.GetCountByCfgID(5500101);
+            string old = PlayerData.Name;
+            AppRoot.GetInstance<GameUIManager>().ShowChangeName();
+            Assert.True(play.Host.WaitUntil(() => play.Shown<ChangeNamePanel>() != null));
+
+            // The same name and an empty one are refused before anything is sent.
+            play.Host.Type("NewName", old);
+            play.Click("ChangeNamePanel.BrtClickConfirm");
+            Assert.True(Shows(play, LocalizationManager.Instance.GATData.Get("ChangeNamePanel.cs_0")));
+            play.Host.Type("NewName", "");
+            play.Click("ChangeNamePanel.BrtClickConfirm");
+            Assert.True(Shows(play, LocalizationManager.Instance.GATData.Get("ChangeNamePanel.cs_1")));
+            Assert.DoesNotContain("CardChangeName", requests());
+
+            play.Host.Type("NewName", "Cao Cao");
+            play.Click("ChangeNamePanel.BrtClickConfirm");
+            Assert.Equal("Cao Cao", play.Label("ShowNewName"));
+            Assert.Equal(old, play.Label("ShowOldName"));
+            play.Click("ChangeNamePanel.BrtClickChangeName");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Name == "Cao Cao"), "the name did not change");
+            // With more than one card one is used, else the last; the bag is then shown again.
+            Assert.True(Shows(play, LocalizationManager.Instance.GATData.Get(cards > 1 ? "ChangeNamePanel.cs_2" : "ChangeNamePanel.cs_3")));
+            Assert.Null(play.Shown<ChangeNamePanel>());
+            Assert.NotNull(play.Shown<TownBagPanel>());
+            Assert.Contains("GameServer: CardChangeName", requests());
+        });
+    }
+
+    [Fact]
+    public void ACdkCodeIsSentOnlyWhenItHasSixCharacters()
+    {
+        WithRequests((play, requests) =>
+        {
+            play.EnterTown();
+            // The exchange page of the settings screen's art, shown as GameUIManager shows screens.
+            AppRoot.GetInstance<GameUIManager>().ShowInsUI<CdkExchangePanel>("cdkexchangeui", 300);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<CdkExchangePanel>() != null));
+            var panel = play.Shown<CdkExchangePanel>();
+
+            play.Click("CdkExchangePanel.OnClick29");
+            Assert.True(Shows(play, Word("CdkFail")));
+            Assert.DoesNotContain("GetCdkey", requests());
+
+            play.Host.Frames(90);
+            play.Host.Type("Cdklb", "AB12CD");
+            play.Click("CdkExchangePanel.OnClick29");
+            Assert.True(play.Host.WaitUntil(() => Shows(play, Word("CdkSuccess"))), "no success word");
+            Assert.Contains("GameServer: GetCdkey", requests());
+            Assert.True(panel.taskCompleteEff.activeSelf);
+            Assert.Equal("", play.Label("Cdklb"));
+        });
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GameData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Shop, exchange shop, lottery, VIP and recharge, played from the town.</summary>
+public class ShopTests
+{
+    static readonly string Replies = FindReplies();
+
+    static string FindReplies()
+    {
+        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+        {
+            string p = Path.Combine(d.FullName, "stubs", "GameServer", "replies");
+            if (Directory.Exists(p)) return p;
+        }
+        return Path.GetFullPath(Path.Combine("stubs", "GameServer", "replies"));
+    }
+
+    static JsonNode Reply(string api) { return JsonNode.Parse(File.ReadAllText(Path.Combine(Replies, api + ".json"))); }
+
+    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
+
+    static bool Says(Play play, string text)
+    {
+        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
+    }
+
+    /// <summary>The server's replies with the account at that VIP level.</summary>
+    static string RepliesWithVip(int vip)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "shop-replies-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(Replies)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        JsonNode login = Reply("Login");
+        login["vip_level"] = vip;
+        File.WriteAllText(Path.Combine(dir, "Login.json"), login.ToJsonString());
+        return dir;
+    }
+
+    [Fact]
+    public void ATabListsItsGoodsBuyingPaysThePriceAndLackingIngotsOffersRecharge()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
+            play.Host.Frames(10);
+            play.Click("ShopPanel.OnOperationSelect:btn_1");
+            ShopControl row = play.Shown<ShopControl>();
+            Assert.Equal("2", row.m_tag_id); // the props tab asks for shop tag 2
+            Assert.Equal(row.m_name, play.Label("Lab_name"));
+            int price = int.Parse(row.m_gold_bond), gold = PlayerData.Gold, ingot = PlayerData.Ingot;
+
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            Assert.Equal(row.m_gold_bond, play.Label("Lab_price"));
+            play.Click("YijianViewPanel.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot != ingot), "the purchase was not paid");
+            Assert.Equal(ingot - price, PlayerData.Ingot);
+            Assert.Equal(gold - int.Parse(row.m_gold), PlayerData.Gold);
+            Assert.Equal(PlayerData.Ingot.ToString(), play.Label("Lab_gold"));
+            Assert.True(Says(play, Word("ShopPanel.cs_1")));
+
+            Assert.True(PlayerData.Ingot < price);
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            Assert.Equal(Word("BuyFoodPanel.cs_2") + "\n" + Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
+            Assert.Equal(ingot - price, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrices()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ExchangeShop);
+            play.Host.Frames(10);
+            JsonNode item = Reply("GetShopEquipList")["shopItems"].AsObject().First().Value;
+            string id = (string)item["shop_id"];
+            Assert.Equal(item["name"] + " " + item["price"], play.Label(id));
+            int ingot = PlayerData.Ingot, gold = PlayerData.Gold, honor = PlayerData.Honor;
+
+            play.Click(id);
+            Assert.True(play.Host.WaitUntil(() => Says(play, Word("ExchangeShopPanel.cs_0"))), "no purchase word");
+            Assert.Equal(ingot - int.Parse((string)item["gold_bond"]), PlayerData.Ingot);
+            Assert.Equal(gold - int.Parse((string)item["gold"]), PlayerData.Gold);
+            Assert.Equal(honor - int.Parse((string)item["tokens"]), PlayerData.Honor);
+        }
+    }
+
+    [Fact]
+    public void ASingleDrawShowsTheDrawnItemAndATenDrawWithoutIngotsIsRefused()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
+            play.Host.Frames(10);
+            int gold = PlayerData.RoleData.gold, ingot = PlayerData.Ingot;
+
+            play.Click("LotteryPanel.OnClickBf:btn_bf1");
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_Des"))), "no draw shows");
+            JsonNode reply = Reply("Lottery");
+            JsonNode drawn = reply["items"][0];
+            string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
+            Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
+            Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
+            Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
+            Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
+
+            Assert.True(ingot < 2500);
+            play.Click("LotteryPanel.OnClickBf:btn_bf3");
+            Assert.True(Says(play, "2500"));
+            Assert.Equal(ingot, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void VipRewardsNeedTheLevelBelowClaimedFirst()
+    {
+        using (var play = new Play(RepliesWithVip(2)))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.VipUi);
+            play.Host.Frames(20);
+            play.Click("VipPanel2.ChangeTypeShow:Btn_chongzhi_tq");
+            var level2 = ConfigManager.GetConfig<VipDataConfigItem>(2);
+            Assert.Equal(level2.VipDes, play.Label("Lab_des"));
+            play.Click("VipPanel2.OnClickLingqu:Btn_lq");
+            Assert.True(Says(play, Word("VipPanel2.cs_8")));
+
+            play.Click("VipPanel2.OnClickBtnLeft:Btn_left");
+            Assert.Equal(ConfigManager.GetConfig<VipDataConfigItem>(1).VipDes, play.Label("Lab_des"));
+            int ingot = PlayerData.Ingot;
+            play.Click("VipPanel2.OnClickLingqu:Btn_lq");
+            Assert.True(play.Host.WaitUntil(() => Says(play, Word("VipPanel2.cs_9"))), "the reward was not fetched");
+            JsonNode reply = Reply("FetchVipLevelReward");
+            Assert.Equal(ingot + (int)reply["goldb2"], PlayerData.Ingot);
+            Assert.Equal((int)reply["items"][0]["item_count"], PlayerData.GetCountByBindex((int)reply["items"][0]["b_index"]));
+            Assert.Equal("Vip2_35", GameHost.FindShown("Btn_lq").GetComponents<Component>().OfType<UISprite>().First().spriteName);
+
+            play.Click("VipPanel2.OnClickBtnRight:Btn_right");
+            play.Click("VipPanel2.OnClickLingqu:Btn_lq");
+            Assert.True(play.Host.WaitUntil(() => CacheData.Fetched_Info.fetched.Contains(2)), "level 2 was refused after level 1");
+        }
+    }
+
+    [Fact]
+    public void RechargeListsTheStoreItemsAndAnUnpaidPurchaseLeavesTheIngots()
+    {
+        using (var play = new Play())
+        {
+            JsonNode offer = Reply("GetChargeInfo")["info"][0];
+            Platform.PlatformSdk.ShopPrices[(string)offer["shop_id"]] = "120.00";
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.VipUi);
+            Func<VipControll> offered = () => EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<VipControll>())
+                .FirstOrDefault(v => v.M_shopinfo != null && v.M_shopinfo.shop_id == (string)offer["shop_id"]);
+            Assert.True(play.Host.WaitUntil(() => offered() != null), "the store list does not show");
+            VipControll row = offered();
+            Assert.Equal((string)offer["name"], row.lab_name.text);
+            Assert.Equal("120", row.Lab_cost.text);
+            Assert.Equal((string)offer["des_first"], row.Lab_des.text);
+            int ingot = PlayerData.Ingot;
+
+            play.Click("VipPanel2.OnClickProp:" + row.name);
+            Assert.True(play.Host.WaitUntil(() => Platform.PlatformSdk.Purchases.Count == 1), "no purchase reached the platform");
+            Assert.Equal((string)offer["shop_id"], Platform.PlatformSdk.Purchases[0][0]);
+            play.Host.Frames(20);
+            Assert.Equal(ingot, PlayerData.Ingot);
+            Assert.False(Says(play, LocalizationManager.GetShowWord("BugGold2Success")));
+
+            Platform.PlatformSdk.PurchasesArePaid = true;
+            play.Click("VipPanel2.OnClickProp:" + row.name);
+            Assert.True(play.Host.WaitUntil(() => Says(play, LocalizationManager.GetShowWord("BugGold2Success"))), "a paid purchase shows no word");
+        }
+    }
+}

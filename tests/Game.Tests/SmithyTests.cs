@@ -1,0 +1,219 @@
+using System.Linq;
+using GameData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 15: smithy, equipment compound, bag, equipment values.</summary>
+public class SmithyTests
+{
+    static string Gat(string key)
+    {
+        return LocalizationManager.Instance.GATData.Get(key);
+    }
+
+    static bool WordShown(Play play, string word)
+    {
+        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
+    }
+
+    static int Count(string id)
+    {
+        return PlayerData.GetCountByCfgID(id);
+    }
+
+    /// <summary>The exp an item gives the weapon, from its config level (SmeltPanel2.OnClickAdd).</summary>
+    static int SmeltExp(string id)
+    {
+        int t = 1 + ConfigManager.GetConfig<PropConfigItem>(id).Level / 10;
+        return t * t + 5 * t + 5;
+    }
+
+    static SmeltPanel2 OpenSmithy(Play play)
+    {
+        play.EnterTown();
+        GameUIManager.Show(EmMainUIBtnFuncType.StrenthUI);
+        Assert.True(play.Host.WaitUntil(() => play.Shown<SmeltPanel2>() != null && play.Shown<SmeltPanel2>().M_smeltItems[0].M_count2 > 0), play.Host.Show() + EngineHost.LastException);
+        return play.Shown<SmeltPanel2>();
+    }
+
+    [Fact]
+    public void SmeltingAnItemPreviewsItsExpSendsItAndTakesItFromTheBag()
+    {
+        using (var play = new Play())
+        {
+            SmeltPanel2 panel = OpenSmithy(play);
+            Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(4999000).HeName, play.Label("Lab_wuqiName"));
+            SmeltItem slot = panel.M_smeltItems[0];
+            string id = slot.Id;
+            int owned = Count(id);
+            Assert.Equal(owned.ToString(), slot.Lab_num.text);
+
+            play.Click(slot.name);
+            Assert.Equal(SmeltExp(id).ToString(), play.Label("Lab_exp1"));
+            Assert.Equal("1/" + owned, slot.Lab_num.text);
+
+            play.Click("SmeltPanel2.OnClickSmelt");
+            Assert.True(play.Host.WaitUntil(() => Count(id) == owned - 1), "the smelted item stays in the bag");
+            Assert.True(WordShown(play, Gat("SmeltPanel2.cs_1")));
+            // The reply's weapon exp replaces the preview.
+            Assert.Equal(PlayerData.GetRedHero(4999000).BattleData.WeaponExp.ToString(), play.Label("Lab_exp1"));
+        }
+    }
+
+    [Fact]
+    public void SmeltingRefusesAnEmptyChoiceAndMoreThanOwned()
+    {
+        using (var play = new Play())
+        {
+            SmeltPanel2 panel = OpenSmithy(play);
+            var before = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
+            play.Click("SmeltPanel2.OnClickSmelt");
+            Assert.True(WordShown(play, Gat("SmeltPanel2.cs_0")));
+
+            SmeltItem slot = panel.M_smeltItems.First(s => s.M_count2 > 0 && s.M_count2 * SmeltExp(s.Id) < 96);
+            for (int i = 0; i <= slot.M_count2; i++)
+            {
+                play.Click(slot.name);
+            }
+            Assert.Equal(slot.M_count2 + "/" + slot.M_count2, slot.Lab_num.text);
+            Assert.Equal((slot.M_count2 * SmeltExp(slot.Id)).ToString(), play.Label("Lab_exp1"));
+            Assert.Equal(before, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
+        }
+    }
+
+    [Fact]
+    public void HeroScreenOpensTheForgeOnThatHeroAndRefusesAWeaponResetBelowLevelTen()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
+            play.Host.Frames(20);
+            play.Click("4200001");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<HeroPanel>() != null));
+            Assert.True(PlayerData.GetRedHero(4200001).BattleData.WeaponLevel < 10);
+            play.Click("HeroPanel.OnInitWeaponBtnClick");
+            Assert.True(WordShown(play, LocalizationManager.GetShowWord("InitWeaponLimitLv")));
+
+            play.Click("HeroPanel.OnSmeltBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_wuqiName") == ConfigManager.GetConfig<ModelConfigItem>(4200001).HeName));
+        }
+    }
+
+    [Fact]
+    public void RefineCostIsGoldByLevelOrAFlatIngotPriceAndBothCopiesAgree()
+    {
+        foreach (int level in new[] { 1, 4, 10 })
+        {
+            foreach (bool advance in new[] { false, true })
+            {
+                PlayerCost cost = Const.GetRefineCost(level, advance);
+                PlayerCost copy = CostGenHelp.GetRefineCost(level, advance);
+                Assert.Equal(advance ? 0 : level * 1000, (int)cost.Gold);
+                Assert.Equal(advance ? 1000 : 0, (int)cost.Ingot);
+                Assert.Equal((int)cost.Gold, (int)copy.Gold);
+                Assert.Equal((int)cost.Ingot, (int)copy.Ingot);
+            }
+        }
+    }
+
+    [Fact]
+    public void CompoundShowsTheConfiguredMaterialsAndSendsNothingWhenOneIsShort()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100001");
+            var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(equip.CompoundId);
+            BagPropData stones = PlayerData.GetOnePropByCfgID(recipe.Equip2);
+            if (stones != null && stones.Count >= recipe.Equip2_count)
+            {
+                PlayerData.DelProp(stones, stones.Count - recipe.Equip2_count + 1);
+            }
+            int gold = PlayerData.RoleData.gold;
+            // HeroPanel opens this tip (state 15) for an equipment slot the hero lacks.
+            AppRoot.GetInstance<GameUIManager>().ShowEquipTip(new EquipmentData(equip), new ViewBtn { BtnName = "ok" }, null, 15, 1);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("BAtrValue0"))));
+            // Equipment values (EquipmentValueHelp) on the left.
+            Assert.Equal(LocalizationManager.Instance.AtrData.Get(EmAttribute.AtrAtk.ToString()), play.Label("BAtrDes0"));
+            Assert.Equal(((int)equip.AtkMaxAdd).ToString(), play.Label("BAtrValue0"));
+
+            play.Click("EquipViewPanel.OnBtn1Click");
+            var compound = play.Shown<EquipViewPanel>().Right;
+            Assert.Equal(0, EngineHost.ExceptionCount);
+            Assert.Equal(recipe.UseGold.ToString(), compound.Hc_gold.text);
+            string[] owned = { Count(recipe.Equip1.ToString()).ToString(), Count(recipe.Equip2.ToString()).ToString() };
+            string[] need = { recipe.Equip1_count.ToString(), recipe.Equip2_count.ToString() };
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(owned[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num1").text);
+                Assert.Equal(need[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num2").text);
+            }
+            Assert.False(compound.Hc_childLab[2].gameObject.activeSelf);
+            Assert.Equal(Color.red, (Color)ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[1], "lab_num1").color);
+
+            var bag = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
+            play.Click("PropChildCompound.OnClickBtnHc");
+            Assert.True(WordShown(play, Gat("PropChildCompound.cs_1")));
+            play.Host.Frames(60);
+            Assert.Equal(gold, PlayerData.RoleData.gold);
+            Assert.Equal(bag, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
+        }
+    }
+
+    static PropViewPanel OpenBagTip(Play play, TownBagPanel bag, string id)
+    {
+        GameObject slot = bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null && p.Prop.RealID == id).gameObject;
+        // The slot's button message (missing art) calls OnPropMouseDown with the slot.
+        bag.SendMessage("OnPropMouseDown", slot);
+        Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == ConfigManager.GetConfig<PropConfigItem>(id).Name));
+        return play.Shown<PropViewPanel>();
+    }
+
+    [Fact]
+    public void BagListsThePropsSellsOneAndUsesTheRestWithTheReplies()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null && play.Label("PageLabel") != null));
+            var bag = play.Shown<TownBagPanel>();
+            var shown = bag.GetComponentsInChildren<PropUIData>().Where(p => p.Prop != null).Select(p => p.Prop.RealID).OrderBy(x => x);
+            Assert.Equal(PlayerData.GetBagProps().Select(p => p.RealID).OrderBy(x => x), shown);
+
+            const string ticket = "5600099";
+            int owned = Count(ticket), gold = PlayerData.RoleData.gold, energy = PlayerData.RoleData.energy;
+            Assert.True(owned > 1);
+            OpenBagTip(play, bag, ticket);
+            Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(ticket).SellGold.ToString(), play.Label("GoldValue"));
+            play.Click("PropViewPanel.OnBtn2Click");
+            Assert.Equal(Gat("PropViewPanel.cs_7"), play.Label("Lab_title"));
+            Assert.Equal(owned.ToString(), play.Label("Lab_max"));
+            play.Click("OneClickUse.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => Count(ticket) == owned - 1), "the sold ticket stays");
+            Assert.Equal(gold + Reply("SellProp", "gold"), PlayerData.RoleData.gold);
+
+            OpenBagTip(play, bag, ticket);
+            play.Click("PropViewPanel.OnBtn1Click");
+            play.Click("OneClickUse.OnMaxClick");
+            Assert.Equal((owned - 1).ToString(), play.Label("Lab_count"));
+            play.Click("OneClickUse.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => Count(ticket) == 0), "the used tickets stay");
+            Assert.Equal(energy + Reply("UseConsume", "valueItem", "eft_value") * (owned - 1), PlayerData.RoleData.energy);
+            Assert.DoesNotContain(bag.GetComponentsInChildren<PropUIData>(), p => p.Prop != null && p.Prop.RealID == ticket);
+        }
+    }
+
+    /// <summary>A value of the server stand-in's reply file of that api.</summary>
+    static int Reply(string api, string field, string sub = null)
+    {
+        var dir = new System.IO.DirectoryInfo(System.IO.Directory.GetCurrentDirectory());
+        while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "stubs/GameServer/replies")))
+        {
+            dir = dir.Parent;
+        }
+        var json = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "stubs/GameServer/replies", api + ".json")));
+        return sub == null ? (int)json[field] : (int)json[field][sub];
+    }
+}

@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GameData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The town: building info and upgrade, the barracks, the bar, buying energy and wine.</summary>
+public class TownTests
+{
+    /// <summary>A copy of the reply files with one file's JSON edited.</summary>
+    static string Replies(string file, Action<JsonObject> edit)
+    {
+        var up = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            up = up.Parent;
+        }
+        string dir = Path.Combine(Path.GetTempPath(), "replies-town-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        }
+        var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
+        edit(json);
+        File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
+        return dir;
+    }
+
+    /// <summary>The game started afresh: building levels are kept in a static cache of the process (SBuildingData).</summary>
+    static Play Start(string replies = null)
+    {
+        var cache = (System.Collections.IDictionary)typeof(SBuildingData)
+            .GetField("s_buildings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        cache.Clear();
+        return new Play(replies);
+    }
+
+    static BuildingConfigItem Building(EmBuildType type, int level)
+    {
+        return ConfigManager.GetConfig<BuildingConfigItem>((int)type + "_" + level);
+    }
+
+    static bool WordShown(Play play, string word)
+    {
+        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
+    }
+
+    static void Open(Play play, EmMainUIBtnFuncType func)
+    {
+        GameUIManager.Show(func);
+        play.Host.Frames(20);
+    }
+
+    [Fact]
+    public void EachBuildingShowsTheConfigRowOfItsLevel()
+    {
+        using (var play = Start(Replies("Login.json", j => j["vip_level"] = 3)))
+        {
+            Assert.Equal("3", play.EnterTown().VipLv.Text);
+            Open(play, EmMainUIBtnFuncType.BuildCastalInfoUI);
+            BuildingConfigItem castle = Building(EmBuildType.Castle, LocalStoreData.SBuilding.GetBuildingLevel("101001"));
+            Assert.Equal(castle.Hp.ToString(), play.Label("Lab_castle0"));
+            Assert.Equal("「" + castle.Des + "。」", play.Label("Lab_castle3"));
+            play.Click("BuildInfoPanel.OnBackClick");
+
+            Open(play, EmMainUIBtnFuncType.BuildGoldMakerInfoUI);
+            BuildingConfigItem gold = Building(EmBuildType.GoldMaker, LocalStoreData.SBuilding.GetBuildingLevel("105001"));
+            // The gold made an hour, and the VIP level's bonus on it.
+            int hourly = (int)(gold.GoldAdd * 3600);
+            Assert.Equal(hourly + "[FF0000](+" + (int)(hourly * ConfigManager.GetConfig<VipDataConfigItem>(3).Per_addGold / 100f) + ")[-]", play.Label("Lab_gold1"));
+            // (Lab_gold2 is also the name of the upgrade view's labels, so the info label is read from the panel.)
+            Assert.Equal(gold.GoldMax.ToString(), play.Shown<BuildInfoPanel>().Lab_gold[2].text);
+            play.Click("BuildInfoPanel.OnBackClick");
+
+            Open(play, EmMainUIBtnFuncType.BuildWallInfoUI);
+            BuildingConfigItem wall = Building(EmBuildType.Wall, LocalStoreData.SBuilding.GetBuildingLevel("107001"));
+            Assert.Equal(wall.DefNum.ToString(), play.Label("Lab_wall1"));
+            Assert.Equal(wall.AtkJiacheng + "%", play.Shown<BuildInfoPanel>().Lab_wall[2].text);
+        }
+    }
+
+    [Fact]
+    public void UpgradingTheCastleSendsItsTypeAndTakesTheLevelOfTheReply()
+    {
+        using (var play = Start(Replies("Login.json", j => j["role"]["level"] = 2)))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCastalLevelUpUI);
+            BuildingConfigItem cur = Building(EmBuildType.Castle, 1), next = Building(EmBuildType.Castle, 2);
+            Assert.Equal("+" + (next.Hp - cur.Hp), play.Label("Lab_castle24"));
+            Assert.Equal(cur.CostMoney.ToString(), play.Label("Lab_castle28"));
+            Assert.Equal(cur.CostFood.ToString(), play.Label("Lab_castle29"));
+
+            play.Click("BuildInfoPanel.OnUpgradBtnClick");
+            // The reply names the building of the request (build_type) at its new level.
+            Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("101001"));
+            Assert.Null(play.Shown<BuildInfoPanel>());
+            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_6") + "2"));
+        }
+    }
+
+    [Fact]
+    public void TheTownsUpgradeArrowsNeedTheLordLevelAndTheGold()
+    {
+        using (var play = Start(Replies("Login.json", j => j["role"]["level"] = 2)))
+        {
+            play.EnterTown();
+            var town = play.Shown<TownControl>();
+            // Arrows: 0 wall, 1 castle, 2 camp. At lord level 2 only the castle's next level is open.
+            Func<int, EmBuildType, bool> shown = (i, type) =>
+            {
+                BuildingConfigItem next = Building(type, LocalStoreData.SBuilding.GetBuildingLevel(((int)type).ToString()) + 1);
+                Assert.Equal(next != null && next.CanUpLv <= PlayerData.Lv && next.CostMoney <= PlayerData.Gold, town.Btn_buildUp[i].gameObject.activeSelf);
+                return town.Btn_buildUp[i].gameObject.activeSelf;
+            };
+            Assert.True(shown(1, EmBuildType.Castle));
+            Assert.False(shown(0, EmBuildType.Wall));
+            Assert.False(shown(2, EmBuildType.Camp));
+
+            // With less gold than the next level costs, the arrow is gone when the town shows again.
+            int spent = PlayerData.Gold - Building(EmBuildType.Castle, 2).CostMoney + 1;
+            PlayerData.Cost(new PlayerCost { Gold = spent });
+            Open(play, EmMainUIBtnFuncType.BuyEngryUI);
+            play.Click("BuyEngryUI.BrtClose");
+            Assert.False(shown(1, EmBuildType.Castle));
+            PlayerData.Cost(new PlayerCost { Gold = -spent });
+            Open(play, EmMainUIBtnFuncType.BuyEngryUI);
+            play.Click("BuyEngryUI.BrtClose");
+            Assert.True(shown(1, EmBuildType.Castle));
+
+            // The castle's arrow (button "3") upgrades it; its next level needs a higher lord level.
+            play.Click("TownControl.OnBuildingUpQuick:3");
+            Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("101001"));
+            Assert.False(shown(1, EmBuildType.Castle));
+            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_16") + "2"));
+        }
+    }
+
+    [Fact]
+    public void AnUpgradeAboveTheLordLevelOrTheLastLevelIsGreyed()
+    {
+        using (var play = Start(Replies("BuildUpgradeRequire.json", j => j["build"]["build_level"] = 5)))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCampLevelUpUI);
+            var panel = play.Shown<BuildInfoPanel>();
+            Assert.True(panel.Brt.Greyed);
+            Assert.False(panel.Brt.GetComponents<Component>().OfType<Collider>().Single().enabled);
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_14") + "[FF0000]" + Building(EmBuildType.Camp, 2).CanUpLv + "[-]"
+                + LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_15"), play.Label("Lab_camp23"));
+
+            // At the last level of the config there are no gains and no upgrade.
+            play.Click("BuildInfoPanel.OnUpgradBtnClick");
+            Open(play, EmMainUIBtnFuncType.BuildCampLevelUpUI);
+            panel = play.Shown<BuildInfoPanel>();
+            Assert.Null(Building(EmBuildType.Camp, 6));
+            Assert.Equal((20 + 2 * LocalStoreData.SBuilding.GetBuildingLevel("103001")).ToString(), play.Label("Lab_camp21"));
+            Assert.Equal("+0", play.Label("Lab_camp22"));
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_11"), play.Label("Lab_camp23"));
+            Assert.True(panel.Brt.Greyed);
+        }
+    }
+
+    [Fact]
+    public void TheBarracksRecruitsAndUpgradesASoldier()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCampUI);
+            BlackHeroData spearman = PlayerData.GetBlackHero(4100001);
+            int count = spearman.BattleData.Count, food = PlayerData.Food, gold = PlayerData.Gold;
+            int campLv = LocalStoreData.SBuilding.GetBuildingLevel("103001");
+            Assert.Equal(count * BuildCampPanel.shibing_renkou(4100001) + "/" + (20 + 2 * campLv), play.Label("lab_miaoshu"));
+            Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(4100001).Name, play.Label("LbType"));
+
+            int price = int.Parse(play.Label("LbRecruitGold"));
+            play.Click("BuildCampPanel.OnRecruitBtnClick");
+            Assert.Equal(count + 1, spearman.BattleData.Count);
+            Assert.Equal(food - price, PlayerData.Food);
+            Assert.True(play.Host.WaitUntil(() => play.Label("lab_miaoshu") == (count + 1) * BuildCampPanel.shibing_renkou(4100001) + "/" + (20 + 2 * campLv)));
+
+            int level = spearman.BattleData.Level;
+            Assert.Equal(Const.GetUpgradeUnitCost(level).Gold.ToString(), play.Label("LbUpgradeGold"));
+            play.Click("BuildCampPanel.OnUpgradeBtnClick");
+            Assert.Equal((level + 1).ToString(), play.Label("LbLevel"));
+            Assert.Equal(gold - Const.GetUpgradeUnitCost(level).Gold, PlayerData.Gold);
+            Assert.Equal(Const.GetUpgradeUnitCost(level + 1).Gold.ToString(), play.Label("LbUpgradeGold"));
+        }
+    }
+
+    [Fact]
+    public void ASoldierAtTheCapOfTheCampLevelIsNotUpgraded()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCampUI);
+            int cap = ConfigManager.GetConfig<SoliderLevelLimitConfigItem>(LocalStoreData.SBuilding.GetBuildingLevel("103001")).lvMax_1;
+            while (PlayerData.GetBlackHero(4100001).BattleData.Level < cap)
+            {
+                play.Click("BuildCampPanel.OnUpgradeBtnClick");
+            }
+            int gold = PlayerData.Gold;
+            play.Click("BuildCampPanel.OnUpgradeBtnClick");
+            string needed = ConfigManager.GetConfigs<SoliderLevelLimitConfig>().Datas.First(d => d.lvMax_1 > cap).ID;
+            Assert.True(WordShown(play, "兵営はレベ" + needed));
+            Assert.Equal(cap, PlayerData.GetBlackHero(4100001).BattleData.Level);
+            Assert.Equal(gold, PlayerData.Gold);
+        }
+    }
+
+    [Fact]
+    public void TheBarRecruitsTheChosenGeneralForWine()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildBarUI);
+            Assert.Equal(PlayerData.GetAllRedHeros().Count.ToString(), play.Label("Lab_heroCount"));
+            play.Click("BarPanel.OnZhaomuClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<ZalrolixPanel>() != null && play.Label("m_name") != null));
+
+            // The first general of the bar that the player lacks is chosen.
+            ZalrolixConfigItem chosen = ConfigManager.GetConfigs<ZalrolixConfig>().Datas.First(z => PlayerData.GetRedHero(z.ID) == null);
+            ModelConfigItem model = ConfigManager.GetConfig<ModelConfigItem>(chosen.ID);
+            Assert.Equal(model.Name, play.Label("m_name"));
+            Assert.Equal(model.DrinkMaxCount.ToString(), play.Label("WineText"));
+            int food = PlayerData.Food;
+
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Assert.NotNull(PlayerData.GetRedHero(chosen.ID));
+            Assert.Equal(food - model.DrinkMaxCount, PlayerData.Food);
+            Assert.Equal(PlayerData.Food.ToString(), play.Label("Food"));
+            Assert.NotEqual(model.Name, play.Label("m_name"));
+        }
+    }
+
+    [Fact]
+    public void AGeneralIsHiredOutAndItsFeeCollected()
+    {
+        string replies = Replies("GetRegisterEmploy.json", j => { j["employs"][0]["money"] = 500; j["employs"][0]["count"] = 2; });
+        using (var play = Start(replies))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.FriendUI);
+            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<EmployUI>() != null));
+            EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd != null);
+            Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
+            Assert.Equal("500", slot.goldText.text);
+            Assert.Equal("2", slot.countText.text);
+
+            // The slot's button (its message goes to this slot): collect the fee and take the general back.
+            int gold = PlayerData.Gold;
+            slot.gameObject.SendMessage("OnRemoveHeroClick");
+            Assert.Equal(gold + 500, PlayerData.Gold);
+            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("EmployUI.cs_1") + "500"));
+
+            // Hire out another general in the slot: it is marked hired (state 2) and shown there.
+            slot.gameObject.SendMessage("OnImgBtnClick");
+            play.Host.Frames(10);
+            play.Click("EmployListUI.OnClickEmploy:4200002");
+            Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
+            Assert.Equal("4200002", slot.imgSp.spriteName);
+            Assert.Equal("0", slot.countText.text);
+            slot.gameObject.SendMessage("OnRemoveHeroClick");
+            Assert.Equal(0, PlayerData.GetRedHero(4200002).BattleData.State);
+        }
+    }
+
+    [Fact]
+    public void BuyingEnergyAndWineCostsThePriceShownForTodaysCount()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuyEngryUI);
+            Assert.True(play.Host.WaitUntil(() => play.Label("buyCount") != null));
+            int bought = int.Parse(play.Label("buyCount")), price = int.Parse(play.Label("forGold"));
+            int ingot = PlayerData.Ingot, energy = PlayerData.RoleData.energy;
+            play.Click("BuyEngryUI.buyHungerOnClick");
+            Assert.Equal(ingot - price, PlayerData.Ingot);
+            Assert.Equal(energy + 60, PlayerData.RoleData.energy);
+            Assert.Equal((bought + 1).ToString(), play.Label("buyCount"));
+            Assert.True(int.Parse(play.Label("forGold")) > price);
+            play.Click("BuyEngryUI.BrtClose");
+
+            Open(play, EmMainUIBtnFuncType.BuywineUI);
+            Assert.True(play.Host.WaitUntil(() => play.Label("forFood") != null));
+            price = int.Parse(play.Label("forFood"));
+            ingot = PlayerData.Ingot;
+            int food = PlayerData.Food;
+            play.Click("BuywineUI.buywineUIOnClick");
+            Assert.Equal(ingot - price, PlayerData.Ingot);
+            Assert.Equal(food + 10000, PlayerData.Food);
+            Assert.True(WordShown(play, string.Format(LocalizationManager.GetShowWord("GetFood"), 10000)));
+        }
+    }
+
+    [Fact]
+    public void WineIsNotSoldAfterFiveToday()
+    {
+        using (var play = Start(Replies("GetBuyWineCount.json", j => j["count"] = 5)))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuywineUI);
+            Assert.True(play.Host.WaitUntil(() => play.Label("buyCount") == "6"));
+            int food = PlayerData.Food, ingot = PlayerData.Ingot;
+            play.Click("BuywineUI.buywineUIOnClick");
+            Assert.True(WordShown(play, LocalizationManager.GetShowWord("Dissatisfy")));
+            Assert.Equal(food, PlayerData.Food);
+            Assert.Equal(ingot, PlayerData.Ingot);
+        }
+    }
+}

@@ -264,6 +264,14 @@ public class GameManager : MonoBehaviour
         {
             GameUIManager gui = AppRoot.GetInstance<GameUIManager>();
             gui.ShowInsUI<RoleCreatePanel>(RoleCreateUIName, SUIManager.MainLayer);
+            // The name parts the screen's prefab holds (Config/ENameFirst, ENameSecond) for its random name.
+            RoleCreatePanel panel;
+            while ((panel = FindObjectOfType<RoleCreatePanel>()) == null)
+            {
+                yield return null;
+            }
+            panel.FirstName = panel.FirstName ?? Resources.Load<ENameConfig>("Config/ENameFirst");
+            panel.SecondName = panel.SecondName ?? Resources.Load<ENameConfig>("Config/ENameSecond");
             yield break;
         }
 

@@ -307,7 +307,7 @@ public class GameUIManager : SUIManager
                 ui.ShowInsUI<FriendFindPanel>("friendui", 100);
                 break;
             case EmMainUIBtnFuncType.Daily:
-                ui.ShowInsUI<StoryDialogPanel>("dailyui", 100);
+                ui.ShowInsUI<NetFrame.Scripts.DailyMaster>("dailyui", 100);
                 break;
             case EmMainUIBtnFuncType.MainUI:
                 ui.ShowMainUI();

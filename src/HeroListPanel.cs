@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GameData;
@@ -12,9 +13,10 @@ public class HeroListPanel : PopUIPanel
     public UIGrid HeroGrid;
     public GameObject HeroPrefab;
 
-    protected override void OnStart()
+    protected override IEnumerator OnWaitStart()
     {
-        base.OnStart();
+        // The heroes come from the server the first time (as the other hero screens wait for them).
+        yield return StartCoroutine(PlayerData.WaitGetHero());
         if (HeroGrid.transform.childCount == 0)
         {
             ShowHeros();

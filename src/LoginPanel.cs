@@ -294,6 +294,7 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
     {
         Logininfo.Server = serverInfo;
         CacheData.Tencent_Logininfo = Logininfo;
+        CacheData.Switch = serverInfo.play_switch;
         string fmt = Config.Get("login_id");
         string nameFmt = string.Format(fmt, serverInfo.id);
         if (m_infos != null)

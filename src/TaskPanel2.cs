@@ -39,7 +39,7 @@ public class TaskPanel2 : PopUIPanel
 
     private void AddTask(TaskRes task)
     {
-        var cfg = ConfigManager.GetConfig<TaskConfigItem>(task.task_id);
+        var cfg = GetTaskConfig(task.task_id);
         if (cfg == null)
         {
             return;
@@ -49,10 +49,10 @@ public class TaskPanel2 : PopUIPanel
         go.name = task.task_id;
         go.transform.parent = TaskGrid.transform;
         go.transform.localScale = Vector3.one;
-        var rows = go.GetComponents<TaskControll>();
+        var rows = TaskPrefab != null ? new[] { go.GetComponent<TaskControll>() } : new TaskControll[0];
         if (rows.Length > 0)
         {
-            rows[0].ShowData(task.task_id, (EmTaskType)cfg.TaskType, cfg.Icon, cfg.Name, cfg.Des, cfg.AwardDes, task.is_finish == 1);
+            rows[0].ShowData(task.task_id, (EmTaskType)cfg.TaskType, cfg.Icon, cfg.Name, cfg.Des, cfg.AwardDes, task.is_finish == 1, (EmTaskType)cfg.TaskType == EmTaskType.Day);
             rows[0].SetBtnsTarget(gameObject, "OnTaskBtnClick");
         }
         else
@@ -66,13 +66,25 @@ public class TaskPanel2 : PopUIPanel
         }
     }
 
+    /// <summary>The task's row: the main line (TaskBasicData2), the daily or the achievement table.</summary>
+    private static TaskConfigItem GetTaskConfig(string id)
+    {
+        var main = ConfigManager.GetConfigs<TaskBasicConfig2>().Datas.Find(d => d.ID == id);
+        if (main != null)
+        {
+            return new TaskConfigItem { ID = id, TaskType = main.TaskType, Icon = main.Icon, Name = main.Name, Des = main.Des, AwardDes = main.AwardDes, Com_num = main.Com_num };
+        }
+        return (TaskConfigItem)ConfigManager.GetConfigs<TaskEveryDayConfig>().Datas.Find(d => d.ID == id)
+            ?? ConfigManager.GetConfigs<TaskAchievementConfig>().Datas.Find(d => d.ID == id);
+    }
+
     /// <summary>
-    /// A row's button: the row is the nearest parent named by a task id.
+    /// A row's button: the row is the nearest parent that shows a task (TaskControll renames it for sorting).
     /// </summary>
     public void OnTaskBtnClick(GameObject sender)
     {
         var t = sender.transform;
-        while (t != null && !m_tasks.ContainsKey(t.name))
+        while (t != null && !m_tasks.ContainsKey(RowTaskId(t)))
         {
             t = t.parent;
         }
@@ -80,7 +92,7 @@ public class TaskPanel2 : PopUIPanel
         {
             return;
         }
-        var task = m_tasks[t.name];
+        var task = m_tasks[RowTaskId(t)];
         if (task.is_finish != 1)
         {
             Close();
@@ -109,7 +121,7 @@ public class TaskPanel2 : PopUIPanel
             PlayerData.AddProp(res.bagItems.Values);
         }
         Gui.ShowWord(LocalizationManager.Instance.GATData.Get("TaskPanel2.cs_0"));
-        m_tasks.Remove(row.name);
+        m_tasks.Remove(RowTaskId(row.transform));
         Destroy(row);
         if (res.newTasks != null)
         {
@@ -119,6 +131,12 @@ public class TaskPanel2 : PopUIPanel
             }
         }
         TaskGrid.Reposition();
+    }
+
+    private static string RowTaskId(Transform row)
+    {
+        var ctl = row.GetComponents<TaskControll>();
+        return ctl.Length > 0 && ctl[0].TaskID != null ? ctl[0].TaskID : row.name;
     }
 
     public void OnCloseClick()

@@ -120,6 +120,11 @@ namespace GameData
             {
                 RoleData = res.role;
             }
+            // A new sign-in fetches its own heroes, soldiers and bag again.
+            s_heroLoaded = false;
+            s_redHeros.Clear();
+            s_blackHeros.Clear();
+            s_bagLoaded = false;
             VipLevel = res.vip_level;
             VipExp = res.vip_exp;
             maxLevel = res.maxLevel;

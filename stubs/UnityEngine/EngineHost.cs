@@ -317,7 +317,8 @@ namespace UnityEngine
                 MethodInfo m = Find(c.GetType(), name, value);
                 if (m == null) continue;
                 any = true;
-                Invoke(c, m, value);
+                // A message whose method is a coroutine starts it, as Unity does.
+                if (Invoke(c, m, value) is IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
             }
             return any;
         }

@@ -107,8 +107,13 @@ public class AccountTests
             Assert.True(Shows(play, Word("UserNameNull")));
             Assert.NotNull(play.Shown<RoleCreatePanel>());
 
+            // A random name is a first part and a second part of the name lists.
+            var panel = play.Shown<RoleCreatePanel>();
+            play.Click("RoleCreatePanel.OnRandomNameBtnClick");
+            Assert.Contains(panel.LbName.text, panel.FirstName.Datas.SelectMany(f => panel.SecondName.Datas.Select(n => f.ID + n.ID)));
+
             play.Click("RoleCreatePanel.OnSexBtnClick:FSex");
-            Assert.Equal("create_03", play.Shown<RoleCreatePanel>().SpIcon.spriteName);
+            Assert.Equal("create_03", panel.SpIcon.spriteName);
             Assert.True(play.Host.Type("LbName", " Liu Bei "));
             play.Click("RoleCreatePanel.OnCreateBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Liu Bei" && play.Shown<TownMainUIPanel2>() != null), "the town does not show the name");

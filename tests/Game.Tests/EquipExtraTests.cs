@@ -1,8 +1,8 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using Assets.UGUI.Component.Control;
 using Assets.Scripts.Game.Gem.UI.MainUI;
+using Assets.Scripts.Game.Warcraft.MainUI;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -10,19 +10,12 @@ using Xunit;
 /// <summary>Wings, gems and warcraft, played from the town.</summary>
 public class EquipExtraTests
 {
-    static void Log(string s) { File.AppendAllText("/tmp/eq22.txt", s + "\n"); }
-
     /// <summary>A copy of the stand-in's replies with some replies changed (file name -> change).</summary>
     static string Replies(params (string file, System.Action<JsonObject> change)[] changes)
     {
-        var up = new DirectoryInfo(System.AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
-        {
-            up = up.Parent;
-        }
         string dir = Path.Combine(Path.GetTempPath(), "replies-equipextra-" + System.Environment.ProcessId);
         Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        foreach (string f in Directory.GetFiles(RepliesDir()))
         {
             File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
         }
@@ -40,6 +33,23 @@ public class EquipExtraTests
     static void Press(string name, string method)
     {
         GameHost.FindShown(name).SendMessage(method, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Press on the named item inside that list (several lists name their items alike).</summary>
+    static void In(Component list, string name, string method)
+    {
+        var go = list.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+        go.SendMessage(method, go, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static string RepliesDir()
+    {
+        var up = new DirectoryInfo(System.AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            up = up.Parent;
+        }
+        return Path.Combine(up.FullName, "stubs", "GameServer", "replies");
     }
 
     static Play Town(string replies = null)
@@ -77,22 +87,26 @@ public class EquipExtraTests
         play.Host.Frames(60); // the screen takes no second click within 50 frames
     }
 
+    static void OpenWings(Play play)
+    {
+        AppRoot.GetInstance<GameUIManager>().ShowWingMain(PlayerData.GetRedHero(4200001));
+        Assert.True(play.Host.WaitUntil(() => play.Shown<WingPanel>() != null));
+        var panel = play.Shown<WingPanel>();
+        // The prefab's four material views of the mix-up tab (missing art).
+        for (int i = panel.WingViewLst.Count; i < 4; i++)
+        {
+            var view = (GameObject)Object.Instantiate(Resources.Load("wingview"));
+            view.transform.parent = panel.transform;
+            panel.WingViewLst.Add(view.GetComponent<WingView>());
+        }
+    }
+
     [Fact]
     public void WingsAreMadeMixedUpWornTakenOffAndResolved()
     {
         using (var play = Town())
         {
-            RedHeroData hero = PlayerData.GetRedHero(4200001);
-            AppRoot.GetInstance<GameUIManager>().ShowWingMain(hero);
-            Assert.True(play.Host.WaitUntil(() => play.Shown<WingPanel>() != null));
-            var panel = play.Shown<WingPanel>();
-            // The prefab's four material views of the mix-up tab (missing art).
-            for (int i = panel.WingViewLst.Count; i < 4; i++)
-            {
-                var view = (GameObject)Object.Instantiate(Resources.Load("wingview"));
-                view.transform.parent = panel.transform;
-                panel.WingViewLst.Add(view.GetComponent<WingView>());
-            }
+            OpenWings(play);
             int coin = PlayerData.Gold;
 
             // Make wing 3 from wings 1 and 2 (the material tab), then once more without them.
@@ -100,7 +114,7 @@ public class EquipExtraTests
             var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>("6600003");
             Assert.Equal("([69E80D]1[-]/" + recipe.Equip1_count + ")", play.Label("LabelWingMixMatCount1"));
             play.Click("WingPanel.MixMatUpClick");
-            Assert.True(Said(play, Gat("WingPanel.cs_42")));
+            Assert.True(play.Host.WaitUntil(() => Said(play, Gat("WingPanel.cs_42"))));
             Assert.Equal((coin - recipe.UseGold).ToString(), play.Label("PlayerCoin"));
             Assert.Equal("[69E80D]1", play.Label("LabelWingOwnCount"));
             Assert.Equal("([E43D06]0[-]/1)", play.Label("LabelWingMixMatCount1"));
@@ -113,11 +127,11 @@ public class EquipExtraTests
             Assert.Equal("Wing 3", ConfigManager.GetConfig<WingItemConfig>(6600003).WingName);
             Assert.Equal("300", play.Label("LabLife"));
             play.Click("WingPanel.WearPutOffClick");
-            Assert.Equal(6600003, PlayerData.GetRedHero(4200001).wing);
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).wing == 6600003));
             Assert.Equal(0, PlayerData.GetCountByCfgID(6600003));
             play.Host.Frames(30);
             play.Click("WingPanel.WearPutOffClick");
-            Assert.Equal(0, PlayerData.GetRedHero(4200001).wing);
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).wing == 0));
             Assert.Equal(1, PlayerData.GetCountByCfgID(6600003));
 
             // Resolve it into its materials.
@@ -125,7 +139,7 @@ public class EquipExtraTests
             var resolve = ConfigManager.GetConfig<WingResolveItemConfig>(6600003);
             Assert.Equal(resolve.ResolveEquit1Count.ToString(), play.Label("LabelResolvbemat1CountLabel"));
             play.Click("WingPanel.ResolveClick");
-            Assert.Equal(0, PlayerData.GetCountByCfgID(6600003));
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID(6600003) == 0));
             Assert.Equal(resolve.ResolveEquit1Count, PlayerData.GetCountByCfgID(resolve.ResolveEquit1ID));
             Assert.Equal(Gat("WingPanel.cs_49"), play.Label("LabelResolveWingName"));
 
@@ -133,32 +147,44 @@ public class EquipExtraTests
             Tab(play, "2");
             Assert.Equal("[00ff00]Guan Yu   [FFD700]" + Gat("WingPanel.cs_19"), play.Label("MixWingBelong"));
             play.Click("WingPanel.MixUpClick");
-            Assert.True(Said(play, Gat("WingPanel.cs_32")));
+            Assert.True(play.Host.WaitUntil(() => Said(play, Gat("WingPanel.cs_32"))));
             Assert.Equal(1, PlayerData.GetCountByCfgID(6600001));
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 
-    [Fact]
-    public void GemsAreWornRemovedUpgradedAndDecomposedAndTheSuitShows()
+    /// <summary>A level 50 lord with two rubies and that many gem pieces.</summary>
+    static string GemReplies(int pieces)
     {
-        string dir = Replies(("Login", j => j["role"]["level"] = 50),
+        return Replies(("Login", j => j["role"]["level"] = 50),
             ("GetBagList", j =>
             {
                 j["bag"]["15"] = JsonNode.Parse("{\"b_index\":15,\"item_id\":\"7000501\",\"item_count\":2}");
-                j["bag"]["16"] = JsonNode.Parse("{\"b_index\":16,\"item_id\":\"7010101\",\"item_count\":50}");
+                j["bag"]["16"] = JsonNode.Parse("{\"b_index\":16,\"item_id\":\"" + CacheData.GemPieceID + "\",\"item_count\":" + pieces + "}");
             }));
-        using (var play = Town(dir))
+    }
+
+    /// <summary>The hero screen's gem button, with the gem screens' prefab values (missing art): page size and item of the bag list, six slots.</summary>
+    static void OpenGems(Play play)
+    {
+        CacheData.ClearGems(); // the game's static caches outlive a session in this one process
+        CacheData.ClearGemsEqp();
+        var gemUi = ((GameObject)Resources.Load("UI/GemMainUI")).GetComponent<GemMainUI>();
+        gemUi.mGemBookListRight.mPageViewControl.ElementNumPreOnePage = 8;
+        gemUi.mGemBookListRight.mPageViewControl.GoPageViewContent.GoWarcraftElement.GetComponent<GemUIItem>();
+        gemUi.mGemBookListLeft.count = 6;
+        ((GameObject)Resources.Load("UI/GemLoadUI")).GetComponent<GemLoadUI>().mGemBookLoadList.count = 6;
+        AppRoot.GetInstance<GameUIManager>().ShowHeroViewUi(PlayerData.GetRedHero(4200001));
+        play.Host.Frames(30);
+        play.Click("HeroPanel.OnGemClick");
+    }
+
+    [Fact]
+    public void GemsAreWornRemovedUpgradedAndDecomposedAndTheSuitShows()
+    {
+        using (var play = Town(GemReplies(50)))
         {
-            // The gem screens' prefab values (missing art): page size and item of the bag list, six slots.
-            var gemUi = ((GameObject)Resources.Load("UI/GemMainUI")).GetComponent<GemMainUI>();
-            gemUi.mGemBookListRight.mPageViewControl.ElementNumPreOnePage = 8;
-            gemUi.mGemBookListRight.mPageViewControl.GoPageViewContent.GoWarcraftElement.GetComponent<GemUIItem>();
-            gemUi.mGemBookListLeft.count = 6;
-            ((GameObject)Resources.Load("UI/GemLoadUI")).GetComponent<GemLoadUI>().mGemBookLoadList.count = 6;
-            AppRoot.GetInstance<GameUIManager>().ShowHeroViewUi(PlayerData.GetRedHero(4200001));
-            play.Host.Frames(30);
-            play.Click("HeroPanel.OnGemClick");
+            OpenGems(play);
             Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "2"), "the bag's two rubies are not listed");
             var gem = ConfigManager.GetConfig<GemConfigItem>(7000501);
             var suit = ConfigManager.GetConfigs<GemSuitConfig>().Datas.First(s => s.GemLevel <= gem.GemLevel && s.GemNeedNum == 2);
@@ -181,7 +207,7 @@ public class EquipExtraTests
             Press("GemItem4", "OnClickItem");
             play.Host.Frames(10);
             play.Click("GemShowInfoUI.OnUnLoadBtnClick");
-            Assert.Equal("1", play.Label("mLblCount"));
+            Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "1"));
             Assert.Equal("0", shown.mGemSypathizeShowItemUi.mSypathizeNum.spriteName);
 
             // Upgrade it with pieces, then decompose it.
@@ -190,6 +216,7 @@ public class EquipExtraTests
             play.Click("GemShowInfoUI.OnUpgradeBtnClick");
             Assert.Equal(gem.GemPieceNum.ToString(), play.Label("m_LblCost"));
             play.Click("GemUpgradeUI.OnClickConfrim");
+            play.Host.WaitUntil(() => play.Shown<GemUpgradeUI>() == null);
             var next = ConfigManager.GetConfig<GemConfigItem>(gem.GemNextId);
             Assert.Equal("Lv." + next.GemLevel, GameHost.FindShown("GoWarcraftElement00").GetComponentsInChildren<UILabel>().First(l => l.name == "mLblLv").text);
             Press("GoWarcraftElement00", "OnClickItem");
@@ -197,8 +224,109 @@ public class EquipExtraTests
             play.Click("GemShowInfoUI.OnDecomposeBtnClick");
             Assert.Equal("X" + next.GemDecomposeNum, play.Label("Lab_get"));
             play.Click("GemOpterationUI.OnClickConfrim");
+            play.Host.WaitUntil(() => play.Shown<GemOpterationUI>() == null);
             Assert.Null(play.Label("mLblCount"));
             Assert.Equal(0, EngineHost.ExceptionCount);
+            play.Click("GemMainUI.Close");
+        }
+    }
+
+    [Fact]
+    public void WarcraftBooksAreEquippedUpgradedUnloadedAndTheBagGrows()
+    {
+        using (var play = Town(Replies(("Login", j => j["role"]["level"] = 50))))
+        {
+            // The warcraft screens' prefab values (missing art): cells of the bag page and of the slots.
+            CacheData.ClearWarcrafts(); // the game's static caches outlive a session in this one process
+            CacheData.ClearWarcraftsEqp();
+            var ui = ((GameObject)Resources.Load("UI/WarcraftMainUI")).GetComponent<WarcraftMainUI>();
+            ui.mWarcraftBookListRight.count = CacheData.WarcraftFreeCells;
+            ui.mWarcraftBookListLeft.count = CacheData.WarcraftSlotCount;
+            ((GameObject)Resources.Load("UI/WarcraftUpgradeUI")).GetComponent<WarcraftUpgradeUI>().mWarcraftBookListRight.count = CacheData.WarcraftFreeCells;
+            AppRoot.GetInstance<GameUIManager>().ShowHeroViewUi(PlayerData.GetRedHero(4200001));
+            play.Host.Frames(30);
+            play.Click("HeroPanel.OnClickBingfa");
+            Assert.True(play.Host.WaitUntil(() => play.Label("mLblRoleName") == "Guan Yu"));
+            var main = play.Shown<WarcraftMainUI>();
+            var book = ConfigManager.GetConfig<WarcraftConfigItem>("1_1");
+
+            // Equip the first book of the bag.
+            In(main.mWarcraftBookListRight, "Warcraftitem1", "OnClickItem");
+            play.Host.Frames(10);
+            Assert.Equal(book.Name, play.Label("mLblName"));
+            play.Click("WarcraftShowInfoUI.OnEqpmentBtnClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).BattleData.Warcraft.ContainsValue("w1")));
+            Assert.True(Said(play, book.Desc));
+
+            // Upgrade it, feeding the second book.
+            In(main.mWarcraftBookListLeft, "Warcraftitem1", "OnClickItem");
+            play.Host.Frames(10);
+            play.Click("WarcraftShowInfoUI.OnUpgradeBtnClick");
+            int levelExp = int.Parse(play.Label("mLblNextlv"));
+            In(play.Shown<WarcraftUpgradeUI>().mWarcraftBookListRight, "Warcraftitem2", "OnClickItem");
+            play.Host.Frames(10);
+            play.Click("WarcraftUpgradeUI.OnUpgradeBtnClick");
+            play.Host.WaitUntil(() => play.Label("mLblCurrentLv") != "0");
+            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "GetUpgradeWarcraftRequire.json")));
+            Assert.Equal("Lv" + (int)reply["w_level"], play.Label("mLblCount"));
+            Assert.Equal(((int)reply["w_exp"] - levelExp).ToString(), play.Label("mLblCurrentLv"));
+            play.Click("WarcraftUpgradeUI.OnCloseBtnClick");
+
+            // Unload it back into the bag.
+            In(main.mWarcraftBookListLeft, "Warcraftitem1", "OnClickItem");
+            play.Host.Frames(10);
+            play.Click("WarcraftShowInfoUI.OnUnLoadBtnClick");
+            Assert.True(play.Host.WaitUntil(() => !PlayerData.GetRedHero(4200001).BattleData.Warcraft.ContainsValue("w1")));
+
+            // Buy the first locked cell of the bag (page 2).
+            int cells = CacheData.mMaxCount, ingot = PlayerData.Ingot, cost = CacheData.GetCostCoin();
+            play.Click("UIPageWarcraftControl.OnPageDown");
+            In(main.mWarcraftBookListRight, "Warcraftitem" + (cells + 1), "OnClickItem");
+            play.Host.Frames(10);
+            Assert.Equal("X" + cost, play.Label("Lab_yuanbao"));
+            play.Click("ConfirmTaskPanel.OnConfirmBtnClick");
+            Assert.True(play.Host.WaitUntil(() => CacheData.mMaxCount == cells + 1));
+            Assert.Equal(ingot - (int)JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "GetBuyWarcraftBag.json")))["op_goldb2"], PlayerData.Ingot);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+            play.Click("WarcraftMainUI.Close");
+        }
+    }
+
+    [Fact]
+    public void ABoundWingIsRefusedToAPlainGeneralAndAGemUpgradeShortOfPiecesSendsNothing()
+    {
+        using (var play = Town())
+        {
+            OpenWings(play);
+            // Guan Yu's own wing comes first (lowest id); he has no god form, so he may not wear it.
+            var bound = ConfigManager.GetConfig<WingItemConfig>(6600001);
+            Assert.Equal(4200001, bound.BelongingId);
+            Assert.Equal(0, PlayerData.GetRedHero(4200001).God_general_id);
+            Assert.Equal(bound.Life.ToString(), play.Label("LabLife"));
+            play.Click("WingPanel.WearPutOffClick");
+            Assert.True(Said(play, Gat("WingPanel.cs_36")));
+            Assert.Equal(0, PlayerData.GetRedHero(4200001).wing);
+            // Resolving it asks first; saying no keeps it.
+            Tab(play, "4");
+            play.Click("WingPanel.ResolveClick");
+            Assert.Contains(Gat("WingPanel.cs_46") + "、" + Gat("WingPanel.cs_47"), play.Host.Show());
+            play.Click("ConfirmPanel.OnCancelBtnClick");
+            Assert.Equal(1, PlayerData.GetCountByCfgID(6600001));
+        }
+        using (var play = Town(GemReplies(5)))
+        {
+            OpenGems(play);
+            Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "2"));
+            var gem = ConfigManager.GetConfig<GemConfigItem>(7000501);
+            Press("GoWarcraftElement00", "OnClickItem");
+            play.Host.Frames(10);
+            play.Click("GemShowInfoUI.OnUpgradeBtnClick");
+            Assert.Equal(gem.GemPieceNum.ToString(), play.Label("m_LblCostRed"));
+            Assert.Equal("5", play.Label("m_LblLeave"));
+            play.Click("GemUpgradeUI.OnClickConfrim");
+            Assert.True(Said(play, AppRoot.GetInstance<LocalizationManager>().ErrorData.Get(ErrorMsg.ServerError_Gem_Upgrade_Piece_Buzu.ToString())));
+            Assert.Equal("Lv." + gem.GemLevel, GameHost.FindShown("GoWarcraftElement00").GetComponentsInChildren<UILabel>().First(l => l.name == "mLblLv").text);
+            play.Click("GemMainUI.Close");
         }
     }
 }

@@ -37,7 +37,6 @@ public class HeroTests : IDisposable
 
     private static HeroPanel OpenHero(Play play, int id)
     {
-        play.EnterTown();
         GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
         Assert.True(play.Host.WaitUntil(() => play.Label(id.ToString()) != null), "the hero list does not show");
         play.Click(id.ToString());
@@ -136,8 +135,9 @@ public class HeroTests : IDisposable
     {
         using (var play = new Play())
         {
-            HeroPanel hero = OpenHero(play, 4200001);
+            play.EnterTown();
             LoadBag(play);
+            HeroPanel hero = OpenHero(play, 4200001);
             var data = PlayerData.GetRedHero(4200001);
             int star = (int)data.BattleData.StarLevel;
             int need = Const.GetNextStarPieces(star + 1);
@@ -163,6 +163,7 @@ public class HeroTests : IDisposable
     {
         using (var play = new Play())
         {
+            play.EnterTown();
             HeroPanel hero = OpenHero(play, 4200002);
             var data = PlayerData.GetRedHero(4200002);
             // the prefab holds each skill's icon and buttons in a row "skill1".."skill5"
@@ -188,6 +189,44 @@ public class HeroTests : IDisposable
             Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_34")));
             Assert.Single(Sent(), r => r.Contains("HeroSkillUpgrade"));
             Assert.Equal(1, (int)data.BattleData.BigSkillLvl);
+        }
+    }
+
+    [Fact]
+    public void WearingTheSwordShowsItsAttackOnTheHeroScreen()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            LoadBag(play);
+            HeroPanel hero = OpenHero(play, 4200001);
+            // the prefab names the six equipment slots "0".."5"
+            for (int i = 0; i < 6; i++)
+            {
+                hero.Hv_equip[i].name = i.ToString();
+            }
+            hero.ShuaxinEquip();
+            Assert.Equal(14, hero.Hv_equip[0].State);
+            var sword = PlayerData.GetOnePropByCfgID("3100001");
+            int count = sword.Count;
+
+            hero.SendMessage("OnClickEquip", hero.Hv_equip[0].gameObject);
+            play.Host.Frames(10);
+            Assert.Equal("Iron Sword", play.Label("Name"));
+            play.Click("EquipViewPanel.OnBtn1Click");
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_atk2"))), "the attack does not change");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroWearEquipment\"") && r.Contains("\"pos\":" + sword.Index + ","));
+            // the sword's attack (EquipmentData) is split out of the hero's attack of the reply
+            Assert.Equal("[00FF00]+30[-]", play.Label("Lab_atk2"));
+            Assert.Equal("50", play.Label("Lab_atk1"));
+            Assert.Equal(count - 1, PlayerData.GetCountByCfgID("3100001"));
+
+            // with no more of his equipment in the bag, one-key wear only says so
+            Assert.Null(PlayerData.GetOnePropByCfgID("3100001"));
+            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            play.Host.Frames(5);
+            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_45")));
+            Assert.DoesNotContain(Sent(), r => r.Contains("WearGeneralWeaponOneKey"));
         }
     }
 }

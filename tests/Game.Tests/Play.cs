@@ -30,7 +30,8 @@ public sealed class Play : IDisposable
     {
         Click("LoginPanel.OnGuestLogin");
         Click("LoginPanel.OnEnterGameBtnClick");
-        Assert.True(Host.WaitUntil(() => !string.IsNullOrEmpty(Label("LbName"))), "the town does not show");
+        Assert.True(Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && Shown<TownMainUIPanel2>() != null
+            && !string.IsNullOrEmpty(Label("LbName"))), "the town does not show");
         return Shown<TownMainUIPanel2>();
     }
 

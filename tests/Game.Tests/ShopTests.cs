@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -10,6 +11,13 @@ using Xunit;
 public class ShopTests
 {
     static readonly string Replies = FindReplies();
+
+    public ShopTests()
+    {
+        // A fresh start of the app: the shop lists and claimed VIP rewards it caches are empty.
+        PlayerData.AppShopData = null;
+        CacheData.Fetched_Info = null;
+    }
 
     static string FindReplies()
     {
@@ -30,15 +38,29 @@ public class ShopTests
         return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
     }
 
-    /// <summary>The server's replies with the account at that VIP level.</summary>
-    static string RepliesWithVip(int vip)
+    /// <summary>The requests the game sends (NetworkManager logs each one as "EncryptMsg:" + Base64 JSON).</summary>
+    sealed class Requests : IDisposable
+    {
+        readonly List<JsonNode> m_sent = new List<JsonNode>();
+        public Requests() { Application.logMessageReceived += OnLog; }
+        void OnLog(string text, string stack, LogType type)
+        {
+            if (text.StartsWith("EncryptMsg:"))
+                lock (m_sent) m_sent.Add(JsonNode.Parse(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text.Substring(11)))));
+        }
+        public JsonNode[] Of(string api) { lock (m_sent) return m_sent.Where(n => (string)n["api"] == api).ToArray(); }
+        public void Dispose() { Application.logMessageReceived -= OnLog; }
+    }
+
+    /// <summary>A copy of the server's replies with one reply changed.</summary>
+    static string RepliesWith(string api, Action<JsonNode> change)
     {
         string dir = Path.Combine(Path.GetTempPath(), "shop-replies-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         foreach (string f in Directory.GetFiles(Replies)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        JsonNode login = Reply("Login");
-        login["vip_level"] = vip;
-        File.WriteAllText(Path.Combine(dir, "Login.json"), login.ToJsonString());
+        JsonNode reply = Reply(api);
+        change(reply);
+        File.WriteAllText(Path.Combine(dir, api + ".json"), reply.ToJsonString());
         return dir;
     }
 
@@ -73,6 +95,24 @@ public class ShopTests
     }
 
     [Fact]
+    public void AGoodAboveThePlayersVipLevelIsRefused()
+    {
+        string replies = RepliesWith("GetShopEquipList", j => j["shopItems"]["1"]["vip_level"] = "1");
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
+            play.Host.Frames(10);
+            play.Click("ShopPanel.OnOperationSelect:btn_0");
+            Assert.True(PlayerData.VipLevel < int.Parse(play.Shown<ShopControl>().m_vip_level));
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            Assert.True(Says(play, "VIP" + Word("ShopPanel.cs_0")));
+            Assert.True(string.IsNullOrEmpty(play.Label("Lab_price"))); // the buying dialog was not filled
+        }
+        Directory.Delete(replies, true);
+    }
+
+    [Fact]
     public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrices()
     {
         using (var play = new Play())
@@ -102,28 +142,62 @@ public class ShopTests
             GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
             play.Host.Frames(10);
             int gold = PlayerData.RoleData.gold, ingot = PlayerData.Ingot;
+            using (var sent = new Requests())
+            {
+                play.Click("LotteryPanel.OnClickBf:btn_bf1");
+                Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_Des"))), "no draw shows");
+                JsonNode reply = Reply("Lottery");
+                JsonNode drawn = reply["items"][0];
+                string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
+                Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
+                Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
+                Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
+                Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
 
-            play.Click("LotteryPanel.OnClickBf:btn_bf1");
-            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_Des"))), "no draw shows");
-            JsonNode reply = Reply("Lottery");
-            JsonNode drawn = reply["items"][0];
-            string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
-            Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
-            Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
-            Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
-            Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
+                Assert.True(ingot < 2500);
+                play.Click("LotteryPanel.OnClickBf:btn_bf3");
+                Assert.True(Says(play, "2500"));
+                Assert.Equal(ingot, PlayerData.Ingot);
+                Assert.Equal(new[] { 1 }, sent.Of("Lottery").Select(r => (int)r["type"]));
+            }
+        }
+    }
 
-            Assert.True(ingot < 2500);
-            play.Click("LotteryPanel.OnClickBf:btn_bf3");
-            Assert.True(Says(play, "2500"));
-            Assert.Equal(ingot, PlayerData.Ingot);
+    [Fact]
+    public void FastBuyIsCappedByTheIngotsAndBuysTheConfiguredShopItem()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            FastShopConfigItem item = ConfigManager.GetConfig<FastShopConfigItem>(3200001);
+            AppRoot.GetInstance<GameUIManager>().ShowFastBuyShow(3200001, 0, 1);
+            play.Host.Frames(10);
+            Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(3200001).Name, play.Label("LabName"));
+            Assert.Equal(item.SingleIgnot.ToString(), play.Label("LabCost"));
+            play.Click("ShopFastBuyPanel.OnClickAdd");
+            Assert.Equal("2", play.Label("LabNum"));
+            Assert.Equal((2 * item.SingleIgnot).ToString(), play.Label("LabCost"));
+            int most = Math.Min(99, PlayerData.Ingot / item.SingleIgnot);
+            play.Click("ShopFastBuyPanel.OnClickMax");
+            Assert.Equal(most.ToString(), play.Label("LabNum"));
+            Assert.Equal((most * item.SingleIgnot).ToString(), play.Label("LabCost"));
+
+            using (var sent = new Requests())
+            {
+                play.Click("ShopFastBuyPanel.FastBuyTure");
+                JsonNode buy = sent.Of("GetbuyShopItem").Single();
+                Assert.Equal(item.ShopID, (int)buy["shop_id"]);
+                Assert.Equal(item.TagsID, (int)buy["tag_id"]);
+                Assert.Equal(most, (int)buy["count"]);
+            }
         }
     }
 
     [Fact]
     public void VipRewardsNeedTheLevelBelowClaimedFirst()
     {
-        using (var play = new Play(RepliesWithVip(2)))
+        string replies = RepliesWith("Login", j => j["vip_level"] = 2);
+        using (var play = new Play(replies))
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.VipUi);
@@ -148,6 +222,7 @@ public class ShopTests
             play.Click("VipPanel2.OnClickLingqu:Btn_lq");
             Assert.True(play.Host.WaitUntil(() => CacheData.Fetched_Info.fetched.Contains(2)), "level 2 was refused after level 1");
         }
+        Directory.Delete(replies, true);
     }
 
     [Fact]
@@ -177,7 +252,7 @@ public class ShopTests
             Assert.False(Says(play, LocalizationManager.GetShowWord("BugGold2Success")));
 
             Platform.PlatformSdk.PurchasesArePaid = true;
-            play.Click("VipPanel2.OnClickProp:" + row.name);
+            Assert.True(play.Host.Click("VipPanel2.OnClickProp:" + row.name), play.Host.Show());
             Assert.True(play.Host.WaitUntil(() => Says(play, LocalizationManager.GetShowWord("BugGold2Success"))), "a paid purchase shows no word");
         }
     }

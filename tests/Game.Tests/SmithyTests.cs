@@ -4,8 +4,29 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 15: smithy, equipment compound, bag, equipment values.</summary>
-public class SmithyTests
+public class SmithyTests : System.IDisposable
 {
+    private readonly System.IO.TextWriter m_out = System.Console.Out;
+    private readonly System.IO.StringWriter m_log = new System.IO.StringWriter();
+
+    public SmithyTests()
+    {
+        // NetworkManager logs each request it sends ("EncryptMsg:" + the encrypted request).
+        System.Console.SetOut(System.IO.TextWriter.Synchronized(m_log));
+    }
+
+    public void Dispose()
+    {
+        System.Console.SetOut(m_out);
+    }
+
+    /// <summary>The requests of that api sent so far, as JSON text.</summary>
+    private string[] Sent(string api)
+    {
+        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
+            .Select(l => System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(l.Substring(11).Trim())))
+            .Where(r => r.Contains("\"api\":\"" + api + "\"")).ToArray();
+    }
     static string Gat(string key)
     {
         return LocalizationManager.Instance.GATData.Get(key);
@@ -54,6 +75,9 @@ public class SmithyTests
 
             play.Click("SmeltPanel2.OnClickSmelt");
             Assert.True(play.Host.WaitUntil(() => Count(id) == owned - 1), "the smelted item stays in the bag");
+            string sent = Sent("HeroWeaponUpgrade").Single();
+            Assert.Contains("\"general_id\":\"4999000\"", sent);
+            Assert.Contains("\"b_index\":\"" + slot.Bindex + "\",\"count\":\"1\",\"one_key\":0", sent);
             Assert.True(WordShown(play, Gat("SmeltPanel2.cs_1")));
             // The reply's weapon exp replaces the preview.
             Assert.Equal(PlayerData.GetRedHero(4999000).BattleData.WeaponExp.ToString(), play.Label("Lab_exp1"));
@@ -78,6 +102,17 @@ public class SmithyTests
             Assert.Equal(slot.M_count2 + "/" + slot.M_count2, slot.Lab_num.text);
             Assert.Equal((slot.M_count2 * SmeltExp(slot.Id)).ToString(), play.Label("Lab_exp1"));
             Assert.Equal(before, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
+            Assert.Empty(Sent("HeroWeaponUpgrade"));
+
+            // Another hero is chosen in the smithy's hero list only from level 30.
+            play.Click("SmeltPanel2.BrtOnClickHeroList");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SmithyControl>() != null));
+            SmithyControl row = play.Shown<SmithyControl>();
+            Assert.True(PlayerData.GetAllRedHeros().All(h => h.BattleData.Level < 30));
+            play.Click("SmithyControl.BrtClickHero");
+            Assert.True(row.Mask.gameObject.activeSelf);
+            Assert.NotNull(play.Shown<SmithyHeroPanel>());
+            Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(4999000).HeName, play.Label("Lab_wuqiName"));
         }
     }
 
@@ -156,6 +191,7 @@ public class SmithyTests
             play.Click("PropChildCompound.OnClickBtnHc");
             Assert.True(WordShown(play, Gat("PropChildCompound.cs_1")));
             play.Host.Frames(60);
+            Assert.Empty(Sent("ComposeEquipment"));
             Assert.Equal(gold, PlayerData.RoleData.gold);
             Assert.Equal(bag, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
         }
@@ -177,7 +213,7 @@ public class SmithyTests
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
-            Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null && play.Label("PageLabel") != null));
+            Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null && play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().Any(p => p.Prop != null)));
             var bag = play.Shown<TownBagPanel>();
             var shown = bag.GetComponentsInChildren<PropUIData>().Where(p => p.Prop != null).Select(p => p.Prop.RealID).OrderBy(x => x);
             Assert.Equal(PlayerData.GetBagProps().Select(p => p.RealID).OrderBy(x => x), shown);
@@ -192,6 +228,7 @@ public class SmithyTests
             Assert.Equal(owned.ToString(), play.Label("Lab_max"));
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == owned - 1), "the sold ticket stays");
+            Assert.Contains("\"item_id\":\"" + ticket + "\",\"count\":1", Sent("SellProp").Single());
             Assert.Equal(gold + Reply("SellProp", "gold"), PlayerData.RoleData.gold);
 
             OpenBagTip(play, bag, ticket);
@@ -200,6 +237,7 @@ public class SmithyTests
             Assert.Equal((owned - 1).ToString(), play.Label("Lab_count"));
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == 0), "the used tickets stay");
+            Assert.Contains("\"item_id\":\"" + ticket + "\",\"count\":" + (owned - 1), Sent("UseConsume").Single());
             Assert.Equal(energy + Reply("UseConsume", "valueItem", "eft_value") * (owned - 1), PlayerData.RoleData.energy);
             Assert.DoesNotContain(bag.GetComponentsInChildren<PropUIData>(), p => p.Prop != null && p.Prop.RealID == ticket);
         }

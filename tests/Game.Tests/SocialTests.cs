@@ -23,6 +23,9 @@ public class SocialTests
     static T Open<T>(Play play, EmMainUIBtnFuncType func) where T : Component
     {
         play.EnterTown();
+        var game = AppRoot.GetInstance<GameManager>();
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && GameManager.GameReady && !game.Loading), "the town level does not load");
+        play.Host.Frames(10);
         GameUIManager.Show(func);
         Assert.True(play.Host.WaitUntil(() => play.Shown<T>() != null), func + " does not show");
         return play.Shown<T>();
@@ -153,7 +156,7 @@ public class SocialTests
                 NetworkStream s = other.GetStream();
                 Frame(s, "{\"cmd\":1,\"deviceId\":\"u_GuanYu\",\"sessionToken\":\"s_GuanYu\",\"name\":\"GuanYu\"}");
                 Frame(s, "{\"cmd\":5,\"code\":2,\"targetName\":\"" + PlayerData.Name + "\",\"msg\":\"Hi, lord\"}");
-                Assert.True(play.Host.WaitUntil(() => red.BoolChatRed, 300), "a private line lights no red point");
+                Assert.True(play.Host.WaitUntil(() => red.BoolChatRed), "a private line lights no red point");
             }
             play.Host.Frames(2);
             Assert.True(panel.RedPoint.activeSelf);
@@ -175,8 +178,14 @@ public class SocialTests
     {
         var panel = Open<FriendFindPanel>(play, EmMainUIBtnFuncType.FriendUI);
         play.Click("FriendFindPanel.OnOperationSelect:btn_1");
-        Assert.True(play.Host.WaitUntil(() => All<FriendUI>().Count == 2), "the friend list does not show");
+        Assert.True(play.Host.WaitUntil(() => Friends().Count == 2), "the friend list does not show");
         return panel;
+    }
+
+    /// <summary>The rows that stand for a player (the prefab's own unfilled rows have no uid).</summary>
+    static List<FriendUI> Friends()
+    {
+        return All<FriendUI>().Where(f => !string.IsNullOrEmpty(f.Uid)).ToList();
     }
 
     static T Row<T>(string uid) where T : FriendUIControl
@@ -195,7 +204,7 @@ public class SocialTests
         using (var play = new Play())
         {
             OpenFriends(play);
-            Assert.Equal(new[] { "GuanYu", "ZhangFei" }, All<FriendUI>().Select(f => f.LabName.text));
+            Assert.Equal(new[] { "GuanYu", "ZhangFei" }, Friends().Select(f => f.LabName.text));
             UICamera.Notify(Row<FriendUI>("u_GuanYu").gameObject, "OnClick", null);
             play.Host.Frames(10);
             var info = play.Shown<FriendChildInfo>();

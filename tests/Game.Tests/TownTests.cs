@@ -9,8 +9,8 @@ using Xunit;
 /// <summary>The town: building info and upgrade, the barracks, the bar, buying energy and wine.</summary>
 public class TownTests
 {
-    /// <summary>A copy of the reply files with one file's JSON edited.</summary>
-    static string Replies(string file, Action<JsonObject> edit)
+    /// <summary>A copy of the reply files with some files' JSON edited.</summary>
+    static string Replies(params (string file, Action<JsonObject> edit)[] edits)
     {
         var up = new DirectoryInfo(AppContext.BaseDirectory);
         while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
@@ -23,18 +23,29 @@ public class TownTests
         {
             File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
         }
-        var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
-        edit(json);
-        File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
+        foreach (var (file, edit) in edits)
+        {
+            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
+            edit(json);
+            File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
+        }
         return dir;
     }
 
-    /// <summary>The game started afresh: building levels are kept in a static cache of the process (SBuildingData).</summary>
+    /// <summary>
+    /// The game started afresh, as a new user: building levels (SBuildingData) and the heroes, soldiers
+    /// and bag fetched once (PlayerData) are static caches of the process that a new sign-in keeps.
+    /// </summary>
     static Play Start(string replies = null)
     {
-        var cache = (System.Collections.IDictionary)typeof(SBuildingData)
-            .GetField("s_buildings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-        cache.Clear();
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        ((System.Collections.IDictionary)typeof(SBuildingData).GetField("s_buildings", flags).GetValue(null)).Clear();
+        foreach (string list in new[] { "s_redHeros", "s_blackHeros", "s_bag" })
+        {
+            ((System.Collections.IList)typeof(PlayerData).GetField(list, flags).GetValue(null)).Clear();
+        }
+        typeof(PlayerData).GetField("s_heroLoaded", flags).SetValue(null, false);
+        typeof(PlayerData).GetField("s_bagLoaded", flags).SetValue(null, false);
         return new Play(replies);
     }
 
@@ -48,6 +59,12 @@ public class TownTests
         return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
     }
 
+    /// <summary>Waits for what a reply brings (the frames a click lets pass may be too few for the request).</summary>
+    static void Until(Play play, Func<bool> condition, string what)
+    {
+        Assert.True(play.Host.WaitUntil(condition), what + " does not come\n" + play.Host.Show() + EngineHost.LastException);
+    }
+
     static void Open(Play play, EmMainUIBtnFuncType func)
     {
         GameUIManager.Show(func);
@@ -57,7 +74,7 @@ public class TownTests
     [Fact]
     public void EachBuildingShowsTheConfigRowOfItsLevel()
     {
-        using (var play = Start(Replies("Login.json", j => j["vip_level"] = 3)))
+        using (var play = Start(Replies(("Login.json", j => j["vip_level"] = 3))))
         {
             Assert.Equal("3", play.EnterTown().VipLv.Text);
             Open(play, EmMainUIBtnFuncType.BuildCastalInfoUI);
@@ -85,7 +102,7 @@ public class TownTests
     [Fact]
     public void UpgradingTheCastleSendsItsTypeAndTakesTheLevelOfTheReply()
     {
-        using (var play = Start(Replies("Login.json", j => j["role"]["level"] = 2)))
+        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildCastalLevelUpUI);
@@ -96,7 +113,7 @@ public class TownTests
 
             play.Click("BuildInfoPanel.OnUpgradBtnClick");
             // The reply names the building of the request (build_type) at its new level.
-            Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("101001"));
+            Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
             Assert.Null(play.Shown<BuildInfoPanel>());
             Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_6") + "2"));
         }
@@ -105,7 +122,7 @@ public class TownTests
     [Fact]
     public void TheTownsUpgradeArrowsNeedTheLordLevelAndTheGold()
     {
-        using (var play = Start(Replies("Login.json", j => j["role"]["level"] = 2)))
+        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2))))
         {
             play.EnterTown();
             var town = play.Shown<TownControl>();
@@ -133,7 +150,7 @@ public class TownTests
 
             // The castle's arrow (button "3") upgrades it; its next level needs a higher lord level.
             play.Click("TownControl.OnBuildingUpQuick:3");
-            Assert.Equal(2, LocalStoreData.SBuilding.GetBuildingLevel("101001"));
+            Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
             Assert.False(shown(1, EmBuildType.Castle));
             Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_16") + "2"));
         }
@@ -142,7 +159,7 @@ public class TownTests
     [Fact]
     public void AnUpgradeAboveTheLordLevelOrTheLastLevelIsGreyed()
     {
-        using (var play = Start(Replies("BuildUpgradeRequire.json", j => j["build"]["build_level"] = 5)))
+        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2), ("BuildUpgradeRequire.json", j => j["build"]["build_level"] = 5))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildCampLevelUpUI);
@@ -152,14 +169,19 @@ public class TownTests
             Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_14") + "[FF0000]" + Building(EmBuildType.Camp, 2).CanUpLv + "[-]"
                 + LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_15"), play.Label("Lab_camp23"));
 
-            // At the last level of the config there are no gains and no upgrade.
+            play.Click("BuildInfoPanel.OnBackClick");
+
+            // The castle (open at lord level 2) upgraded to the last level of the config: no gains, no upgrade.
+            Open(play, EmMainUIBtnFuncType.BuildCastalLevelUpUI);
+            Assert.False(play.Shown<BuildInfoPanel>().Brt.Greyed);
             play.Click("BuildInfoPanel.OnUpgradBtnClick");
-            Open(play, EmMainUIBtnFuncType.BuildCampLevelUpUI);
+            Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 5, "the castle's level 5");
+            Open(play, EmMainUIBtnFuncType.BuildCastalLevelUpUI);
             panel = play.Shown<BuildInfoPanel>();
-            Assert.Null(Building(EmBuildType.Camp, 6));
-            Assert.Equal((20 + 2 * LocalStoreData.SBuilding.GetBuildingLevel("103001")).ToString(), play.Label("Lab_camp21"));
-            Assert.Equal("+0", play.Label("Lab_camp22"));
-            Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_11"), play.Label("Lab_camp23"));
+            Assert.Null(Building(EmBuildType.Castle, 6));
+            Assert.Equal(Building(EmBuildType.Castle, 5).Hp.ToString(), play.Label("Lab_castle21"));
+            Assert.Equal("+0", play.Label("Lab_castle24"));
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_4"), play.Label("Lab_castle27"));
             Assert.True(panel.Brt.Greyed);
         }
     }
@@ -179,14 +201,14 @@ public class TownTests
 
             int price = int.Parse(play.Label("LbRecruitGold"));
             play.Click("BuildCampPanel.OnRecruitBtnClick");
-            Assert.Equal(count + 1, spearman.BattleData.Count);
+            Until(play, () => spearman.BattleData.Count == count + 1, "the recruit");
             Assert.Equal(food - price, PlayerData.Food);
-            Assert.True(play.Host.WaitUntil(() => play.Label("lab_miaoshu") == (count + 1) * BuildCampPanel.shibing_renkou(4100001) + "/" + (20 + 2 * campLv)));
+            Until(play, () => play.Label("lab_miaoshu") == (count + 1) * BuildCampPanel.shibing_renkou(4100001) + "/" + (20 + 2 * campLv), "the population");
 
             int level = spearman.BattleData.Level;
             Assert.Equal(Const.GetUpgradeUnitCost(level).Gold.ToString(), play.Label("LbUpgradeGold"));
             play.Click("BuildCampPanel.OnUpgradeBtnClick");
-            Assert.Equal((level + 1).ToString(), play.Label("LbLevel"));
+            Until(play, () => play.Label("LbLevel") == (level + 1).ToString(), "the upgrade");
             Assert.Equal(gold - Const.GetUpgradeUnitCost(level).Gold, PlayerData.Gold);
             Assert.Equal(Const.GetUpgradeUnitCost(level + 1).Gold.ToString(), play.Label("LbUpgradeGold"));
         }
@@ -202,7 +224,9 @@ public class TownTests
             int cap = ConfigManager.GetConfig<SoliderLevelLimitConfigItem>(LocalStoreData.SBuilding.GetBuildingLevel("103001")).lvMax_1;
             while (PlayerData.GetBlackHero(4100001).BattleData.Level < cap)
             {
+                int level = PlayerData.GetBlackHero(4100001).BattleData.Level;
                 play.Click("BuildCampPanel.OnUpgradeBtnClick");
+                Until(play, () => PlayerData.GetBlackHero(4100001).BattleData.Level > level, "the upgrade");
             }
             int gold = PlayerData.Gold;
             play.Click("BuildCampPanel.OnUpgradeBtnClick");
@@ -210,6 +234,26 @@ public class TownTests
             Assert.True(WordShown(play, "兵営はレベ" + needed));
             Assert.Equal(cap, PlayerData.GetBlackHero(4100001).BattleData.Level);
             Assert.Equal(gold, PlayerData.Gold);
+        }
+    }
+
+    [Fact]
+    public void ASoldierTheCampHasNotOpenedShowsTheLevelItNeedsAndIsNotRecruited()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCampUI);
+            var panel = play.Shown<BuildCampPanel>();
+            BuildCampControl locked = panel.GetComponentsInChildren<BuildCampControl>().Last();
+            Assert.False(locked.Open);
+            play.Click(locked.name);
+            Assert.True(panel.Panel3.activeSelf);
+            Assert.False(panel.Panel1.activeSelf);
+            Assert.Equal(string.Format(Local.Get("camp_opentip"), locked.CfgData.OpenLevelNeed), play.Label("LbOpenTip"));
+
+            play.Click("BuildCampPanel.OnRecruitBtnClick");
+            Assert.Null(PlayerData.GetBlackHero(locked.CfgData.ID));
         }
     }
 
@@ -222,7 +266,7 @@ public class TownTests
             Open(play, EmMainUIBtnFuncType.BuildBarUI);
             Assert.Equal(PlayerData.GetAllRedHeros().Count.ToString(), play.Label("Lab_heroCount"));
             play.Click("BarPanel.OnZhaomuClick");
-            Assert.True(play.Host.WaitUntil(() => play.Shown<ZalrolixPanel>() != null && play.Label("m_name") != null));
+            Until(play, () => play.Shown<ZalrolixPanel>() != null && play.Label("m_name") != null, "the bar's generals");
 
             // The first general of the bar that the player lacks is chosen.
             ZalrolixConfigItem chosen = ConfigManager.GetConfigs<ZalrolixConfig>().Datas.First(z => PlayerData.GetRedHero(z.ID) == null);
@@ -232,7 +276,7 @@ public class TownTests
             int food = PlayerData.Food;
 
             play.Click("ZalrolixPanel.OnStartDrink");
-            Assert.NotNull(PlayerData.GetRedHero(chosen.ID));
+            Until(play, () => PlayerData.GetRedHero(chosen.ID) != null, "the recruited general");
             Assert.Equal(food - model.DrinkMaxCount, PlayerData.Food);
             Assert.Equal(PlayerData.Food.ToString(), play.Label("Food"));
             Assert.NotEqual(model.Name, play.Label("m_name"));
@@ -240,15 +284,33 @@ public class TownTests
     }
 
     [Fact]
+    public void WithoutTheWineAGeneralAsksNothingOfTheServer()
+    {
+        using (var play = Start(Replies(("Login.json", j => j["role"]["food"] = 0))))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildBarUI);
+            play.Click("BarPanel.OnZhaomuClick");
+            Until(play, () => play.Label("m_name") != null, "the bar's generals");
+            string chosen = ConfigManager.GetConfigs<ZalrolixConfig>().Datas.First(z => PlayerData.GetRedHero(z.ID) == null).ID;
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Until(play, () => play.Host.Show().Contains(LocalizationManager.Instance.GATData.Get("ZalrolixPanel.cs_1")), "the screen's message");
+            play.Host.Frames(30);
+            Assert.Null(PlayerData.GetRedHero(chosen));
+            Assert.Equal(0, PlayerData.Food);
+        }
+    }
+
+    [Fact]
     public void AGeneralIsHiredOutAndItsFeeCollected()
     {
-        string replies = Replies("GetRegisterEmploy.json", j => { j["employs"][0]["money"] = 500; j["employs"][0]["count"] = 2; });
+        string replies = Replies(("GetRegisterEmploy.json", j => { j["employs"][0]["money"] = 500; j["employs"][0]["count"] = 2; }));
         using (var play = Start(replies))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
             play.Click("FriendFindPanel.OnOperationSelect:btn_4");
-            Assert.True(play.Host.WaitUntil(() => play.Shown<EmployUI>() != null));
+            Until(play, () => play.Shown<EmployUI>() != null, "the hire slots");
             EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd != null);
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
             Assert.Equal("500", slot.goldText.text);
@@ -262,7 +324,7 @@ public class TownTests
 
             // Hire out another general in the slot: it is marked hired (state 2) and shown there.
             slot.gameObject.SendMessage("OnImgBtnClick");
-            play.Host.Frames(10);
+            Until(play, () => play.Shown<EmployListUI>() != null, "the generals to hire");
             play.Click("EmployListUI.OnClickEmploy:4200002");
             Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
             Assert.Equal("4200002", slot.imgSp.spriteName);
@@ -279,10 +341,11 @@ public class TownTests
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuyEngryUI);
-            Assert.True(play.Host.WaitUntil(() => play.Label("buyCount") != null));
+            Until(play, () => play.Label("buyCount") != null, "today's energy count");
             int bought = int.Parse(play.Label("buyCount")), price = int.Parse(play.Label("forGold"));
             int ingot = PlayerData.Ingot, energy = PlayerData.RoleData.energy;
             play.Click("BuyEngryUI.buyHungerOnClick");
+            Until(play, () => PlayerData.Ingot != ingot, "the energy bought");
             Assert.Equal(ingot - price, PlayerData.Ingot);
             Assert.Equal(energy + 60, PlayerData.RoleData.energy);
             Assert.Equal((bought + 1).ToString(), play.Label("buyCount"));
@@ -290,11 +353,12 @@ public class TownTests
             play.Click("BuyEngryUI.BrtClose");
 
             Open(play, EmMainUIBtnFuncType.BuywineUI);
-            Assert.True(play.Host.WaitUntil(() => play.Label("forFood") != null));
+            Until(play, () => play.Label("forFood") != null, "today's wine count");
             price = int.Parse(play.Label("forFood"));
             ingot = PlayerData.Ingot;
             int food = PlayerData.Food;
             play.Click("BuywineUI.buywineUIOnClick");
+            Until(play, () => PlayerData.Food != food, "the wine bought");
             Assert.Equal(ingot - price, PlayerData.Ingot);
             Assert.Equal(food + 10000, PlayerData.Food);
             Assert.True(WordShown(play, string.Format(LocalizationManager.GetShowWord("GetFood"), 10000)));
@@ -304,11 +368,11 @@ public class TownTests
     [Fact]
     public void WineIsNotSoldAfterFiveToday()
     {
-        using (var play = Start(Replies("GetBuyWineCount.json", j => j["count"] = 5)))
+        using (var play = Start(Replies(("GetBuyWineCount.json", j => j["count"] = 5))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuywineUI);
-            Assert.True(play.Host.WaitUntil(() => play.Label("buyCount") == "6"));
+            Until(play, () => play.Label("buyCount") == "6", "today's wine count");
             int food = PlayerData.Food, ingot = PlayerData.Ingot;
             play.Click("BuywineUI.buywineUIOnClick");
             Assert.True(WordShown(play, LocalizationManager.GetShowWord("Dissatisfy")));

@@ -1,0 +1,352 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using GameData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The map (Game_MapS1), a stage battle from the map through BattleManager to its reward screen, sweeps.</summary>
+public class MapTests
+{
+    /// <summary>A copy of the reply files with some files' JSON edited.</summary>
+    static string Replies(params (string file, Action<JsonObject> edit)[] edits)
+    {
+        var up = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            up = up.Parent;
+        }
+        string dir = Path.Combine(Path.GetTempPath(), "replies-map-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        }
+        foreach (var (file, edit) in edits)
+        {
+            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
+            edit(json);
+            File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
+        }
+        return dir;
+    }
+
+    /// <summary>The player's heroes as the server sends them, with these stats.</summary>
+    static (string, Action<JsonObject>) Heroes(int hp, int atk)
+    {
+        return ("GetGeneralList.json", j =>
+        {
+            foreach (var g in j["generals"].AsObject())
+            {
+                g.Value["hp_max"] = hp;
+                g.Value["attack_max"] = atk;
+            }
+        });
+    }
+
+    /// <summary>The game afresh (the heroes and bag fetched once are static caches a new sign-in keeps), in the town.</summary>
+    static Play Start(string replies, int progress = -1)
+    {
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        foreach (string list in new[] { "s_redHeros", "s_blackHeros", "s_bag" })
+        {
+            ((System.Collections.IList)typeof(PlayerData).GetField(list, flags).GetValue(null)).Clear();
+        }
+        typeof(PlayerData).GetField("s_heroLoaded", flags).SetValue(null, false);
+        typeof(PlayerData).GetField("s_bagLoaded", flags).SetValue(null, false);
+        var play = new Play(replies);
+        play.EnterTown();
+        if (progress > 0)
+        {
+            LocalStoreData.SLevel.CurLevel = progress; // the last stage won, as this device saved it
+        }
+        return play;
+    }
+
+    static void ToMap(Play play)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.ToMapScene);
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null), "the map does not show");
+        play.Host.Frames(10);
+    }
+
+    static string[] Stages()
+    {
+        return EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && o.GetComponents<Component>().OfType<MapNodeUI>().Any())
+            .Select(o => o.name).OrderBy(n => n).ToArray();
+    }
+
+    /// <summary>The requests the game sent so far (JSON), from its log.</summary>
+    static string[] Sent(StringWriter log)
+    {
+        return log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
+            .Select(l => Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))).ToArray();
+    }
+
+    static void Until(Play play, Func<bool> condition, string what, int frames = 3000)
+    {
+        Assert.True(play.Host.WaitUntil(condition, frames), what + " does not come\n" + play.Host.Show() + EngineHost.LastException);
+    }
+
+    static void Run(Action<StringWriter> run)
+    {
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(log));
+        try
+        {
+            run(log);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    [Fact]
+    public void TheMapShowsItsStagesStarsAndLocksFromTheConfigsAndProgress()
+    {
+        string replies = Replies(("GetAttackInfo.json", j =>
+        {
+            j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}");
+            j["atkInfos"] = JsonNode.Parse("{\"10110001\":1}");
+        }));
+        using (var play = Start(replies, 10110002))
+        {
+            ToMap(play);
+            var expected = ConfigManager.GetConfigs<MapHardConfig>().Datas
+                .Where(c => c.ID.StartsWith("10110") && c.LastID <= 10110002).Select(c => c.ID).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "10110001", "10110002", "10110003" }, expected);
+            Assert.Equal(expected, Stages());
+            var boxes = ConfigManager.GetConfigs<MapStarConfig>().Datas.Where(c => c.MapID == 1).ToList();
+            Assert.Equal("5", play.Label("curLab"));
+            Assert.Equal(boxes.Last().mapCount.ToString(), play.Label("maxLab"));
+            Assert.Equal(boxes[0].StarCount.ToString(), play.Label("boxLabs0"));
+
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
+            Assert.Equal(stage.Name, play.Label("LevelLab"));
+            Assert.Equal((stage.PassCount - 1) + "/" + stage.PassCount, play.Label("AttCountLab"));
+            Assert.Equal(stage.Energy.ToString(), play.Label("PowerLab"));
+            Assert.Equal(3, play.Shown<MapPassUI>().StarObjs.Count(o => o.activeSelf));
+            Assert.Equal(stage.LockCount >= 2, play.Shown<MapPassUI>().HardBtn.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void AStageWonFromTheMapShowsTheRepliesRewardAndOpensTheNextStage()
+    {
+        Run(log =>
+        {
+            string dir = Replies(Heroes(5000, 400));
+            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
+            using (var play = Start(dir))
+            {
+                ToMap(play);
+                Assert.Equal(new[] { "10110001" }, Stages());
+                int energy = PlayerData.RoleData.energy;
+                play.Click("10110001");
+                Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+                play.Click("MapPassUI.OnAttClick");
+                Until(play, () => play.Label("Lab_count") != null, "the team screen");
+                Assert.Equal("2/" + HeroIntoBattlePanel.MaxHeros, play.Label("Lab_count"));
+                play.Click("HeroIntoBattlePanel.OnFightClick");
+                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+
+                Assert.True(play.Shown<BattleField>().IsWin);
+                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")));
+                Assert.Equal("10110001", post["cid"].ToString());
+                foreach (string security in new[] { "BeforeBattleSecurity", "AfterBattleSecurity1", "AfterBattleSecurity2" })
+                {
+                    Assert.Contains(Sent(log), s => s.Contains("\"" + security + "\""));
+                }
+                Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
+                Assert.Equal(reply["food"].ToString(), play.Label("Food"));
+                Assert.Equal(reply["exp"].ToString(), play.Label("Exp"));
+                var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
+                Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
+                Assert.Equal(10110001, LocalStoreData.SLevel.CurLevel);
+
+                play.Click("BattleRewardPanel.OnBtnClick");
+                Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110002") != null, "the map after the battle");
+                Assert.Equal(new[] { "10110001", "10110002" }, Stages());
+            }
+        });
+    }
+
+    [Fact]
+    public void ALostStageGrantsNothing()
+    {
+        Run(log =>
+        {
+            using (var play = Start(Replies(Heroes(300, 20))))
+            {
+                ToMap(play);
+                int energy = PlayerData.RoleData.energy;
+                play.Click("10110001");
+                Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+                play.Click("MapPassUI.OnAttClick");
+                Until(play, () => play.Label("Lab_count") != null, "the team screen");
+                play.Click("HeroIntoBattlePanel.OnFightClick");
+                // The heroes fall; the units left to send (drag input) keep the fight on until its time is up.
+                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+                Assert.False(play.Shown<BattleField>().IsWin);
+                Assert.Equal("rewardlostui", play.Shown<BattleRewardPanel>().name);
+                Assert.Contains(Sent(log), s => s.Contains("\"BattlePost\""));
+                Assert.DoesNotContain(Sent(log), s => s.Contains("\"AfterBattleSecurity1\""));
+                Assert.Equal(energy, PlayerData.RoleData.energy);
+                Assert.Equal(-1, LocalStoreData.SLevel.CurLevel);
+                play.Click("BattleRewardPanel.OnBtnClick");
+                Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null, "the map after the battle");
+                Assert.Equal(new[] { "10110001" }, Stages());
+
+            }
+        });
+    }
+
+    [Fact]
+    public void TooLittleEnergyForTheStageStartsNoBattle()
+    {
+        int cost = ConfigManager.GetConfig<MapHardConfigItem>("10110001")?.Energy ?? 6;
+        using (var play = Start(Replies(("Login.json", j => j["role"]["energy"] = cost - 1))))
+        {
+            ToMap(play);
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            Until(play, () => play.Shown<BuyFoodPanel>() != null, "the energy purchase screen");
+            Assert.Equal(cost - 1, PlayerData.RoleData.energy);
+            Assert.Null(play.Shown<HeroIntoBattlePanel>());
+            Assert.Equal("Game_MapS1", Application.loadedLevelName);
+        }
+    }
+
+    static bool Said(Play play, string word)
+    {
+        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
+    }
+
+    static void OpenStage(Play play, string id)
+    {
+        play.Click(id);
+        Until(play, () => play.Shown<MapPassUI>() != null && play.Shown<MapPassUI>().M_gkId.ToString() == id, "the stage panel");
+    }
+
+    [Fact]
+    public void AClearedStageIsSweptOnceAndTenTimes()
+    {
+        string replies = Replies(
+            ("Login.json", j => { j["role"]["level"] = 23; j["vip_level"] = 5; }),
+            ("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3}}")),
+            ("SweepBattlePost.json", j => j.Remove("roleUpgradeAwards")),
+            ("SweepBattleTen.json", j =>
+            {
+                j.Remove("roleUpgradeAwards");
+                j["energy"] = 70;
+                j["j_count"] = 2;
+                j["rwd_data"]["item_infos"] = JsonNode.Parse("[{\"items\":[],\"itemsCount\":[]},{\"items\":[],\"itemsCount\":[]}]");
+            }));
+        Run(log =>
+        {
+            using (var play = Start(replies, 10110001))
+            {
+                ToMap(play);
+                var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
+                int energy = PlayerData.RoleData.energy;
+                OpenStage(play, "10110001");
+                int tickets = PlayerData.GetCountByCfgID("5600099");
+                Assert.Equal(tickets.ToString(), play.Label("SaodangCount"));
+
+                play.Click("MapPassUI.OnSaodangClick");
+                Until(play, () => play.Shown<MultyAtkRewardPanel>() != null, "the sweep's reward");
+                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SweepBattlePost\"")));
+                Assert.Equal("10110001", post["cid"].ToString());
+                Assert.Equal("1", post["level"].ToString());
+                Assert.True(Said(play, string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
+                Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
+                Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
+                var cache = AppRoot.GetInstance<CacheData>();
+                Assert.Equal(1, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
+
+                // Ten sweeps: as many as the energy and the stage's attacks left allow; the reply's sweeps count.
+                OpenStage(play, "10110001");
+                play.Click("MapPassUI.OnClickVipBtn");
+                Until(play, () => play.Shown<SweepBattleTenPanel>() != null, "the ten sweeps' reward");
+                var ten = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SweepBattleTen\"")));
+                Assert.Equal("10110001", ten["cid"].ToString());
+                Assert.Equal("0", ten["b_index"].ToString());
+                Assert.Equal(1 + 2, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
+                Assert.Equal(70, PlayerData.RoleData.energy);
+                Assert.Equal(tickets - 1 - 2, PlayerData.GetCountByCfgID("5600099"));
+            }
+        });
+    }
+
+    [Fact]
+    public void AStarBoxOpensOnceTheMapsStarsReachIt()
+    {
+        Run(log =>
+        {
+            string dir = Replies(("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}")));
+            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "AcquiredMapStarRwd.json")));
+            using (var play = Start(dir, 10110002))
+            {
+                ToMap(play);
+                var boxes = ConfigManager.GetConfigs<MapStarConfig>().Datas.Where(c => c.MapID == 1).ToList();
+                Assert.True(boxes[0].StarCount <= 5 && boxes[1].StarCount > 5);
+                play.Click("boxUIs1");
+                Until(play, () => play.Shown<MapPricePanel>() != null, "the second box");
+                Assert.Equal(boxes[1].StarCount.ToString(), play.Label("StarCount"));
+                Assert.False(play.Shown<MapPricePanel>().Btn.activeSelf);
+                play.Click("MapPricePanel.OnClose");
+                Until(play, () => play.Shown<MapPricePanel>() == null, "the box's closing");
+
+                string prop = reply["bagItems"][0]["item_id"].ToString();
+                int had = PlayerData.GetCountByCfgID(prop);
+                play.Click("boxUIs0");
+                Until(play, () => play.Shown<MapPricePanel>() != null, "the first box");
+                Assert.Equal(boxes[0].StarCount.ToString(), play.Label("StarCount"));
+                Assert.True(play.Shown<MapPricePanel>().Btn.activeSelf);
+                play.Click("MapPricePanel.OnGetPriceClick");
+                Until(play, () => Sent(log).Any(s => s.Contains("\"AcquiredMapStarRwd\"")), "the box's request");
+                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"AcquiredMapStarRwd\"")));
+                Assert.Equal("1", post["map_id"].ToString());
+                Assert.Equal("1", post["step"].ToString());
+                Until(play, () => PlayerData.GetCountByCfgID(prop) == had + (int)reply["bagItems"][0]["item_count"], "the box's items");
+                Assert.True(AppRoot.GetInstance<CacheData>().MapStarData[1].infos.ContainsKey("1"));
+            }
+        });
+    }
+}
+public class MapExplore
+{
+    static void W(string s) { File.AppendAllText("/work/scratch/map/out2.txt", s + "\n"); }
+    [Fact]
+    public void Explore2()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            AppRoot.GetInstance<GameUIManager>().ReportExceptions = false;
+            GameUIManager.Show(EmMainUIBtnFuncType.ToDefSecen);
+            play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Def", 600);
+            play.Host.Frames(60);
+            W(play.Host.Show());
+            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
+            play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
+            play.Host.Frames(60);
+            W(play.Host.Show());
+            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
+            GameManager.EnterHome();
+            play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL, 600);
+            play.Host.Frames(60);
+            GameUIManager.Show(EmMainUIBtnFuncType.DialyBattle);
+            play.Host.Frames(60);
+            W(play.Host.Show());
+            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
+        }
+    }
+}

@@ -1,0 +1,253 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using GameData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>PvP search and fight, revenge, the arena (issue 19), played from the town.</summary>
+public class PvPTests : IDisposable
+{
+    readonly TextWriter m_out = Console.Out;
+    readonly StringWriter m_log = new StringWriter();
+
+    public PvPTests()
+    {
+        // NetworkManager logs each request it sends ("EncryptMsg:" + the encrypted request).
+        Console.SetOut(TextWriter.Synchronized(m_log));
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(m_out);
+    }
+
+    /// <summary>The requests of that api sent so far.</summary>
+    JsonNode[] Sent(string api)
+    {
+        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
+            .Select(l => JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))))
+            .Where(r => (string)r["api"] == api).ToArray();
+    }
+
+    internal static readonly string ReplyDir = FindReplies();
+
+    static string FindReplies()
+    {
+        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+        {
+            string p = Path.Combine(d.FullName, "stubs", "GameServer", "replies");
+            if (Directory.Exists(p)) return p;
+        }
+        return Path.GetFullPath(Path.Combine("stubs", "GameServer", "replies"));
+    }
+
+    internal static JsonNode Reply(string api, string dir = null)
+    {
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(dir ?? ReplyDir, api + ".json")));
+    }
+
+    /// <summary>A copy of the server's replies, to change some for one test.</summary>
+    internal static string CopyReplies()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "pvp-replies-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(ReplyDir)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        return dir;
+    }
+
+    /// <summary>Sets a value ("a.b" path) in a reply of the copy; the server reads it at the next request.</summary>
+    internal static void Set(string dir, string api, string path, JsonNode value)
+    {
+        string file = Path.Combine(dir, api + ".json");
+        JsonNode root = JsonNode.Parse(File.ReadAllText(file));
+        string[] keys = path.Split('.');
+        JsonNode node = root;
+        for (int i = 0; i < keys.Length - 1; i++) node = node[keys[i]];
+        node[keys[keys.Length - 1]] = value;
+        File.WriteAllText(file, root.ToJsonString());
+    }
+
+    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
+
+    static bool Says(Play play, string text)
+    {
+        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text)), 120);
+    }
+
+    /// <summary>Attacks with the picked heroes, gives the fight up and waits for the PvP result screen.</summary>
+    static BattlePvPPanel FightAndGiveUp(Play play)
+    {
+        play.Click("PlunderControl.OnAttackClick");
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Label("Lab_defName") != null, 900), "the battle does not start");
+        play.Click("BattleUIPanel.OnGiveUpBtnClick");
+        Assert.True(play.Host.WaitUntil(() => play.Label("ADhonor") != null, 600), "no result shows");
+        return play.Shown<BattlePvPPanel>();
+    }
+
+    [Fact]
+    public void BelowLevelElevenTheTownSaysTheLevelNeededAndNothingIsSearched()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            Assert.True(PlayerData.Lv < 11);
+            GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
+            Assert.True(Says(play, string.Format(LocalizationManager.GetShowWord("NeedPlayerLevel"), 11)));
+            play.Host.Frames(30);
+            Assert.Null(play.Shown<CfmCostPanel>());
+            Assert.Empty(Sent("GetPVPCountRequire"));
+            Assert.Empty(Sent("PvPSearchRequire"));
+        }
+    }
+
+    [Fact]
+    public void ASearchPaysItsCostFindsTheRivalAndTheFightEndsInTheReportsSpoils()
+    {
+        string dir = CopyReplies();
+        Set(dir, "Login", "role.level", 11);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("LbGold"))), "the search screen does not show");
+            int cost = PlayerData.Lv * 15;
+            Assert.Equal(cost.ToString(), play.Label("LbGold"));
+            Assert.Equal(Reply("GetPVPCountRequire", dir)["count"].ToString(), play.Label("Num"));
+
+            int gold = PlayerData.Gold;
+            play.Click("CfmCostPanel.OnBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_count") != null), "no rival is found");
+            Assert.Single(Sent("PvPSearchRequire"));
+            Assert.Equal(gold - cost, PlayerData.Gold);
+            Assert.Equal(EmPVPType.Normal.ToString(), play.Label("Lab_target"));
+
+            JsonNode rival = Reply("PvPSearchRequire", dir)["targetInfos"]["role"];
+            JsonNode spoils = Reply("PvPBattlePost", dir);
+            int honor = PlayerData.Honor;
+            gold = PlayerData.Gold;
+            play.Click("PlunderControl.OnAttackClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_defName") != null, 900), "the battle does not start");
+            Assert.Equal((string)rival["r_name"] + " Lv." + rival["level"], play.Label("Lab_defName"));
+            play.Click("BattleUIPanel.OnGiveUpBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("ADhonor") != null, 600), "no result shows");
+            Assert.Equal((string)rival["uid"], (string)Sent("PvPBattlePost").Single()["uid"]);
+            Assert.Equal(gold + (int)spoils["gold"], PlayerData.Gold);
+            Assert.Equal(honor + (int)spoils["tokens"], PlayerData.Honor);
+            var next = ConfigManager.GetConfigs<RankConfig>().Datas.First(r => honor < r.level);
+            Assert.Equal(PlayerData.Honor + "/" + next.level, play.Label("ADhonor"));
+            play.Host.Frames(60);
+            Assert.Equal(spoils["gold"].ToString(), play.Label("Gold"));
+            Assert.Equal(spoils["tokens"].ToString(), play.Label("Token"));
+
+            play.Click("BattlePvPPanel.Close");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null), "the town does not come back");
+        }
+    }
+
+    [Fact]
+    public void TheSearchIsRefusedWithNoAttackLeftOrTooLittleGold()
+    {
+        string dir = CopyReplies();
+        Set(dir, "Login", "role.level", 12);
+        Set(dir, "GetPVPCountRequire", "count", 0);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
+            Assert.True(play.Host.WaitUntil(() => play.Label("Num") == "0"), "the search screen does not show");
+            play.Click("CfmCostPanel.OnBtn");
+            Assert.True(Says(play, Word("CfmCostPanel.cs_1")));
+
+            // one attack left, but less gold than the level's cost
+            Set(dir, "GetPVPCountRequire", "count", 1);
+            PlayerData.PVPCount = 1;
+            PlayerData.Gold = PlayerData.Lv * 15 - 1;
+            play.Click("CfmCostPanel.OnBtn");
+            Assert.True(Says(play, Word("CfmCostPanel.cs_0")));
+            Assert.Empty(Sent("PvPSearchRequire"));
+            Assert.Equal(PlayerData.Lv * 15 - 1, PlayerData.Gold);
+        }
+    }
+
+    [Fact]
+    public void RevengeListsTheLogAndFightsTheAttacker()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.RevengeUI);
+            var log = Reply("GetLogRevenge")["logRevenge"].AsObject().Select(p => p.Value).ToList();
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RevengeControlLost>() != null), "the log does not show");
+            var lost = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<RevengeControlLost>()).ToList();
+            var won = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<RevengeControlWin>()).ToList();
+            Assert.Equal(log.Count(l => (int)l["is_win"] != 0), lost.Count);
+            Assert.Equal(log.Count(l => (int)l["is_win"] == 0), won.Count);
+            JsonNode hater = log.Where(l => (int)l["is_win"] != 0).OrderByDescending(l => (int)l["id"]).First();
+            RevengeControlLost row = lost.OrderBy(r => int.Parse(r.name)).First();
+            Assert.Equal((string)hater["name"], row.Name.text);
+            Assert.Equal("-" + hater["gold"], row.Gold.text);
+
+            play.Click("RevengeControlLost.OnBtnDown:Brt_revege");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_target") != null), "the hero choice does not show");
+            Assert.Equal(hater["name"] + " Lv." + hater["level"], play.Label("Lab_target"));
+            FightAndGiveUp(play);
+            Assert.Equal((string)hater["uid"], (string)Sent("GetRoleBattleDataRequire").Single()["uid"]);
+            Assert.Single(Sent("PvPBattlePost"));
+        }
+    }
+
+    [Fact]
+    public void TheArenaShowsTheRivalsTheRankRewardTheShopAndTheAttackForm()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+            JsonNode arena = Reply("AthleticInit")["athletic"];
+            var rivals = arena["rivalList"].AsArray();
+            Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)rivals[0]["r_name"]), "the rivals do not show");
+            Assert.Equal((string)rivals[1]["r_name"], play.Label("CenterName"));
+            Assert.Equal((string)rivals[2]["rank"], play.Label("RightCpm"));
+            Assert.Equal(arena["fightTimes"].ToString(), play.Label("ChallengeNum"));
+
+            // the reward of one's rank: the first prize row whose rank reaches it
+            play.Click("JjCmain.ShowRule");
+            int rank = int.Parse((string)arena["athleticInfo"]["rank"]);
+            var prize = ConfigManager.GetConfigs<ArenaPrizeDataConfig>().Datas.First(r => int.Parse(r.ID) >= rank);
+            Assert.Equal(prize.Gold, play.Label("MyGold"));
+            Assert.Equal(prize.Honor, play.Label("Myhonor"));
+            play.Click("JjCmain.RuleClose");
+
+            // the shop: an item dearer than one's medals is refused, a cheaper one is paid
+            play.Click("JjCmain.Shop");
+            int honor = int.Parse((string)arena["athleticInfo"]["honor"]);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcShopContrl>() != null), "the shop lists nothing");
+            var goods = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<JjcShopContrl>()).Where(g => g.m_tokens != null).ToList();
+            JjcShopContrl dear = goods.First(g => int.Parse(g.m_tokens) > honor), cheap = goods.First(g => int.Parse(g.m_tokens) <= honor);
+            var shop = play.Shown<JjcShop>();
+            shop.OnClickBuy(dear.transform.Find("btn_buy").gameObject);
+            Assert.Equal(honor.ToString(), play.Label("Honor"));
+            int count = PlayerData.GetCountByCfgID(cheap.m_item_id);
+            shop.OnClickBuy(cheap.transform.Find("btn_buy").gameObject);
+            Assert.Equal((honor - int.Parse(cheap.m_tokens)).ToString(), play.Label("Honor"));
+            Assert.True(Says(play, Word("JjcShop.cs_1")));
+            Assert.Equal(cheap.m_shop_id, (string)Sent("AthleticShopBuy").Single()["shop_id"]);
+            JsonNode bought = Reply("AthleticShopBuy")["item"];
+            Assert.Equal(count + (int)bought["item_count"], PlayerData.GetCountByCfgID((string)bought["item_id"]));
+            play.Click("JjCmain.ShopClose");
+
+            // attacking the first rival asks for his form and opens the attack formation
+            play.Click("JjCmain.Attack:Change1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
+            JsonNode asked = Sent("RivalInfo").Single();
+            Assert.Equal((string)rivals[0]["uid"], (string)asked["uid"]);
+            Assert.Equal((string)rivals[0]["rank"], asked["rank"].ToString());
+        }
+    }
+}

@@ -90,4 +90,89 @@ public class LegionTests : IDisposable
             Assert.Equal(string.Empty, play.Label("LastBossKiller") ?? string.Empty);
         }
     }
+
+    [Fact]
+    public void TheLeaderSignsTheLeagueUpWhileTheSignUpRunsAndALowLeagueIsRefused()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Login", "role.league_name", "Wolves");
+        PvPTests.Set(dir, "GetLBInfo", "league_level", 1);
+        PvPTests.Set(dir, "GetLBInfo", "end_info", null);
+        PvPTests.Set(dir, "GetLBInfo", "cmd_uid", "$uid");
+        PvPTests.Set(dir, "GetLBInfo", "lastSceonds2Apply", 3600);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            // a league below level 2 is told so
+            GameUIManager.Show(EmMainUIBtnFuncType.Legion);
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(Word("GameUIManager.cs_10"))), 120));
+            Assert.Null(play.Shown<LegionSignUp>());
+
+            PvPTests.Set(dir, "GetLBInfo", "league_level", 2);
+            GameUIManager.Show(EmMainUIBtnFuncType.Legion);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionSignUp>() != null && !string.IsNullOrEmpty(play.Label("LastTime"))), "the sign-up does not show");
+            var panel = play.Shown<LegionSignUp>();
+            Assert.True(panel.SignUp.activeSelf); // the leader (cmd_uid) may sign up
+            Assert.Equal(MathHelp.SecondsToString(3600), play.Label("LastTime"));
+            play.Click("LegionSignUp.OnSignUpClick");
+            Assert.True(play.Host.WaitUntil(() => panel.HaveSigned.activeSelf, 120), "the sign-up is not done");
+            Assert.Single(Sent("ApplyLB"));
+            Assert.False(panel.SignUp.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TreasurePlunderRefreshesAllForFiveIngotsWhileTheEventRuns()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Enter", "activity", 1);
+        PvPTests.Set(dir, "AllPreciousRefresh", "activity", 1);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Precious);
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Precious" && Sent("Enter").Length == 1), "the plunder map does not open");
+            play.Host.Frames(10);
+            int ingot = PlayerData.Ingot;
+            play.Click("PreciousMainControl.AllRes");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BcWarUI>() != null && !string.IsNullOrEmpty(play.Label("Label"))), "no confirmation");
+            play.Click("BcWarUI.OnConfirmBtnClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot != ingot), "the refresh is not paid");
+            Assert.Single(Sent("AllPreciousRefresh"));
+            Assert.Equal(ingot - 5, PlayerData.Ingot);
+            Assert.True(play.Host.WaitUntil(() => Sent("Enter").Length == 2), "the map is not shown again");
+
+            // with fewer than five ingots it is refused and nothing is sent
+            PlayerData.Ingot = 4;
+            play.Click("PreciousMainControl.AllRes");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BcWarUI>() != null), "no confirmation");
+            play.Click("BcWarUI.OnConfirmBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("PreciousMainControl.cs_6") + Word("PreciousMainControl.cs_3") + Word("PreciousMainControl.cs_7")), 120));
+            Assert.Single(Sent("AllPreciousRefresh"));
+            Assert.Equal(4, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void TheTreasureLogListsTheReplysEntriesNewestFirst()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Enter", "activity", 1);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Precious);
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Precious" && Sent("Enter").Length == 1), "the plunder map does not open");
+            var log = PvPTests.Reply("Log", dir)["log"].AsArray().OrderByDescending(l => (int)l["time"]).ToList();
+            play.Click("PreciousMainControl.Log");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionLable>() != null), "the log does not show");
+            var rows = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<LegionLable>()).Where(r => r.Label != null && r.Label.text != null).ToList();
+            Assert.Equal(log.Count(l => new[] { "1", "0", "-1" }.Contains((string)l["state"])), rows.Count);
+            // the newest entry (state 0: one's hold ended) first, with its income; then the taken site with its rival
+            Assert.Contains((string)log[0]["income"], rows[0].Label.text);
+            Assert.Contains((string)log[1]["rival_name"], rows[1].Label.text);
+            Assert.Contains(Word("LegionCompeteForRecord.cs_0") + "LV." + log[1]["resource_id"], rows[1].Label.text);
+        }
+    }
 }

@@ -320,33 +320,28 @@ public class MapTests
             }
         });
     }
-}
-public class MapExplore
-{
-    static void W(string s) { File.AppendAllText("/work/scratch/map/out2.txt", s + "\n"); }
+
     [Fact]
-    public void Explore2()
+    public void TheTutorialBattleIsFoughtWithItsFixedHeroesAndPosted()
     {
-        using (var play = new Play())
+        Run(log =>
         {
-            play.EnterTown();
-            AppRoot.GetInstance<GameUIManager>().ReportExceptions = false;
-            GameUIManager.Show(EmMainUIBtnFuncType.ToDefSecen);
-            play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Def", 600);
-            play.Host.Frames(60);
-            W(play.Host.Show());
-            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
-            play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
-            play.Host.Frames(60);
-            W(play.Host.Show());
-            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
-            GameManager.EnterHome();
-            play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL, 600);
-            play.Host.Frames(60);
-            GameUIManager.Show(EmMainUIBtnFuncType.DialyBattle);
-            play.Host.Frames(60);
-            W(play.Host.Show());
-            W("exc " + EngineHost.ExceptionCount + " " + EngineHost.LastException);
-        }
+            using (var play = Start(null))
+            {
+                // What the guide's step calls.
+                AppRoot.GetInstance<BattleManager>().CreateTutorialsBattle();
+                Until(play, () => play.Shown<TutorialsBattleUIPanel>() != null && play.Label("Lab_defName") != null, "the tutorial battle");
+                Assert.Equal(LocalizationManager.Instance.GATData.Get("BattleManager.cs_0") + " Lv.1", play.Label("Lab_defName"));
+                var heroes = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
+                    .Where(n => n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).ToList();
+                foreach (string hero in new[] { "4210002", "4210006", "4210004", "4999000" }) // BattleManager's tutorial heroes
+                {
+                    Assert.Contains(hero, heroes);
+                }
+                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+                Assert.True(play.Shown<BattleField>().IsWin);
+                Assert.Equal(BattleManager.Tb1, JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")))["cid"].ToString());
+            }
+        });
     }
 }

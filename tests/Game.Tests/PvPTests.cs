@@ -233,13 +233,13 @@ public class PvPTests : IDisposable
             var shop = play.Shown<JjcShop>();
             shop.OnClickBuy(dear.transform.Find("btn_buy").gameObject);
             Assert.Equal(honor.ToString(), play.Label("Honor"));
-            int count = PlayerData.GetCountByCfgID(cheap.m_item_id);
             shop.OnClickBuy(cheap.transform.Find("btn_buy").gameObject);
             Assert.Equal((honor - int.Parse(cheap.m_tokens)).ToString(), play.Label("Honor"));
             Assert.True(Says(play, Word("JjcShop.cs_1")));
             Assert.Equal(cheap.m_shop_id, (string)Sent("AthleticShopBuy").Single()["shop_id"]);
             JsonNode bought = Reply("AthleticShopBuy")["item"];
-            Assert.Equal(count + (int)bought["item_count"], PlayerData.GetCountByCfgID((string)bought["item_id"]));
+            Assert.Equal(cheap.m_item_id, (string)bought["item_id"]);
+            Assert.Equal((int)bought["item_count"], PlayerData.GetCountByCfgID(cheap.m_item_id)); // the bag slot's new count
             play.Click("JjCmain.ShopClose");
 
             // attacking the first rival asks for his form and opens the attack formation

@@ -201,4 +201,29 @@ public class TaskTests
             Assert.True(play.Host.WaitUntil(() => play.Shown<BuildPanel>() != null), "the tip does not lead to the castle");
         }
     }
+
+    [Fact]
+    public void TheAccumulatedSignShowsEachDaysRewardsAndClaimingPaysTheReply()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            // The accumulated sign-in as the server describes it (nothing in src fetches it): day 1 gives gold and wine.
+            PlayerData.LeijiSignInfo = LitJson.JsonMapper.ToObject<BussinessInfoRes>(@"{""config"":{""1"":{""bussiness_id"":801,""reward_id"":1},
+                ""2"":{""bussiness_id"":802,""reward_id"":2}},""rewards"":{""1"":{""gold"":500,""wine"":300},""2"":{""gold2"":20,""item_ids"":[""5600099""],""counts"":[""1""]}}}");
+            play.Click("TownMainUIPanel2.OnClickLeijiSign");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SignAccumulateManager>() != null), "the accumulated sign does not show");
+            SignAccumulateConctroll[] days = play.Shown<SignAccumulateManager>().SevenDays;
+            Assert.Equal(new[] { "5500003", "5500002" }, days[0].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
+            Assert.Equal(new[] { "5500001", "5600099" }, days[1].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
+            Assert.True(days[0].Brt[0].activeSelf && days[1].Brt[1].activeSelf); // no day fetched yet: the first is to claim
+
+            JsonNode got = Reply("GetBussinessReward")["reward"];
+            int gold = PlayerData.Gold;
+            play.Shown<SignAccumulateManager>().OnClickLingqu(days[0].Brt[0]); // the first day's claim button
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the day's reward was not paid");
+            Assert.Equal(gold + (int)got["gold"], PlayerData.Gold);
+            Assert.Null(play.Shown<SignAccumulateManager>());
+        }
+    }
 }

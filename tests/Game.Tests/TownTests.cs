@@ -260,7 +260,8 @@ public class TownTests
     [Fact]
     public void TheBarRecruitsTheChosenGeneralForWine()
     {
-        using (var play = Start())
+        // Honour enough for the rank that each of the bar's generals asks.
+        using (var play = Start(Replies(("Login.json", j => j["role"]["tokens"] = 4000))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildBarUI);

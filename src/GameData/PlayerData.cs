@@ -120,11 +120,12 @@ namespace GameData
             {
                 RoleData = res.role;
             }
-            // A new sign-in fetches its own heroes, soldiers and bag again.
+            // A new sign-in fetches its own heroes, soldiers, bag and today's energy purchases again.
             s_heroLoaded = false;
             s_redHeros.Clear();
             s_blackHeros.Clear();
             s_bagLoaded = false;
+            CacheData.BuyFoodCount = null;
             VipLevel = res.vip_level;
             VipExp = res.vip_exp;
             maxLevel = res.maxLevel;

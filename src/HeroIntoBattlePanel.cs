@@ -9,20 +9,14 @@ using UnityEngine;
 /// caller allows (action), strongest first and picked up to MaxHeros. Hero buttons (named by
 /// hero id) toggle; the fight button starts the stage through BattleManager.
 /// </summary>
-public class HeroIntoBattlePanel : PopUIPanel
+public class HeroIntoBattlePanel : HeroPickPanel
 {
-    public const int MaxHeros = 5;
-
-    public UIGrid HeroGrid;
-    public GameObject HeroPrefab;
     public UILabel Lab_name;
     public UILabel Lab_energy;
-    public UILabel Lab_count;
 
     private MapHardConfigItem m_stage;
     private string m_backLevel;
     private bool m_isDaily;
-    private readonly List<RedHeroData> m_selected = new List<RedHeroData>();
 
     public void Show(MapHardConfigItem mhci, string blevel, bool isdaily, Func<RedHeroData, bool> action, int gkId)
     {
@@ -31,65 +25,9 @@ public class HeroIntoBattlePanel : PopUIPanel
         m_isDaily = isdaily;
         Lab_name.text = mhci.Name;
         Lab_energy.text = mhci.Energy.ToString();
-        for (int i = HeroGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(HeroGrid.transform.GetChild(i).gameObject);
-        }
-        m_selected.Clear();
-        var heros = (PlayerData.GetAllRedHeros() ?? new List<RedHeroData>())
+        FillHeros((PlayerData.GetAllRedHeros() ?? new List<RedHeroData>())
             .Where(h => action == null || action(h))
-            .OrderByDescending(h => h.BattleData.Power);
-        foreach (var hero in heros)
-        {
-            GameObject go = HeroPrefab != null ? (GameObject)Instantiate(HeroPrefab) : new GameObject();
-            go.name = hero.BattleData.GeneralID.ToString();
-            go.transform.parent = HeroGrid.transform;
-            go.transform.localScale = Vector3.one;
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = "OnHeroClick";
-            var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
-            label.text = hero.ModelData.Name;
-            if (m_selected.Count < MaxHeros)
-            {
-                m_selected.Add(hero);
-            }
-        }
-        HeroGrid.Reposition();
-        Refresh();
-    }
-
-    public void OnHeroClick(GameObject sender)
-    {
-        var hero = m_selected.FirstOrDefault(h => h.BattleData.GeneralID.ToString() == sender.name);
-        if (hero != null)
-        {
-            m_selected.Remove(hero);
-        }
-        else if (m_selected.Count < MaxHeros)
-        {
-            int id;
-            hero = int.TryParse(sender.name, out id) ? PlayerData.GetRedHero(id) : null;
-            if (hero != null)
-            {
-                m_selected.Add(hero);
-            }
-        }
-        Refresh();
-    }
-
-    private void Refresh()
-    {
-        for (int i = 0; i < HeroGrid.transform.childCount; i++)
-        {
-            var t = HeroGrid.transform.GetChild(i);
-            var mark = t.Find("select");
-            if (mark != null)
-            {
-                mark.gameObject.SetActive(m_selected.Any(h => h.BattleData.GeneralID.ToString() == t.name));
-            }
-        }
-        Lab_count.text = m_selected.Count + "/" + MaxHeros;
+            .OrderByDescending(h => h.BattleData.Power));
     }
 
     public void OnFightClick()

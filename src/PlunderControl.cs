@@ -10,10 +10,8 @@ using UnityEngine;
 /// a thief, an arena rival); the hero buttons (named by hero id) toggle who goes, strongest
 /// first are picked at the start, and the attack button hands them to BattleManager.
 /// </summary>
-public class PlunderControl : PopUIPanel
+public class PlunderControl : HeroPickPanel
 {
-    public const int MaxHeros = 5;
-
     private enum Target
     {
         None,
@@ -26,14 +24,10 @@ public class PlunderControl : PopUIPanel
         Arena,
     }
 
-    public UIGrid HeroGrid;
-    public GameObject HeroPrefab;
     public UILabel Lab_target;
-    public UILabel Lab_count;
     public UILabel Lab_power;
 
     private Target m_target;
-    private readonly List<RedHeroData> m_selected = new List<RedHeroData>();
     private PvPSearchRes m_pvp;
     private EmPVPType m_pvpType;
     private GameObject m_back;
@@ -135,81 +129,12 @@ public class PlunderControl : PopUIPanel
         {
             Lab_target.text = text;
         }
-        FillHeros();
+        FillHeros((PlayerData.GetAllRedHeros() ?? new List<RedHeroData>()).OrderByDescending(h => h.BattleData.Power));
     }
 
-    private void FillHeros()
+    protected override void Refresh()
     {
-        for (int i = HeroGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(HeroGrid.transform.GetChild(i).gameObject);
-        }
-        m_selected.Clear();
-        var heros = (PlayerData.GetAllRedHeros() ?? new List<RedHeroData>())
-            .OrderByDescending(h => h.BattleData.Power).ToList();
-        foreach (var hero in heros)
-        {
-            GameObject go = HeroPrefab != null ? (GameObject)Instantiate(HeroPrefab) : new GameObject();
-            go.name = hero.BattleData.GeneralID.ToString();
-            go.transform.parent = HeroGrid.transform;
-            go.transform.localScale = Vector3.one;
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = "OnHeroClick";
-            var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");
-            if (icon != null)
-            {
-                icon.spriteName = hero.Icon;
-            }
-            var name = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
-            name.text = hero.ModelData != null ? hero.ModelData.Name : go.name;
-            if (m_selected.Count < MaxHeros)
-            {
-                m_selected.Add(hero);
-            }
-        }
-        HeroGrid.Reposition();
-        Refresh();
-    }
-
-    public void OnHeroClick(GameObject sender)
-    {
-        int id;
-        if (!int.TryParse(sender.name, out id))
-        {
-            return;
-        }
-        var hero = m_selected.FirstOrDefault(h => h.BattleData.GeneralID == id);
-        if (hero != null)
-        {
-            m_selected.Remove(hero);
-        }
-        else if (m_selected.Count < MaxHeros)
-        {
-            hero = PlayerData.GetRedHero(id);
-            if (hero != null)
-            {
-                m_selected.Add(hero);
-            }
-        }
-        Refresh();
-    }
-
-    private void Refresh()
-    {
-        for (int i = 0; i < HeroGrid.transform.childCount; i++)
-        {
-            var t = HeroGrid.transform.GetChild(i);
-            var mark = t.Find("select");
-            if (mark != null)
-            {
-                mark.gameObject.SetActive(m_selected.Any(h => h.BattleData.GeneralID.ToString() == t.name));
-            }
-        }
-        if (Lab_count != null)
-        {
-            Lab_count.text = m_selected.Count + "/" + MaxHeros;
-        }
+        base.Refresh();
         if (Lab_power != null)
         {
             Lab_power.text = ((int)m_selected.Sum(h => h.BattleData.Power)).ToString();

@@ -10,29 +10,6 @@ using Xunit;
 /// <summary>The map (Game_MapS1), a stage battle from the map through BattleManager to its reward screen, sweeps.</summary>
 public class MapTests
 {
-    /// <summary>A copy of the reply files with some files' JSON edited.</summary>
-    static string Replies(params (string file, Action<JsonObject> edit)[] edits)
-    {
-        var up = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
-        {
-            up = up.Parent;
-        }
-        string dir = Path.Combine(Path.GetTempPath(), "replies-map-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
-        {
-            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        }
-        foreach (var (file, edit) in edits)
-        {
-            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
-            edit(json);
-            File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
-        }
-        return dir;
-    }
-
     /// <summary>The player's heroes as the server sends them, with these stats.</summary>
     static (string, Action<JsonObject>) Heroes(int hp, int atk)
     {
@@ -108,7 +85,7 @@ public class MapTests
     [Fact]
     public void TheMapShowsItsStagesStarsAndLocksFromTheConfigsAndProgress()
     {
-        string replies = Replies(("GetAttackInfo.json", j =>
+        string replies = Play.Replies(("GetAttackInfo.json", j =>
         {
             j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}");
             j["atkInfos"] = JsonNode.Parse("{\"10110001\":1}");
@@ -141,7 +118,7 @@ public class MapTests
     {
         Run(log =>
         {
-            string dir = Replies(Heroes(5000, 400));
+            string dir = Play.Replies(Heroes(5000, 400));
             var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
             using (var play = Start(dir))
             {
@@ -182,7 +159,7 @@ public class MapTests
     {
         Run(log =>
         {
-            using (var play = Start(Replies(Heroes(300, 20))))
+            using (var play = Start(Play.Replies(Heroes(300, 20))))
             {
                 ToMap(play);
                 int energy = PlayerData.RoleData.energy;
@@ -211,7 +188,7 @@ public class MapTests
     public void TooLittleEnergyForTheStageStartsNoBattle()
     {
         int cost = ConfigManager.GetConfig<MapHardConfigItem>("10110001")?.Energy ?? 6;
-        using (var play = Start(Replies(("Login.json", j => j["role"]["energy"] = cost - 1))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["energy"] = cost - 1))))
         {
             ToMap(play);
             play.Click("10110001");
@@ -238,7 +215,7 @@ public class MapTests
     [Fact]
     public void AClearedStageIsSweptOnceAndTenTimes()
     {
-        string replies = Replies(
+        string replies = Play.Replies(
             ("Login.json", j => { j["role"]["level"] = 23; j["vip_level"] = 5; }),
             ("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3}}")),
             ("SweepBattlePost.json", j => j.Remove("roleUpgradeAwards")),
@@ -290,7 +267,7 @@ public class MapTests
     {
         Run(log =>
         {
-            string dir = Replies(("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}")));
+            string dir = Play.Replies(("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}")));
             var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "AcquiredMapStarRwd.json")));
             using (var play = Start(dir, 10110002))
             {

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,29 @@ public sealed class Play : IDisposable
         NetworkManager.ServerUrl = "http://127.0.0.1:" + port + "/";
         Host.Boot();
         Assert.True(Host.WaitUntil(() => Label("LabelServer") == "Local"), "the login screen shows no server");
+    }
+
+    /// <summary>A copy of the server stand-in's reply files with some files' JSON edited.</summary>
+    public static string Replies(params (string file, Action<JsonObject> edit)[] edits)
+    {
+        var up = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            up = up.Parent;
+        }
+        string dir = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        {
+            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        }
+        foreach (var (file, edit) in edits)
+        {
+            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
+            edit(json);
+            File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
+        }
+        return dir;
     }
 
     /// <summary>Guest sign-in, then enter the game on the chosen server, until the town shows.</summary>

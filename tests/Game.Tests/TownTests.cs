@@ -9,29 +9,6 @@ using Xunit;
 /// <summary>The town: building info and upgrade, the barracks, the bar, buying energy and wine.</summary>
 public class TownTests
 {
-    /// <summary>A copy of the reply files with some files' JSON edited.</summary>
-    static string Replies(params (string file, Action<JsonObject> edit)[] edits)
-    {
-        var up = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
-        {
-            up = up.Parent;
-        }
-        string dir = Path.Combine(Path.GetTempPath(), "replies-town-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
-        {
-            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        }
-        foreach (var (file, edit) in edits)
-        {
-            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, file))).AsObject();
-            edit(json);
-            File.WriteAllText(Path.Combine(dir, file), json.ToJsonString());
-        }
-        return dir;
-    }
-
     /// <summary>
     /// The game started afresh, as a new user: building levels (SBuildingData) and the heroes, soldiers
     /// and bag fetched once (PlayerData) are static caches of the process that a new sign-in keeps.
@@ -74,7 +51,7 @@ public class TownTests
     [Fact]
     public void EachBuildingShowsTheConfigRowOfItsLevel()
     {
-        using (var play = Start(Replies(("Login.json", j => j["vip_level"] = 3))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["vip_level"] = 3))))
         {
             Assert.Equal("3", play.EnterTown().VipLv.Text);
             Open(play, EmMainUIBtnFuncType.BuildCastalInfoUI);
@@ -102,7 +79,7 @@ public class TownTests
     [Fact]
     public void UpgradingTheCastleSendsItsTypeAndTakesTheLevelOfTheReply()
     {
-        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["level"] = 2))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildCastalLevelUpUI);
@@ -122,7 +99,7 @@ public class TownTests
     [Fact]
     public void TheTownsUpgradeArrowsNeedTheLordLevelAndTheGold()
     {
-        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["level"] = 2))))
         {
             play.EnterTown();
             var town = play.Shown<TownControl>();
@@ -159,7 +136,7 @@ public class TownTests
     [Fact]
     public void AnUpgradeAboveTheLordLevelOrTheLastLevelIsGreyed()
     {
-        using (var play = Start(Replies(("Login.json", j => j["role"]["level"] = 2), ("BuildUpgradeRequire.json", j => j["build"]["build_level"] = 5))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["level"] = 2), ("BuildUpgradeRequire.json", j => j["build"]["build_level"] = 5))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildCampLevelUpUI);
@@ -261,7 +238,7 @@ public class TownTests
     public void TheBarRecruitsTheChosenGeneralForWine()
     {
         // Honour enough for the rank that each of the bar's generals asks.
-        using (var play = Start(Replies(("Login.json", j => j["role"]["tokens"] = 4000))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["tokens"] = 4000))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildBarUI);
@@ -287,7 +264,7 @@ public class TownTests
     [Fact]
     public void WithoutTheWineAGeneralAsksNothingOfTheServer()
     {
-        using (var play = Start(Replies(("Login.json", j => j["role"]["food"] = 0))))
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["food"] = 0))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuildBarUI);
@@ -305,7 +282,7 @@ public class TownTests
     [Fact]
     public void AGeneralIsHiredOutAndItsFeeCollected()
     {
-        string replies = Replies(("GetRegisterEmploy.json", j => { j["employs"][0]["money"] = 500; j["employs"][0]["count"] = 2; }));
+        string replies = Play.Replies(("GetRegisterEmploy.json", j => { j["employs"][0]["money"] = 500; j["employs"][0]["count"] = 2; }));
         using (var play = Start(replies))
         {
             play.EnterTown();
@@ -369,7 +346,7 @@ public class TownTests
     [Fact]
     public void WineIsNotSoldAfterFiveToday()
     {
-        using (var play = Start(Replies(("GetBuyWineCount.json", j => j["count"] = 5))))
+        using (var play = Start(Play.Replies(("GetBuyWineCount.json", j => j["count"] = 5))))
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.BuywineUI);

@@ -125,6 +125,7 @@ namespace GameData
             s_redHeros.Clear();
             s_blackHeros.Clear();
             s_bagLoaded = false;
+            s_bag.Clear();
             CacheData.BuyFoodCount = null;
             VipLevel = res.vip_level;
             VipExp = res.vip_exp;

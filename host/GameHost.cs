@@ -26,6 +26,12 @@ public class GameHost
         { "Game_Battle", typeof(BattleField) },
     };
 
+    /// <summary>The screen a level's scene holds beside its root, placed under the UI root.</summary>
+    static readonly Dictionary<string, Type> s_levelScreens = new Dictionary<string, Type>
+    {
+        { "Game_Def", typeof(BattleDefUIPanel) },
+    };
+
     /// <summary>The managers that the boot object holds, in the order the first scene wakes them.</summary>
     static readonly Type[] s_managers =
     {
@@ -72,12 +78,19 @@ public class GameHost
             Debug.LogWarning("host: no root for level " + level);
             return;
         }
-        GameObject go = Spawn(level == "Game_Town2" ? "home" : type.Name);
+        GameObject go = Spawn(level == "Game_Town2" ? "home" : level == "Game_Def" ? "DefenceManager" : type.Name);
         if (typeof(SUIPanel).IsAssignableFrom(type) || type == typeof(LoginPanel))
         {
             go.transform.parent = SUIManager.UIRoot;
         }
         Component c = go.GetComponent(type);
+        Type screen;
+        if (s_levelScreens.TryGetValue(level, out screen))
+        {
+            GameObject ui = Spawn(screen.Name);
+            ui.transform.parent = SUIManager.UIRoot;
+            ui.GetComponent(screen);
+        }
         var login = c as LoginPanel;
         if (login != null)
         {

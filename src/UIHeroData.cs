@@ -8,7 +8,7 @@ public class UIHeroData : MonoBehaviour
 {
     public GameData.HeroData Data;
 
-    public bool Enable { get; private set; }
+    public bool Enable { get; private set; } = true;
 
     public void SetEnable(bool tf)
     {

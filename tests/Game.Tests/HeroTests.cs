@@ -229,4 +229,46 @@ public class HeroTests : IDisposable
             Assert.DoesNotContain(Sent(), r => r.Contains("WearGeneralWeaponOneKey"));
         }
     }
+
+    [Fact]
+    public void CompoundingAHeroWithEnoughPiecesAddsTheHero()
+    {
+        // 40 pieces of Zhao Yun, whom the player lacks
+        string replies = Play.Replies(("GetBagList.json", bag => bag["bag"]["1"]["item_count"] = 40));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            LoadBag(play);
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
+            var panel = play.Shown<HeroPiecePanel>();
+            // the prefab gives each faction's row its own parent and points the rows back at the screen
+            Transform group = panel.M_grid[0].transform.parent;
+            for (int i = 0; i < 4; i++)
+            {
+                var row = new GameObject("row" + i);
+                row.transform.parent = group;
+                panel.M_grid[i].transform.parent = row.transform;
+            }
+            panel.M_grid[0].GetComponents<Component>().OfType<HeroPieceCountry>().Single().Hpp = panel;
+            group.gameObject.SetActive(true);
+            play.Host.Frames(10);
+            play.Click("HeroPiecePanel.OnOperationSelect:M_uicheckBox0");
+
+            // Kingdom 2 lists Guan Yu, Zhang Fei, Zhao Yun: the player taps the third
+            play.Click("2");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_heroName") == "Zhao Yun"), "Zhao Yun is not selected");
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPiecePanel.cs_6"), play.Label("lab_wenzi"));
+            var button = panel.Btn_lingqu.GetComponents<Component>().OfType<BoxCollider>().Single();
+            Assert.True(button.enabled);
+            int errors = EngineHost.ExceptionCount;
+            play.Click("HeroPiecePanel.OnClickPiece");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200003) != null), "the hero is not added");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroHecheng\"") && r.Contains("\"general_id\":\"4200003\""));
+            Assert.Equal(40 - ConfigManager.GetConfig<ModelConfigItem>("4200003").NeedCount, PlayerData.GetCountByCfgID(4200003));
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPiecePanel.cs_7"), play.Label("lab_wenzi"));
+            Assert.False(button.enabled);
+            Assert.Equal(errors, EngineHost.ExceptionCount);
+        }
+    }
 }

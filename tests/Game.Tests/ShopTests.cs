@@ -164,6 +164,55 @@ public class ShopTests
     }
 
     [Fact]
+    public void ATenDrawSendsTheTenDrawTypeAndShowsTheTenRewardsOfTheReply()
+    {
+        // The ten-draw answer: ten rewards (the reply file holds one single-draw reward), and ingots for it.
+        string replies = Play.Replies(("Login.json", j => j["role"]["gold_bond"] = 3000), ("Lottery.json", j =>
+        {
+            var rewards = new JsonArray();
+            for (int i = 0; i < 10; i++)
+            {
+                JsonNode r = j["rewards"][0].DeepClone();
+                r["item_id"] = i % 2 == 0 ? (int)r["item_id"] : int.Parse((string)j["items"][0]["item_id"]);
+                r["count"] = i + 1;
+                rewards.Add(r);
+            }
+            j["rewards"] = rewards;
+        }));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
+            play.Host.Frames(10);
+            LotteryTenFa ten = play.Shown<LotteryPanel>().Ltf;
+            // The prefab holds ten cards, each named by its index (the placeholder has fewer, named Ltfc0...).
+            Transform cards = ten.Ltfc[0].transform.parent;
+            ten.Ltfc = Enumerable.Range(0, 10).Select(i => i < ten.Ltfc.Length ? ten.Ltfc[i]
+                : (LotteryTenFaControll)UnityEngine.Object.Instantiate(ten.Ltfc[0], cards)).ToArray();
+            for (int i = 0; i < 10; i++) ten.Ltfc[i].name = i.ToString();
+            int ingot = PlayerData.Ingot;
+            using (var sent = new Requests())
+            {
+                play.Click("LotteryPanel.OnClickBf:btn_bf3");
+                Assert.True(play.Host.WaitUntil(() => ten.Two_btn.activeInHierarchy), "the ten cards do not all show");
+                Assert.Equal(new[] { 3 }, sent.Of("Lottery").Select(r => (int)r["type"]));
+            }
+            JsonArray replied = JsonNode.Parse(File.ReadAllText(Path.Combine(replies, "Lottery.json")))["rewards"].AsArray();
+            for (int i = 0; i < 10; i++)
+            {
+                LotteryTenFaControll card = ten.Ltfc[i];
+                var prop = ConfigManager.GetConfig<PropConfigItem>((int)replied[i]["item_id"]);
+                Assert.True(card.gameObject.activeInHierarchy);
+                Assert.Equal(replied[i]["count"].ToString(), card.Lab_count.text);
+                Assert.Equal(prop.Icon, card.Spr_icon.spriteName);
+                Assert.Equal(prop.ID.StartsWith("4200") ? "framepis" : "frame" + prop.Grade, card.Spr_frame.spriteName);
+            }
+            Assert.Equal(ingot - 2500, PlayerData.Ingot);
+        }
+        Directory.Delete(replies, true);
+    }
+
+    [Fact]
     public void FastBuyIsCappedByTheIngotsAndBuysTheConfiguredShopItem()
     {
         using (var play = new Play())

@@ -91,6 +91,21 @@ public class GameHost
             ui.transform.parent = SUIManager.UIRoot;
             ui.GetComponent(screen);
         }
+        if (level == "Game_Arena")
+        {
+            Spawn("EffCamObj").GetComponent<EffectCamera3D>(); // the arena scene's skill camera rig, found by name
+            Spawn("eftlayer"); // and its effects layer (ArenaHurtAction finds it by name)
+            ((ArenaField)c).LeftTown.name = "ba"; // the scene's gates are named as the fight log calls them
+            ((ArenaField)c).RightTown.name = "bb";
+            ((ArenaField)c).LeftTown.InitArenaStates(); // their states act for them (ArenaStart moves the gates too)
+            ((ArenaField)c).RightTown.InitArenaStates();
+            ((ArenaField)c).UI.BattleManager = go; // the arena panel's BattleManager is the scene's field object
+            foreach (Component node in new Component[] { ((ArenaField)c).ArenaNodeLoad.transform, ((ArenaField)c).LeftTown, ((ArenaField)c).RightTown })
+            {
+                node.GetComponent<ArenaHurtAction>(); // the node prefab and the gates carry their hurt action from the start
+                node.GetComponent<MusicPlayer>();
+            }
+        }
         var login = c as LoginPanel;
         if (login != null)
         {

@@ -41,24 +41,71 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
         public static void LoadLevel(int index) { EngineHost.LoadLevel(index >= 0 && index < Levels.Count ? Levels[index] : index.ToString()); }
-        public static void Quit() { QuitRequested = true; }
+        public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
 
         internal static void SetLoadedLevel(string name) { loadedLevelName = name; loadedLevel = Math.Max(0, Levels.IndexOf(name)); }
         internal static void ResetState() { QuitRequested = false; loadedLevelName = ""; loadedLevel = 0; }
     }
 
-    /// <summary>In-memory player preferences (Save keeps nothing on disk).</summary>
+    /// <summary>
+    /// Player preferences kept on disk as Unity does: read from <see cref="File"/> at first use, written by Save(),
+    /// Application.Quit() and the end of the process. The folder is UNITY_PLAYERPREFS_DIR, else
+    /// &lt;local app data or temp&gt;/unity-standin. EngineHost.Reset() clears them and points them at an empty file of
+    /// this process (tests never touch the player's file); EngineHost.Restart() reads them back from that file.
+    /// </summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
-        public static void SetInt(string key, int value) { s_values[key] = value; }
-        public static void SetString(string key, string value) { s_values[key] = value ?? ""; }
-        public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_values.Remove(key); }
-        public static void DeleteAll() { s_values.Clear(); }
-        public static void Save() { }
+        static bool s_loaded;
+        static bool s_hooked;
+        /// <summary>The file the preferences are read from and saved to.</summary>
+        public static string File { get; private set; } = DefaultFile();
+
+        static string DefaultFile()
+        {
+            string dir = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS_DIR");
+            if (string.IsNullOrEmpty(dir))
+            {
+                string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                dir = Path.Combine(string.IsNullOrEmpty(local) ? Path.GetTempPath() : local, "unity-standin");
+            }
+            return Path.Combine(dir, "playerprefs.json");
+        }
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (!s_loaded)
+                {
+                    s_loaded = true;
+                    if (!s_hooked) { s_hooked = true; AppDomain.CurrentDomain.ProcessExit += (s, e) => Save(); }
+                    if (System.IO.File.Exists(File))
+                    {
+                        foreach (var p in System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(File)).RootElement.EnumerateObject())
+                            s_values[p.Name] = p.Value.ValueKind == System.Text.Json.JsonValueKind.Number ? p.Value.GetInt32() : (object)p.Value.GetString();
+                    }
+                }
+                return s_values;
+            }
+        }
+
+        /// <summary>Forgets the values in memory; the next use reads <paramref name="file"/> (as at a start).</summary>
+        internal static void Reload(string file) { s_values.Clear(); s_loaded = false; File = file; }
+
+        public static void SetInt(string key, int value) { Values[key] = value; }
+        public static void SetString(string key, string value) { Values[key] = value ?? ""; }
+        public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); }
+        public static void DeleteAll() { Values.Clear(); }
+        public static void Save()
+        {
+            if (!s_loaded) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(File));
+            System.IO.File.WriteAllText(File, System.Text.Json.JsonSerializer.Serialize(s_values));
+        }
     }
 
     public static class Debug

@@ -65,6 +65,13 @@ namespace UnityEngine
                             if (CallMessage(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
                         }
                 }
+                // FixedUpdate: as many fixed steps as the frame's time holds, before Update (as Unity).
+                while (Time.fixedDeltaTime > 0f && Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
+                {
+                    Time.fixedTime += Time.fixedDeltaTime;
+                    foreach (MonoBehaviour mb in s_behaviours.ToList())
+                        if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed) CallMessage(mb, "FixedUpdate");
+                }
                 foreach (MonoBehaviour mb in s_behaviours.ToList())
                     if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed) CallMessage(mb, "Update");
                 RunInvokes();
@@ -82,13 +89,27 @@ namespace UnityEngine
             if (s_pendingLevel != null) { string l = s_pendingLevel; s_pendingLevel = null; LoadLevelNow(l); }
         }
 
-        /// <summary>Destroys everything and clears PlayerPrefs, time and queues (for tests in one process).</summary>
+        /// <summary>Destroys everything and clears PlayerPrefs (an empty file of this process), time and queues (for tests in one process).</summary>
         public static void Reset()
+        {
+            Restart(Path.Combine(Application.persistentDataPath, "playerprefs.json"), true);
+        }
+
+        /// <summary>As a restart of the program: PlayerPrefs are saved, everything is cleared as by Reset, and
+        /// PlayerPrefs are read back from their file at first use.</summary>
+        public static void Restart()
+        {
+            PlayerPrefs.Save();
+            Restart(PlayerPrefs.File, false);
+        }
+
+        static void Restart(string prefs, bool clear)
         {
             foreach (GameObject go in s_live.Where(g => g.transform.parent == null).ToList()) go.DestroyTree();
             s_live.Clear(); s_behaviours.Clear(); s_routines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             s_pendingLevel = null; LastException = null; ExceptionCount = 0;
-            PlayerPrefs.DeleteAll();
+            if (clear) File.Delete(prefs);
+            PlayerPrefs.Reload(prefs);
             Resources.ClearCache();
             Time.ResetClock();
             Application.ResetState();
@@ -333,6 +354,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
 
@@ -344,7 +366,7 @@ namespace UnityEngine
         }
         internal static void ResetClock()
         {
-            deltaTime = time = 0f;
+            deltaTime = time = fixedTime = 0f;
             frameCount = 0;
             s_timeScale = 1f;
             fixedDeltaTime = 0.02f;

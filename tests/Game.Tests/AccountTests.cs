@@ -156,6 +156,47 @@ public class AccountTests
         }
     }
 
+    /// <summary>Opens the settings' switch page, with switch1 of the prefab (missing art) under Panel2.</summary>
+    static SettingSwitchControl OpenSwitches(Play play)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.SettingUI);
+        Assert.True(play.Host.WaitUntil(() => play.Shown<SettingPanle>() != null), "no settings");
+        var panel = play.Shown<SettingPanle>();
+        var control = new UnityEngine.GameObject("switch1").AddComponent<SettingSwitchControl>();
+        control.transform.parent = panel.Panel2.transform;
+        control.OnSwitch = new UnityEngine.GameObject("OnSwitch").AddComponent<UISprite>();
+        control.OffSwitch = new UnityEngine.GameObject("OffSwitch").AddComponent<UISprite>();
+        control.OnSwitch.transform.parent = control.OffSwitch.transform.parent = control.transform;
+        control.Reciver = panel.gameObject;
+        play.Click("SettingPanle.OnOpenSettingBtnClick");
+        return control;
+    }
+
+    [Fact]
+    public void TheMusicSwitchKeepsItsStateAcrossARestart()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            var music = OpenSwitches(play);
+            bool before = LocalStoreData.SGame.SettingMusicOff;
+            Assert.Equal(before, !music.OnSwitch.Greyed);
+            play.Click("SettingSwitchControl.OnSwitchClick:" + (before ? "OffSwitch" : "OnSwitch"));
+            Assert.Equal(!before, LocalStoreData.SGame.SettingMusicOff);
+
+            // The program ends and starts again: the switch page shows the saved state.
+            UnityEngine.EngineHost.Restart();
+            Platform.PlatformSdk.Reset();
+            play.Host.Boot();
+            Assert.True(play.Host.WaitUntil(() => play.Label("LabelServer") != null), "no login after the restart");
+            play.EnterTown();
+            music = OpenSwitches(play);
+            Assert.Equal(!before, LocalStoreData.SGame.SettingMusicOff);
+            Assert.Equal(!before, !music.OnSwitch.Greyed);
+            Assert.Equal(before, !music.OffSwitch.Greyed);
+        }
+    }
+
     [Fact]
     public void ARenameCardChangesTheNameToTheTypedOne()
     {

@@ -250,4 +250,48 @@ public class PvPTests : IDisposable
             Assert.Equal((string)rivals[0]["rank"], asked["rank"].ToString());
         }
     }
+
+    [Fact]
+    public void AnArenaAttackReplaysTheFightLogToTheResultAndBack()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+            JsonNode arena = Reply("AthleticInit")["athletic"];
+            Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)arena["rivalList"][0]["r_name"]), "the rivals do not show");
+            play.Click("JjCmain.Attack:Change1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
+
+            // pick one's own hero (its entry's click; the panel gets the message as the prefab's depth sends it), put it on box [0,1], attack
+            var hero = play.Shown<JjcForm>().HeroGrid.GetComponentsInChildren<FormWujiangControl>().First(h => h.name == "4999000");
+            hero.OnSelectClick(hero.gameObject);
+            play.Click("JjcForm.OnPrefabWujiangClick:4999000");
+            play.Click("JjcForm.OnBoxClick:[0,1]");
+            int gold = PlayerData.Gold;
+            play.Click("JjcForm.OnSaveFormClick");
+            JsonNode sent = Sent("AthleticAttack").Single();
+            Assert.Equal("{\"4999000\":[0,1]}", (string)sent["form"]);
+            Assert.Equal((string)arena["rivalList"][0]["uid"], (string)sent["uid"]);
+
+            // the fight replays the reply's log: the hero at [0,1] ("0_1_A") takes the rival's hits, the rival side falls
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Arena" && play.Shown<ArenaField>() != null
+                && play.Shown<ArenaField>().GameStart), "the fight does not start");
+            var field = play.Shown<ArenaField>();
+            JsonNode res = Reply("AthleticAttack")["result"], log = res["fightLog"];
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcResults>() != null), "the result does not show");
+            Assert.True(field.GameOver);
+            int taken = log["Log"].AsObject().SelectMany(f => f.Value.AsArray())
+                .Where(e => (string)e[0] == "atk" && (string)e[2] == "0_1_A").Sum(e => (int)e[3]);
+            Assert.Equal((int)log["hpList"]["A"]["4999000"] - taken, field.SelfRoles["0_1_A"].Hp);
+            Assert.All(field.EnemyRoles.Values, n => Assert.Equal(0, n.Hp));
+
+            // the result: ranks climbed from one's rank to the reply's, the gold won is added
+            int climbed = Math.Abs((int)res["rank"] - int.Parse((string)arena["athleticInfo"]["rank"]));
+            Assert.Equal(climbed.ToString(), play.Label("MyCpm"));
+            Assert.Equal(gold + (int)res["gold"], PlayerData.Gold);
+            play.Click("JjcResults.OnBtnClick");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc" && play.Label("LeftName") != null), "back does not reach the arena");
+        }
+    }
 }

@@ -8,29 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>League, legion, world boss (issue 20), played from the town.</summary>
-public class LegionTests : IDisposable
+public class LegionTests : RequestLog
 {
-    readonly TextWriter m_out = Console.Out;
-    readonly StringWriter m_log = new StringWriter();
-
-    public LegionTests()
-    {
-        Console.SetOut(TextWriter.Synchronized(m_log));
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(m_out);
-    }
-
-    /// <summary>The requests of that api sent so far.</summary>
-    JsonNode[] Sent(string api)
-    {
-        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))))
-            .Where(r => (string)r["api"] == api).ToArray();
-    }
-
     static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
 
     [Fact]

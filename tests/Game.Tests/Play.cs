@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -84,5 +85,33 @@ public sealed class Play : IDisposable
     {
         m_server.Stop();
         EngineHost.Reset();
+    }
+}
+
+/// <summary>
+/// A test class that reads the requests the game sends: NetworkManager logs each one as "EncryptMsg:" and the
+/// encrypted request.
+/// </summary>
+public abstract class RequestLog : IDisposable
+{
+    private readonly TextWriter m_out = Console.Out;
+    private readonly StringWriter m_log = new StringWriter();
+
+    protected RequestLog()
+    {
+        Console.SetOut(TextWriter.Synchronized(m_log));
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(m_out);
+    }
+
+    /// <summary>The requests of that api sent so far.</summary>
+    protected JsonNode[] Sent(string api)
+    {
+        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
+            .Select(l => JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))))
+            .Where(r => (string)r["api"] == api).ToArray();
     }
 }

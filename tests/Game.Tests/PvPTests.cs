@@ -8,30 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>PvP search and fight, revenge, the arena (issue 19), played from the town.</summary>
-public class PvPTests : IDisposable
+public class PvPTests : RequestLog
 {
-    readonly TextWriter m_out = Console.Out;
-    readonly StringWriter m_log = new StringWriter();
-
-    public PvPTests()
-    {
-        // NetworkManager logs each request it sends ("EncryptMsg:" + the encrypted request).
-        Console.SetOut(TextWriter.Synchronized(m_log));
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(m_out);
-    }
-
-    /// <summary>The requests of that api sent so far.</summary>
-    JsonNode[] Sent(string api)
-    {
-        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))))
-            .Where(r => (string)r["api"] == api).ToArray();
-    }
-
     internal static readonly string ReplyDir = FindReplies();
 
     static string FindReplies()

@@ -60,6 +60,8 @@ public class GameHost
         }
         Spawn("GatMSDKCallBack").transform.parent = root.transform;
         root.transform.Find("GatMSDKCallBack").GetComponent<GatMSDKCallBack>();
+        // the thieves' screen names each thief's slot by his campaign stage (art): one thief, on the first stage
+        ((GameObject)Resources.Load("UI/StolenTreasure")).GetComponent<StolenTreasureMain>().Thiefs[0].name = "10110001";
     }
 
     /// <summary>A blank object standing for the scene's object of that name (its components get wired).</summary>
@@ -83,6 +85,10 @@ public class GameHost
         {
             go.transform.parent = SUIManager.UIRoot;
         }
+        if (level == "Game_Burning")
+        {
+            Spawn("MainCamera").GetComponent<CameraDrag>(); // the burning scene's camera rig, found by name
+        }
         Component c = go.GetComponent(type);
         Type screen;
         if (s_levelScreens.TryGetValue(level, out screen))
@@ -105,6 +111,54 @@ public class GameHost
                 node.GetComponent<ArenaHurtAction>(); // the node prefab and the gates carry their hurt action from the start
                 node.GetComponent<MusicPlayer>();
             }
+        }
+        if (level == "Game_Precious")
+        {
+            // the scene's cities bg/Building/<id> (clickable), each with its picture, its name and its banner
+            var cities = new GameObject("Building").transform;
+            cities.parent = new GameObject("bg").transform;
+            cities.parent.parent = go.transform;
+            for (int i = 1; i <= 9; i++)
+            {
+                var city = new GameObject(i.ToString());
+                city.AddComponent<BoxCollider>();
+                city.transform.parent = cities;
+                foreach (string part in new[] { "bg", "name", "banner" })
+                {
+                    var p = new GameObject(part);
+                    p.AddComponent<UISprite>();
+                    p.AddComponent<BoxCollider>();
+                    p.transform.parent = city.transform;
+                }
+            }
+        }
+        if (level == "Game_Burning")
+        {
+            // the scene's map bg/Map, the stages and their boxes (named by number) laid out in a row, the mask's offsets at them
+            go.name = "Map";
+            go.transform.parent = new GameObject("bg").transform;
+            ((GameObject)Resources.Load("UI/stage")).GetComponent<StagePanel>(); // the shop prefab carries its panel (StagePanel.OnNo)
+            var map = (BcMapField)c;
+            map.OffsetArr = new Vector3[map.bcNodes.Length];
+            for (int i = 0; i < map.bcNodes.Length; i++)
+            {
+                map.bcNodes[i].name = map.bcBoxs[i].name = (i + 1).ToString();
+                map.OffsetArr[i] = map.bcNodes[i].transform.position = new Vector3(200f * i - 1400f, 0f, 0f);
+            }
+        }
+        if (level == "Game_Legion")
+        {
+            // the scene's nine cities, named by their key, each one's button calling its OnCityClick
+            for (int i = 1; i <= 9; i++)
+            {
+                GameObject city = Spawn(i.ToString());
+                city.transform.parent = go.transform;
+                city.GetComponent<LegionCityControl>();
+                city.AddComponent<UIButtonMessage>().functionName = "OnCityClick";
+            }
+            GameObject bandit = ((LegionMain)c).Bandit; // the bandits' camp, its button calling OnBtnClick
+            bandit.GetComponent<LegionBanditControl>();
+            bandit.AddComponent<UIButtonMessage>().functionName = "OnBtnClick";
         }
         var login = c as LoginPanel;
         if (login != null)

@@ -736,6 +736,18 @@ public class BattleField : BattleGame, INetReciver
                 yield return StartCoroutine(net.Post<SpecialRewardRes>("SpecialBattlePost", OnSpecialRewardRes,
                     "consume", Consume));
                 break;
+            case EmBattleArgType.Legion:
+                yield return StartCoroutine(net.Post<LegionBattleConsume>("LegionBattlePost", OnLegionRes,
+                    "consume", Consume));
+                break;
+            case EmBattleArgType.Boss:
+                yield return StartCoroutine(net.Post<WorldBossRes>("BossBattlePost", OnBossRes,
+                    "consume", Consume));
+                break;
+            case EmBattleArgType.Precious:
+                yield return StartCoroutine(net.Post<GetIncome>("PreciousBattlePost", OnPreciousRes,
+                    "consume", Consume));
+                break;
             default:
                 yield return StartCoroutine(net.Post<GameResponseBase>(Arg.ArgType + "BattlePost", OnOtherRes,
                     "consume", Consume));
@@ -943,6 +955,42 @@ public class BattleField : BattleGame, INetReciver
         StartCoroutine(ui.ShowSpecialReport(this, res));
     }
 
+    /// <summary>
+    /// The legion result screen: the gold, food and contribution won for the city; its close goes back to the war.
+    /// </summary>
+    private void OnLegionRes(LegionBattleConsume res)
+    {
+        GameUIManager ui = AppRoot.GetInstance<GameUIManager>();
+        StartCoroutine(ui.ShowLegionReport(res.rwd_gold, res.rwd_wine, ((PVPLegionArg)Arg).Index, res.rwd_contribute,
+            IsWin, res.occupied_uid, res.is_occupied_late));
+    }
+
+    /// <summary>
+    /// The world boss result screen: the reward and the damage done to the boss's side in this fight.
+    /// </summary>
+    private void OnBossRes(WorldBossRes res)
+    {
+        int dmg = 0;
+        foreach (BattleNode node in Nodes)
+        {
+            if (node != null && !node.IsLeft)
+            {
+                dmg += (int)node.HpMax - Mathf.Max(0, (int)node.Hp);
+            }
+        }
+        GameUIManager ui = AppRoot.GetInstance<GameUIManager>();
+        StartCoroutine(ui.ShowBossReport(res.reward != null ? res.reward.gold.ToString() : "0",
+            res.reward != null ? res.reward.wine.ToString() : "0", dmg.ToString(), IsWin, res.killer == PlayerData.Name));
+    }
+
+    /// <summary>
+    /// The plunder result screen: what the site yields and the heroes; its close goes back to the plunder map.
+    /// </summary>
+    private void OnPreciousRes(GetIncome res)
+    {
+        StartCoroutine(AppRoot.GetInstance<GameUIManager>().ShowPreciousRepot(res));
+    }
+
     private void OnOtherRes(GameResponseBase res)
     {
         BattleExit();
@@ -1036,8 +1084,26 @@ public class BattleField : BattleGame, INetReciver
             return;
         }
         var names = new List<string>();
-        foreach (int partner in cfg.Partner)
+        // Partner holds PairsData ids (as HeroPanel and StarControl read them); a pair lists its heroes.
+        var heroes = new List<int>();
+        foreach (int pair in cfg.Partner)
         {
+            PairsConfigItem pcfg = ConfigManager.GetConfig<PairsConfigItem>(pair);
+            if (pcfg != null)
+            {
+                heroes.AddRange(pcfg.Heros);
+            }
+        }
+        if (heroes.Count == 0)
+        {
+            return;
+        }
+        foreach (int partner in heroes)
+        {
+            if (partner == 0)
+            {
+                continue;
+            }
             BattleNode found = null;
             foreach (BattleNode other in Nodes)
             {

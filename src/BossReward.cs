@@ -39,12 +39,16 @@ public class BossReward : PopUIPanel
     }
 
     /// <summary>
-    /// Back to the world boss screen.
+    /// Leaves the battle for the town.
     /// </summary>
     public void OnOkClick()
     {
         Close();
-        GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
+        var battle = FindObjectOfType<BattleField>();
+        if (battle != null)
+        {
+            battle.BattleExit();
+        }
     }
 
 }

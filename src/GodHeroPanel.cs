@@ -41,6 +41,8 @@ public class GodHeroPanel : PopUIPanel
 
     public void OnChangeClick()
     {
+        // the list opens this screen again on the hero chosen
+        Close();
         Gui.ShowHeroListGod();
     }
 

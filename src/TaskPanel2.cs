@@ -109,8 +109,9 @@ public class TaskPanel2 : PopUIPanel
         PlayerData.Cost(new PlayerCost { Gold = -res.gold, Ingot = -res.gold_bond, Food = -res.food });
         if (res.roleUpgradeAwards != null)
         {
+            RoleData old = PlayerData.RoleData;
             PlayerData.LevelUp(res.roleUpgradeAwards);
-            Gui.ShowLevelUpUI(PlayerData.RoleData, res.roleUpgradeAwards, this);
+            Gui.ShowLevelUpUI(old, res.roleUpgradeAwards, this);
         }
         else
         {

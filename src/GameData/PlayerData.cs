@@ -186,6 +186,8 @@ namespace GameData
             }
             if (data.role != null)
             {
+                // A new copy: a role taken before (BattleManager's OldRole) keeps the old level for the level-up screen.
+                RoleData = LitJson.JsonMapper.ToObject<RoleData>(LitJson.JsonMapper.ToJson(RoleData));
                 Lv = data.role.level;
                 RoleData.energy = data.role.energy;
                 if (data.role.energy_max > 0)

@@ -125,7 +125,7 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform next = null;
                 foreach (Transform c in cur.m_children) if (c.name == part) { next = c; break; }
-                if (next == null && cur.gameObject.IsPlaceholder)
+                if (next == null && cur.gameObject.IsPlaceholder && !Resources.RuntimeNamePrefixes.Any(part.StartsWith))
                     next = Placeholders.Child(cur.gameObject, part).transform;
                 if (next == null) return null;
                 cur = next;

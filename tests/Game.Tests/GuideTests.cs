@@ -70,11 +70,100 @@ public class GuideTests
                 GameObject soft = GameHost.FindShown("SoftBoot_camp_zhaomu");
                 Assert.Equal(LayerMask.NameToLayer("Guide"), soft.layer);
                 Assert.Same(play.Shown<BuildCampPanel>().transform, soft.transform.parent);
+                Assert.True(soft.GetComponents<Component>().OfType<SoftBootPanel>().Any());
             }
         }
         finally
         {
             Console.SetOut(console);
+        }
+    }
+
+    /// <summary>Walks the running guide's steps to its end, tapping each pointed object.</summary>
+    static void FinishGuide(Play play)
+    {
+        var guide = play.Shown<GuidePanel>();
+        GuideData data = Resources.Load<GuideData>("Guide/" + LocalStoreData.SAccount.GuideCurIndex);
+        for (string step = LocalStoreData.SAccount.GuideCurIndexStep; step != "0"; step = LocalStoreData.SAccount.GuideCurIndexStep)
+        {
+            ButtonUnderPointer(play, guide, data.GetStep(step).TargetName);
+            play.Click("GuidePanel.OnGuideBtnClick");
+        }
+        Assert.False(guide.Guiding);
+    }
+
+    [Fact]
+    public void TheFightButtonsSoftGuideShowsFromTheThirdStageWonWhenNoGuideRuns()
+    {
+        using (var play = new Play())
+        {
+            // The guide prefab's dialog root "obj" (art), hidden until a step shows.
+            ((GameObject)Resources.Load("UI/guideui")).transform.Find("obj").gameObject.SetActive(false);
+            play.EnterTown();
+            FinishGuide(play);
+            foreach (int won in new[] { 10110002, 10110003 })
+            {
+                LocalStoreData.SLevel.CurLevel = won; // the last stage won, as this device saved it
+                GameManager.EnterHome();
+                Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null));
+                play.Host.Frames(30);
+                Assert.Equal(won >= 10110003, GameHost.FindShown("SoftBoot_10110003") != null);
+            }
+            GameObject soft = GameHost.FindShown("SoftBoot_10110003");
+            TownMainUIPanel2 town = play.Shown<TownMainUIPanel2>();
+            Assert.Same(town.transform.parent, soft.transform.parent);
+            Assert.Equal(LayerMask.NameToLayer("Guide"), soft.layer);
+            Vector3 fight = town.FightGo.transform.position;
+            Assert.Equal(new Vector3(fight.x, fight.y, 200f), soft.GetComponents<Component>().OfType<SoftBootPanel>().First().M_gb[1].transform.localPosition);
+        }
+    }
+
+    /// <summary>Selects the hero screen's skill tab "1" (its checkbox is missing art).</summary>
+    static void SkillTab(Play play, HeroPanel hero)
+    {
+        var box = new GameObject("1").AddComponent<UICheckbox>();
+        box.isChecked = true;
+        hero.SendMessage("OnOperationSelect", box);
+        play.Host.Frames(30);
+    }
+
+    static HeroPanel OpenHero(Play play, int id)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
+        Assert.True(play.Host.WaitUntil(() => play.Label(id.ToString()) != null), "the hero list does not show");
+        play.Click(id.ToString());
+        Assert.True(play.Host.WaitUntil(() => play.Label("Lab_exp2") != null), "the hero screen does not show");
+        HeroPanel hero = play.Shown<HeroPanel>();
+        // the prefab holds each skill's icon in a row "skill1".."skill5" (art)
+        hero.m_spskillicon4.transform.parent = hero.transform.Find("skill4");
+        hero.m_spskillicon5.transform.parent = hero.transform.Find("skill5");
+        SkillTab(play, hero);
+        return hero;
+    }
+
+    [Fact]
+    public void TheSkillSoftGuidePointsAtAHeroWhoseSkillTrailsHisLevelUntilASkillRises()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", j => j["generals"]["4200002"]["level"] = 2));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            FinishGuide(play);
+            HeroPanel first = OpenHero(play, 4200001); // level 1, skill 0: nothing to point at
+            Assert.Null(GameHost.FindShown("SoftBoot_skill"));
+            first.Close();
+            HeroPanel hero = OpenHero(play, 4200002); // level 2, skill 0
+            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("SoftBoot_skill") != null), "no soft guide");
+            Assert.Same(hero.M_list.GetChild(1), GameHost.FindShown("SoftBoot_skill").transform.parent);
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_43"), play.Label("Lab_tip"));
+            Assert.False(hero.Box_Skill.enabled);
+
+            // The big skill rises: the guide goes, and is not shown again.
+            hero.SendMessage("OnClickSkillUpBtn", hero.transform.Find("skill1/btn").gameObject);
+            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("SoftBoot_skill") == null), "the soft guide stays");
+            Assert.True(hero.Box_Skill.enabled);
+            SkillTab(play, hero);
+            Assert.Null(GameHost.FindShown("SoftBoot_skill"));
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json.Nodes;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -70,7 +71,7 @@ public class HeroTests : IDisposable
             Assert.Equal("Zhang Fei Lv.1", play.Label("4200002"));
             play.Click("4200002");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_exp2") != null), "the hero screen does not show");
-            Assert.Equal("Zhang Fei", play.Label("Lab_name"));
+            Assert.Equal("Zhang Fei", play.Shown<HeroPanel>().Lab_name.text);
             Assert.Equal("LV.1", play.Label("Lab_lv"));
             Assert.Equal("+1", play.Label("Lab_pinjie"));
             Assert.Equal("50", play.Label("Lab_atk1"));
@@ -79,6 +80,10 @@ public class HeroTests : IDisposable
             // exp for the next level from LevelData, pieces for the next star from Const.SPiecesStar
             Assert.Equal("100", play.Label("Lab_exp2"));
             Assert.Equal(Const.SPiecesStar[2].ToString(), play.Label("Lab_piece2"));
+            // his bond of PairsData (ModelData's partner) shows lit: the player has its heroes
+            var pair = play.Shown<HeroPanel>().Partner[0].transform.Find("0").GetComponents<Component>().OfType<HeroYuanfenshuxing>().Single();
+            Assert.Equal("[8f2f00]Oath of the Peach Garden", pair.Lab_name.text);
+            Assert.Equal("[8f2f00]Attack up", pair.Lab_Vdes.text);
         }
     }
 
@@ -269,6 +274,178 @@ public class HeroTests : IDisposable
             Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPiecePanel.cs_7"), play.Label("lab_wenzi"));
             Assert.False(button.enabled);
             Assert.Equal(errors, EngineHost.ExceptionCount);
+        }
+    }
+    /// <summary>Replies where the hero wears his six items (parts 9,1,2,5,7,8) and has that quality.</summary>
+    private static string Promotable(int quality)
+    {
+        return Play.Replies(("GetGeneralList.json", list =>
+        {
+            var hero = list["generals"]["4200001"];
+            hero["pos_weapon"] = JsonNode.Parse("{\"9\":3100001,\"1\":3100002,\"2\":3100003,\"5\":3100004,\"7\":3100005,\"8\":3100006}");
+            hero["quality"] = quality;
+            // the totals of the reply hold the items' 60 attack, 200 hp and 40 defence
+            hero["attack_max"] = 110;
+            hero["hp_max"] = 700;
+            hero["defense"] = 50;
+        }));
+    }
+
+    private static HeroPanel OpenWearing(Play play)
+    {
+        LoadBag(play);
+        HeroPanel hero = OpenHero(play, 4200001);
+        for (int i = 0; i < 6; i++)
+        {
+            hero.Hv_equip[i].name = i.ToString();
+        }
+        hero.ShuaxinEquip();
+        return hero;
+    }
+
+    [Fact]
+    public void WithSixItemsWornTheHeroIsPromotedAndTheGainsShow()
+    {
+        using (var play = new Play(Promotable(1)))
+        {
+            play.EnterTown();
+            HeroPanel hero = OpenWearing(play);
+            var data = PlayerData.GetRedHero(4200001);
+            // six items worn turn one-key wear into promotion
+            Assert.Equal("9", hero.Btn_onejian_jinjie.spriteName);
+            Assert.Equal("50", play.Label("Lab_atk1"));
+
+            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<HeroUpgrandUI>() != null), "the promotion screen does not show");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroEvolve\"") && r.Contains("\"general_id\":\"4200001\""));
+            Assert.Equal("+2", hero.Lab_pinjie.text);
+            // the items come off and the button turns back to one-key wear
+            Assert.Empty(data.EquipmentDatas);
+            Assert.Equal("50", hero.Btn_onejian_jinjie.spriteName);
+            // old base attack against the reply's 60 attack without items
+            Assert.Equal("50", play.Label("LabAtkO"));
+            Assert.Equal("+10", play.Label("AddLabAtk"));
+            Assert.Equal("+100", play.Label("AddLabHp"));
+            Assert.Equal("+2", play.Label("AddLabDef"));
+        }
+    }
+
+    [Fact]
+    public void AGradeTheDataMarksAsLastIsNotPromoted()
+    {
+        // HeroListData 4200001_2 has CanEvolve 0
+        using (var play = new Play(Promotable(2)))
+        {
+            play.EnterTown();
+            HeroPanel hero = OpenWearing(play);
+            Assert.Equal("9", hero.Btn_onejian_jinjie.spriteName);
+            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            play.Host.Frames(10);
+            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_54")));
+            Assert.DoesNotContain(Sent(), r => r.Contains("HeroEvolve"));
+            Assert.Equal(2, (int)PlayerData.GetRedHero(4200001).BattleData.Quality);
+        }
+    }
+
+    [Fact]
+    public void ABondWithTheLordIsDrawnWithAFateTokenKeptAndUndone()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", list =>
+        {
+            var lord = JsonNode.Parse(list["generals"]["4200001"].ToJsonString());
+            lord["general_id"] = PlayerData.PlayerHeroID;
+            list["generals"][PlayerData.PlayerHeroID.ToString()] = lord;
+        }), ("GetBagList.json", bag => bag["bag"]["40"] = JsonNode.Parse("{\"b_index\":40,\"item_id\":\"5500201\",\"item_count\":1}")));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            LoadBag(play);
+            PlayerData.Lv = 23; // bonds open at lord level 23
+            OpenHero(play, PlayerData.PlayerHeroID);
+            Assert.True(play.Host.WaitUntil(() => PlayerData.RoleYuanInfo != null), "the bonds are not fetched");
+            play.Click("HeroPanel.OnJieYuanClick");
+            var yuan = play.Shown<HeroYuanUIPanel>();
+            // VIP 0 opens the slots up to VipData's YuanfenCount 3; the lord is no candidate
+            Assert.Equal("結縁済みの武将一覧0/3", yuan.CanYuanText.text);
+            var cells = yuan.HeroYuanList.GetComponentsInChildren<RoleViewYuan>();
+            Assert.Equal(new[] { "Guan Yu", "Zhang Fei" }, cells.Select(c => c.Name.text).OrderBy(n => n));
+
+            yuan.SendMessage("OnJieYuanHeroClick", cells.First(c => c.Name.text == "Guan Yu").gameObject);
+            Assert.True(play.Host.WaitUntil(() => play.Label("WujiangName") == "Guan Yu"), "the bond screen does not show");
+            var gat = LocalizationManager.Instance.GATData;
+            Assert.Equal("  " + gat.Get("JieyuanUIPanel.cs_1"), play.Label("CurYuanDes"));
+            Assert.Equal("[00ff00]1", play.Label("JieYuanDanNum"));
+
+            play.Click("JieyuanUIPanel.OnNorYuanClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500201") == 0), "the token is not spent");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"RefreshYuanInfo\"") && r.Contains("\"general_id\":4200001,\"type\":1"));
+            Assert.True(Said(play, "結縁丹を１個消費して更新ました"));
+            // the reply's bond: attribute 1, colour 3, value 5
+            Assert.Equal(gat.Get("JieyuanUIPanel.cs_12") + PlayerData.GetProText(1), play.Label("RepYuanDes"));
+            Assert.Equal("[0096ff]+5%", play.Label("RepYuanBuff"));
+            Assert.Equal("[ff0000]0", play.Label("JieYuanDanNum"));
+
+            play.Click("JieyuanUIPanel.OnRelYuanClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("CurYuanBuff") == "[0096ff]+5%"), "the bond is not kept");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"JieYuan\"") && r.Contains("\"general_id\":4200001,\"type\":1"));
+            Assert.Equal(gat.Get("JieyuanUIPanel.cs_21") + PlayerData.GetProText(1), play.Label("CurYuanDes"));
+
+            // without a token a new draw is refused and nothing is sent
+            play.Host.Frames(30);
+            play.Click("JieyuanUIPanel.OnNorYuanClick");
+            Assert.True(Said(play, "結縁丹が足りないので縁故属性を更新できません。"));
+            Assert.Single(Sent(), r => r.Contains("RefreshYuanInfo"));
+
+            play.Click("JieyuanUIPanel.OnDelYuanClick");
+            Assert.Contains("Guan Yu", play.Shown<JieyuanUIPanel>().ComfirmRefreshWord.text);
+            play.Click("JieyuanUIPanel.OnYuanComfirmClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("CurYuanDes") == "  " + gat.Get("JieyuanUIPanel.cs_1")), "the bond is not undone");
+            Assert.Contains(Sent(), r => r.Contains("\"api\":\"DelYuan\"") && r.Contains("\"general_id\":4200001"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void AGodHeroShowsHisGodFormItsStatsAndTheListOfGods()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", list =>
+        {
+            var god = JsonNode.Parse(list["generals"]["4200001"].ToJsonString());
+            god["general_id"] = 4200003;
+            god["quality"] = 9;
+            god["star_level"] = 5;
+            god["god_general_id"] = 4200003;
+            list["generals"]["4200003"] = god;
+        }));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            LoadBag(play);
+            HeroPanel hero = OpenHero(play, 4200003);
+            // ModelData opens his god form; quality 9 and five stars show the button
+            Assert.True(hero.GodBtn.activeSelf);
+            play.Click("HeroPanel.OnClickGodBtn");
+            var model = ConfigManager.GetConfig<ModelConfigItem>(4200003);
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_godName") == model.Name), "the god screen does not show");
+
+            play.Click("GodHeroPanel.OnDetailClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<HeroUpgrandUI2>() != null), "the god stats do not show");
+            // growth times the five-star factor 3
+            Assert.Equal((model.GrowAtk * 3f).ToString("0.0"), play.Label("LabAtkO"));
+            Assert.Equal((model.GrowHp * 3f).ToString("0.0"), play.Label("LabHpO"));
+            Assert.Equal(ConfigManager.GetConfig<SkillConfigItem>(model.LitSkillID3).SkillName, play.Label("SkillLab1"));
+            Assert.Equal(ConfigManager.GetConfig<SkillConfigItem>(model.LitSkillID4).SkillName, play.Label("SkillLab2"));
+            play.Shown<HeroUpgrandUI2>().Brt_X();
+            play.Host.Frames(5);
+
+            play.Click("GodHeroPanel.OnChangeClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<GodHeroList>() != null), "the god list does not show");
+            Assert.Equal(model.Name, play.Label("4200003"));
+            Assert.Null(play.Shown<GodHeroPanel>());
+            play.Click("4200003");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<GodHeroPanel>() != null), "the chosen god does not show");
+            Assert.Null(play.Shown<GodHeroList>());
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -152,6 +153,247 @@ public class LegionTests : RequestLog
             Assert.Contains((string)log[0]["income"], rows[0].Label.text);
             Assert.Contains((string)log[1]["rival_name"], rows[1].Label.text);
             Assert.Contains(Word("LegionCompeteForRecord.cs_0") + "LV." + log[1]["resource_id"], rows[1].Label.text);
+        }
+    }
+
+    static JsonNode J(string json) { return JsonNode.Parse(json.Replace('\'', '"')); }
+
+    static List<T> All<T>() where T : Component
+    {
+        return EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<T>()).ToList();
+    }
+
+    /// <summary>Replies in which the league Wolves has signed up and its war with Bears runs; Bears hold city 1.</summary>
+    static string WarReplies()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Login", "role.league_name", "Wolves");
+        var cities = new JsonObject();
+        for (int i = 1; i <= 9; i++)
+        {
+            cities[i.ToString()] = J("{'occupied_uid':'','occupied_league':'" + (i == 1 ? "Bears" : "") + "','def_suc_count':'" + (i == 1 ? 6 : 0) + "'}");
+        }
+        foreach (var (key, value) in new (string, JsonNode)[] { ("lastSceonds2End", 600), ("applyCount", 2), ("isApply", true),
+            ("target_name", "Bears"), ("end_info", null), ("self_info", null), ("allOccupied", cities) })
+        {
+            PvPTests.Set(dir, "GetLBInfo", key, value);
+        }
+        return dir;
+    }
+
+    /// <summary>From the town into the running war.</summary>
+    static void EnterWar(Play play)
+    {
+        play.EnterTown();
+        GameUIManager.Show(EmMainUIBtnFuncType.Legion);
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Legion" && play.Label("RightName") == "Bears"), "the war does not show");
+    }
+
+    [Fact]
+    public void ACityOfTheRivalLeagueShowsItsHolderAndIsFoughtForItsReward()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetBattleTargetinfo", "occupiedData.occupied_league", "Bears");
+        PvPTests.Set(dir, "GetBattleTargetinfo", "formation.targetFormation", "{\"WallOff\":0,\"blackheros\":[],\"redheros\":[]}");
+        PvPTests.Set(dir, "GetBattleTargetinfo", "formation.build_levels", new JsonObject { ["101001"] = 1 });
+        PvPTests.Set(dir, "LegionBattlePost", "rwd_gold", "300");
+        PvPTests.Set(dir, "LegionBattlePost", "rwd_wine", "200");
+        PvPTests.Set(dir, "LegionBattlePost", "rwd_contribute", "15");
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            play.Click("1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionCity>() != null && play.Label("LegionName") == "Bears"), "the city does not show");
+            Assert.Equal("1", (string)Sent("GetBattleTargetinfo")[0]["key"]);
+            Assert.Equal(Word("LegionCity.cs_0"), play.Label("CityName"));
+            Assert.StartsWith("3", play.Label("PointsOccupation")); // the first two cities are worth three
+            play.Click("LegionCity.OnAttack");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<PlunderControl>() != null), "no battle set-up");
+            int gold = PlayerData.Gold, food = PlayerData.Food;
+            play.Click("PlunderControl.OnAttackClick");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Label("Lab_defName") != null, 900), "the battle does not start");
+            play.Click("BattleUIPanel.OnGiveUpBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionReward>() != null && play.Label("LegionContribution") == "15", 900), "no legion result");
+            Assert.Equal(Word("LegionReward.cs_0"), play.Label("City"));
+            Assert.Equal(gold + 300, PlayerData.Gold);
+            Assert.Equal(food + 200, PlayerData.Food);
+            play.Click("LegionReward.OnPlaneClose");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Legion"), "no way back to the war");
+        }
+    }
+
+    [Fact]
+    public void TheWarRecordListsTakenCitiesAndGuardTitlesNewestFirst()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetFightLog", "fightlogs", J(
+            "[{'op_name':'Ares','op_lname':'Wolves','target_r_name':'','index':2,'type':1,'result':1,'def_suc_count':0,'time_op':100}," +
+            "{'op_name':'Bo','op_lname':'Bears','target_r_name':'','index':3,'type':2,'result':0,'def_suc_count':5,'time_op':200}," +
+            "{'op_name':'Cy','op_lname':'Bears','target_r_name':'','index':4,'type':1,'result':0,'def_suc_count':0,'time_op':300}]"));
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            play.Click("LegionMain.ShowRule");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LgeionRule>() != null), "the rule does not show");
+            play.Click("LegionMain.OnFightLogClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionLable>() != null), "the record does not show");
+            var rows = All<LegionLable>().Where(r => r.Label != null && r.Label.text != null).ToList();
+            Assert.Equal(2, rows.Count); // a failed attack is not listed
+            Assert.Contains("Bo", rows[0].Label.text);
+            Assert.Contains(Word("LegionCompeteForRecord.cs_37"), rows[0].Label.text);
+            Assert.Contains("Ares", rows[1].Label.text);
+            Assert.Contains(Word("LegionCompeteForRecord.cs_44"), rows[1].Label.text);
+        }
+    }
+
+    [Fact]
+    public void AnEndedWarShowsBothLeaguesScoresAndRewards()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Login", "role.league_name", "Wolves");
+        PvPTests.Set(dir, "GetLBInfo", "league_level", 2);
+        PvPTests.Set(dir, "GetLBInfo", "end_info", J(
+            "{'Wolves':{'m_count':'4','jf':'25','atk_count':'9','league_name':'Wolves','l_exp':120}," +
+            "'Bears':{'m_count':'5','jf':'30','atk_count':'11','league_name':'Bears','l_exp':80}}"));
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Legion);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionBattleStatics>() != null && play.Label("EnemyLegionName") == "Bears"), "the statistics do not show");
+            Assert.Equal("25", play.Label("MyLegionIntegration"));
+            Assert.Equal("30", play.Label("EnemyLegionIntegration"));
+            Assert.Equal(Word("LegionBattleStatics.cs_0") + "+120", play.Label("MyLegionReward"));
+            Assert.Equal("CombatStatistics03", play.Shown<LegionBattleStatics>().MyResults.spriteName); // fewer points: lost
+        }
+    }
+
+    [Fact]
+    public void TheWorldBossIsInspiredForTenIngotsUpToFiveTimesAndFoughtForADamageReport()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "GetWorldBossInit", "init.leave", 600);
+        PvPTests.Set(dir, "GetWorldBossInit", "init.times", 3);
+        PvPTests.Set(dir, "GetWorldBossInspire", "buff_id", "11065");
+        PvPTests.Set(dir, "BossBattlePost", "reward.gold", 500);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
+            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Word("WroldBossUIPanel.cs_13") + "3"), "the boss is not there");
+            int ingot = PlayerData.Ingot;
+            play.Click("WroldBossUIPanel.InspireClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("InspireEffectText") == "40%"), "no inspire");
+            Assert.Equal(ingot - 10, PlayerData.Ingot);
+
+            play.Click("WroldBossUIPanel.GoToWBChallegeClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<PlunderControl>() != null), "no battle set-up");
+            play.Click("PlunderControl.OnAttackClick");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Label("Lab_defName") != null, 900), "the battle does not start");
+            var field = play.Shown<BattleField>();
+            play.Click("BattleUI.StartBattle");
+            Assert.True(play.Host.WaitUntil(() => field.Nodes.Any(n => n != null && !n.IsLeft && (int)n.Hp < (int)n.HpMax), 3000), "the boss is not hit");
+            play.Click("BattleUIPanel.OnGiveUpBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BossReward>() != null && play.Label("Lab_money") == "500", 900), "no boss result");
+            int dmg = field.Nodes.Where(n => n != null && !n.IsLeft).Sum(n => (int)n.HpMax - Math.Max(0, (int)n.Hp));
+            Assert.Equal(dmg.ToString(), play.Label("Lab_dmg"));
+            play.Click("BossReward.OnOkClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<TownMainUIPanel2>() != null), "no way back");
+
+            // a sixth inspire, and one with no challenge left, are refused unsent and unpaid
+            ingot = PlayerData.Ingot;
+            PvPTests.Set(dir, "GetWorldBossInit", "init.buffTimes", 5);
+            PvPTests.Set(dir, "GetWorldBossInit", "init.buff_id", "11068");
+            GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
+            Assert.True(play.Host.WaitUntil(() => play.Label("InspireEffectText") == "100%"));
+            play.Click("WroldBossUIPanel.InspireClick");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains("鼓舞の上限"), 120), "five inspires are not the limit");
+            play.Click("WroldBossUIPanel.OnClose");
+            PvPTests.Set(dir, "GetWorldBossInit", "init.times", 0);
+            GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
+            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Word("WroldBossUIPanel.cs_13") + "0"));
+            play.Click("WroldBossUIPanel.InspireClick");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("WroldBossUIPanel.cs_30")), 120), "an inspire with no challenge left");
+            Assert.Single(Sent("GetWorldBossInspire"));
+            Assert.Equal(ingot, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void TheWarSituationListsEachMembersAttacksAndCityByCity()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetLeagueInfo", "members", J("{'u1':{'uid':'u1','position':1},'u2':{'uid':'u2','position':0}}"));
+        PvPTests.Set(dir, "GetLeagueInfo", "memberInfos", J("{'u1':{'r_name':'Ares','level':12}}"));
+        PvPTests.Set(dir, "GetLBLog", "infos", J(
+            "{'u1':{'atk_count':'4','ocu_index':2,'ocu_jf':'30','name':'Ares'},'u2':{'atk_count':'1','ocu_index':5,'ocu_jf':'10','name':'Bo'}}"));
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            play.Click("LegionMain.Cateran");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionFightingInformation>() != null && play.Shown<LegipnFightingInformationContrl>() != null));
+            var rows = All<LegipnFightingInformationContrl>().ToList();
+            Assert.Equal(new[] { "Bo", "Ares" }, rows.Select(r => r.Name.text)); // the higher city first
+            Assert.Equal(Word("LegipnFightingInformationContrl.cs_7"), rows[0].CityName.text);
+            Assert.Equal("10", rows[0].Post.text); // no post: its points stand there
+            Assert.Equal(Word("LegipnFightingInformationContrl.cs_0"), rows[1].Post.text);
+            Assert.Equal("4", rows[1].AttackNum.text);
+        }
+    }
+
+    [Fact]
+    public void OnesOwnCityShowsItsGuardsLeftAndIsNotAttackedNorIsAnyDuringTheCooldown()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetBattleTargetinfo", "occupiedData.occupied_league", "Wolves");
+        PvPTests.Set(dir, "GetBattleTargetinfo", "formation.targetGenerals", J(
+            "{'4200001':{'general_id':4200001,'level':7,'star_level':1,'hp_max':500},'4200002':{'general_id':4200002,'level':8,'star_level':1,'hp_max':500}}"));
+        PvPTests.Set(dir, "GetBattleTargetinfo", "general_info", J("{'4200001':200}"));
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            play.Click("2");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionHero>() != null && play.Label("LegionName") == "Wolves"), "the city does not show");
+            Assert.False(play.Shown<LegionCity>().Attack.GetComponents<Component>().OfType<Collider>().Single().enabled);
+            var guards = All<LegionHero>().ToDictionary(h => h.Lv.text);
+            Assert.False(guards["7"].Dead.activeSelf); // 200 hp kept
+            Assert.True(guards["8"].Dead.activeSelf); // none kept
+        }
+        dir = WarReplies();
+        PvPTests.Set(dir, "GetLBInfo", "atkCD", 60);
+        PvPTests.Set(dir, "GetBattleTargetinfo", "occupiedData.occupied_league", "Bears");
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("AttackCool"))), "no cooldown shows");
+            play.Click("3");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LegionCity>() != null && play.Label("LegionName") == "Bears"), "the city does not show");
+            play.Click("LegionCity.OnAttack");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("LegionCity.cs_15")), 120), "no refusal");
+            play.Host.Frames(30);
+            Assert.Null(play.Shown<PlunderControl>());
+        }
+    }
+
+    [Fact]
+    public void TheBanditsDealCostsFiveThousandGoldMorePerDealTaken()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetLBInfo", "cateranCount", 2);
+        using (var play = new Play(dir))
+        {
+            EnterWar(play);
+            play.Click("Bandit");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Money") == "15000"), "the bandits do not show");
+            Assert.Equal("8", play.Label("Num"));
+            PlayerData.Gold = 14999;
+            play.Click("LegionBandit.OnBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("LegionBandit.cs_0")), 120), "too little gold is not refused");
+            Assert.Empty(Sent("Cateran"));
+            int gold = PlayerData.Gold = 15000;
+            play.Click("LegionBandit.OnBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Num") == "7"), "no deal");
+            Assert.Equal(gold - 15000, PlayerData.Gold);
+            Assert.Single(Sent("Cateran"));
         }
     }
 }

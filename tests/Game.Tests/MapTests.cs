@@ -321,4 +321,94 @@ public class MapTests
             }
         });
     }
+
+    [Fact]
+    public void ADailyBattleFromTheTownIsFoughtAsADayStageAndLeavesTheMapAsItWas()
+    {
+        Run(log =>
+        {
+            string dir = Play.Replies(Heroes(5000, 400));
+            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
+            using (var play = Start(dir))
+            {
+                GameUIManager.Show(EmMainUIBtnFuncType.DialyBattle);
+                Until(play, () => play.Shown<DayBattlePanel>() != null && GameHost.FindShown("10130001") != null, "the daily battles");
+                var daily = ConfigManager.GetConfigs<MapHardConfig>().Datas.Where(c => c.BtType == play.Shown<DayBattlePanel>().DailyBtType).ToList();
+                Assert.Equal(daily.Select(c => c.ID), play.Shown<DayBattlePanel>().StageGrid.transform.Cast<Transform>().Select(t => t.name));
+                var stage = daily.First(c => c.LimitLv <= PlayerData.Lv);
+                int energy = PlayerData.RoleData.energy;
+
+                play.Click(stage.ID);
+                Until(play, () => play.Label("Lab_count") != null, "the team screen");
+                Assert.Equal(stage.Name, play.Label("Lab_name"));
+                play.Click("HeroIntoBattlePanel.OnFightClick");
+                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+
+                Assert.True(play.Shown<BattleField>().IsWin);
+                Assert.Equal(stage.ID, JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")))["cid"].ToString());
+                // The security record names a day battle (round type 4), its stage and energy.
+                string[] before = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BeforeBattleSecurity\"")))["content"].ToString().Split('|');
+                Assert.Equal(new[] { "4", stage.ID }, before.Skip(5).Take(2));
+                Assert.Equal(stage.Energy.ToString(), before[10]);
+                Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
+                Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
+                Assert.Equal(-1, LocalStoreData.SLevel.CurLevel); // a day stage opens no map stage
+
+                play.Click("BattleRewardPanel.OnBtnClick");
+                Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
+            }
+        });
+    }
+
+    [Fact]
+    public void ASpecialBattleStartedBySrcsBattleTestIsFoughtPostedAndPaid()
+    {
+        Run(log =>
+        {
+            string dir = Play.Replies(Heroes(5000, 400));
+            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "SpecialBattlePost.json")));
+            using (var play = Start(dir))
+            {
+                // No screen starts a special battle (GameUIManager.Show(SpecialBattle) does nothing);
+                // src's own starter is the BattleTest component of a test scene.
+                var level = Resources.Load<SpecialBattleDefData>("BattleSpecial/1");
+                var starter = new GameObject("BattleTest").AddComponent<BattleTest>();
+                starter.BattleType = EmBattleArgType.PVESpecial;
+                starter.SpLevelID = "1";
+                int gold = PlayerData.RoleData.gold;
+                Until(play, () => play.Shown<SpecialBattleUIPanel>() != null, "the special battle");
+                Assert.Equal("1", JsonNode.Parse(Sent(log).Last(s => s.Contains("\"StartSpecialBattleRequire\"")))["id"].ToString());
+                var enemies = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
+                    .Where(n => !n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).OrderBy(c => c);
+                Assert.Equal(level.Monsters.Concat(level.RandomMonsters).Select(m => m.CfgID).OrderBy(c => c), enemies);
+
+                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+                Assert.True(play.Shown<BattleField>().IsWin);
+                var consume = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SpecialBattlePost\"")))["consume"];
+                Assert.Equal("1", consume["cp_id"].ToString());
+                Assert.Equal("1", consume["result"].ToString());
+                var picked = PlayerData.RedHeros.Where(h => h.BattleData.HeroType == 0).Take(5).Select(h => h.BattleData.GeneralID.ToString());
+                Assert.Equal(picked.OrderBy(h => h), consume["heros"].AsObject().Select(h => h.Key).OrderBy(h => h));
+                Assert.Equal(gold + (int)reply["gold"], PlayerData.RoleData.gold);
+
+                play.Click("BattleRewardPanel.OnBtnClick");
+                Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
+            }
+        });
+    }
+
+    [Fact]
+    public void ALockedChestOfTheBurningMapShowsItsPreview()
+    {
+        using (var play = Start(null))
+        {
+            GameUIManager.Show(EmMainUIBtnFuncType.SpecialBattle2);
+            // The chests take their states once the map's battle info is in; each then reports to the map.
+            Until(play, () => play.Shown<BcMapField>() != null && play.Shown<BcMapField>().bcBoxs.All(b => b.sendObj == play.Shown<BcMapField>().gameObject), "the burning map");
+            var box = play.Shown<BcMapField>().bcBoxs.First(b => b.Coll2.enabled); // a chest not yet reached
+            UICamera.Notify(box.gameObject, "OnClick", null); // (a stage node shares its name)
+            Until(play, () => play.Shown<BattleYulan>() != null, "the chest's preview");
+            Assert.Equal(box.name, play.Label("Lab_name"));
+        }
+    }
 }

@@ -213,6 +213,122 @@ public class ShopTests
     }
 
     [Fact]
+    public void APaidIngotDrawChargesTheReplyRaisesTheRatioMeterAndAgainRepeatsIt()
+    {
+        string replies = Play.Replies(("Login.json", j => { j["lottery_info"]["goldLastTime"] = 1000; j["lottery_info"]["specialRatio"] = 600; }),
+            ("Lottery.json", j => j["gold_b2"] = 280));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
+            play.Host.Frames(10);
+            LotteryPanel panel = play.Shown<LotteryPanel>();
+            int ingot = PlayerData.Ingot;
+            using (var sent = new Requests())
+            {
+                play.Click("LotteryPanel.OnClickBf:btn_bf2");
+                Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 280), "the draw was not charged");
+                Assert.Equal("280", panel.Lof.Lab_jiage.text);
+                Assert.True(panel.Lof.Spr_gold_gold2[1].activeSelf && !panel.Lof.Spr_gold_gold2[0].activeSelf);
+                // A reward that is no hero raises the ratio by 300: (600 + 300) / 300 = step 3 of the meter.
+                Assert.Equal("10%", panel.Lab_cgl.text);
+
+                play.Click("LotteryPanel.OneFaAgain");
+                Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 560), "again did not draw");
+                Assert.Equal(new[] { 2, 2 }, sent.Of("Lottery").Select(r => (int)r["type"]));
+                Assert.Equal("15%", panel.Lab_cgl.text);
+            }
+        }
+        Directory.Delete(replies, true);
+    }
+
+    [Fact]
+    public void ADrawnHeroShowsWithItsStarsAndJoinsTheHeroesOrBecomesPiecesWhenTheReplyHasNoHero()
+    {
+        const int hero = 4200003;
+        foreach (bool isNew in new[] { true, false })
+        {
+            string replies = RepliesWith("Lottery", j =>
+            {
+                j["rewards"][0]["is_general"] = 1;
+                j["rewards"][0]["item_id"] = hero;
+                j["generals"][0]["general_id"] = hero;
+                if (!isNew) j["generals"] = new JsonArray();
+            });
+            using (var play = new Play(replies))
+            {
+                play.EnterTown();
+                GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
+                play.Host.Frames(10);
+                Assert.Null(PlayerData.GetRedHero(hero));
+                LotteryPanel panel = play.Shown<LotteryPanel>();
+                play.Click("LotteryPanel.OnClickBf:btn_bf1");
+                Assert.True(play.Host.WaitUntil(() => panel.Lbw.gameObject.activeInHierarchy), "the drawn hero does not show");
+                ModelConfigItem model = ConfigManager.GetConfig<ModelConfigItem>(hero);
+                Assert.Equal(model.Name, panel.Lbw.Name.text);
+                Assert.Equal(model.Star, panel.Lbw.Stars.Count(s => s.activeSelf));
+                Assert.False(panel.Lof.gameObject.activeSelf);
+                Assert.Equal(isNew, PlayerData.GetRedHero(hero) != null);
+                Assert.Equal(!isNew, panel.Lbw.Lab_tip.enabled);
+                Assert.Contains((isNew ? 0 : (int)Reply("Lottery")["itemCounts"][0]) + "個", panel.Lbw.Lab_tip.text);
+            }
+            Directory.Delete(replies, true);
+        }
+    }
+
+    [Fact]
+    public void TheFirstRechargeEventShowsItsDatesAndRewardAndClaimingItPaysTheReply()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            // The event as the device keeps it: nothing in src stores "type16" / "BussinessData16" / "type1_4".
+            // first_charge 1: recharged, not yet claimed.
+            LocalStoreData.SOperator.SetInt("type16", 1);
+            LocalStoreData.SOperator.SetString("BussinessData16", @"{""infos"":{""type"":16,""startTime"":""2026-12-01 00:00:00"",
+                ""endTime"":""2027-01-31 23:59:59""},""config"":{""a"":{""bussiness_id"":0},""b"":{""bussiness_id"":1601,""reward_id"":1}},
+                ""rewards"":{""1"":{""reward_id"":1,""gold"":25000}}}");
+            LocalStoreData.SOperator.SetString("type1_4", @"{""first_charge"":1}");
+            play.Click("TownMainUIPanel2.OnBrtClickPremierRecharge");
+            PremierRecharge panel = play.Shown<PremierRecharge>();
+            Func<int, string> w = i => Word("PremierRecharge.cs_" + i);
+            Assert.Equal("2026 " + w(4) + " 12 " + w(5) + " 01 " + w(6) + "   -  2027 " + w(7) + " 01 " + w(8) + " 31 " + w(9) + " ", panel.Time.text);
+            Assert.Equal("2.5" + LocalizationManager.GetShowWord("wan"), panel.Enfant.Count[0].text);
+            Assert.True(panel.Effect.activeSelf);
+
+            int gold = PlayerData.Gold;
+            using (var sent = new Requests())
+            {
+                play.Click("PremierRecharge.OnBrtClickGetReward");
+                Assert.True(play.Host.WaitUntil(() => Says(play, w(10))), "the reward was not claimed");
+                JsonNode claim = sent.Of("GetBussinessReward").Single();
+                Assert.Equal("1601", (string)claim["bussiness_id"]);
+                Assert.Equal(16, (int)claim["type"]);
+            }
+            Assert.Equal(gold + (int)Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
+            Assert.True(panel.Brt[1].activeSelf && !panel.Brt[0].activeSelf && !panel.Effect.activeSelf);
+            Assert.Contains("\"first_charge\":2", LocalStoreData.SOperator.GetString("type1_4"));
+        }
+    }
+
+    [Fact]
+    public void TheRechargeRewardEventShowsItsEndTimeAndLeadsToTheRechargeScreen()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            // As the device keeps it: nothing in src stores "type14" / "BussinessData14".
+            LocalStoreData.SOperator.SetInt("type14", 1);
+            LocalStoreData.SOperator.SetString("BussinessData14", @"{""infos"":{""type"":14,""endTime"":""2027-01-31 23:59:59""}}");
+            play.Click("TownMainUIPanel2.OnBrtClickRechargeReward");
+            Assert.Equal("2027-01-31 23:59:59", play.Shown<RechargeReward>().Time.text);
+            play.Click("RechargeReward.OnBrtClickRecharge");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<VipPanel2>() != null), "the recharge screen does not open");
+            Assert.Null(play.Shown<RechargeReward>());
+        }
+    }
+
+    [Fact]
     public void FastBuyIsCappedByTheIngotsAndBuysTheConfiguredShopItem()
     {
         using (var play = new Play())

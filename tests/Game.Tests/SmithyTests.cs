@@ -243,6 +243,75 @@ public class SmithyTests : System.IDisposable
         }
     }
 
+    [Fact]
+    public void TheOneClickUpgradeNeedsTheVipLevelThenSendsTheFlagAndShowsTheRepliedWeapon()
+    {
+        using (var play = new Play())
+        {
+            OpenSmithy(play);
+            play.Click("SmeltPanel2.OnClickVipBtn");
+            string vip = ConfigManager.GetConfigs<VipDataConfig>().Datas.First(v => v.Smelt_oneClick == 1).ID;
+            Assert.True(PlayerData.VipLevel < int.Parse(vip));
+            Assert.True(WordShown(play, "VIP" + vip));
+            Assert.Empty(Sent("HeroWeaponUpgrade"));
+        }
+        string replies = Play.Replies(("Login.json", j => j["vip_level"] = 3), ("HeroWeaponUpgrade.json", j =>
+        {
+            j["general"]["weapon_level"] = 1;
+            j["general"]["weapon_exp"] = 20;
+            j["op_goldb2"] = 12;
+        }));
+        using (var play = new Play(replies))
+        {
+            OpenSmithy(play);
+            int ingot = PlayerData.Ingot;
+            // The ingots shown: an eighth of the exp still needed for the level.
+            Assert.Equal(System.Math.Max(1, (int.Parse(play.Label("Lab_exp2")) - int.Parse(play.Label("Lab_exp1"))) / 8).ToString(), play.Label("Lab_yuanbao"));
+            play.Click("SmeltPanel2.OnClickVipBtn");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4999000).BattleData.WeaponLevel == 1), "the weapon stays");
+            Assert.Contains("\"b_index\":\"\",\"count\":\"\",\"one_key\":1", Sent("HeroWeaponUpgrade").Single());
+            Assert.Equal(ingot - 12, PlayerData.Ingot);
+            Assert.Equal("+1", play.Label("WeaponLv"));
+            Assert.Equal("20", play.Label("Lab_exp1"));
+            Assert.Equal((3 + 30 + 96).ToString(), play.Label("Lab_exp2"));
+        }
+        System.IO.Directory.Delete(replies, true);
+    }
+
+    [Fact]
+    public void AWeaponResetCostsByLevelCappedAt400RefusedWithoutIngotsThenReturnsTheWeaponToZero()
+    {
+        string replies = Play.Replies(("Login.json", j => j["role"]["gold_bond"] = 100),
+            ("GetGeneralList.json", j => j["generals"]["4200001"]["weapon_level"] = 41));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
+            play.Host.Frames(20);
+            play.Click("4200001");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<HeroPanel>() != null));
+            // Level 41: (66420 + 24600 + 3936) / 2000 * 9 = 423, above the cap.
+            string sure = string.Format(LocalizationManager.GetShowWord("InitWeaponSure"), 400);
+            play.Click("HeroPanel.OnInitWeaponBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Label") == sure), play.Host.Show());
+            play.Click("BcWarUI.OnConfirmBtnClick");
+            Assert.True(WordShown(play, LocalizationManager.GetShowWord("InitWeaponLimitGold")));
+            Assert.Empty(Sent("InitWeapon"));
+
+            PlayerData.RoleData.gold_bond = 400;
+            play.Click("HeroPanel.OnInitWeaponBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Label") == sure));
+            play.Click("BcWarUI.OnConfirmBtnClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).BattleData.WeaponLevel == 0), "the weapon stays");
+            Assert.Contains("\"general_id\":\"4200001\"", Sent("InitWeapon").Single());
+            Assert.Equal(Reply("InitWeapon", "gold_bond"), PlayerData.RoleData.gold_bond);
+            Assert.Equal(Reply("InitWeapon", "furnace_stone", "item_count"), PlayerData.GetPropByIndex(Reply("InitWeapon", "furnace_stone", "b_index")).Count);
+            Assert.EndsWith("LV.  0", play.Label("Lab_wuqiName_lv"));
+            Assert.True(play.Host.WaitUntil(() => play.Shown<GetManyItem>() != null), "the stone is not shown");
+        }
+        System.IO.Directory.Delete(replies, true);
+    }
+
     /// <summary>A value of the server stand-in's reply file of that api.</summary>
     static int Reply(string api, string field, string sub = null)
     {

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Tasks, sign-in, rankings, played from the town.</summary>
-public class TaskTests
+public class TaskTests : RequestLog
 {
     static readonly string Replies = FindReplies();
 
@@ -224,6 +224,210 @@ public class TaskTests
             Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the day's reward was not paid");
             Assert.Equal(gold + (int)got["gold"], PlayerData.Gold);
             Assert.Null(play.Shown<SignAccumulateManager>());
+        }
+    }
+
+    /// <summary>An activity's data as the device keeps it (no src request stores "type{N}", "BussinessData{N}",
+    /// "type1_4"): open, its tiers and rewards, the player's progress (JSON with ' for ").</summary>
+    static void Activity(int type, string rows, string rewards, string progress)
+    {
+        LocalStoreData.SOperator.SetInt("type" + type, 1);
+        LocalStoreData.SOperator.SetString("BussinessData" + type, ("{'infos':{'type':" + type + ",'time_start':0,'time_end':2000000000,'endTime':'2033-05-18 00:00:00'," +
+            "'beginTime':'00:00:00','overTime':'23:59:59','weekdays':['0','1','2','3','4','5','6']},'config':{" + rows + "},'rewards':{" + rewards + "}}").Replace('\'', '"'));
+        LocalStoreData.SOperator.SetString("type1_4", progress.Replace('\'', '"'));
+    }
+
+    static string Gat(string key) { return LocalizationManager.Instance.GATData.Get(key); }
+
+    /// <summary>Fetches a reward: the GetBussinessReward reply's gold is paid; returns "id type" as sent.</summary>
+    string Fetch(Play play, Action claim)
+    {
+        int gold = PlayerData.Gold;
+        claim();
+        Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the reward was not paid");
+        Assert.Equal(gold + (int)Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
+        JsonNode sent = Sent("GetBussinessReward").Single();
+        return sent["bussiness_id"] + " " + sent["type"];
+    }
+
+    [Fact]
+    public void ALevelRewardReachedGivesTheVipLevelTheServerSends()
+    {
+        using (var play = new Play(Play.Replies(("GetUpLvReward.json", j => j["vip_level"] = 1))))
+        {
+            play.EnterTown();
+            Activity(13, "'1':{'bussiness_id':1301,'done_value':1,'target_id':1},'2':{'bussiness_id':1302,'done_value':20,'target_id':2}," +
+                "'3':{'bussiness_id':1303,'done_value':30,'target_id':3}", "", "{}");
+            play.Click("TownMainUIPanel2.OnBrtClickUpLvReward");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<UpLvReward>() != null), "the level rewards do not show");
+            UpLvReward up = play.Shown<UpLvReward>();
+            Assert.Equal(new[] { "1", "20", "30" }, new[] { up.One.Text, up.Two.Text, up.Three.Text });
+            Assert.Equal(new[] { false, true, true }, new[] { up.BrtLv10[1], up.BrtLv20[1], up.BrtLv30[1] }.Select(b => b.activeSelf)); // level 1 reached
+
+            play.Click("UpLvReward.OnBrtClickGetVip1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<UpLvRewardComfirm>() != null), "no confirmation");
+            JsonNode sent = Sent("GetUpLvReward").Single();
+            Assert.Equal("13 1301", sent["type"] + " " + sent["bussiness_id"]);
+            Assert.Equal(1, PlayerData.VipLevel);
+            Assert.True(Says(play, Gat("UpLvReward.cs_0") + "VIP1"));
+        }
+    }
+
+    [Fact]
+    public void TheRechargePageShowsItsTiersAndFetchingAReachedOneMarksIt()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            Activity(15, "'a':{'bussiness_id':1502,'done_value':500,'reward_id':2},'b':{'bussiness_id':1501,'done_value':100,'reward_id':1}",
+                "'1':{'gold':2500,'wine':300},'2':{'gold2':50}", "{'c_recharge':200}");
+            play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Activity" && ShownAll<Active1>().Length == 2), "the recharge page does not show");
+            Active1[] tiers = ShownAll<Active1>();
+            Assert.Equal(new[] { "100", "500" }, tiers.Select(t => t.Lab.Text)); // by goal
+            Assert.Equal(new[] { false, true }, tiers.Select(t => t.SprBg[0].activeSelf)); // 200 recharged: the first is reached
+
+            tiers[1].OnBrtClickInfo(); // not reached: its rewards, no claim
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RewardInfo>() != null), "no reward info");
+            Assert.Equal("50", play.Shown<RewardInfo>().Counts[0].text);
+            Assert.False(play.Shown<RewardInfo>().BrtGet.GetComponent<Collider>().enabled);
+            play.Shown<RewardInfo>().OnBrtClose();
+            play.Host.Frames(5);
+
+            tiers[0].OnBrtClickInfo();
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RewardInfo>() != null), "no reward info");
+            Assert.Equal(new[] { "2500", "300" }, play.Shown<RewardInfo>().Counts.Take(2).Select(c => c.text));
+            Assert.Equal("1501 15", Fetch(play, () => play.Click("RewardInfo.BrtGetReward")));
+            Assert.False(tiers[0].State[1].activeSelf); // claimed
+            Assert.Contains("1501", LocalStoreData.SOperator.GetString("type1_4")); // kept: the page shows it claimed again
+        }
+    }
+
+    [Fact]
+    public void ATaskThatLevelsTheLordUpShowsTheLevelUpScreen()
+    {
+        using (var play = new Play(Play.Replies(("SubmitTask.json", j => j["roleUpgradeAwards"] =
+            JsonNode.Parse("{'role':{'level':2,'energy':110,'energy_max':110},'gold':300,'gold_bond2':20,'food':40}".Replace('\'', '"'))))))
+        {
+            play.EnterTown();
+            int gold = PlayerData.Gold, ingot = PlayerData.Ingot, food = PlayerData.Food;
+            play.Click("TownMainUIPanel2.OnTaskBtnClick2");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<TaskControll>().Length == 2), "the task list does not show");
+            play.Click("Btns1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LevelUpPanel>() != null), "no level-up screen");
+            Assert.Equal(new[] { "1", "2", "110/110", "300", "20", "40" }, new[] { "Lab_oldLv", "Lab_newLv", "Lab_energy", "Lab_gold", "Lab_ingot", "Lab_food" }.Select(play.Label));
+            Assert.Equal(new[] { 2, gold + (int)Reply("SubmitTask")["gold"] + 300, ingot + 20, food + 40 }, new[] { PlayerData.Lv, PlayerData.Gold, PlayerData.Ingot, PlayerData.Food });
+            play.Click("LevelUpPanel.OnOkClick");
+            Assert.Null(play.Shown<LevelUpPanel>());
+        }
+    }
+
+    [Fact]
+    public void TheEventsListTheOpenOperatorsAndFetchAReachedReward()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            Activity(1, "'1':{'bussiness_id':101,'type':3,'done_value':1,'reward_id':1},'2':{'bussiness_id':102,'type':3,'done_value':5,'reward_id':2}",
+                "'1':{'gold':800,'wine':25000},'2':{'gold2':30,'item_ids':['5600099'],'counts':['2']}", "{}");
+            GameUIManager.Show(EmMainUIBtnFuncType.EventsOperators);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length == 1), "the events list no operator");
+            OperatorConfigItem op = ConfigManager.GetConfig<OperatorConfigItem>("1");
+            Assert.Equal(op.Oper_Name, ShownAll<OperatorBtn>()[0].Lab_name.text); // operator 2 is not open
+            play.Click("EventsOperators.OnOperationSelect:" + op.Paixu);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorControll1>().Length == 2), "the operator's rows do not show");
+            OperatorControll1[] rows = ShownAll<OperatorControll1>().OrderBy(r => r.name).ToArray();
+            Assert.Equal(new[] { "101", "102" }, rows.Select(r => r.name));
+            Assert.Equal(new[] { "800", "2.5" + LocalizationManager.GetShowWord("wan") }, rows[0].M_Items.Take(2).Select(i => i.Lab_count.text));
+            Assert.Equal(new[] { "5500001", "5600099" }, rows[1].M_Items.Take(2).Select(i => i.Spr_icon.spriteName));
+            Assert.Equal(Gat("EventsOperators.cs_5") + ":2033-05-18", play.Shown<EventsOperators>().Lab_time.text);
+
+            GameObject claim = rows[0].transform.Find("btns/get").gameObject; // the row's claim button, two levels down as in the prefab
+            Assert.Equal("101 1", Fetch(play, () => play.Shown<EventsOperators>().OnClickBtnLingqu(claim)));
+            Assert.False(claim.activeSelf);
+            Assert.Contains("101", LocalStoreData.SOperator.GetString("type1_4")); // kept as fetched
+        }
+    }
+
+    [Fact]
+    public void TheActivityCenterListsTheOpenActivitiesAndTheDrawPageFetches()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            Activity(21, "", "", "{}");
+            Activity(19, "'1':{'bussiness_id':1901,'target_id':1,'done_value':3,'reward_id':1,'is_daily':1},'2':{'bussiness_id':1902,'target_id':2,'done_value':10,'reward_id':1,'is_daily':2}",
+                "'1':{'gold':700,'wine':40}", "{'progress':{'1':5,'2':4},'reward_19':{'1902':''}}");
+            play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");
+            Assert.True(play.Host.WaitUntil(() => play.Label("EndTime3") != null), "the first open activity's page does not show");
+            Assert.Equal(new[] { "ActivePage3", "ActivePage4" }, ShownAll<ActiveBtn>().Select(b => b.name)); // as the center orders them
+
+            UICamera.Notify(ShownAll<ActiveBtn>()[1].transform.Find("2").gameObject, "OnClick", null);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<Active4>().Length == 2), "the draw page does not show");
+            Active4[] rows = ShownAll<Active4>(); // by is_daily
+            Assert.Equal(Gat("Active4.cs_4") + Gat("Active4.cs_7") + "：(3/3)", rows[0].Fois.text); // 5 of 3: reached
+            Assert.Equal(Gat("Active4.cs_1") + Gat("Active4.cs_3") + "：(4/10)", rows[1].Fois.text); // fetched before
+            Assert.Equal("1901 19", Fetch(play, rows[0].OnBrtClickGet));
+            Assert.Contains("1901", LocalStoreData.SOperator.GetString("type1_4"));
+        }
+    }
+
+    [Fact]
+    public void TheInnListsTheGeneralsNotHiredAndLocksThoseAboveTheRank()
+    {
+        using (var play = new Play(Play.Replies(("Login.json", j => j["role"]["tokens"] = 20))))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ZalrolixUI);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<ZalrolixPanel>() != null && !string.IsNullOrEmpty(play.Label("m_name"))), "the inn does not show");
+            var open = ConfigManager.GetConfigs<ZalrolixConfig>().Datas.Where(z => PlayerData.GetRedHero(z.ID) == null).ToList();
+            RankConfigItem rank(ZalrolixConfigItem z) => ConfigManager.GetConfig<RankConfigItem>(z.CheckPoint.ToString());
+            ZalrolixRole[] cards = ShownAll<ZalrolixRole>();
+            Assert.Equal(open.Select(z => ConfigManager.GetConfig<ModelConfigItem>(z.ID).Name), cards.Select(c => c.roleName.text));
+            Assert.Equal(open.Select(z => rank(z).level > 20), cards.Select(c => c.spImg.color.r < 1f)); // greyed above the lord's honour
+
+            ZalrolixConfigItem locked = open.First(z => rank(z).level > 20), free = open.First(z => rank(z).level <= 20);
+            play.Click("ZalrolixPanel.OnSelectRoleClick:" + locked.ID);
+            Assert.Equal(Gat("ZalrolixPanel.cs_2") + "：" + rank(locked).Name, play.Label("LockText"));
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Assert.Contains(Gat("ZalrolixPanel.cs_1"), play.Host.Show());
+            Assert.Empty(Sent("BuyHero"));
+
+            play.Click("ZalrolixPanel.OnSelectRoleClick:" + free.ID);
+            Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(free.ID).Name, play.Label("m_name"));
+            Assert.Equal("[" + Gat("ZalrolixPanel.cs_3") + "]", play.Label("LockText"));
+        }
+    }
+
+    [Fact]
+    public void TheOnlineRewardIsFetchedAndTheNextWaitsItsTime()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            Activity(9, "'901':{'bussiness_id':901,'target_id':0,'done_value':0,'reward_id':1},'902':{'bussiness_id':902,'target_id':901,'done_value':600,'reward_id':2}",
+                "'1':{'gold':400,'wine':60},'2':{'gold2':15}", "{'next_id':901,'seconds':0}");
+            EngineHost.Restart(); // the device keeps it; the game reads it at sign-in
+            Platform.PlatformSdk.Reset();
+            play.Host.Boot();
+            Assert.True(play.Host.WaitUntil(() => play.Label("LabelServer") != null), "no login after the restart");
+            play.EnterTown();
+            play.Click("TownMainUIPanel2.OnClickLineReward");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LineReward>() != null), "no online reward");
+            LineReward line = play.Shown<LineReward>();
+            Assert.Equal(new[] { "400", "60" }, line.M_items.Take(2).Select(i => i.Lab_count.text));
+            Assert.True(line.M_btns[0].activeSelf && !line.M_btns[1].activeSelf); // due now
+            Assert.Equal("901 9", Fetch(play, () => play.Click("LineReward.OnClickLingqu")));
+
+            var red = AppRoot.GetInstance<RedPointManager>();
+            Assert.False(red.BoolLineReward); // the next one waits 600 s, counted down by the clock
+            int left = red.SecondLineReward;
+            for (int s = 0; s < 3; s++) EngineHost.Step(1f);
+            Assert.Equal(new[] { 600, 597 }, new[] { left, red.SecondLineReward });
+            play.Click("TownMainUIPanel2.OnClickLineReward");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<LineReward>() != null), "no online reward");
+            Assert.Equal("15", play.Shown<LineReward>().M_items[0].Lab_count.text);
+            Assert.False(play.Shown<LineReward>().M_btns[0].activeSelf);
         }
     }
 }

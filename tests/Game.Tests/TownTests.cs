@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The town: building info and upgrade, the barracks, the bar, buying energy and wine.</summary>
-public class TownTests
+public class TownTests : RequestLog
 {
     /// <summary>
     /// The game started afresh, as a new user: building levels (SBuildingData) and the heroes, soldiers
@@ -356,6 +356,171 @@ public class TownTests
             Assert.True(WordShown(play, LocalizationManager.GetShowWord("Dissatisfy")));
             Assert.Equal(food, PlayerData.Food);
             Assert.Equal(ingot, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void TheOtherBuildingsUpgradeThroughTheirScreens()
+    {
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["level"] = 3))))
+        {
+            play.EnterTown();
+            var gat = LocalizationManager.Instance.GATData;
+            var words = new (EmMainUIBtnFuncType screen, EmBuildType type, string word)[]
+            {
+                (EmMainUIBtnFuncType.BuildWallLevelUpUI, EmBuildType.Wall, "城壁はレベル2になりました"),
+                (EmMainUIBtnFuncType.BuildCampLevelUpUI, EmBuildType.Camp, gat.Get("TownControl.cs_8") + "2" + gat.Get("TownControl.cs_9")),
+                (EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI, EmBuildType.GoldMaker, "金鉱はレベル2になりました"),
+                (EmMainUIBtnFuncType.BuildFoodMakerLevelUpUI, EmBuildType.FoodMaker, gat.Get("TownControl.cs_12") + "2" + gat.Get("TownControl.cs_13")),
+            };
+            foreach (var (screen, type, word) in words)
+            {
+                Open(play, screen);
+                play.Click("BuildInfoPanel.OnUpgradBtnClick");
+                Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel(((int)type).ToString()) == 2, type + " at level 2");
+                Assert.True(WordShown(play, word), word);
+                Assert.Equal((int)type, (int)Sent("BuildUpgradeRequire").Last()["build_type"]);
+            }
+        }
+    }
+
+    [Fact]
+    public void TheTownsRedPointsFollowTheRoleReply()
+    {
+        using (var play = Start(Play.Replies(("Login.json", j => { j["role"]["level"] = 5; j["isSign"] = 0; j["shoptag8red"] = true; }))))
+        {
+            var town = play.EnterTown();
+            play.Host.Frames(5);
+            Assert.True(town.Spr_sign_RedPoint.enabled);
+            Assert.True(town.Spr_shop_RedPoint.enabled);
+            // The free draw is ready, but the draw's dot waits for lord level 6.
+            Assert.False(town.Spr_lottery_RedPoint.enabled);
+        }
+        using (var play = Start(Play.Replies(("Login.json", j => { j["role"]["level"] = 6; j["isSign"] = 1; }))))
+        {
+            var town = play.EnterTown();
+            play.Host.Frames(5);
+            Assert.False(town.Spr_sign_RedPoint.enabled);
+            Assert.False(town.Spr_shop_RedPoint.enabled);
+            Assert.True(town.Spr_lottery_RedPoint.enabled);
+        }
+        using (var play = Start(Play.Replies(("Login.json", j => { j["role"]["level"] = 6; j["lottery_info"]["freeCount"] = 5; j["lottery_info"]["goldLastTime"] = 3600; }))))
+        {
+            var town = play.EnterTown();
+            play.Host.Frames(5);
+            Assert.False(town.Spr_lottery_RedPoint.enabled);
+        }
+    }
+
+    static void TryStageWithoutEnergy(Play play)
+    {
+        play.EnterTown();
+        GameUIManager.Show(EmMainUIBtnFuncType.ToMapScene);
+        Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null, "the map");
+        play.Host.Frames(10);
+        play.Click("10110001");
+        Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+        play.Click("MapPassUI.OnAttClick");
+    }
+
+    [Fact]
+    public void TooLittleEnergyOffersTheEnergyPurchaseWhileTodaysPurchasesLast()
+    {
+        int cost = ConfigManager.GetConfig<MapHardConfigItem>("10110001")?.Energy ?? 6;
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["energy"] = cost - 1), ("GetBuyEnergyCount.json", j => j["count"] = 1))))
+        {
+            TryStageWithoutEnergy(play);
+            Until(play, () => play.Shown<BuyFoodPanel>() != null, "the energy prompt");
+            Assert.Equal("体力が足りません。\n購入に行きますか？", play.Label("Lab_des"));
+            play.Click("BuyFoodPanel.OnBuyBtnClicks");
+            Until(play, () => play.Label("buyCount") == "2", "the energy purchase");
+            Assert.Equal((10 + 2 * 20).ToString(), play.Label("forGold"));
+            Assert.Null(play.Shown<BuyFoodPanel>());
+        }
+        // VIP 0 buys energy twice a day: after two, a word says so instead.
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["energy"] = cost - 1), ("GetBuyEnergyCount.json", j => j["count"] = 2))))
+        {
+            TryStageWithoutEnergy(play);
+            var gat = LocalizationManager.Instance.GATData;
+            Assert.True(WordShown(play, gat.Get("GameUIManager.cs_14") + gat.Get("GameUIManager.cs_5") + gat.Get("GameUIManager.cs_15")));
+            Assert.Null(play.Shown<BuyFoodPanel>());
+        }
+    }
+
+    [Fact]
+    public void UnlockingASoldierAsksTheServerAndPaysTheUnlockCost()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.BuildCampUI);
+            var panel = play.Shown<BuildCampPanel>();
+            BuildCampControl locked = panel.GetComponentsInChildren<BuildCampControl>().Last();
+            play.Click(locked.name);
+            int gold = PlayerData.Gold, food = PlayerData.Food, ingot = PlayerData.Ingot;
+            var heroes = PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray();
+            play.Click("BuildCampPanel.OnUnlockBtnClick");
+            Until(play, () => PlayerData.Gold != gold, "the unlock");
+            Assert.Equal(locked.CfgData.ID, Sent("BlackHeroUnlockRequire").Single()["id"].ToString());
+            Assert.Equal(gold - locked.CfgData.UnlockGoldNeed, PlayerData.Gold);
+            Assert.Equal(food - locked.CfgData.UnlockFoodNeed, PlayerData.Food);
+            Assert.Equal(ingot - locked.CfgData.UnlockIngotNeed, PlayerData.Ingot);
+            Assert.True(panel.Panel1.activeSelf);
+            Assert.False(panel.Panel3.activeSelf);
+            Assert.Equal(heroes, PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray());
+        }
+    }
+
+    [Fact]
+    public void HiringOutAnotherGeneralInAnOccupiedSlotTakesTheFirstBack()
+    {
+        using (var play = Start(Play.Replies(("GetGeneralList.json", j => j["generals"]["4200001"]["state"] = 2))))
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.FriendUI);
+            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd != null).ToArray();
+            Until(play, () => slots().Length > 0, "the hired general");
+            EmployUI slot = slots().Single();
+            Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
+            slot.gameObject.SendMessage("OnImgBtnClick");
+            Until(play, () => play.Shown<EmployListUI>() != null, "the generals to hire");
+            play.Click("EmployListUI.OnClickEmploy:4200002");
+            play.Host.Frames(20);
+            Assert.Equal("4200001", Sent("UnRegisterEmploy").Single()["general_id"].ToString());
+            Assert.Equal("4200002", Sent("RegisterEmploy").Single()["general_id"].ToString());
+            Assert.Equal(0, PlayerData.GetRedHero(4200001).BattleData.State);
+            Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
+            Assert.Equal("4200002", slot.imgSp.spriteName);
+        }
+    }
+
+    [Fact]
+    public void TheOneClickScreenRecruitsTheSoldiersAddedWithinTheRoom()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            // (No screen of src opens it: GameUIManager.ShowOneClickSoldierui has no caller.)
+            AppRoot.GetInstance<GameUIManager>().ShowOneClickSoldierui();
+            Until(play, () => play.Shown<OneClickPanel>() != null, "the one-click screen");
+            var panel = play.Shown<OneClickPanel>();
+            OneClickSlider spearmen = panel.Sliders[0];
+            int count = PlayerData.GetBlackHero(4100001).BattleData.Count, food = PlayerData.Food;
+            int room = 20 + 2 * LocalStoreData.SBuilding.GetBuildingLevel("103001"), each = BuildCampPanel.shibing_renkou(4100001);
+            Assert.Equal(count.ToString(), spearmen.lab_num1.text);
+            Assert.Equal(count * each + "/" + room, panel.Lab_renkou.text);
+
+            spearmen.gameObject.SendMessage("OnClickAdd");
+            spearmen.gameObject.SendMessage("OnClickAdd");
+            Assert.Equal("+2", spearmen.lab_num2.text);
+            Assert.Equal((count + 2) * each + "/" + room, panel.Lab_renkou.text);
+            int price = int.Parse(panel.Lab_cost.text) / 2;
+            play.Click("OneClickPanel.OnConfirmClick");
+            Until(play, () => play.Shown<OneClickPanel>() == null, "the recruits");
+            Assert.Equal(2, Sent("BlackHeroRecuitRequire").Count(r => (int)r["id"] == 4100001));
+            Assert.Equal(count + 2, PlayerData.GetBlackHero(4100001).BattleData.Count);
+            Assert.Equal(food - 2 * price, PlayerData.Food);
         }
     }
 }

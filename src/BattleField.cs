@@ -929,6 +929,8 @@ public class BattleField : BattleGame, INetReciver
         if (IsWin && pve != null && pve.PVEType == EmPVEType.Normal)
         {
             bm.AttackMapNodeSuccess(pve.ChildID);
+            GuideManager guide = AppRoot.GetInstance<GuideManager>();
+            guide.StartCoroutine(guide.OnMapNodeComplete(Arg));
         }
         AfterSecurity(res);
         GameUIManager ui = AppRoot.GetInstance<GameUIManager>();

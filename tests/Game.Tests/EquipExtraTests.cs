@@ -61,17 +61,6 @@ public class EquipExtraTests
         return play;
     }
 
-    static string Gat(string key)
-    {
-        return LocalizationManager.Instance.GATData.Get(key);
-    }
-
-    /// <summary>The words shown last (RiseWord).</summary>
-    static bool Said(Play play, string text)
-    {
-        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
-    }
-
     /// <summary>Clicks the wing screen's tab checkbox of that name (the prefab's tabs are missing art).</summary>
     static void Tab(Play play, string name)
     {
@@ -114,13 +103,13 @@ public class EquipExtraTests
             var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>("6600003");
             Assert.Equal("([69E80D]1[-]/" + recipe.Equip1_count + ")", play.Label("LabelWingMixMatCount1"));
             play.Click("WingPanel.MixMatUpClick");
-            Assert.True(play.Host.WaitUntil(() => Said(play, Gat("WingPanel.cs_42"))));
+            Assert.True(play.Says(Play.Word("WingPanel.cs_42"), 3000));
             Assert.Equal((coin - recipe.UseGold).ToString(), play.Label("PlayerCoin"));
             Assert.Equal("[69E80D]1", play.Label("LabelWingOwnCount"));
             Assert.Equal("([E43D06]0[-]/1)", play.Label("LabelWingMixMatCount1"));
             play.Host.Frames(60);
             play.Click("WingPanel.MixMatUpClick");
-            Assert.True(Said(play, Gat("WingPanel.cs_40") + "、" + Gat("WingPanel.cs_41")));
+            Assert.True(play.Says(Play.Word("WingPanel.cs_40") + "、" + Play.Word("WingPanel.cs_41")));
 
             // Wear it and take it off.
             Tab(play, "0");
@@ -141,13 +130,13 @@ public class EquipExtraTests
             play.Click("WingPanel.ResolveClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID(6600003) == 0));
             Assert.Equal(resolve.ResolveEquit1Count, PlayerData.GetCountByCfgID(resolve.ResolveEquit1ID));
-            Assert.Equal(Gat("WingPanel.cs_49"), play.Label("LabelResolveWingName"));
+            Assert.Equal(Play.Word("WingPanel.cs_49"), play.Label("LabelResolveWingName"));
 
             // Mix up Guan Yu's wing 1 from refining stones.
             Tab(play, "2");
-            Assert.Equal("[00ff00]Guan Yu   [FFD700]" + Gat("WingPanel.cs_19"), play.Label("MixWingBelong"));
+            Assert.Equal("[00ff00]Guan Yu   [FFD700]" + Play.Word("WingPanel.cs_19"), play.Label("MixWingBelong"));
             play.Click("WingPanel.MixUpClick");
-            Assert.True(play.Host.WaitUntil(() => Said(play, Gat("WingPanel.cs_32"))));
+            Assert.True(play.Says(Play.Word("WingPanel.cs_32"), 3000));
             Assert.Equal(1, PlayerData.GetCountByCfgID(6600001));
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
@@ -200,7 +189,7 @@ public class EquipExtraTests
             }
             var shown = play.Shown<GemMainUI>();
             Assert.Equal(suit.GemLevel.ToString(), shown.mGemSypathizeShowItemUi.mSypathizeNum.spriteName);
-            Assert.True(Said(play, suit.GemSuitDesc01));
+            Assert.True(play.Says(suit.GemSuitDesc01));
             Assert.Equal(2, CacheData.CurrentWarcraftRedHeroData.BattleData.GemEquipments.Count);
 
             // Take the dagger's ruby off: back in the bag, the suit is gone.
@@ -256,7 +245,7 @@ public class EquipExtraTests
             Assert.Equal(book.Name, play.Label("mLblName"));
             play.Click("WarcraftShowInfoUI.OnEqpmentBtnClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).BattleData.Warcraft.ContainsValue("w1")));
-            Assert.True(Said(play, book.Desc));
+            Assert.True(play.Says(book.Desc));
 
             // Upgrade it, feeding the second book.
             In(main.mWarcraftBookListLeft, "Warcraftitem1", "OnClickItem");
@@ -304,12 +293,12 @@ public class EquipExtraTests
             Assert.Equal(0, PlayerData.GetRedHero(4200001).God_general_id);
             Assert.Equal(bound.Life.ToString(), play.Label("LabLife"));
             play.Click("WingPanel.WearPutOffClick");
-            Assert.True(Said(play, Gat("WingPanel.cs_36")));
+            Assert.True(play.Says(Play.Word("WingPanel.cs_36")));
             Assert.Equal(0, PlayerData.GetRedHero(4200001).wing);
             // Resolving it asks first; saying no keeps it.
             Tab(play, "4");
             play.Click("WingPanel.ResolveClick");
-            Assert.Contains(Gat("WingPanel.cs_46") + "、" + Gat("WingPanel.cs_47"), play.Host.Show());
+            Assert.Contains(Play.Word("WingPanel.cs_46") + "、" + Play.Word("WingPanel.cs_47"), play.Host.Show());
             play.Click("ConfirmPanel.OnCancelBtnClick");
             Assert.Equal(1, PlayerData.GetCountByCfgID(6600001));
         }
@@ -324,7 +313,7 @@ public class EquipExtraTests
             Assert.Equal(gem.GemPieceNum.ToString(), play.Label("m_LblCostRed"));
             Assert.Equal("5", play.Label("m_LblLeave"));
             play.Click("GemUpgradeUI.OnClickConfrim");
-            Assert.True(Said(play, AppRoot.GetInstance<LocalizationManager>().ErrorData.Get(ErrorMsg.ServerError_Gem_Upgrade_Piece_Buzu.ToString())));
+            Assert.True(play.Says(AppRoot.GetInstance<LocalizationManager>().ErrorData.Get(ErrorMsg.ServerError_Gem_Upgrade_Piece_Buzu.ToString())));
             Assert.Equal("Lv." + gem.GemLevel, GameHost.FindShown("GoWarcraftElement00").GetComponentsInChildren<UILabel>().First(l => l.name == "mLblLv").text);
             play.Click("GemMainUI.Close");
         }

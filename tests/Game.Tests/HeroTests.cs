@@ -31,11 +31,6 @@ public class HeroTests : IDisposable
             .Select(l => Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))).ToArray();
     }
 
-    private static bool Said(Play play, string word)
-    {
-        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word));
-    }
-
     private static HeroPanel OpenHero(Play play, int id)
     {
         GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
@@ -111,7 +106,7 @@ public class HeroTests : IDisposable
             var row = GameHost.FindShown("4200001").GetComponents<Component>().OfType<HeroExpControl>().Single();
             Assert.Equal("1", row.Lab_lv2.text);
             Assert.Equal("Maxレベル", row.Lab_manji.text);
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_13")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_13")));
         }
     }
 
@@ -131,7 +126,7 @@ public class HeroTests : IDisposable
             play.Click("4200002");
             // 300 exp: level 1 takes 100, level 2 (400) keeps the other 200.
             Assert.Equal("2", row.Lab_lv2.text);
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_15")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_15")));
         }
     }
 
@@ -150,7 +145,7 @@ public class HeroTests : IDisposable
             PlayerData.AddProp(new SerData.SerBagPropData { b_index = 90, item_id = "4200001", item_count = need - 1 });
 
             play.Click("HeroPanel.OnClickUpStar");
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_23")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_23")));
             play.Host.Frames(90);
             Assert.DoesNotContain(Sent(), r => r.Contains("HeroStarUpgrade"));
             Assert.Equal(need - 1, PlayerData.GetCountByCfgID(4200001));
@@ -191,7 +186,7 @@ public class HeroTests : IDisposable
             Assert.Equal("[00FF00]" + Const.GetSkillUpgradeCost(1).Gold + "[-]", hero.m_lbskillgold1.text);
             // the hero is level 1: the next try is refused with the screen's word and nothing is sent
             play.Host.Frames(15);
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_34")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_34")));
             Assert.Single(Sent(), r => r.Contains("HeroSkillUpgrade"));
             Assert.Equal(1, (int)data.BattleData.BigSkillLvl);
         }
@@ -230,7 +225,7 @@ public class HeroTests : IDisposable
             Assert.Null(PlayerData.GetOnePropByCfgID("3100001"));
             hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
             play.Host.Frames(5);
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_45")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_45")));
             Assert.DoesNotContain(Sent(), r => r.Contains("WearGeneralWeaponOneKey"));
         }
     }
@@ -341,7 +336,7 @@ public class HeroTests : IDisposable
             Assert.Equal("9", hero.Btn_onejian_jinjie.spriteName);
             hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
             play.Host.Frames(10);
-            Assert.True(Said(play, LocalizationManager.Instance.GATData.Get("HeroPanel.cs_54")));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_54")));
             Assert.DoesNotContain(Sent(), r => r.Contains("HeroEvolve"));
             Assert.Equal(2, (int)PlayerData.GetRedHero(4200001).BattleData.Quality);
         }
@@ -379,7 +374,7 @@ public class HeroTests : IDisposable
             play.Click("JieyuanUIPanel.OnNorYuanClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500201") == 0), "the token is not spent");
             Assert.Contains(Sent(), r => r.Contains("\"api\":\"RefreshYuanInfo\"") && r.Contains("\"general_id\":4200001,\"type\":1"));
-            Assert.True(Said(play, "結縁丹を１個消費して更新ました"));
+            Assert.True(play.Says("結縁丹を１個消費して更新ました"));
             // the reply's bond: attribute 1, colour 3, value 5
             Assert.Equal(gat.Get("JieyuanUIPanel.cs_12") + PlayerData.GetProText(1), play.Label("RepYuanDes"));
             Assert.Equal("[0096ff]+5%", play.Label("RepYuanBuff"));
@@ -393,7 +388,7 @@ public class HeroTests : IDisposable
             // without a token a new draw is refused and nothing is sent
             play.Host.Frames(30);
             play.Click("JieyuanUIPanel.OnNorYuanClick");
-            Assert.True(Said(play, "結縁丹が足りないので縁故属性を更新できません。"));
+            Assert.True(play.Says("結縁丹が足りないので縁故属性を更新できません。"));
             Assert.Single(Sent(), r => r.Contains("RefreshYuanInfo"));
 
             play.Click("JieyuanUIPanel.OnDelYuanClick");

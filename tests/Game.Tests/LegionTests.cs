@@ -11,8 +11,6 @@ using Xunit;
 /// <summary>League, legion, world boss (issue 20), played from the town.</summary>
 public class LegionTests : RequestLog
 {
-    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
-
     [Fact]
     public void TheLeagueScreenShowsTheLeagueOfTheReply()
     {
@@ -38,7 +36,7 @@ public class LegionTests : RequestLog
             play.EnterTown();
             Assert.Equal(string.Empty, PlayerData.RoleData.league_name);
             GameUIManager.Show(EmMainUIBtnFuncType.Legion);
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(Word("GameUIManager.cs_1"))), 120));
+            Assert.True(play.Says(Play.Word("GameUIManager.cs_1")));
             play.Host.Frames(30);
             Assert.Empty(Sent("GetLBInfo"));
             Assert.Equal(Const.TOWNLEVEL, Application.loadedLevelName);
@@ -65,8 +63,8 @@ public class LegionTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
-            Assert.True(play.Host.WaitUntil(() => play.Label("BossStateDes") == Word("WroldBossUIPanel.cs_11")), "the boss is not there");
-            Assert.Equal(Word("WroldBossUIPanel.cs_12") + " ", play.Label("WorldBossName"));
+            Assert.True(play.Host.WaitUntil(() => play.Label("BossStateDes") == Play.Word("WroldBossUIPanel.cs_11")), "the boss is not there");
+            Assert.Equal(Play.Word("WroldBossUIPanel.cs_12") + " ", play.Label("WorldBossName"));
             Assert.Equal(string.Empty, play.Label("LastBossKiller") ?? string.Empty);
         }
     }
@@ -85,7 +83,7 @@ public class LegionTests : RequestLog
             play.EnterTown();
             // a league below level 2 is told so
             GameUIManager.Show(EmMainUIBtnFuncType.Legion);
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(Word("GameUIManager.cs_10"))), 120));
+            Assert.True(play.Says(Play.Word("GameUIManager.cs_10")));
             Assert.Null(play.Shown<LegionSignUp>());
 
             PvPTests.Set(dir, "GetLBInfo", "league_level", 2);
@@ -127,7 +125,7 @@ public class LegionTests : RequestLog
             play.Click("PreciousMainControl.AllRes");
             Assert.True(play.Host.WaitUntil(() => play.Shown<BcWarUI>() != null), "no confirmation");
             play.Click("BcWarUI.OnConfirmBtnClick");
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("PreciousMainControl.cs_6") + Word("PreciousMainControl.cs_3") + Word("PreciousMainControl.cs_7")), 120));
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Play.Word("PreciousMainControl.cs_6") + Play.Word("PreciousMainControl.cs_3") + Play.Word("PreciousMainControl.cs_7")), 120));
             Assert.Single(Sent("AllPreciousRefresh"));
             Assert.Equal(4, PlayerData.Ingot);
         }
@@ -143,7 +141,7 @@ public class LegionTests : RequestLog
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Precious);
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Precious" && Sent("Enter").Length == 1), "the plunder map does not open");
-            var log = PvPTests.Reply("Log", dir)["log"].AsArray().OrderByDescending(l => (int)l["time"]).ToList();
+            var log = Play.Reply("Log", dir)["log"].AsArray().OrderByDescending(l => (int)l["time"]).ToList();
             play.Click("PreciousMainControl.Log");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionLable>() != null), "the log does not show");
             var rows = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
@@ -152,7 +150,7 @@ public class LegionTests : RequestLog
             // the newest entry (state 0: one's hold ended) first, with its income; then the taken site with its rival
             Assert.Contains((string)log[0]["income"], rows[0].Label.text);
             Assert.Contains((string)log[1]["rival_name"], rows[1].Label.text);
-            Assert.Contains(Word("LegionCompeteForRecord.cs_0") + "LV." + log[1]["resource_id"], rows[1].Label.text);
+            Assert.Contains(Play.Word("LegionCompeteForRecord.cs_0") + "LV." + log[1]["resource_id"], rows[1].Label.text);
         }
     }
 
@@ -205,7 +203,7 @@ public class LegionTests : RequestLog
             play.Click("1");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionCity>() != null && play.Label("LegionName") == "Bears"), "the city does not show");
             Assert.Equal("1", (string)Sent("GetBattleTargetinfo")[0]["key"]);
-            Assert.Equal(Word("LegionCity.cs_0"), play.Label("CityName"));
+            Assert.Equal(Play.Word("LegionCity.cs_0"), play.Label("CityName"));
             Assert.StartsWith("3", play.Label("PointsOccupation")); // the first two cities are worth three
             play.Click("LegionCity.OnAttack");
             Assert.True(play.Host.WaitUntil(() => play.Shown<PlunderControl>() != null), "no battle set-up");
@@ -214,7 +212,7 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Label("Lab_defName") != null, 900), "the battle does not start");
             play.Click("BattleUIPanel.OnGiveUpBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionReward>() != null && play.Label("LegionContribution") == "15", 900), "no legion result");
-            Assert.Equal(Word("LegionReward.cs_0"), play.Label("City"));
+            Assert.Equal(Play.Word("LegionReward.cs_0"), play.Label("City"));
             Assert.Equal(gold + 300, PlayerData.Gold);
             Assert.Equal(food + 200, PlayerData.Food);
             play.Click("LegionReward.OnPlaneClose");
@@ -240,9 +238,9 @@ public class LegionTests : RequestLog
             var rows = All<LegionLable>().Where(r => r.Label != null && r.Label.text != null).ToList();
             Assert.Equal(2, rows.Count); // a failed attack is not listed
             Assert.Contains("Bo", rows[0].Label.text);
-            Assert.Contains(Word("LegionCompeteForRecord.cs_37"), rows[0].Label.text);
+            Assert.Contains(Play.Word("LegionCompeteForRecord.cs_37"), rows[0].Label.text);
             Assert.Contains("Ares", rows[1].Label.text);
-            Assert.Contains(Word("LegionCompeteForRecord.cs_44"), rows[1].Label.text);
+            Assert.Contains(Play.Word("LegionCompeteForRecord.cs_44"), rows[1].Label.text);
         }
     }
 
@@ -262,7 +260,7 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionBattleStatics>() != null && play.Label("EnemyLegionName") == "Bears"), "the statistics do not show");
             Assert.Equal("25", play.Label("MyLegionIntegration"));
             Assert.Equal("30", play.Label("EnemyLegionIntegration"));
-            Assert.Equal(Word("LegionBattleStatics.cs_0") + "+120", play.Label("MyLegionReward"));
+            Assert.Equal(Play.Word("LegionBattleStatics.cs_0") + "+120", play.Label("MyLegionReward"));
             Assert.Equal("CombatStatistics03", play.Shown<LegionBattleStatics>().MyResults.spriteName); // fewer points: lost
         }
     }
@@ -279,7 +277,7 @@ public class LegionTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
-            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Word("WroldBossUIPanel.cs_13") + "3"), "the boss is not there");
+            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Play.Word("WroldBossUIPanel.cs_13") + "3"), "the boss is not there");
             int ingot = PlayerData.Ingot;
             play.Click("WroldBossUIPanel.InspireClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("InspireEffectText") == "40%"), "no inspire");
@@ -310,9 +308,9 @@ public class LegionTests : RequestLog
             play.Click("WroldBossUIPanel.OnClose");
             PvPTests.Set(dir, "GetWorldBossInit", "init.times", 0);
             GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
-            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Word("WroldBossUIPanel.cs_13") + "0"));
+            Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Play.Word("WroldBossUIPanel.cs_13") + "0"));
             play.Click("WroldBossUIPanel.InspireClick");
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("WroldBossUIPanel.cs_30")), 120), "an inspire with no challenge left");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Play.Word("WroldBossUIPanel.cs_30")), 120), "an inspire with no challenge left");
             Assert.Single(Sent("GetWorldBossInspire"));
             Assert.Equal(ingot, PlayerData.Ingot);
         }
@@ -333,9 +331,9 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionFightingInformation>() != null && play.Shown<LegipnFightingInformationContrl>() != null));
             var rows = All<LegipnFightingInformationContrl>().ToList();
             Assert.Equal(new[] { "Bo", "Ares" }, rows.Select(r => r.Name.text)); // the higher city first
-            Assert.Equal(Word("LegipnFightingInformationContrl.cs_7"), rows[0].CityName.text);
+            Assert.Equal(Play.Word("LegipnFightingInformationContrl.cs_7"), rows[0].CityName.text);
             Assert.Equal("10", rows[0].Post.text); // no post: its points stand there
-            Assert.Equal(Word("LegipnFightingInformationContrl.cs_0"), rows[1].Post.text);
+            Assert.Equal(Play.Word("LegipnFightingInformationContrl.cs_0"), rows[1].Post.text);
             Assert.Equal("4", rows[1].AttackNum.text);
         }
     }
@@ -368,7 +366,7 @@ public class LegionTests : RequestLog
             play.Click("3");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LegionCity>() != null && play.Label("LegionName") == "Bears"), "the city does not show");
             play.Click("LegionCity.OnAttack");
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("LegionCity.cs_15")), 120), "no refusal");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Play.Word("LegionCity.cs_15")), 120), "no refusal");
             play.Host.Frames(30);
             Assert.Null(play.Shown<PlunderControl>());
         }
@@ -387,7 +385,7 @@ public class LegionTests : RequestLog
             Assert.Equal("8", play.Label("Num"));
             PlayerData.Gold = 14999;
             play.Click("LegionBandit.OnBtnClick");
-            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Word("LegionBandit.cs_0")), 120), "too little gold is not refused");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains(Play.Word("LegionBandit.cs_0")), 120), "too little gold is not refused");
             Assert.Empty(Sent("Cateran"));
             int gold = PlayerData.Gold = 15000;
             play.Click("LegionBandit.OnBtnClick");

@@ -150,6 +150,12 @@ public class MapTests
                 play.Click("BattleRewardPanel.OnBtnClick");
                 Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110002") != null, "the map after the battle");
                 Assert.Equal(new[] { "10110001", "10110002" }, Stages());
+
+                // The first win hands the guide its battle step, shown back in the town.
+                GuidelMapper mapper = Resources.Load<GuideCfg>("Guide/cfg").GetStepIDByBattle("10110001");
+                GameManager.EnterHome();
+                string des = Resources.Load<GuideData>("Guide/" + mapper.GuideID).GetStep(mapper.StepID).Des;
+                Until(play, () => play.Label("lbcontent") == des, "the battle's guide step");
             }
         });
     }
@@ -201,11 +207,6 @@ public class MapTests
         }
     }
 
-    static bool Said(Play play, string word)
-    {
-        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
-    }
-
     static void OpenStage(Play play, string id)
     {
         play.Click(id);
@@ -242,7 +243,7 @@ public class MapTests
                 var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SweepBattlePost\"")));
                 Assert.Equal("10110001", post["cid"].ToString());
                 Assert.Equal("1", post["level"].ToString());
-                Assert.True(Said(play, string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
+                Assert.True(play.Says(string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
                 Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
                 Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
                 var cache = AppRoot.GetInstance<CacheData>();

@@ -28,17 +28,37 @@ public sealed class Play : IDisposable
         Assert.True(Host.WaitUntil(() => Label("LabelServer") == "Local"), "the login screen shows no server");
     }
 
-    /// <summary>A copy of the server stand-in's reply files with some files' JSON edited.</summary>
-    public static string Replies(params (string file, Action<JsonObject> edit)[] edits)
+    /// <summary>The server stand-in's reply files (stubs/GameServer/replies).</summary>
+    public static readonly string ReplyDir;
+
+    static Play()
     {
         var up = new DirectoryInfo(AppContext.BaseDirectory);
         while (!Directory.Exists(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
         {
             up = up.Parent;
         }
+        ReplyDir = Path.Combine(up.FullName, "stubs", "GameServer", "replies");
+    }
+
+    /// <summary>The reply of that api in dir (default: ReplyDir).</summary>
+    public static JsonNode Reply(string api, string dir = null)
+    {
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(dir ?? ReplyDir, api + ".json")));
+    }
+
+    /// <summary>The word of that key in the GAT table.</summary>
+    public static string Word(string key)
+    {
+        return LocalizationManager.Instance.GATData.Get(key);
+    }
+
+    /// <summary>A copy of the server stand-in's reply files with some files' JSON edited.</summary>
+    public static string Replies(params (string file, Action<JsonObject> edit)[] edits)
+    {
         string dir = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Path.Combine(up.FullName, "stubs", "GameServer", "replies")))
+        foreach (string f in Directory.GetFiles(ReplyDir))
         {
             File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
         }
@@ -59,6 +79,12 @@ public sealed class Play : IDisposable
         Assert.True(Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && Shown<TownMainUIPanel2>() != null
             && !string.IsNullOrEmpty(Label("LbName"))), "the town does not show");
         return Shown<TownMainUIPanel2>();
+    }
+
+    /// <summary>Whether a [RiseWord] line holding the text shows within 120 frames.</summary>
+    public bool Says(string text, int frames = 120)
+    {
+        return Host.WaitUntil(() => Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text)), frames);
     }
 
     public void Click(string name)

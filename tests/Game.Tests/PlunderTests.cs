@@ -8,14 +8,7 @@ using Xunit;
 /// <summary>Treasure plunder, its income, the rank-up, the burning map and the thieves (issue 20), played from the town.</summary>
 public class PlunderTests : RequestLog
 {
-    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
-
     static bool Greyed(GameObject go) { return go.GetComponents<Component>().OfType<UISprite>().First().Greyed; }
-
-    static bool Says(Play play, string text)
-    {
-        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text)), 120);
-    }
 
     void OpenPlunder(Play play)
     {
@@ -55,16 +48,16 @@ public class PlunderTests : RequestLog
         using (var play = new Play(dir))
         {
             OpenPlunder(play);
-            JsonNode site = PvPTests.Reply("Enter", dir)["resource"]["2"];
-            JsonNode info = PvPTests.Reply("ResourceInfo", dir);
+            JsonNode site = Play.Reply("Enter", dir)["resource"]["2"];
+            JsonNode info = Play.Reply("ResourceInfo", dir);
             OpenCity(play, "2");
             Assert.Equal("LV." + site["level"], play.Label("BuildingLv"));
-            Assert.Equal(site["output"] + "/" + Word("PreciousFight.cs_5"), play.Label("Speed"));
+            Assert.Equal(site["output"] + "/" + Play.Word("PreciousFight.cs_5"), play.Label("Speed"));
             Assert.Equal(info["output"].ToString(), play.Label("Output"));
-            Assert.Equal(Word("PreciousFight.cs_9"), play.Label("Name")); // a robot guard holds it
+            Assert.Equal(Play.Word("PreciousFight.cs_9"), play.Label("Name")); // a robot guard holds it
             // a winery held by a robot yields 500 wine
             play.Click("PreciousFight.OnBoxClick");
-            Assert.True(Says(play, Word("PreciousFight.cs_14") + "500" + Word("PreciousFight.cs_4")));
+            Assert.True(play.Says(Play.Word("PreciousFight.cs_14") + "500" + Play.Word("PreciousFight.cs_4")));
 
             play.Click("PreciousFight.OnAttack");
             Assert.Equal(2, (int)Sent("Grab").Single()["id"]);
@@ -72,7 +65,7 @@ public class PlunderTests : RequestLog
             FightAndGiveUp(play, "PlunderControl.OnAttackClick", "PreciousBattlePost");
             // the result: the winery's take is credited, and its close goes back to the plunder map
             Assert.True(play.Host.WaitUntil(() => play.Label("Num") == "500"), "no result shows");
-            Assert.Equal(Word("PreciousResult.cs_1") + "LV.3", play.Label("BuildingName"));
+            Assert.Equal(Play.Word("PreciousResult.cs_1") + "LV.3", play.Label("BuildingName"));
             Assert.Equal(food + 500, PlayerData.Food);
             play.Click("PreciousResult.OnObjClose");
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Precious" && Sent("Enter").Length == 2), "the plunder map does not open again");
@@ -94,9 +87,9 @@ public class PlunderTests : RequestLog
             var fight = OpenCity(play, "2");
             Assert.True(Greyed(fight.Attack));
             play.Click("PreciousFight.OnAttack");
-            Assert.True(Says(play, Word("PreciousFight.cs_13")));
+            Assert.True(play.Says(Play.Word("PreciousFight.cs_13")));
             play.Click("PreciousFight.OnBoxClick"); // Ares holds it: a tenth of 123, rounded up
-            Assert.True(Says(play, Word("PreciousFight.cs_17") + "13" + Word("PreciousFight.cs_4")));
+            Assert.True(play.Says(Play.Word("PreciousFight.cs_17") + "13" + Play.Word("PreciousFight.cs_4")));
         }
         // an ingot mine while the troops rest: told so, and offered the speed-up for ten ingots
         PvPTests.Set(dir, "Enter", "cool", 300);
@@ -105,7 +98,7 @@ public class PlunderTests : RequestLog
             OpenPlunder(play);
             OpenCity(play, "3");
             play.Click("PreciousFight.OnAttack");
-            Assert.True(Says(play, Word("PreciousFight.cs_12")));
+            Assert.True(play.Says(Play.Word("PreciousFight.cs_12")));
             Assert.Empty(Sent("Grab"));
             Assert.True(play.Host.WaitUntil(() => play.Shown<BcWarUI>() != null), "no speed-up offered");
             int ingot = PlayerData.Ingot;
@@ -200,8 +193,8 @@ public class PlunderTests : RequestLog
             Assert.True(map.bcNodes[1].SpImage.Greyed);
             play.Click("BcMapField.OnClickShowNodeUI:1");
             Assert.True(play.Host.WaitUntil(() => play.Label("LabID") != null), "the stage does not show");
-            Assert.Equal(Word("BcNodeUI.cs_0") + ": 1/15", play.Label("LabID"));
-            Assert.Equal((string)PvPTests.Reply("GetBurningBattleInfo", dir)["target"]["role"]["r_name"], play.Label("LabName"));
+            Assert.Equal(Play.Word("BcNodeUI.cs_0") + ": 1/15", play.Label("LabID"));
+            Assert.Equal((string)Play.Reply("GetBurningBattleInfo", dir)["target"]["role"]["r_name"], play.Label("LabName"));
             play.Click("BcNodeUI.OnAttackClick");
             FightAndGiveUp(play, "BcTeamMapPanel.OnAttackClick", "PVEBurningBattlePost");
         }
@@ -243,18 +236,18 @@ public class PlunderTests : RequestLog
         {
             OpenBurning(play);
             play.Click("BruningUIPanel.StageShow");
-            JsonNode list = PvPTests.Reply("GetStageList", dir);
+            JsonNode list = Play.Reply("GetStageList", dir);
             int forage = (int)list["forage"];
             Assert.True(play.Host.WaitUntil(() => play.Label("Forage") == forage.ToString()), "the shop does not show");
             JsonNode item = list["shop"]["2"]; // the last row
             play.Click("StagePanel.OnClickBuy:btn_buy");
             Assert.Equal(2, (int)Sent("GetBurningShop").Single()["shop_id"]);
             Assert.Equal((forage - int.Parse((string)item["gold"])).ToString(), play.Label("Forage"));
-            int slot = (int)PvPTests.Reply("GetBurningShop", dir)["bagItem"]["b_index"];
+            int slot = (int)Play.Reply("GetBurningShop", dir)["bagItem"]["b_index"];
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetPropByIndex(slot) != null), "the item is not in the bag");
             // the other row costs more rations than are left
             play.Click("StagePanel.OnClickBuy:btn_buy");
-            Assert.True(Says(play, Word("StagePanel.cs_0")));
+            Assert.True(play.Says(Play.Word("StagePanel.cs_0")));
             Assert.Single(Sent("GetBurningShop"));
             // a refresh costs 20 ingots and ten more a refresh done
             int ingot = PlayerData.Ingot;
@@ -282,7 +275,7 @@ public class PlunderTests : RequestLog
             Assert.False(map.bcNodes[2].DestoryTown.activeSelf);
             Assert.False(map.bcNodes[0].SpImage.Greyed);
             play.Click("BruningUIPanel.ResetMap");
-            Assert.True(Says(play, "リセット回数が足りません"));
+            Assert.True(play.Says("リセット回数が足りません"));
             Assert.Single(Sent("ResetBurning"));
         }
     }

@@ -10,29 +10,12 @@ using Xunit;
 /// <summary>PvP search and fight, revenge, the arena (issue 19), played from the town.</summary>
 public class PvPTests : RequestLog
 {
-    internal static readonly string ReplyDir = FindReplies();
-
-    static string FindReplies()
-    {
-        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            string p = Path.Combine(d.FullName, "stubs", "GameServer", "replies");
-            if (Directory.Exists(p)) return p;
-        }
-        return Path.GetFullPath(Path.Combine("stubs", "GameServer", "replies"));
-    }
-
-    internal static JsonNode Reply(string api, string dir = null)
-    {
-        return JsonNode.Parse(File.ReadAllText(Path.Combine(dir ?? ReplyDir, api + ".json")));
-    }
-
     /// <summary>A copy of the server's replies, to change some for one test.</summary>
     internal static string CopyReplies()
     {
         string dir = Path.Combine(Path.GetTempPath(), "pvp-replies-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(ReplyDir)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        foreach (string f in Directory.GetFiles(Play.ReplyDir)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
         return dir;
     }
 
@@ -46,13 +29,6 @@ public class PvPTests : RequestLog
         for (int i = 0; i < keys.Length - 1; i++) node = node[keys[i]];
         node[keys[keys.Length - 1]] = value;
         File.WriteAllText(file, root.ToJsonString());
-    }
-
-    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
-
-    static bool Says(Play play, string text)
-    {
-        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text)), 120);
     }
 
     /// <summary>Attacks with the picked heroes, gives the fight up and waits for the PvP result screen.</summary>
@@ -73,7 +49,7 @@ public class PvPTests : RequestLog
             play.EnterTown();
             Assert.True(PlayerData.Lv < 11);
             GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
-            Assert.True(Says(play, string.Format(LocalizationManager.GetShowWord("NeedPlayerLevel"), 11)));
+            Assert.True(play.Says(string.Format(LocalizationManager.GetShowWord("NeedPlayerLevel"), 11)));
             play.Host.Frames(30);
             Assert.Null(play.Shown<CfmCostPanel>());
             Assert.Empty(Sent("GetPVPCountRequire"));
@@ -93,7 +69,7 @@ public class PvPTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("LbGold"))), "the search screen does not show");
             int cost = PlayerData.Lv * 15;
             Assert.Equal(cost.ToString(), play.Label("LbGold"));
-            Assert.Equal(Reply("GetPVPCountRequire", dir)["count"].ToString(), play.Label("Num"));
+            Assert.Equal(Play.Reply("GetPVPCountRequire", dir)["count"].ToString(), play.Label("Num"));
 
             int gold = PlayerData.Gold;
             play.Click("CfmCostPanel.OnBtn");
@@ -102,8 +78,8 @@ public class PvPTests : RequestLog
             Assert.Equal(gold - cost, PlayerData.Gold);
             Assert.Equal(EmPVPType.Normal.ToString(), play.Label("Lab_target"));
 
-            JsonNode rival = Reply("PvPSearchRequire", dir)["targetInfos"]["role"];
-            JsonNode spoils = Reply("PvPBattlePost", dir);
+            JsonNode rival = Play.Reply("PvPSearchRequire", dir)["targetInfos"]["role"];
+            JsonNode spoils = Play.Reply("PvPBattlePost", dir);
             int honor = PlayerData.Honor;
             gold = PlayerData.Gold;
             play.Click("PlunderControl.OnAttackClick");
@@ -137,14 +113,14 @@ public class PvPTests : RequestLog
             GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
             Assert.True(play.Host.WaitUntil(() => play.Label("Num") == "0"), "the search screen does not show");
             play.Click("CfmCostPanel.OnBtn");
-            Assert.True(Says(play, Word("CfmCostPanel.cs_1")));
+            Assert.True(play.Says(Play.Word("CfmCostPanel.cs_1")));
 
             // one attack left, but less gold than the level's cost
             Set(dir, "GetPVPCountRequire", "count", 1);
             PlayerData.PVPCount = 1;
             PlayerData.Gold = PlayerData.Lv * 15 - 1;
             play.Click("CfmCostPanel.OnBtn");
-            Assert.True(Says(play, Word("CfmCostPanel.cs_0")));
+            Assert.True(play.Says(Play.Word("CfmCostPanel.cs_0")));
             Assert.Empty(Sent("PvPSearchRequire"));
             Assert.Equal(PlayerData.Lv * 15 - 1, PlayerData.Gold);
         }
@@ -157,7 +133,7 @@ public class PvPTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.RevengeUI);
-            var log = Reply("GetLogRevenge")["logRevenge"].AsObject().Select(p => p.Value).ToList();
+            var log = Play.Reply("GetLogRevenge")["logRevenge"].AsObject().Select(p => p.Value).ToList();
             Assert.True(play.Host.WaitUntil(() => play.Shown<RevengeControlLost>() != null), "the log does not show");
             var lost = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
                 .SelectMany(o => o.GetComponents<Component>().OfType<RevengeControlLost>()).ToList();
@@ -186,7 +162,7 @@ public class PvPTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
-            JsonNode arena = Reply("AthleticInit")["athletic"];
+            JsonNode arena = Play.Reply("AthleticInit")["athletic"];
             var rivals = arena["rivalList"].AsArray();
             Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)rivals[0]["r_name"]), "the rivals do not show");
             Assert.Equal((string)rivals[1]["r_name"], play.Label("CenterName"));
@@ -213,9 +189,9 @@ public class PvPTests : RequestLog
             Assert.Equal(honor.ToString(), play.Label("Honor"));
             shop.OnClickBuy(cheap.transform.Find("btn_buy").gameObject);
             Assert.Equal((honor - int.Parse(cheap.m_tokens)).ToString(), play.Label("Honor"));
-            Assert.True(Says(play, Word("JjcShop.cs_1")));
+            Assert.True(play.Says(Play.Word("JjcShop.cs_1")));
             Assert.Equal(cheap.m_shop_id, (string)Sent("AthleticShopBuy").Single()["shop_id"]);
-            JsonNode bought = Reply("AthleticShopBuy")["item"];
+            JsonNode bought = Play.Reply("AthleticShopBuy")["item"];
             Assert.Equal(cheap.m_item_id, (string)bought["item_id"]);
             Assert.Equal((int)bought["item_count"], PlayerData.GetCountByCfgID(cheap.m_item_id)); // the bag slot's new count
             play.Click("JjCmain.ShopClose");
@@ -236,7 +212,7 @@ public class PvPTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
-            JsonNode arena = Reply("AthleticInit")["athletic"];
+            JsonNode arena = Play.Reply("AthleticInit")["athletic"];
             Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)arena["rivalList"][0]["r_name"]), "the rivals do not show");
             play.Click("JjCmain.Attack:Change1");
             Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
@@ -256,7 +232,7 @@ public class PvPTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Arena" && play.Shown<ArenaField>() != null
                 && play.Shown<ArenaField>().GameStart), "the fight does not start");
             var field = play.Shown<ArenaField>();
-            JsonNode res = Reply("AthleticAttack")["result"], log = res["fightLog"];
+            JsonNode res = Play.Reply("AthleticAttack")["result"], log = res["fightLog"];
             Assert.True(play.Host.WaitUntil(() => play.Shown<JjcResults>() != null), "the result does not show");
             Assert.True(field.GameOver);
             int taken = log["Log"].AsObject().SelectMany(f => f.Value.AsArray())

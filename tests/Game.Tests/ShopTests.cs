@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -8,60 +7,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Shop, exchange shop, lottery, VIP and recharge, played from the town.</summary>
-public class ShopTests
+public class ShopTests : RequestLog
 {
-    static readonly string Replies = FindReplies();
-
     public ShopTests()
     {
         // A fresh start of the app: the shop lists and claimed VIP rewards it caches are empty.
         PlayerData.AppShopData = null;
         CacheData.Fetched_Info = null;
-    }
-
-    static string FindReplies()
-    {
-        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            string p = Path.Combine(d.FullName, "stubs", "GameServer", "replies");
-            if (Directory.Exists(p)) return p;
-        }
-        return Path.GetFullPath(Path.Combine("stubs", "GameServer", "replies"));
-    }
-
-    static JsonNode Reply(string api) { return JsonNode.Parse(File.ReadAllText(Path.Combine(Replies, api + ".json"))); }
-
-    static string Word(string key) { return LocalizationManager.Instance.GATData.Get(key); }
-
-    static bool Says(Play play, string text)
-    {
-        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
-    }
-
-    /// <summary>The requests the game sends (NetworkManager logs each one as "EncryptMsg:" + Base64 JSON).</summary>
-    sealed class Requests : IDisposable
-    {
-        readonly List<JsonNode> m_sent = new List<JsonNode>();
-        public Requests() { Application.logMessageReceived += OnLog; }
-        void OnLog(string text, string stack, LogType type)
-        {
-            if (text.StartsWith("EncryptMsg:"))
-                lock (m_sent) m_sent.Add(JsonNode.Parse(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text.Substring(11)))));
-        }
-        public JsonNode[] Of(string api) { lock (m_sent) return m_sent.Where(n => (string)n["api"] == api).ToArray(); }
-        public void Dispose() { Application.logMessageReceived -= OnLog; }
-    }
-
-    /// <summary>A copy of the server's replies with one reply changed.</summary>
-    static string RepliesWith(string api, Action<JsonNode> change)
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "shop-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Replies)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        JsonNode reply = Reply(api);
-        change(reply);
-        File.WriteAllText(Path.Combine(dir, api + ".json"), reply.ToJsonString());
-        return dir;
     }
 
     [Fact]
@@ -85,11 +37,11 @@ public class ShopTests
             Assert.Equal(ingot - price, PlayerData.Ingot);
             Assert.Equal(gold - int.Parse(row.m_gold), PlayerData.Gold);
             Assert.Equal(PlayerData.Ingot.ToString(), play.Label("Lab_gold"));
-            Assert.True(Says(play, Word("ShopPanel.cs_1")));
+            Assert.True(play.Says(Play.Word("ShopPanel.cs_1")));
 
             Assert.True(PlayerData.Ingot < price);
             play.Click("ShopPanel.OnClickBuy:btn_buy");
-            Assert.Equal(Word("BuyFoodPanel.cs_2") + "\n" + Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
+            Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
             Assert.Equal(ingot - price, PlayerData.Ingot);
         }
     }
@@ -97,7 +49,7 @@ public class ShopTests
     [Fact]
     public void AGoodAboveThePlayersVipLevelIsRefused()
     {
-        string replies = RepliesWith("GetShopEquipList", j => j["shopItems"]["1"]["vip_level"] = "1");
+        string replies = Play.Replies(("GetShopEquipList.json", j => j["shopItems"]["1"]["vip_level"] = "1"));
         using (var play = new Play(replies))
         {
             play.EnterTown();
@@ -106,7 +58,7 @@ public class ShopTests
             play.Click("ShopPanel.OnOperationSelect:btn_0");
             Assert.True(PlayerData.VipLevel < int.Parse(play.Shown<ShopControl>().m_vip_level));
             play.Click("ShopPanel.OnClickBuy:btn_buy");
-            Assert.True(Says(play, "VIP" + Word("ShopPanel.cs_0")));
+            Assert.True(play.Says("VIP" + Play.Word("ShopPanel.cs_0")));
             Assert.True(string.IsNullOrEmpty(play.Label("Lab_price"))); // the buying dialog was not filled
         }
         Directory.Delete(replies, true);
@@ -120,13 +72,13 @@ public class ShopTests
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.ExchangeShop);
             play.Host.Frames(10);
-            JsonNode item = Reply("GetShopEquipList")["shopItems"].AsObject().First().Value;
+            JsonNode item = Play.Reply("GetShopEquipList")["shopItems"].AsObject().First().Value;
             string id = (string)item["shop_id"];
             Assert.Equal(item["name"] + " " + item["price"], play.Label(id));
             int ingot = PlayerData.Ingot, gold = PlayerData.Gold, honor = PlayerData.Honor;
 
             play.Click(id);
-            Assert.True(play.Host.WaitUntil(() => Says(play, Word("ExchangeShopPanel.cs_0"))), "no purchase word");
+            Assert.True(play.Says(Play.Word("ExchangeShopPanel.cs_0"), 3000), "no purchase word");
             Assert.Equal(ingot - int.Parse((string)item["gold_bond"]), PlayerData.Ingot);
             Assert.Equal(gold - int.Parse((string)item["gold"]), PlayerData.Gold);
             Assert.Equal(honor - int.Parse((string)item["tokens"]), PlayerData.Honor);
@@ -142,24 +94,21 @@ public class ShopTests
             GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
             play.Host.Frames(10);
             int gold = PlayerData.RoleData.gold, ingot = PlayerData.Ingot;
-            using (var sent = new Requests())
-            {
-                play.Click("LotteryPanel.OnClickBf:btn_bf1");
-                Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_Des"))), "no draw shows");
-                JsonNode reply = Reply("Lottery");
-                JsonNode drawn = reply["items"][0];
-                string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
-                Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
-                Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
-                Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
-                Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
+            play.Click("LotteryPanel.OnClickBf:btn_bf1");
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_Des"))), "no draw shows");
+            JsonNode reply = Play.Reply("Lottery");
+            JsonNode drawn = reply["items"][0];
+            string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
+            Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
+            Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
+            Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
+            Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
 
-                Assert.True(ingot < 2500);
-                play.Click("LotteryPanel.OnClickBf:btn_bf3");
-                Assert.True(Says(play, "2500"));
-                Assert.Equal(ingot, PlayerData.Ingot);
-                Assert.Equal(new[] { 1 }, sent.Of("Lottery").Select(r => (int)r["type"]));
-            }
+            Assert.True(ingot < 2500);
+            play.Click("LotteryPanel.OnClickBf:btn_bf3");
+            Assert.True(play.Says("2500"));
+            Assert.Equal(ingot, PlayerData.Ingot);
+            Assert.Equal(new[] { 1 }, Sent("Lottery").Select(r => (int)r["type"]));
         }
     }
 
@@ -191,12 +140,9 @@ public class ShopTests
                 : (LotteryTenFaControll)UnityEngine.Object.Instantiate(ten.Ltfc[0], cards)).ToArray();
             for (int i = 0; i < 10; i++) ten.Ltfc[i].name = i.ToString();
             int ingot = PlayerData.Ingot;
-            using (var sent = new Requests())
-            {
-                play.Click("LotteryPanel.OnClickBf:btn_bf3");
-                Assert.True(play.Host.WaitUntil(() => ten.Two_btn.activeInHierarchy), "the ten cards do not all show");
-                Assert.Equal(new[] { 3 }, sent.Of("Lottery").Select(r => (int)r["type"]));
-            }
+            play.Click("LotteryPanel.OnClickBf:btn_bf3");
+            Assert.True(play.Host.WaitUntil(() => ten.Two_btn.activeInHierarchy), "the ten cards do not all show");
+            Assert.Equal(new[] { 3 }, Sent("Lottery").Select(r => (int)r["type"]));
             JsonArray replied = JsonNode.Parse(File.ReadAllText(Path.Combine(replies, "Lottery.json")))["rewards"].AsArray();
             for (int i = 0; i < 10; i++)
             {
@@ -224,20 +170,17 @@ public class ShopTests
             play.Host.Frames(10);
             LotteryPanel panel = play.Shown<LotteryPanel>();
             int ingot = PlayerData.Ingot;
-            using (var sent = new Requests())
-            {
-                play.Click("LotteryPanel.OnClickBf:btn_bf2");
-                Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 280), "the draw was not charged");
-                Assert.Equal("280", panel.Lof.Lab_jiage.text);
-                Assert.True(panel.Lof.Spr_gold_gold2[1].activeSelf && !panel.Lof.Spr_gold_gold2[0].activeSelf);
-                // A reward that is no hero raises the ratio by 300: (600 + 300) / 300 = step 3 of the meter.
-                Assert.Equal("10%", panel.Lab_cgl.text);
+            play.Click("LotteryPanel.OnClickBf:btn_bf2");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 280), "the draw was not charged");
+            Assert.Equal("280", panel.Lof.Lab_jiage.text);
+            Assert.True(panel.Lof.Spr_gold_gold2[1].activeSelf && !panel.Lof.Spr_gold_gold2[0].activeSelf);
+            // A reward that is no hero raises the ratio by 300: (600 + 300) / 300 = step 3 of the meter.
+            Assert.Equal("10%", panel.Lab_cgl.text);
 
-                play.Click("LotteryPanel.OneFaAgain");
-                Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 560), "again did not draw");
-                Assert.Equal(new[] { 2, 2 }, sent.Of("Lottery").Select(r => (int)r["type"]));
-                Assert.Equal("15%", panel.Lab_cgl.text);
-            }
+            play.Click("LotteryPanel.OneFaAgain");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 560), "again did not draw");
+            Assert.Equal(new[] { 2, 2 }, Sent("Lottery").Select(r => (int)r["type"]));
+            Assert.Equal("15%", panel.Lab_cgl.text);
         }
         Directory.Delete(replies, true);
     }
@@ -248,13 +191,13 @@ public class ShopTests
         const int hero = 4200003;
         foreach (bool isNew in new[] { true, false })
         {
-            string replies = RepliesWith("Lottery", j =>
+            string replies = Play.Replies(("Lottery.json", j =>
             {
                 j["rewards"][0]["is_general"] = 1;
                 j["rewards"][0]["item_id"] = hero;
                 j["generals"][0]["general_id"] = hero;
                 if (!isNew) j["generals"] = new JsonArray();
-            });
+            }));
             using (var play = new Play(replies))
             {
                 play.EnterTown();
@@ -270,7 +213,7 @@ public class ShopTests
                 Assert.False(panel.Lof.gameObject.activeSelf);
                 Assert.Equal(isNew, PlayerData.GetRedHero(hero) != null);
                 Assert.Equal(!isNew, panel.Lbw.Lab_tip.enabled);
-                Assert.Contains((isNew ? 0 : (int)Reply("Lottery")["itemCounts"][0]) + "個", panel.Lbw.Lab_tip.text);
+                Assert.Contains((isNew ? 0 : (int)Play.Reply("Lottery")["itemCounts"][0]) + "個", panel.Lbw.Lab_tip.text);
             }
             Directory.Delete(replies, true);
         }
@@ -291,21 +234,18 @@ public class ShopTests
             LocalStoreData.SOperator.SetString("type1_4", @"{""first_charge"":1}");
             play.Click("TownMainUIPanel2.OnBrtClickPremierRecharge");
             PremierRecharge panel = play.Shown<PremierRecharge>();
-            Func<int, string> w = i => Word("PremierRecharge.cs_" + i);
+            Func<int, string> w = i => Play.Word("PremierRecharge.cs_" + i);
             Assert.Equal("2026 " + w(4) + " 12 " + w(5) + " 01 " + w(6) + "   -  2027 " + w(7) + " 01 " + w(8) + " 31 " + w(9) + " ", panel.Time.text);
             Assert.Equal("2.5" + LocalizationManager.GetShowWord("wan"), panel.Enfant.Count[0].text);
             Assert.True(panel.Effect.activeSelf);
 
             int gold = PlayerData.Gold;
-            using (var sent = new Requests())
-            {
-                play.Click("PremierRecharge.OnBrtClickGetReward");
-                Assert.True(play.Host.WaitUntil(() => Says(play, w(10))), "the reward was not claimed");
-                JsonNode claim = sent.Of("GetBussinessReward").Single();
-                Assert.Equal("1601", (string)claim["bussiness_id"]);
-                Assert.Equal(16, (int)claim["type"]);
-            }
-            Assert.Equal(gold + (int)Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
+            play.Click("PremierRecharge.OnBrtClickGetReward");
+            Assert.True(play.Says(w(10), 3000), "the reward was not claimed");
+            JsonNode claim = Sent("GetBussinessReward").Single();
+            Assert.Equal("1601", (string)claim["bussiness_id"]);
+            Assert.Equal(16, (int)claim["type"]);
+            Assert.Equal(gold + (int)Play.Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
             Assert.True(panel.Brt[1].activeSelf && !panel.Brt[0].activeSelf && !panel.Effect.activeSelf);
             Assert.Contains("\"first_charge\":2", LocalStoreData.SOperator.GetString("type1_4"));
         }
@@ -347,21 +287,18 @@ public class ShopTests
             Assert.Equal(most.ToString(), play.Label("LabNum"));
             Assert.Equal((most * item.SingleIgnot).ToString(), play.Label("LabCost"));
 
-            using (var sent = new Requests())
-            {
-                play.Click("ShopFastBuyPanel.FastBuyTure");
-                JsonNode buy = sent.Of("GetbuyShopItem").Single();
-                Assert.Equal(item.ShopID, (int)buy["shop_id"]);
-                Assert.Equal(item.TagsID, (int)buy["tag_id"]);
-                Assert.Equal(most, (int)buy["count"]);
-            }
+            play.Click("ShopFastBuyPanel.FastBuyTure");
+            JsonNode buy = Sent("GetbuyShopItem").Single();
+            Assert.Equal(item.ShopID, (int)buy["shop_id"]);
+            Assert.Equal(item.TagsID, (int)buy["tag_id"]);
+            Assert.Equal(most, (int)buy["count"]);
         }
     }
 
     [Fact]
     public void VipRewardsNeedTheLevelBelowClaimedFirst()
     {
-        string replies = RepliesWith("Login", j => j["vip_level"] = 2);
+        string replies = Play.Replies(("Login.json", j => j["vip_level"] = 2));
         using (var play = new Play(replies))
         {
             play.EnterTown();
@@ -371,14 +308,14 @@ public class ShopTests
             var level2 = ConfigManager.GetConfig<VipDataConfigItem>(2);
             Assert.Equal(level2.VipDes, play.Label("Lab_des"));
             play.Click("VipPanel2.OnClickLingqu:Btn_lq");
-            Assert.True(Says(play, Word("VipPanel2.cs_8")));
+            Assert.True(play.Says(Play.Word("VipPanel2.cs_8")));
 
             play.Click("VipPanel2.OnClickBtnLeft:Btn_left");
             Assert.Equal(ConfigManager.GetConfig<VipDataConfigItem>(1).VipDes, play.Label("Lab_des"));
             int ingot = PlayerData.Ingot;
             play.Click("VipPanel2.OnClickLingqu:Btn_lq");
-            Assert.True(play.Host.WaitUntil(() => Says(play, Word("VipPanel2.cs_9"))), "the reward was not fetched");
-            JsonNode reply = Reply("FetchVipLevelReward");
+            Assert.True(play.Says(Play.Word("VipPanel2.cs_9"), 3000), "the reward was not fetched");
+            JsonNode reply = Play.Reply("FetchVipLevelReward");
             Assert.Equal(ingot + (int)reply["goldb2"], PlayerData.Ingot);
             Assert.Equal((int)reply["items"][0]["item_count"], PlayerData.GetCountByBindex((int)reply["items"][0]["b_index"]));
             Assert.Equal("Vip2_35", GameHost.FindShown("Btn_lq").GetComponents<Component>().OfType<UISprite>().First().spriteName);
@@ -395,7 +332,7 @@ public class ShopTests
     {
         using (var play = new Play())
         {
-            JsonNode offer = Reply("GetChargeInfo")["info"][0];
+            JsonNode offer = Play.Reply("GetChargeInfo")["info"][0];
             Platform.PlatformSdk.ShopPrices[(string)offer["shop_id"]] = "120.00";
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.VipUi);
@@ -414,11 +351,11 @@ public class ShopTests
             Assert.Equal((string)offer["shop_id"], Platform.PlatformSdk.Purchases[0][0]);
             play.Host.Frames(20);
             Assert.Equal(ingot, PlayerData.Ingot);
-            Assert.False(Says(play, LocalizationManager.GetShowWord("BugGold2Success")));
+            Assert.False(play.Says(LocalizationManager.GetShowWord("BugGold2Success")));
 
             Platform.PlatformSdk.PurchasesArePaid = true;
             Assert.True(play.Host.Click("VipPanel2.OnClickProp:" + row.name), play.Host.Show());
-            Assert.True(play.Host.WaitUntil(() => Says(play, LocalizationManager.GetShowWord("BugGold2Success"))), "a paid purchase shows no word");
+            Assert.True(play.Says(LocalizationManager.GetShowWord("BugGold2Success"), 3000), "a paid purchase shows no word");
         }
     }
 }

@@ -27,16 +27,6 @@ public class SmithyTests : System.IDisposable
             .Select(l => System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(l.Substring(11).Trim())))
             .Where(r => r.Contains("\"api\":\"" + api + "\"")).ToArray();
     }
-    static string Gat(string key)
-    {
-        return LocalizationManager.Instance.GATData.Get(key);
-    }
-
-    static bool WordShown(Play play, string word)
-    {
-        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
-    }
-
     static int Count(string id)
     {
         return PlayerData.GetCountByCfgID(id);
@@ -78,7 +68,7 @@ public class SmithyTests : System.IDisposable
             string sent = Sent("HeroWeaponUpgrade").Single();
             Assert.Contains("\"general_id\":\"4999000\"", sent);
             Assert.Contains("\"b_index\":\"" + slot.Bindex + "\",\"count\":\"1\",\"one_key\":0", sent);
-            Assert.True(WordShown(play, Gat("SmeltPanel2.cs_1")));
+            Assert.True(play.Says(Play.Word("SmeltPanel2.cs_1")));
             // The reply's weapon exp replaces the preview.
             Assert.Equal(PlayerData.GetRedHero(4999000).BattleData.WeaponExp.ToString(), play.Label("Lab_exp1"));
         }
@@ -92,7 +82,7 @@ public class SmithyTests : System.IDisposable
             SmeltPanel2 panel = OpenSmithy(play);
             var before = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
             play.Click("SmeltPanel2.OnClickSmelt");
-            Assert.True(WordShown(play, Gat("SmeltPanel2.cs_0")));
+            Assert.True(play.Says(Play.Word("SmeltPanel2.cs_0")));
 
             SmeltItem slot = panel.M_smeltItems.First(s => s.M_count2 > 0 && s.M_count2 * SmeltExp(s.Id) < 96);
             for (int i = 0; i <= slot.M_count2; i++)
@@ -128,7 +118,7 @@ public class SmithyTests : System.IDisposable
             Assert.True(play.Host.WaitUntil(() => play.Shown<HeroPanel>() != null));
             Assert.True(PlayerData.GetRedHero(4200001).BattleData.WeaponLevel < 10);
             play.Click("HeroPanel.OnInitWeaponBtnClick");
-            Assert.True(WordShown(play, LocalizationManager.GetShowWord("InitWeaponLimitLv")));
+            Assert.True(play.Says(LocalizationManager.GetShowWord("InitWeaponLimitLv")));
 
             play.Click("HeroPanel.OnSmeltBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_wuqiName") == ConfigManager.GetConfig<ModelConfigItem>(4200001).HeName));
@@ -158,7 +148,7 @@ public class SmithyTests : System.IDisposable
         using (var play = new Play())
         {
             play.EnterTown();
-            var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100001");
+            var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100011");
             var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(equip.CompoundId);
             BagPropData stones = PlayerData.GetOnePropByCfgID(recipe.Equip2);
             if (stones != null && stones.Count >= recipe.Equip2_count)
@@ -189,7 +179,7 @@ public class SmithyTests : System.IDisposable
 
             var bag = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
             play.Click("PropChildCompound.OnClickBtnHc");
-            Assert.True(WordShown(play, Gat("PropChildCompound.cs_1")));
+            Assert.True(play.Says(Play.Word("PropChildCompound.cs_1")));
             play.Host.Frames(60);
             Assert.Empty(Sent("ComposeEquipment"));
             Assert.Equal(gold, PlayerData.RoleData.gold);
@@ -224,7 +214,7 @@ public class SmithyTests : System.IDisposable
             OpenBagTip(play, bag, ticket);
             Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(ticket).SellGold.ToString(), play.Label("GoldValue"));
             play.Click("PropViewPanel.OnBtn2Click");
-            Assert.Equal(Gat("PropViewPanel.cs_7"), play.Label("Lab_title"));
+            Assert.Equal(Play.Word("PropViewPanel.cs_7"), play.Label("Lab_title"));
             Assert.Equal(owned.ToString(), play.Label("Lab_max"));
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == owned - 1), "the sold ticket stays");
@@ -252,7 +242,7 @@ public class SmithyTests : System.IDisposable
             play.Click("SmeltPanel2.OnClickVipBtn");
             string vip = ConfigManager.GetConfigs<VipDataConfig>().Datas.First(v => v.Smelt_oneClick == 1).ID;
             Assert.True(PlayerData.VipLevel < int.Parse(vip));
-            Assert.True(WordShown(play, "VIP" + vip));
+            Assert.True(play.Says("VIP" + vip));
             Assert.Empty(Sent("HeroWeaponUpgrade"));
         }
         string replies = Play.Replies(("Login.json", j => j["vip_level"] = 3), ("HeroWeaponUpgrade.json", j =>
@@ -295,7 +285,7 @@ public class SmithyTests : System.IDisposable
             play.Click("HeroPanel.OnInitWeaponBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("Label") == sure), play.Host.Show());
             play.Click("BcWarUI.OnConfirmBtnClick");
-            Assert.True(WordShown(play, LocalizationManager.GetShowWord("InitWeaponLimitGold")));
+            Assert.True(play.Says(LocalizationManager.GetShowWord("InitWeaponLimitGold")));
             Assert.Empty(Sent("InitWeapon"));
 
             PlayerData.RoleData.gold_bond = 400;

@@ -31,16 +31,6 @@ public class SocialTests
         return play.Shown<T>();
     }
 
-    static string Word(string key)
-    {
-        return LocalizationManager.Instance.GATData.Get(key);
-    }
-
-    static bool Said(Play play, string text)
-    {
-        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
-    }
-
     [Fact]
     public void MailIsListedReadItsAttachmentTakenAndTheTickedOnesDeleted()
     {
@@ -51,7 +41,7 @@ public class SocialTests
             var red = AppRoot.GetInstance<RedPointManager>();
             Assert.True(play.Host.WaitUntil(() => red.BoolEmailRed), "an unread mail shows no red point");
             EmailPageOneUi welcome = Cell("1001");
-            Assert.Equal(Word("EmailPageOneUi.cs_0") + ":Welcome", welcome.lab_neirong.text);
+            Assert.Equal(Play.Word("EmailPageOneUi.cs_0") + ":Welcome", welcome.lab_neirong.text);
             Assert.True(welcome.Spr_redPoint.enabled);
             Assert.False(Cell("1002").Spr_redPoint.enabled);
 
@@ -129,7 +119,7 @@ public class SocialTests
             Assert.True(Send(play, "One"));
             Assert.True(play.Host.Type("LabelMsg", "Two"));
             play.Click("ChatPanel.OnSendMessageClick");
-            Assert.True(Said(play, Word("ChatPanel.cs_5")), "no word about the wait");
+            Assert.True(play.Says(Play.Word("ChatPanel.cs_5")), "no word about the wait");
             play.Host.Frames(60);
             Assert.Equal("Two", play.Label("LabelMsg"));
             Assert.Equal(new[] { "One" }, chat.chatMessages.message.Select(m => m.msg));
@@ -209,7 +199,7 @@ public class SocialTests
             play.Host.Frames(10);
             var info = play.Shown<FriendChildInfo>();
             Assert.Equal("GuanYu", info.Name.text);
-            Assert.Equal(Word("FriendChildInfo.cs_6") + " " + ConfigManager.GetConfig<MapHardConfigItem>(10110002).Name + "  -  " + Word("FriendChildInfo.cs_5"), info.Rate.text);
+            Assert.Equal(Play.Word("FriendChildInfo.cs_6") + " " + ConfigManager.GetConfig<MapHardConfigItem>(10110002).Name + "  -  " + Play.Word("FriendChildInfo.cs_5"), info.Rate.text);
 
             play.Click("FriendChildInfo.OnBrtClickDel");
             play.Click("ConfirmPanel.OnConfirmBtnClick");
@@ -223,7 +213,7 @@ public class SocialTests
             Assert.Equal("ZhaoYun", Row<RandFriendUI>("u_ZhaoYun").LabName.text);
             play.Click("RandFriendUI.OnAddBtnClick");
             Assert.True(play.Host.WaitUntil(() => FriendUids().Contains("u_ZhaoYun")), "the found player is not added");
-            Assert.True(Said(play, Word("RandFriendUI.cs_0")));
+            Assert.True(play.Says(Play.Word("RandFriendUI.cs_0")));
         }
     }
 
@@ -240,7 +230,7 @@ public class SocialTests
             play.Click("FriendFindPanel.Search");
             Assert.True(play.Host.Type("iptname", "GuanYu"));
             play.Click("FriendFindPanel.OnSearchClick");
-            Assert.True(play.Host.WaitUntil(() => Said(play, Word("FriendFindPanel.cs_0"))), "a friend is offered again");
+            Assert.True(play.Says(Play.Word("FriendFindPanel.cs_0"), 3000), "a friend is offered again");
             Assert.Null(Row<RandFriendUI>("u_GuanYu"));
         }
     }
@@ -254,7 +244,7 @@ public class SocialTests
             var red = AppRoot.GetInstance<RedPointManager>();
             Assert.True(play.Host.WaitUntil(() => red.BoolFriendRed), "a gift waiting lights no red point");
             play.Click("FriendUI.OnEnergyBtnClick");
-            Assert.True(play.Host.WaitUntil(() => Said(play, Word("FriendUI.cs_0"))), "sending energy is not told");
+            Assert.True(play.Says(Play.Word("FriendUI.cs_0"), 3000), "sending energy is not told");
             Assert.True(Row<FriendUI>("u_ZhangFei").BtnEnergy.GetComponents<UISprite>().Single().Greyed);
 
             int energy = PlayerData.RoleData.energy;

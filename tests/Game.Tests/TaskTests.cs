@@ -9,20 +9,6 @@ using Xunit;
 /// <summary>Tasks, sign-in, rankings, played from the town.</summary>
 public class TaskTests : RequestLog
 {
-    static readonly string Replies = FindReplies();
-
-    static string FindReplies()
-    {
-        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            string p = Path.Combine(d.FullName, "stubs", "GameServer", "replies");
-            if (Directory.Exists(p)) return p;
-        }
-        return Path.GetFullPath(Path.Combine("stubs", "GameServer", "replies"));
-    }
-
-    static JsonNode Reply(string api) { return JsonNode.Parse(File.ReadAllText(Path.Combine(Replies, api + ".json"))); }
-
     static T[] ShownAll<T>() where T : Component
     {
         return EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
@@ -34,11 +20,6 @@ public class TaskTests : RequestLog
     static T[] Made<T>() where T : Component
     {
         return EngineHost.AllObjects.Where(o => o != null).SelectMany(o => o.GetComponents<Component>().OfType<T>()).ToArray();
-    }
-
-    static bool Says(Play play, string text)
-    {
-        return play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text));
     }
 
     [Fact]
@@ -60,12 +41,12 @@ public class TaskTests : RequestLog
             Assert.True(daily.Submitable);
 
             int gold = PlayerData.Gold, exp = PlayerData.Exp;
-            JsonNode reward = Reply("SubmitTask");
+            JsonNode reward = Play.Reply("SubmitTask");
             play.Click("Btns1"); // the finished task's claim button (the unfinished one's is hidden)
             Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the reward was not paid");
             Assert.Equal(gold + (int)reward["gold"], PlayerData.Gold);
             Assert.Equal(exp + (int)reward["exp"], PlayerData.Exp);
-            Assert.True(Says(play, LocalizationManager.Instance.GATData.Get("TaskPanel2.cs_0")));
+            Assert.True(play.Says(Play.Word("TaskPanel2.cs_0")));
             string next = (string)reward["newTasks"][0]["task_id"];
             Assert.Equal(new[] { "1001", next }, ShownAll<TaskControll>().Select(r => r.TaskID).OrderBy(i => i));
             Assert.Equal(ConfigManager.GetConfig<TaskEveryDayConfigItem>(next).Name,
@@ -84,8 +65,8 @@ public class TaskTests : RequestLog
     {
         string dir = Path.Combine(Path.GetTempPath(), "task-replies-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(Replies)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        JsonNode login = Reply("Login");
+        foreach (string f in Directory.GetFiles(Play.ReplyDir)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+        JsonNode login = Play.Reply("Login");
         login["role"]["gold_bond"] = ingots;
         File.WriteAllText(Path.Combine(dir, "Login.json"), login.ToJsonString());
         return dir;
@@ -97,16 +78,16 @@ public class TaskTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            JsonNode signed = Reply("GetDaySignInfo")["signMsg"], award = Reply("DaySign")["award"];
+            JsonNode signed = Play.Reply("GetDaySignInfo")["signMsg"], award = Play.Reply("DaySign")["award"];
             int before = PlayerData.GetCountByCfgID((string)award["bagItem"]["item_id"]);
             GameUIManager.Show(EmMainUIBtnFuncType.Daily);
             string today = (signed.AsObject().Count + 1).ToString();
             Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") == today), "today is not signed");
-            string month = string.Join(" | ", Reply("GetDaySignMonthInfo")["awards"].AsArray().Select(a => "item=" + a["num"]));
+            string month = string.Join(" | ", Play.Reply("GetDaySignMonthInfo")["awards"].AsArray().Select(a => "item=" + a["num"]));
             Assert.Contains(play.Host.Show().Split('\n'), l => l.StartsWith("[DailyMaster] " + month));
             Assert.Equal(before + (int)award["bagItem"]["item_count"], PlayerData.GetCountByCfgID((string)award["bagItem"]["item_id"]));
 
-            JsonNode makeUp = Reply("ReplenishSign");
+            JsonNode makeUp = Play.Reply("ReplenishSign");
             play.Click("DailyMaster.OnClickBuQian");
             Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") == (signed.AsObject().Count + 2).ToString()), "no make-up sign");
             Assert.Equal((int)makeUp["gold_bond"] + (int)makeUp["award"]["gold_bond2"], PlayerData.Ingot);
@@ -115,11 +96,11 @@ public class TaskTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Daily);
-            string count = (Reply("GetDaySignInfo")["signMsg"].AsObject().Count + 1).ToString();
+            string count = (Play.Reply("GetDaySignInfo")["signMsg"].AsObject().Count + 1).ToString();
             Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") == count), "today is not signed");
             int ingot = PlayerData.Ingot;
             play.Click("DailyMaster.OnClickBuQian");
-            Assert.True(Says(play, LocalizationManager.GetShowWord("NotEnoughGold2")));
+            Assert.True(play.Says(LocalizationManager.GetShowWord("NotEnoughGold2")));
             Assert.Equal(count, play.Label("dayCount"));
             Assert.Equal(ingot, PlayerData.Ingot);
         }
@@ -143,7 +124,7 @@ public class TaskTests : RequestLog
             Assert.Equal(gat("SignAweekControll.cs_2") + " x20", days[2].Text.text);
             Assert.Equal(new[] { 1, 0, 2 }, days.Take(3).Select(d => Array.FindIndex(d.Scene, g => g.activeSelf)));
 
-            JsonNode got = Reply("GetAddCheckin")["receve"];
+            JsonNode got = Play.Reply("GetAddCheckin")["receve"];
             int food = PlayerData.Food;
             play.Click("SignForAWeek.BrtGetItem");
             Assert.True(play.Host.WaitUntil(() => PlayerData.Food != food), "the day's reward was not paid");
@@ -161,7 +142,7 @@ public class TaskTests : RequestLog
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.RankingListUi);
-            JsonNode pvp = Reply("AthleticRank2")["athleticRank"];
+            JsonNode pvp = Play.Reply("AthleticRank2")["athleticRank"];
             Assert.True(play.Host.WaitUntil(() => ShownAll<RkPvp>().Length == pvp["list"].AsArray().Count), "the arena ranking does not show");
             Assert.Equal(pvp["list"].AsArray().Select(r => (string)r["r_name"]),
                 ShownAll<RkPvp>().OrderBy(r => int.Parse(r.name)).Select(r => r.Lab_name_lv[0].text));
@@ -174,7 +155,7 @@ public class TaskTests : RequestLog
             Assert.Equal(ranks.Select(r => r.money.ToString()), awards.Take(ranks.Count).Select(a => a.Lab_zg_fl[1].text));
 
             // The next page: the leagues; the player is in none, so his place says so.
-            JsonNode leagues = Reply("GetLeagueRanking");
+            JsonNode leagues = Play.Reply("GetLeagueRanking");
             play.Click("AllRankingList2.OnClickFanye:btn_right");
             Assert.True(play.Host.WaitUntil(() => Made<RkLeague>().Length >= leagues["list"].AsArray().Count), "the league ranking does not show");
             Assert.Equal(leagues["list"].AsArray().Select(r => (string)r["name"] + " " + r["vitality"]),
@@ -218,7 +199,7 @@ public class TaskTests : RequestLog
             Assert.Equal(new[] { "5500001", "5600099" }, days[1].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
             Assert.True(days[0].Brt[0].activeSelf && days[1].Brt[1].activeSelf); // no day fetched yet: the first is to claim
 
-            JsonNode got = Reply("GetBussinessReward")["reward"];
+            JsonNode got = Play.Reply("GetBussinessReward")["reward"];
             int gold = PlayerData.Gold;
             play.Shown<SignAccumulateManager>().OnClickLingqu(days[0].Brt[0]); // the first day's claim button
             Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the day's reward was not paid");
@@ -237,15 +218,13 @@ public class TaskTests : RequestLog
         LocalStoreData.SOperator.SetString("type1_4", progress.Replace('\'', '"'));
     }
 
-    static string Gat(string key) { return LocalizationManager.Instance.GATData.Get(key); }
-
     /// <summary>Fetches a reward: the GetBussinessReward reply's gold is paid; returns "id type" as sent.</summary>
     string Fetch(Play play, Action claim)
     {
         int gold = PlayerData.Gold;
         claim();
         Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the reward was not paid");
-        Assert.Equal(gold + (int)Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
+        Assert.Equal(gold + (int)Play.Reply("GetBussinessReward")["reward"]["gold"], PlayerData.Gold);
         JsonNode sent = Sent("GetBussinessReward").Single();
         return sent["bussiness_id"] + " " + sent["type"];
     }
@@ -269,7 +248,7 @@ public class TaskTests : RequestLog
             JsonNode sent = Sent("GetUpLvReward").Single();
             Assert.Equal("13 1301", sent["type"] + " " + sent["bussiness_id"]);
             Assert.Equal(1, PlayerData.VipLevel);
-            Assert.True(Says(play, Gat("UpLvReward.cs_0") + "VIP1"));
+            Assert.True(play.Says(Play.Word("UpLvReward.cs_0") + "VIP1"));
         }
     }
 
@@ -316,9 +295,13 @@ public class TaskTests : RequestLog
             play.Click("Btns1");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LevelUpPanel>() != null), "no level-up screen");
             Assert.Equal(new[] { "1", "2", "110/110", "300", "20", "40" }, new[] { "Lab_oldLv", "Lab_newLv", "Lab_energy", "Lab_gold", "Lab_ingot", "Lab_food" }.Select(play.Label));
-            Assert.Equal(new[] { 2, gold + (int)Reply("SubmitTask")["gold"] + 300, ingot + 20, food + 40 }, new[] { PlayerData.Lv, PlayerData.Gold, PlayerData.Ingot, PlayerData.Food });
+            Assert.Equal(new[] { 2, gold + (int)Play.Reply("SubmitTask")["gold"] + 300, ingot + 20, food + 40 }, new[] { PlayerData.Lv, PlayerData.Gold, PlayerData.Ingot, PlayerData.Food });
             play.Click("LevelUpPanel.OnOkClick");
             Assert.Null(play.Shown<LevelUpPanel>());
+            play.Click("TaskPanel2.OnCloseClick");
+            GuidelMapper mapper = Resources.Load<GuideCfg>("Guide/cfg").GetStepIDByLevel("2");
+            string des = Resources.Load<GuideData>("Guide/" + mapper.GuideID).GetStep(mapper.StepID).Des;
+            Assert.True(play.Host.WaitUntil(() => play.Label("lbcontent") == des), "the level's guide step does not show");
         }
     }
 
@@ -340,7 +323,7 @@ public class TaskTests : RequestLog
             Assert.Equal(new[] { "101", "102" }, rows.Select(r => r.name));
             Assert.Equal(new[] { "800", "2.5" + LocalizationManager.GetShowWord("wan") }, rows[0].M_Items.Take(2).Select(i => i.Lab_count.text));
             Assert.Equal(new[] { "5500001", "5600099" }, rows[1].M_Items.Take(2).Select(i => i.Spr_icon.spriteName));
-            Assert.Equal(Gat("EventsOperators.cs_5") + ":2033-05-18", play.Shown<EventsOperators>().Lab_time.text);
+            Assert.Equal(Play.Word("EventsOperators.cs_5") + ":2033-05-18", play.Shown<EventsOperators>().Lab_time.text);
 
             GameObject claim = rows[0].transform.Find("btns/get").gameObject; // the row's claim button, two levels down as in the prefab
             Assert.Equal("101 1", Fetch(play, () => play.Shown<EventsOperators>().OnClickBtnLingqu(claim)));
@@ -365,8 +348,8 @@ public class TaskTests : RequestLog
             UICamera.Notify(ShownAll<ActiveBtn>()[1].transform.Find("2").gameObject, "OnClick", null);
             Assert.True(play.Host.WaitUntil(() => ShownAll<Active4>().Length == 2), "the draw page does not show");
             Active4[] rows = ShownAll<Active4>(); // by is_daily
-            Assert.Equal(Gat("Active4.cs_4") + Gat("Active4.cs_7") + "：(3/3)", rows[0].Fois.text); // 5 of 3: reached
-            Assert.Equal(Gat("Active4.cs_1") + Gat("Active4.cs_3") + "：(4/10)", rows[1].Fois.text); // fetched before
+            Assert.Equal(Play.Word("Active4.cs_4") + Play.Word("Active4.cs_7") + "：(3/3)", rows[0].Fois.text); // 5 of 3: reached
+            Assert.Equal(Play.Word("Active4.cs_1") + Play.Word("Active4.cs_3") + "：(4/10)", rows[1].Fois.text); // fetched before
             Assert.Equal("1901 19", Fetch(play, rows[0].OnBrtClickGet));
             Assert.Contains("1901", LocalStoreData.SOperator.GetString("type1_4"));
         }
@@ -388,14 +371,14 @@ public class TaskTests : RequestLog
 
             ZalrolixConfigItem locked = open.First(z => rank(z).level > 20), free = open.First(z => rank(z).level <= 20);
             play.Click("ZalrolixPanel.OnSelectRoleClick:" + locked.ID);
-            Assert.Equal(Gat("ZalrolixPanel.cs_2") + "：" + rank(locked).Name, play.Label("LockText"));
+            Assert.Equal(Play.Word("ZalrolixPanel.cs_2") + "：" + rank(locked).Name, play.Label("LockText"));
             play.Click("ZalrolixPanel.OnStartDrink");
-            Assert.Contains(Gat("ZalrolixPanel.cs_1"), play.Host.Show());
+            Assert.Contains(Play.Word("ZalrolixPanel.cs_1"), play.Host.Show());
             Assert.Empty(Sent("BuyHero"));
 
             play.Click("ZalrolixPanel.OnSelectRoleClick:" + free.ID);
             Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(free.ID).Name, play.Label("m_name"));
-            Assert.Equal("[" + Gat("ZalrolixPanel.cs_3") + "]", play.Label("LockText"));
+            Assert.Equal("[" + Play.Word("ZalrolixPanel.cs_3") + "]", play.Label("LockText"));
         }
     }
 

@@ -31,11 +31,6 @@ public class TownTests : RequestLog
         return ConfigManager.GetConfig<BuildingConfigItem>((int)type + "_" + level);
     }
 
-    static bool WordShown(Play play, string word)
-    {
-        return play.Host.WaitUntil(() => play.Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(word)), 120);
-    }
-
     /// <summary>Waits for what a reply brings (the frames a click lets pass may be too few for the request).</summary>
     static void Until(Play play, Func<bool> condition, string what)
     {
@@ -92,7 +87,7 @@ public class TownTests : RequestLog
             // The reply names the building of the request (build_type) at its new level.
             Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
             Assert.Null(play.Shown<BuildInfoPanel>());
-            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_6") + "2"));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("TownControl.cs_6") + "2"));
         }
     }
 
@@ -129,7 +124,7 @@ public class TownTests : RequestLog
             play.Click("TownControl.OnBuildingUpQuick:3");
             Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
             Assert.False(shown(1, EmBuildType.Castle));
-            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("TownControl.cs_16") + "2"));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("TownControl.cs_16") + "2"));
         }
     }
 
@@ -208,7 +203,7 @@ public class TownTests : RequestLog
             int gold = PlayerData.Gold;
             play.Click("BuildCampPanel.OnUpgradeBtnClick");
             string needed = ConfigManager.GetConfigs<SoliderLevelLimitConfig>().Datas.First(d => d.lvMax_1 > cap).ID;
-            Assert.True(WordShown(play, "兵営はレベ" + needed));
+            Assert.True(play.Says("兵営はレベ" + needed));
             Assert.Equal(cap, PlayerData.GetBlackHero(4100001).BattleData.Level);
             Assert.Equal(gold, PlayerData.Gold);
         }
@@ -298,7 +293,7 @@ public class TownTests : RequestLog
             int gold = PlayerData.Gold;
             slot.gameObject.SendMessage("OnRemoveHeroClick");
             Assert.Equal(gold + 500, PlayerData.Gold);
-            Assert.True(WordShown(play, LocalizationManager.Instance.GATData.Get("EmployUI.cs_1") + "500"));
+            Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("EmployUI.cs_1") + "500"));
 
             // Hire out another general in the slot: it is marked hired (state 2) and shown there.
             slot.gameObject.SendMessage("OnImgBtnClick");
@@ -339,7 +334,7 @@ public class TownTests : RequestLog
             Until(play, () => PlayerData.Food != food, "the wine bought");
             Assert.Equal(ingot - price, PlayerData.Ingot);
             Assert.Equal(food + 10000, PlayerData.Food);
-            Assert.True(WordShown(play, string.Format(LocalizationManager.GetShowWord("GetFood"), 10000)));
+            Assert.True(play.Says(string.Format(LocalizationManager.GetShowWord("GetFood"), 10000)));
         }
     }
 
@@ -353,7 +348,7 @@ public class TownTests : RequestLog
             Until(play, () => play.Label("buyCount") == "6", "today's wine count");
             int food = PlayerData.Food, ingot = PlayerData.Ingot;
             play.Click("BuywineUI.buywineUIOnClick");
-            Assert.True(WordShown(play, LocalizationManager.GetShowWord("Dissatisfy")));
+            Assert.True(play.Says(LocalizationManager.GetShowWord("Dissatisfy")));
             Assert.Equal(food, PlayerData.Food);
             Assert.Equal(ingot, PlayerData.Ingot);
         }
@@ -378,7 +373,7 @@ public class TownTests : RequestLog
                 Open(play, screen);
                 play.Click("BuildInfoPanel.OnUpgradBtnClick");
                 Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel(((int)type).ToString()) == 2, type + " at level 2");
-                Assert.True(WordShown(play, word), word);
+                Assert.True(play.Says(word), word);
                 Assert.Equal((int)type, (int)Sent("BuildUpgradeRequire").Last()["build_type"]);
             }
         }
@@ -442,7 +437,7 @@ public class TownTests : RequestLog
         {
             TryStageWithoutEnergy(play);
             var gat = LocalizationManager.Instance.GATData;
-            Assert.True(WordShown(play, gat.Get("GameUIManager.cs_14") + gat.Get("GameUIManager.cs_5") + gat.Get("GameUIManager.cs_15")));
+            Assert.True(play.Says(gat.Get("GameUIManager.cs_14") + gat.Get("GameUIManager.cs_5") + gat.Get("GameUIManager.cs_15")));
             Assert.Null(play.Shown<BuyFoodPanel>());
         }
     }

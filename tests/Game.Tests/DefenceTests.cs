@@ -1,14 +1,12 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using GameData;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The defence field (ToDefSecen, level Game_Def): the formation shown, changed and saved.</summary>
-public class DefenceTests
+public class DefenceTests : RequestLog
 {
     static void ToDefence(Play play)
     {
@@ -35,38 +33,21 @@ public class DefenceTests
             .Select(b => b.name + "=" + b.transform.Find("name").GetComponents<Component>().OfType<UILabel>().First().text).ToArray();
     }
 
-    static string[] Sent(StringWriter log, string api)
-    {
-        return log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim())))
-            .Where(s => s.Contains("\"" + api + "\"")).ToArray();
-    }
-
-    static void Run(Action<StringWriter, Play> run)
+    static void Run(Action<Play> run)
     {
         PlayerData.DefData = null; // a new player: no formation saved yet (a static a previous test's player leaves)
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(TextWriter.Synchronized(log));
-        try
+        using (var play = new Play())
         {
-            using (var play = new Play())
-            {
-                play.EnterTown();
-                ToDefence(play);
-                run(log, play);
-            }
-        }
-        finally
-        {
-            Console.SetOut(console);
+            play.EnterTown();
+            ToDefence(play);
+            run(play);
         }
     }
 
     [Fact]
     public void AHeroPlacedAndTheWallLeftOutAreSavedAndShownAgain()
     {
-        Run((log, play) =>
+        Run(play =>
         {
             RedHeroData guanYu = PlayerData.GetAllRedHeros().First(h => h.ModelData.ID == "4200001");
             string[] shown = Heroes(play);
@@ -79,7 +60,7 @@ public class DefenceTests
             play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
             Assert.True(play.Host.WaitUntil(() => play.Shown<BattleDefField>().Saved), "the save is not answered");
 
-            var sent = JsonNode.Parse(JsonNode.Parse(Sent(log, "SaveFormation").Single())["formation"].ToString());
+            var sent = JsonNode.Parse(Sent("SaveFormation").Single()["formation"].ToString());
             Assert.Equal(1, (int)sent["WallOff"]);
             Assert.Equal(guanYu.BattleData.GeneralID, (int)sent["redheros"][0]["ID"]);
             Assert.Equal(4, (int)sent["redheros"][0]["pos"]);
@@ -98,10 +79,10 @@ public class DefenceTests
     [Fact]
     public void RefusedDropsKeepTheButtonAndAnUnchangedLayoutIsNotSent()
     {
-        Run((log, play) =>
+        Run(play =>
         {
             play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
-            Assert.Empty(Sent(log, "SaveFormation"));
+            Assert.Empty(Sent("SaveFormation"));
 
             play.Click("BattleDefUIPanel.OnControlWallClick");
             Drop(play, "4200001", 0); // behind the wall that is left out
@@ -112,7 +93,7 @@ public class DefenceTests
 
             play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
             Assert.True(play.Host.WaitUntil(() => play.Shown<BattleDefField>().Saved), "the save is not answered");
-            var sent = JsonNode.Parse(JsonNode.Parse(Sent(log, "SaveFormation").Single())["formation"].ToString());
+            var sent = JsonNode.Parse(Sent("SaveFormation").Single()["formation"].ToString());
             Assert.Equal(new[] { 5 }, sent["redheros"].AsArray().Select(h => (int)h["pos"]).ToArray());
         });
     }

@@ -1,36 +1,13 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using GameData;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Heroes (issue 14): hero list and screen, exp potions, star up, skills, pieces.</summary>
-public class HeroTests : IDisposable
+public class HeroTests : RequestLog
 {
-    private readonly TextWriter m_out = Console.Out;
-    private readonly StringWriter m_log = new StringWriter();
-
-    public HeroTests()
-    {
-        // NetworkManager logs each request it sends ("EncryptMsg:" + the encrypted request).
-        Console.SetOut(TextWriter.Synchronized(m_log));
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(m_out);
-    }
-
-    /// <summary>The requests sent so far, as JSON text.</summary>
-    private string[] Sent()
-    {
-        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))).ToArray();
-    }
-
     private static HeroPanel OpenHero(Play play, int id)
     {
         GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
@@ -101,7 +78,7 @@ public class HeroTests : IDisposable
 
             play.Click("4200001");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500061") == before - 1), "the potion is not spent");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"UseHeroExp\"") && r.Contains("\"b_index\":20") && r.Contains("\"general_id\":4200001") && r.Contains("\"count\":1"));
+            Assert.Contains(Sent("UseHeroExp"), r => (int)r["b_index"] == 20 && (int)r["general_id"] == 4200001 && (int)r["count"] == 1);
             // 300 exp is more than level 1 holds (100) and the lord is level 1: the hero stops there.
             var row = GameHost.FindShown("4200001").GetComponents<Component>().OfType<HeroExpControl>().Single();
             Assert.Equal("1", row.Lab_lv2.text);
@@ -147,13 +124,13 @@ public class HeroTests : IDisposable
             play.Click("HeroPanel.OnClickUpStar");
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_23")));
             play.Host.Frames(90);
-            Assert.DoesNotContain(Sent(), r => r.Contains("HeroStarUpgrade"));
+            Assert.Empty(Sent("HeroStarUpgrade"));
             Assert.Equal(need - 1, PlayerData.GetCountByCfgID(4200001));
 
             PlayerData.AddProp(new SerData.SerBagPropData { b_index = 90, item_id = "4200001", item_count = need });
             play.Click("HeroPanel.OnClickUpStar");
             Assert.True(play.Host.WaitUntil(() => (int)data.BattleData.StarLevel != star), "the star up is not answered");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroStarUpgrade\"") && r.Contains("\"general_id\":\"4200001\""));
+            Assert.Contains(Sent("HeroStarUpgrade"), r => (string)r["general_id"] == "4200001");
             // the pieces of the star reached leave the bag
             Assert.Equal(need - Const.GetNextStarPieces((int)data.BattleData.StarLevel), PlayerData.GetCountByCfgID(4200001));
         }
@@ -181,13 +158,13 @@ public class HeroTests : IDisposable
 
             hero.SendMessage("OnClickSkillUpBtn", skill1);
             Assert.True(play.Host.WaitUntil(() => data.BattleData.BigSkillLvl == 1), "the skill does not rise");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroSkillUpgrade\"") && r.Contains("\"skill_id\":\"130003\""));
+            Assert.Contains(Sent("HeroSkillUpgrade"), r => (string)r["skill_id"] == "130003");
             Assert.Equal("Lv1", hero.m_lbskilllv1.text);
             Assert.Equal("[00FF00]" + Const.GetSkillUpgradeCost(1).Gold + "[-]", hero.m_lbskillgold1.text);
             // the hero is level 1: the next try is refused with the screen's word and nothing is sent
             play.Host.Frames(15);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_34")));
-            Assert.Single(Sent(), r => r.Contains("HeroSkillUpgrade"));
+            Assert.Single(Sent("HeroSkillUpgrade"));
             Assert.Equal(1, (int)data.BattleData.BigSkillLvl);
         }
     }
@@ -215,7 +192,7 @@ public class HeroTests : IDisposable
             Assert.Equal("Iron Sword", play.Label("Name"));
             play.Click("EquipViewPanel.OnBtn1Click");
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_atk2"))), "the attack does not change");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroWearEquipment\"") && r.Contains("\"pos\":" + sword.Index + ","));
+            Assert.Contains(Sent("HeroWearEquipment"), r => (int)r["pos"] == sword.Index);
             // the sword's attack (EquipmentData) is split out of the hero's attack of the reply
             Assert.Equal("[00FF00]+30[-]", play.Label("Lab_atk2"));
             Assert.Equal("50", play.Label("Lab_atk1"));
@@ -226,7 +203,7 @@ public class HeroTests : IDisposable
             hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
             play.Host.Frames(5);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_45")));
-            Assert.DoesNotContain(Sent(), r => r.Contains("WearGeneralWeaponOneKey"));
+            Assert.Empty(Sent("WearGeneralWeaponOneKey"));
         }
     }
 
@@ -264,7 +241,7 @@ public class HeroTests : IDisposable
             int errors = EngineHost.ExceptionCount;
             play.Click("HeroPiecePanel.OnClickPiece");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200003) != null), "the hero is not added");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroHecheng\"") && r.Contains("\"general_id\":\"4200003\""));
+            Assert.Contains(Sent("HeroHecheng"), r => (string)r["general_id"] == "4200003");
             Assert.Equal(40 - ConfigManager.GetConfig<ModelConfigItem>("4200003").NeedCount, PlayerData.GetCountByCfgID(4200003));
             Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPiecePanel.cs_7"), play.Label("lab_wenzi"));
             Assert.False(button.enabled);
@@ -312,7 +289,7 @@ public class HeroTests : IDisposable
 
             hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
             Assert.True(play.Host.WaitUntil(() => play.Shown<HeroUpgrandUI>() != null), "the promotion screen does not show");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"HeroEvolve\"") && r.Contains("\"general_id\":\"4200001\""));
+            Assert.Contains(Sent("HeroEvolve"), r => (string)r["general_id"] == "4200001");
             Assert.Equal("+2", hero.Lab_pinjie.text);
             // the items come off and the button turns back to one-key wear
             Assert.Empty(data.EquipmentDatas);
@@ -337,7 +314,7 @@ public class HeroTests : IDisposable
             hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
             play.Host.Frames(10);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_54")));
-            Assert.DoesNotContain(Sent(), r => r.Contains("HeroEvolve"));
+            Assert.Empty(Sent("HeroEvolve"));
             Assert.Equal(2, (int)PlayerData.GetRedHero(4200001).BattleData.Quality);
         }
     }
@@ -373,7 +350,7 @@ public class HeroTests : IDisposable
 
             play.Click("JieyuanUIPanel.OnNorYuanClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500201") == 0), "the token is not spent");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"RefreshYuanInfo\"") && r.Contains("\"general_id\":4200001,\"type\":1"));
+            Assert.Contains(Sent("RefreshYuanInfo"), r => (int)r["general_id"] == 4200001 && (int)r["type"] == 1);
             Assert.True(play.Says("結縁丹を１個消費して更新ました"));
             // the reply's bond: attribute 1, colour 3, value 5
             Assert.Equal(gat.Get("JieyuanUIPanel.cs_12") + PlayerData.GetProText(1), play.Label("RepYuanDes"));
@@ -382,20 +359,20 @@ public class HeroTests : IDisposable
 
             play.Click("JieyuanUIPanel.OnRelYuanClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("CurYuanBuff") == "[0096ff]+5%"), "the bond is not kept");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"JieYuan\"") && r.Contains("\"general_id\":4200001,\"type\":1"));
+            Assert.Contains(Sent("JieYuan"), r => (int)r["general_id"] == 4200001 && (int)r["type"] == 1);
             Assert.Equal(gat.Get("JieyuanUIPanel.cs_21") + PlayerData.GetProText(1), play.Label("CurYuanDes"));
 
             // without a token a new draw is refused and nothing is sent
             play.Host.Frames(30);
             play.Click("JieyuanUIPanel.OnNorYuanClick");
             Assert.True(play.Says("結縁丹が足りないので縁故属性を更新できません。"));
-            Assert.Single(Sent(), r => r.Contains("RefreshYuanInfo"));
+            Assert.Single(Sent("RefreshYuanInfo"));
 
             play.Click("JieyuanUIPanel.OnDelYuanClick");
             Assert.Contains("Guan Yu", play.Shown<JieyuanUIPanel>().ComfirmRefreshWord.text);
             play.Click("JieyuanUIPanel.OnYuanComfirmClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("CurYuanDes") == "  " + gat.Get("JieyuanUIPanel.cs_1")), "the bond is not undone");
-            Assert.Contains(Sent(), r => r.Contains("\"api\":\"DelYuan\"") && r.Contains("\"general_id\":4200001"));
+            Assert.Contains(Sent("DelYuan"), r => (int)r["general_id"] == 4200001);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

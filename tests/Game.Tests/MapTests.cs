@@ -1,14 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using GameData;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The map (Game_MapS1), a stage battle from the map through BattleManager to its reward screen, sweeps.</summary>
-public class MapTests
+public class MapTests : RequestLog
 {
     /// <summary>The player's heroes as the server sends them, with these stats.</summary>
     static (string, Action<JsonObject>) Heroes(int hp, int atk)
@@ -55,31 +54,9 @@ public class MapTests
             .Select(o => o.name).OrderBy(n => n).ToArray();
     }
 
-    /// <summary>The requests the game sent so far (JSON), from its log.</summary>
-    static string[] Sent(StringWriter log)
-    {
-        return log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => Encoding.UTF8.GetString(Convert.FromBase64String(l.Substring(11).Trim()))).ToArray();
-    }
-
     static void Until(Play play, Func<bool> condition, string what, int frames = 3000)
     {
         Assert.True(play.Host.WaitUntil(condition, frames), what + " does not come\n" + play.Host.Show() + EngineHost.LastException);
-    }
-
-    static void Run(Action<StringWriter> run)
-    {
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(TextWriter.Synchronized(log));
-        try
-        {
-            run(log);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
     }
 
     [Fact]
@@ -116,78 +93,72 @@ public class MapTests
     [Fact]
     public void AStageWonFromTheMapShowsTheRepliesRewardAndOpensTheNextStage()
     {
-        Run(log =>
+        string dir = Play.Replies(Heroes(5000, 400));
+        var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
+        using (var play = Start(dir))
         {
-            string dir = Play.Replies(Heroes(5000, 400));
-            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
-            using (var play = Start(dir))
+            ToMap(play);
+            Assert.Equal(new[] { "10110001" }, Stages());
+            int energy = PlayerData.RoleData.energy;
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            Until(play, () => play.Label("Lab_count") != null, "the team screen");
+            Assert.Equal("2/" + HeroIntoBattlePanel.MaxHeros, play.Label("Lab_count"));
+            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+
+            Assert.True(play.Shown<BattleField>().IsWin);
+            var post = Sent("BattlePost").Last();
+            Assert.Equal("10110001", post["cid"].ToString());
+            foreach (string security in new[] { "BeforeBattleSecurity", "AfterBattleSecurity1", "AfterBattleSecurity2" })
             {
-                ToMap(play);
-                Assert.Equal(new[] { "10110001" }, Stages());
-                int energy = PlayerData.RoleData.energy;
-                play.Click("10110001");
-                Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
-                play.Click("MapPassUI.OnAttClick");
-                Until(play, () => play.Label("Lab_count") != null, "the team screen");
-                Assert.Equal("2/" + HeroIntoBattlePanel.MaxHeros, play.Label("Lab_count"));
-                play.Click("HeroIntoBattlePanel.OnFightClick");
-                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
-
-                Assert.True(play.Shown<BattleField>().IsWin);
-                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")));
-                Assert.Equal("10110001", post["cid"].ToString());
-                foreach (string security in new[] { "BeforeBattleSecurity", "AfterBattleSecurity1", "AfterBattleSecurity2" })
-                {
-                    Assert.Contains(Sent(log), s => s.Contains("\"" + security + "\""));
-                }
-                Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
-                Assert.Equal(reply["food"].ToString(), play.Label("Food"));
-                Assert.Equal(reply["exp"].ToString(), play.Label("Exp"));
-                var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
-                Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
-                Assert.Equal(10110001, LocalStoreData.SLevel.CurLevel);
-
-                play.Click("BattleRewardPanel.OnBtnClick");
-                Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110002") != null, "the map after the battle");
-                Assert.Equal(new[] { "10110001", "10110002" }, Stages());
-
-                // The first win hands the guide its battle step, shown back in the town.
-                GuidelMapper mapper = Resources.Load<GuideCfg>("Guide/cfg").GetStepIDByBattle("10110001");
-                GameManager.EnterHome();
-                string des = Resources.Load<GuideData>("Guide/" + mapper.GuideID).GetStep(mapper.StepID).Des;
-                Until(play, () => play.Label("lbcontent") == des, "the battle's guide step");
+                Assert.NotEmpty(Sent(security));
             }
-        });
+            Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
+            Assert.Equal(reply["food"].ToString(), play.Label("Food"));
+            Assert.Equal(reply["exp"].ToString(), play.Label("Exp"));
+            var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
+            Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
+            Assert.Equal(10110001, LocalStoreData.SLevel.CurLevel);
+
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110002") != null, "the map after the battle");
+            Assert.Equal(new[] { "10110001", "10110002" }, Stages());
+
+            // The first win hands the guide its battle step, shown back in the town.
+            GuidelMapper mapper = Resources.Load<GuideCfg>("Guide/cfg").GetStepIDByBattle("10110001");
+            GameManager.EnterHome();
+            string des = Resources.Load<GuideData>("Guide/" + mapper.GuideID).GetStep(mapper.StepID).Des;
+            Until(play, () => play.Label("lbcontent") == des, "the battle's guide step");
+        }
     }
 
     [Fact]
     public void ALostStageGrantsNothing()
     {
-        Run(log =>
+        using (var play = Start(Play.Replies(Heroes(300, 20))))
         {
-            using (var play = Start(Play.Replies(Heroes(300, 20))))
-            {
-                ToMap(play);
-                int energy = PlayerData.RoleData.energy;
-                play.Click("10110001");
-                Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
-                play.Click("MapPassUI.OnAttClick");
-                Until(play, () => play.Label("Lab_count") != null, "the team screen");
-                play.Click("HeroIntoBattlePanel.OnFightClick");
-                // The heroes fall; the units left to send (drag input) keep the fight on until its time is up.
-                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
-                Assert.False(play.Shown<BattleField>().IsWin);
-                Assert.Equal("rewardlostui", play.Shown<BattleRewardPanel>().name);
-                Assert.Contains(Sent(log), s => s.Contains("\"BattlePost\""));
-                Assert.DoesNotContain(Sent(log), s => s.Contains("\"AfterBattleSecurity1\""));
-                Assert.Equal(energy, PlayerData.RoleData.energy);
-                Assert.Equal(-1, LocalStoreData.SLevel.CurLevel);
-                play.Click("BattleRewardPanel.OnBtnClick");
-                Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null, "the map after the battle");
-                Assert.Equal(new[] { "10110001" }, Stages());
+            ToMap(play);
+            int energy = PlayerData.RoleData.energy;
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            Until(play, () => play.Label("Lab_count") != null, "the team screen");
+            play.Click("HeroIntoBattlePanel.OnFightClick");
+            // The heroes fall; the units left to send (drag input) keep the fight on until its time is up.
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+            Assert.False(play.Shown<BattleField>().IsWin);
+            Assert.Equal("rewardlostui", play.Shown<BattleRewardPanel>().name);
+            Assert.NotEmpty(Sent("BattlePost"));
+            Assert.Empty(Sent("AfterBattleSecurity1"));
+            Assert.Equal(energy, PlayerData.RoleData.energy);
+            Assert.Equal(-1, LocalStoreData.SLevel.CurLevel);
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null, "the map after the battle");
+            Assert.Equal(new[] { "10110001" }, Stages());
 
-            }
-        });
+        }
     }
 
     [Fact]
@@ -227,175 +198,160 @@ public class MapTests
                 j["j_count"] = 2;
                 j["rwd_data"]["item_infos"] = JsonNode.Parse("[{\"items\":[],\"itemsCount\":[]},{\"items\":[],\"itemsCount\":[]}]");
             }));
-        Run(log =>
+        using (var play = Start(replies, 10110001))
         {
-            using (var play = Start(replies, 10110001))
-            {
-                ToMap(play);
-                var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
-                int energy = PlayerData.RoleData.energy;
-                OpenStage(play, "10110001");
-                int tickets = PlayerData.GetCountByCfgID("5600099");
-                Assert.Equal(tickets.ToString(), play.Label("SaodangCount"));
+            ToMap(play);
+            var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
+            int energy = PlayerData.RoleData.energy;
+            OpenStage(play, "10110001");
+            int tickets = PlayerData.GetCountByCfgID("5600099");
+            Assert.Equal(tickets.ToString(), play.Label("SaodangCount"));
 
-                play.Click("MapPassUI.OnSaodangClick");
-                Until(play, () => play.Shown<MultyAtkRewardPanel>() != null, "the sweep's reward");
-                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SweepBattlePost\"")));
-                Assert.Equal("10110001", post["cid"].ToString());
-                Assert.Equal("1", post["level"].ToString());
-                Assert.True(play.Says(string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
-                Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
-                Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
-                var cache = AppRoot.GetInstance<CacheData>();
-                Assert.Equal(1, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
+            play.Click("MapPassUI.OnSaodangClick");
+            Until(play, () => play.Shown<MultyAtkRewardPanel>() != null, "the sweep's reward");
+            var post = Sent("SweepBattlePost").Last();
+            Assert.Equal("10110001", post["cid"].ToString());
+            Assert.Equal("1", post["level"].ToString());
+            Assert.True(play.Says(string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
+            Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
+            Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
+            var cache = AppRoot.GetInstance<CacheData>();
+            Assert.Equal(1, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
 
-                // Ten sweeps: as many as the energy and the stage's attacks left allow; the reply's sweeps count.
-                OpenStage(play, "10110001");
-                play.Click("MapPassUI.OnClickVipBtn");
-                Until(play, () => play.Shown<SweepBattleTenPanel>() != null, "the ten sweeps' reward");
-                var ten = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SweepBattleTen\"")));
-                Assert.Equal("10110001", ten["cid"].ToString());
-                Assert.Equal("0", ten["b_index"].ToString());
-                Assert.Equal(1 + 2, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
-                Assert.Equal(70, PlayerData.RoleData.energy);
-                Assert.Equal(tickets - 1 - 2, PlayerData.GetCountByCfgID("5600099"));
-            }
-        });
+            // Ten sweeps: as many as the energy and the stage's attacks left allow; the reply's sweeps count.
+            OpenStage(play, "10110001");
+            play.Click("MapPassUI.OnClickVipBtn");
+            Until(play, () => play.Shown<SweepBattleTenPanel>() != null, "the ten sweeps' reward");
+            var ten = Sent("SweepBattleTen").Last();
+            Assert.Equal("10110001", ten["cid"].ToString());
+            Assert.Equal("0", ten["b_index"].ToString());
+            Assert.Equal(1 + 2, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
+            Assert.Equal(70, PlayerData.RoleData.energy);
+            Assert.Equal(tickets - 1 - 2, PlayerData.GetCountByCfgID("5600099"));
+        }
     }
 
     [Fact]
     public void AStarBoxOpensOnceTheMapsStarsReachIt()
     {
-        Run(log =>
+        string dir = Play.Replies(("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}")));
+        var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "AcquiredMapStarRwd.json")));
+        using (var play = Start(dir, 10110002))
         {
-            string dir = Play.Replies(("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}")));
-            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "AcquiredMapStarRwd.json")));
-            using (var play = Start(dir, 10110002))
-            {
-                ToMap(play);
-                var boxes = ConfigManager.GetConfigs<MapStarConfig>().Datas.Where(c => c.MapID == 1).ToList();
-                Assert.True(boxes[0].StarCount <= 5 && boxes[1].StarCount > 5);
-                play.Click("boxUIs1");
-                Until(play, () => play.Shown<MapPricePanel>() != null, "the second box");
-                Assert.Equal(boxes[1].StarCount.ToString(), play.Label("StarCount"));
-                Assert.False(play.Shown<MapPricePanel>().Btn.activeSelf);
-                play.Click("MapPricePanel.OnClose");
-                Until(play, () => play.Shown<MapPricePanel>() == null, "the box's closing");
+            ToMap(play);
+            var boxes = ConfigManager.GetConfigs<MapStarConfig>().Datas.Where(c => c.MapID == 1).ToList();
+            Assert.True(boxes[0].StarCount <= 5 && boxes[1].StarCount > 5);
+            play.Click("boxUIs1");
+            Until(play, () => play.Shown<MapPricePanel>() != null, "the second box");
+            Assert.Equal(boxes[1].StarCount.ToString(), play.Label("StarCount"));
+            Assert.False(play.Shown<MapPricePanel>().Btn.activeSelf);
+            play.Click("MapPricePanel.OnClose");
+            Until(play, () => play.Shown<MapPricePanel>() == null, "the box's closing");
 
-                string prop = reply["bagItems"][0]["item_id"].ToString();
-                int had = PlayerData.GetCountByCfgID(prop);
-                play.Click("boxUIs0");
-                Until(play, () => play.Shown<MapPricePanel>() != null, "the first box");
-                Assert.Equal(boxes[0].StarCount.ToString(), play.Label("StarCount"));
-                Assert.True(play.Shown<MapPricePanel>().Btn.activeSelf);
-                play.Click("MapPricePanel.OnGetPriceClick");
-                Until(play, () => Sent(log).Any(s => s.Contains("\"AcquiredMapStarRwd\"")), "the box's request");
-                var post = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"AcquiredMapStarRwd\"")));
-                Assert.Equal("1", post["map_id"].ToString());
-                Assert.Equal("1", post["step"].ToString());
-                Until(play, () => PlayerData.GetCountByCfgID(prop) == had + (int)reply["bagItems"][0]["item_count"], "the box's items");
-                Assert.True(AppRoot.GetInstance<CacheData>().MapStarData[1].infos.ContainsKey("1"));
-            }
-        });
+            string prop = reply["bagItems"][0]["item_id"].ToString();
+            int had = PlayerData.GetCountByCfgID(prop);
+            play.Click("boxUIs0");
+            Until(play, () => play.Shown<MapPricePanel>() != null, "the first box");
+            Assert.Equal(boxes[0].StarCount.ToString(), play.Label("StarCount"));
+            Assert.True(play.Shown<MapPricePanel>().Btn.activeSelf);
+            play.Click("MapPricePanel.OnGetPriceClick");
+            Until(play, () => Sent("AcquiredMapStarRwd").Any(), "the box's request");
+            var post = Sent("AcquiredMapStarRwd").Last();
+            Assert.Equal("1", post["map_id"].ToString());
+            Assert.Equal("1", post["step"].ToString());
+            Until(play, () => PlayerData.GetCountByCfgID(prop) == had + (int)reply["bagItems"][0]["item_count"], "the box's items");
+            Assert.True(AppRoot.GetInstance<CacheData>().MapStarData[1].infos.ContainsKey("1"));
+        }
     }
 
     [Fact]
     public void TheTutorialBattleIsFoughtWithItsFixedHeroesAndPosted()
     {
-        Run(log =>
+        using (var play = Start(null))
         {
-            using (var play = Start(null))
+            // What the guide's step calls.
+            AppRoot.GetInstance<BattleManager>().CreateTutorialsBattle();
+            Until(play, () => play.Shown<TutorialsBattleUIPanel>() != null && play.Label("Lab_defName") != null, "the tutorial battle");
+            Assert.Equal(LocalizationManager.Instance.GATData.Get("BattleManager.cs_0") + " Lv.1", play.Label("Lab_defName"));
+            var heroes = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
+                .Where(n => n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).ToList();
+            foreach (string hero in new[] { "4210002", "4210006", "4210004", "4999000" }) // BattleManager's tutorial heroes
             {
-                // What the guide's step calls.
-                AppRoot.GetInstance<BattleManager>().CreateTutorialsBattle();
-                Until(play, () => play.Shown<TutorialsBattleUIPanel>() != null && play.Label("Lab_defName") != null, "the tutorial battle");
-                Assert.Equal(LocalizationManager.Instance.GATData.Get("BattleManager.cs_0") + " Lv.1", play.Label("Lab_defName"));
-                var heroes = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
-                    .Where(n => n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).ToList();
-                foreach (string hero in new[] { "4210002", "4210006", "4210004", "4999000" }) // BattleManager's tutorial heroes
-                {
-                    Assert.Contains(hero, heroes);
-                }
-                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
-                Assert.True(play.Shown<BattleField>().IsWin);
-                Assert.Equal(BattleManager.Tb1, JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")))["cid"].ToString());
+                Assert.Contains(hero, heroes);
             }
-        });
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+            Assert.True(play.Shown<BattleField>().IsWin);
+            Assert.Equal(BattleManager.Tb1, Sent("BattlePost").Last()["cid"].ToString());
+        }
     }
 
     [Fact]
     public void ADailyBattleFromTheTownIsFoughtAsADayStageAndLeavesTheMapAsItWas()
     {
-        Run(log =>
+        string dir = Play.Replies(Heroes(5000, 400));
+        var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
+        using (var play = Start(dir))
         {
-            string dir = Play.Replies(Heroes(5000, 400));
-            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
-            using (var play = Start(dir))
-            {
-                GameUIManager.Show(EmMainUIBtnFuncType.DialyBattle);
-                Until(play, () => play.Shown<DayBattlePanel>() != null && GameHost.FindShown("10130001") != null, "the daily battles");
-                var daily = ConfigManager.GetConfigs<MapHardConfig>().Datas.Where(c => c.BtType == play.Shown<DayBattlePanel>().DailyBtType).ToList();
-                Assert.Equal(daily.Select(c => c.ID), play.Shown<DayBattlePanel>().StageGrid.transform.Cast<Transform>().Select(t => t.name));
-                var stage = daily.First(c => c.LimitLv <= PlayerData.Lv);
-                int energy = PlayerData.RoleData.energy;
+            GameUIManager.Show(EmMainUIBtnFuncType.DialyBattle);
+            Until(play, () => play.Shown<DayBattlePanel>() != null && GameHost.FindShown("10130001") != null, "the daily battles");
+            var daily = ConfigManager.GetConfigs<MapHardConfig>().Datas.Where(c => c.BtType == play.Shown<DayBattlePanel>().DailyBtType).ToList();
+            Assert.Equal(daily.Select(c => c.ID), play.Shown<DayBattlePanel>().StageGrid.transform.Cast<Transform>().Select(t => t.name));
+            var stage = daily.First(c => c.LimitLv <= PlayerData.Lv);
+            int energy = PlayerData.RoleData.energy;
 
-                play.Click(stage.ID);
-                Until(play, () => play.Label("Lab_count") != null, "the team screen");
-                Assert.Equal(stage.Name, play.Label("Lab_name"));
-                play.Click("HeroIntoBattlePanel.OnFightClick");
-                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+            play.Click(stage.ID);
+            Until(play, () => play.Label("Lab_count") != null, "the team screen");
+            Assert.Equal(stage.Name, play.Label("Lab_name"));
+            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
 
-                Assert.True(play.Shown<BattleField>().IsWin);
-                Assert.Equal(stage.ID, JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BattlePost\"")))["cid"].ToString());
-                // The security record names a day battle (round type 4), its stage and energy.
-                string[] before = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"BeforeBattleSecurity\"")))["content"].ToString().Split('|');
-                Assert.Equal(new[] { "4", stage.ID }, before.Skip(5).Take(2));
-                Assert.Equal(stage.Energy.ToString(), before[10]);
-                Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
-                Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
-                Assert.Equal(-1, LocalStoreData.SLevel.CurLevel); // a day stage opens no map stage
+            Assert.True(play.Shown<BattleField>().IsWin);
+            Assert.Equal(stage.ID, Sent("BattlePost").Last()["cid"].ToString());
+            // The security record names a day battle (round type 4), its stage and energy.
+            string[] before = Sent("BeforeBattleSecurity").Last()["content"].ToString().Split('|');
+            Assert.Equal(new[] { "4", stage.ID }, before.Skip(5).Take(2));
+            Assert.Equal(stage.Energy.ToString(), before[10]);
+            Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
+            Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
+            Assert.Equal(-1, LocalStoreData.SLevel.CurLevel); // a day stage opens no map stage
 
-                play.Click("BattleRewardPanel.OnBtnClick");
-                Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
-            }
-        });
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
+        }
     }
 
     [Fact]
     public void ASpecialBattleStartedBySrcsBattleTestIsFoughtPostedAndPaid()
     {
-        Run(log =>
+        string dir = Play.Replies(Heroes(5000, 400));
+        var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "SpecialBattlePost.json")));
+        using (var play = Start(dir))
         {
-            string dir = Play.Replies(Heroes(5000, 400));
-            var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "SpecialBattlePost.json")));
-            using (var play = Start(dir))
-            {
-                // No screen starts a special battle (GameUIManager.Show(SpecialBattle) does nothing);
-                // src's own starter is the BattleTest component of a test scene.
-                var level = Resources.Load<SpecialBattleDefData>("BattleSpecial/1");
-                var starter = new GameObject("BattleTest").AddComponent<BattleTest>();
-                starter.BattleType = EmBattleArgType.PVESpecial;
-                starter.SpLevelID = "1";
-                int gold = PlayerData.RoleData.gold;
-                Until(play, () => play.Shown<SpecialBattleUIPanel>() != null, "the special battle");
-                Assert.Equal("1", JsonNode.Parse(Sent(log).Last(s => s.Contains("\"StartSpecialBattleRequire\"")))["id"].ToString());
-                var enemies = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
-                    .Where(n => !n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).OrderBy(c => c);
-                Assert.Equal(level.Monsters.Concat(level.RandomMonsters).Select(m => m.CfgID).OrderBy(c => c), enemies);
+            // No screen starts a special battle (GameUIManager.Show(SpecialBattle) does nothing);
+            // src's own starter is the BattleTest component of a test scene.
+            var level = Resources.Load<SpecialBattleDefData>("BattleSpecial/1");
+            var starter = new GameObject("BattleTest").AddComponent<BattleTest>();
+            starter.BattleType = EmBattleArgType.PVESpecial;
+            starter.SpLevelID = "1";
+            int gold = PlayerData.RoleData.gold;
+            Until(play, () => play.Shown<SpecialBattleUIPanel>() != null, "the special battle");
+            Assert.Equal("1", Sent("StartSpecialBattleRequire").Last()["id"].ToString());
+            var enemies = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>().OfType<BattleNode>())
+                .Where(n => !n.IsLeft && n.OriData != null).Select(n => Convert.ToString(n.OriData.CfgID)).OrderBy(c => c);
+            Assert.Equal(level.Monsters.Concat(level.RandomMonsters).Select(m => m.CfgID).OrderBy(c => c), enemies);
 
-                Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
-                Assert.True(play.Shown<BattleField>().IsWin);
-                var consume = JsonNode.Parse(Sent(log).Last(s => s.Contains("\"SpecialBattlePost\"")))["consume"];
-                Assert.Equal("1", consume["cp_id"].ToString());
-                Assert.Equal("1", consume["result"].ToString());
-                var picked = PlayerData.RedHeros.Where(h => h.BattleData.HeroType == 0).Take(5).Select(h => h.BattleData.GeneralID.ToString());
-                Assert.Equal(picked.OrderBy(h => h), consume["heros"].AsObject().Select(h => h.Key).OrderBy(h => h));
-                Assert.Equal(gold + (int)reply["gold"], PlayerData.RoleData.gold);
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+            Assert.True(play.Shown<BattleField>().IsWin);
+            var consume = Sent("SpecialBattlePost").Last()["consume"];
+            Assert.Equal("1", consume["cp_id"].ToString());
+            Assert.Equal("1", consume["result"].ToString());
+            var picked = PlayerData.RedHeros.Where(h => h.BattleData.HeroType == 0).Take(5).Select(h => h.BattleData.GeneralID.ToString());
+            Assert.Equal(picked.OrderBy(h => h), consume["heros"].AsObject().Select(h => h.Key).OrderBy(h => h));
+            Assert.Equal(gold + (int)reply["gold"], PlayerData.RoleData.gold);
 
-                play.Click("BattleRewardPanel.OnBtnClick");
-                Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
-            }
-        });
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null, "the town after the battle");
+        }
     }
 
     [Fact]

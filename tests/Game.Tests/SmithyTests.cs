@@ -4,29 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 15: smithy, equipment compound, bag, equipment values.</summary>
-public class SmithyTests : System.IDisposable
+public class SmithyTests : RequestLog
 {
-    private readonly System.IO.TextWriter m_out = System.Console.Out;
-    private readonly System.IO.StringWriter m_log = new System.IO.StringWriter();
-
-    public SmithyTests()
-    {
-        // NetworkManager logs each request it sends ("EncryptMsg:" + the encrypted request).
-        System.Console.SetOut(System.IO.TextWriter.Synchronized(m_log));
-    }
-
-    public void Dispose()
-    {
-        System.Console.SetOut(m_out);
-    }
-
-    /// <summary>The requests of that api sent so far, as JSON text.</summary>
-    private string[] Sent(string api)
-    {
-        return m_log.ToString().Split('\n').Where(l => l.StartsWith("EncryptMsg:"))
-            .Select(l => System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(l.Substring(11).Trim())))
-            .Where(r => r.Contains("\"api\":\"" + api + "\"")).ToArray();
-    }
     static int Count(string id)
     {
         return PlayerData.GetCountByCfgID(id);
@@ -65,9 +44,11 @@ public class SmithyTests : System.IDisposable
 
             play.Click("SmeltPanel2.OnClickSmelt");
             Assert.True(play.Host.WaitUntil(() => Count(id) == owned - 1), "the smelted item stays in the bag");
-            string sent = Sent("HeroWeaponUpgrade").Single();
-            Assert.Contains("\"general_id\":\"4999000\"", sent);
-            Assert.Contains("\"b_index\":\"" + slot.Bindex + "\",\"count\":\"1\",\"one_key\":0", sent);
+            var sent = Sent("HeroWeaponUpgrade").Single();
+            Assert.Equal("4999000", (string)sent["general_id"]);
+            Assert.Equal(slot.Bindex.ToString(), (string)sent["b_index"]);
+            Assert.Equal("1", (string)sent["count"]);
+            Assert.Equal(0, (int)sent["one_key"]);
             Assert.True(play.Says(Play.Word("SmeltPanel2.cs_1")));
             // The reply's weapon exp replaces the preview.
             Assert.Equal(PlayerData.GetRedHero(4999000).BattleData.WeaponExp.ToString(), play.Label("Lab_exp1"));
@@ -218,7 +199,9 @@ public class SmithyTests : System.IDisposable
             Assert.Equal(owned.ToString(), play.Label("Lab_max"));
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == owned - 1), "the sold ticket stays");
-            Assert.Contains("\"item_id\":\"" + ticket + "\",\"count\":1", Sent("SellProp").Single());
+            var sold = Sent("SellProp").Single();
+            Assert.Equal(ticket, (string)sold["item_id"]);
+            Assert.Equal(1, (int)sold["count"]);
             Assert.Equal(gold + Reply("SellProp", "gold"), PlayerData.RoleData.gold);
 
             OpenBagTip(play, bag, ticket);
@@ -227,7 +210,9 @@ public class SmithyTests : System.IDisposable
             Assert.Equal((owned - 1).ToString(), play.Label("Lab_count"));
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == 0), "the used tickets stay");
-            Assert.Contains("\"item_id\":\"" + ticket + "\",\"count\":" + (owned - 1), Sent("UseConsume").Single());
+            var used = Sent("UseConsume").Single();
+            Assert.Equal(ticket, (string)used["item_id"]);
+            Assert.Equal(owned - 1, (int)used["count"]);
             Assert.Equal(energy + Reply("UseConsume", "valueItem", "eft_value") * (owned - 1), PlayerData.RoleData.energy);
             Assert.DoesNotContain(bag.GetComponentsInChildren<PropUIData>(), p => p.Prop != null && p.Prop.RealID == ticket);
         }
@@ -259,7 +244,10 @@ public class SmithyTests : System.IDisposable
             Assert.Equal(System.Math.Max(1, (int.Parse(play.Label("Lab_exp2")) - int.Parse(play.Label("Lab_exp1"))) / 8).ToString(), play.Label("Lab_yuanbao"));
             play.Click("SmeltPanel2.OnClickVipBtn");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4999000).BattleData.WeaponLevel == 1), "the weapon stays");
-            Assert.Contains("\"b_index\":\"\",\"count\":\"\",\"one_key\":1", Sent("HeroWeaponUpgrade").Single());
+            var sent = Sent("HeroWeaponUpgrade").Single();
+            Assert.Equal("", (string)sent["b_index"]);
+            Assert.Equal("", (string)sent["count"]);
+            Assert.Equal(1, (int)sent["one_key"]);
             Assert.Equal(ingot - 12, PlayerData.Ingot);
             Assert.Equal("+1", play.Label("WeaponLv"));
             Assert.Equal("20", play.Label("Lab_exp1"));
@@ -293,7 +281,7 @@ public class SmithyTests : System.IDisposable
             Assert.True(play.Host.WaitUntil(() => play.Label("Label") == sure));
             play.Click("BcWarUI.OnConfirmBtnClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).BattleData.WeaponLevel == 0), "the weapon stays");
-            Assert.Contains("\"general_id\":\"4200001\"", Sent("InitWeapon").Single());
+            Assert.Equal("4200001", (string)Sent("InitWeapon").Single()["general_id"]);
             Assert.Equal(Reply("InitWeapon", "gold_bond"), PlayerData.RoleData.gold_bond);
             Assert.Equal(Reply("InitWeapon", "furnace_stone", "item_count"), PlayerData.GetPropByIndex(Reply("InitWeapon", "furnace_stone", "b_index")).Count);
             Assert.EndsWith("LV.  0", play.Label("Lab_wuqiName_lv"));

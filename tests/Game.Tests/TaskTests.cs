@@ -213,7 +213,7 @@ public class TaskTests : RequestLog
     static void Activity(int type, string rows, string rewards, string progress)
     {
         LocalStoreData.SOperator.SetInt("type" + type, 1);
-        LocalStoreData.SOperator.SetString("BussinessData" + type, ("{'infos':{'type':" + type + ",'time_start':0,'time_end':2000000000,'endTime':'2033-05-18 00:00:00'," +
+        LocalStoreData.SOperator.SetString("BussinessData" + type, ("{'infos':{'type':" + type + ",'time_start':0,'time_end':2000000000,'startTime':'2033-03-01 10:30:00','endTime':'2033-05-18 00:00:00'," +
             "'beginTime':'00:00:00','overTime':'23:59:59','weekdays':['0','1','2','3','4','5','6']},'config':{" + rows + "},'rewards':{" + rewards + "}}").Replace('\'', '"'));
         LocalStoreData.SOperator.SetString("type1_4", progress.Replace('\'', '"'));
     }
@@ -313,10 +313,12 @@ public class TaskTests : RequestLog
             play.EnterTown();
             Activity(1, "'1':{'bussiness_id':101,'type':3,'done_value':1,'reward_id':1},'2':{'bussiness_id':102,'type':3,'done_value':5,'reward_id':2}",
                 "'1':{'gold':800,'wine':25000},'2':{'gold2':30,'item_ids':['5600099'],'counts':['2']}", "{}");
+            Activity(5, "", "", "{}");
             GameUIManager.Show(EmMainUIBtnFuncType.EventsOperators);
-            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length == 1), "the events list no operator");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length == 2), "the events list no operator");
             OperatorConfigItem op = ConfigManager.GetConfig<OperatorConfigItem>("1");
-            Assert.Equal(op.Oper_Name, ShownAll<OperatorBtn>()[0].Lab_name.text); // operator 2 is not open
+            OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");
+            Assert.Equal(new[] { op.Oper_Name, notice.Oper_Name }, ShownAll<OperatorBtn>().Select(b => b.Lab_name.text)); // operator 2 is not open
             play.Click("EventsOperators.OnOperationSelect:" + op.Paixu);
             Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorControll1>().Length == 2), "the operator's rows do not show");
             OperatorControll1[] rows = ShownAll<OperatorControll1>().OrderBy(r => r.name).ToArray();
@@ -329,6 +331,17 @@ public class TaskTests : RequestLog
             Assert.Equal("101 1", Fetch(play, () => play.Shown<EventsOperators>().OnClickBtnLingqu(claim)));
             Assert.False(claim.activeSelf);
             Assert.Contains("101", LocalStoreData.SOperator.GetString("type1_4")); // kept as fetched
+
+            // An operator with no tab of its own shows the description page; an end at 0:00 reads as 24:00 of the day before.
+            EventsOperators events = play.Shown<EventsOperators>();
+            var title = new GameObject("title"); // the prefab holds the title picture in a frame of its own (missing art)
+            title.transform.parent = events.transform;
+            events.Spr_title.transform.parent = title.transform;
+            play.Click("EventsOperators.OnOperationSelect:" + notice.Paixu);
+            OperatorDesPage page = events.M_OperatorDesPage;
+            Assert.True(play.Host.WaitUntil(() => page.Lab_title.text == notice.Oper_Title), "the description page does not show");
+            Assert.Equal("3/1 10:30-5/17 24:00", page.Lab_time.text);
+            Assert.Equal(notice.Oper_Des.Replace("\\n", "\n"), page.Lab_des.text);
         }
     }
 

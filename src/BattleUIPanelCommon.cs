@@ -211,10 +211,7 @@ public class BattleUIPanelCommon : PopUIPanel
     /// </summary>
     protected UIHeroData AddHeroButton(UIGrid grid, GameObject prefab, HeroData hero, string name)
     {
-        GameObject go = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject();
-        go.name = name;
-        go.transform.parent = grid.transform;
-        go.transform.localScale = Vector3.one;
+        GameObject go = ObjectHelp.AddRow(grid, prefab, name);
         go.transform.localPosition = Vector3.zero;
         foreach (var btn in go.GetComponents<UIButtonMessage>())
         {

@@ -25,13 +25,7 @@ public class DayBattlePanel : PopUIPanel
             {
                 continue;
             }
-            GameObject go = StagePrefab != null ? (GameObject)Instantiate(StagePrefab) : new GameObject();
-            go.name = stage.ID;
-            go.transform.parent = StageGrid.transform;
-            go.transform.localScale = Vector3.one;
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = "OnStageClick";
+            GameObject go = ObjectHelp.AddRow(StageGrid, StagePrefab, stage.ID, gameObject, "OnStageClick");
             var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
             label.text = stage.Name + " " + stage.Energy;
             var box = go.GetComponent<BoxCollider>();

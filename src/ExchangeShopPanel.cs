@@ -23,22 +23,13 @@ public class ExchangeShopPanel : PopUIPanel
     private void OnShopList(ShopEquipRes res)
     {
         m_items.Clear();
-        for (int i = ItemGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(ItemGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(ItemGrid);
         if (res.shopItems != null)
         {
             foreach (var item in res.shopItems.Values)
             {
                 m_items[item.shop_id] = item;
-                GameObject go = ItemPrefab != null ? (GameObject)Instantiate(ItemPrefab) : new GameObject();
-                go.name = item.shop_id;
-                go.transform.parent = ItemGrid.transform;
-                go.transform.localScale = Vector3.one;
-                var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-                msg.target = gameObject;
-                msg.functionName = "OnBuyClick";
+                GameObject go = ObjectHelp.AddRow(ItemGrid, ItemPrefab, item.shop_id, gameObject, "OnBuyClick");
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = item.name + " " + item.price;
                 var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");

@@ -12,10 +12,7 @@ public class GodHeroList : PopUIPanel
 
     public void Show()
     {
-        for (int i = Grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(Grid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(Grid);
         var heros = PlayerData.GetAllRedHeros();
         if (heros != null)
         {
@@ -25,13 +22,7 @@ public class GodHeroList : PopUIPanel
                 {
                     continue;
                 }
-                GameObject go = ItemPrefab != null ? (GameObject)Instantiate(ItemPrefab) : new GameObject();
-                go.name = hero.BattleData.GeneralID.ToString();
-                go.transform.parent = Grid.transform;
-                go.transform.localScale = Vector3.one;
-                var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-                msg.target = gameObject;
-                msg.functionName = "OnHeroClick";
+                GameObject go = ObjectHelp.AddRow(Grid, ItemPrefab, hero.BattleData.GeneralID.ToString(), gameObject, "OnHeroClick");
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = hero.ModelData.Name;
                 var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");

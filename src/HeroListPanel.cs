@@ -29,36 +29,12 @@ public class HeroListPanel : PopUIPanel
             .OrderByDescending(h => h.BattleData.Power).ToList();
     }
 
-    protected void ClearGrid()
-    {
-        for (int i = HeroGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(HeroGrid.transform.GetChild(i).gameObject);
-        }
-    }
-
-    protected GameObject AddRow(GameObject prefab, string name, string method)
-    {
-        GameObject go = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject();
-        go.name = name;
-        go.transform.parent = HeroGrid.transform;
-        go.transform.localScale = Vector3.one;
-        go.SetActive(true);
-        if (method != null)
-        {
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = method;
-        }
-        return go;
-    }
-
     public void ShowHeros()
     {
-        ClearGrid();
+        ObjectHelp.ClearRows(HeroGrid);
         foreach (var hero in SortedHeros())
         {
-            var go = AddRow(HeroPrefab, hero.BattleData.GeneralID.ToString(), "OnHeroClick");
+            var go = ObjectHelp.AddRow(HeroGrid, HeroPrefab, hero.BattleData.GeneralID.ToString(), gameObject, "OnHeroClick");
             var rows = go.GetComponents<HeroListControl>();
             if (rows.Length > 0)
             {

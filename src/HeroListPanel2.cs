@@ -61,7 +61,7 @@ public class HeroListPanel2 : HeroListPanel
 
     private void ShowPieces()
     {
-        ClearGrid();
+        ObjectHelp.ClearRows(HeroGrid);
         var cfgs = ConfigManager.GetConfigs<ModelConfig>();
         if (cfgs != null)
         {
@@ -72,7 +72,7 @@ public class HeroListPanel2 : HeroListPanel
                 {
                     continue;
                 }
-                var go = AddRow(PiecePrefab, cfg.ID, null);
+                var go = ObjectHelp.AddRow(HeroGrid, PiecePrefab, cfg.ID);
                 var rows = go.GetComponents<HeroListControl2>();
                 if (rows.Length > 0)
                 {
@@ -96,10 +96,10 @@ public class HeroListPanel2 : HeroListPanel
     {
         BIndex = bindex;
         AddExp = addExp;
-        ClearGrid();
+        ObjectHelp.ClearRows(HeroGrid);
         foreach (var hero in SortedHeros())
         {
-            var go = AddRow(ExpPrefab, hero.BattleData.GeneralID.ToString(), null);
+            var go = ObjectHelp.AddRow(HeroGrid, ExpPrefab, hero.BattleData.GeneralID.ToString());
             // The exp row prefab holds its HeroExpControl (a placeholder for missing art gets it wired).
             var row = ExpPrefab != null ? go.GetComponent<HeroExpControl>() : null;
             var rows = row != null ? new[] { row } : new HeroExpControl[0];

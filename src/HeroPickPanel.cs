@@ -19,20 +19,11 @@ public class HeroPickPanel : PopUIPanel
 
     protected void FillHeros(IEnumerable<RedHeroData> heros)
     {
-        for (int i = HeroGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(HeroGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(HeroGrid);
         m_selected.Clear();
         foreach (var hero in heros)
         {
-            GameObject go = HeroPrefab != null ? (GameObject)Instantiate(HeroPrefab) : new GameObject();
-            go.name = hero.BattleData.GeneralID.ToString();
-            go.transform.parent = HeroGrid.transform;
-            go.transform.localScale = Vector3.one;
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = "OnHeroClick";
+            GameObject go = ObjectHelp.AddRow(HeroGrid, HeroPrefab, hero.BattleData.GeneralID.ToString(), gameObject, "OnHeroClick");
             var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");
             if (icon != null)
             {

@@ -14,10 +14,7 @@ public class Jjctemaui : PopUIPanel
 
     public void Show()
     {
-        for (int i = Grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(Grid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(Grid);
         var heros = PlayerData.GetAllRedHeros();
         double power = 0;
         if (heros != null)
@@ -25,10 +22,7 @@ public class Jjctemaui : PopUIPanel
             foreach (var hero in heros.OrderByDescending(h => h.BattleData.Power))
             {
                 power += hero.BattleData.Power;
-                GameObject go = ItemPrefab != null ? (GameObject)Instantiate(ItemPrefab) : new GameObject();
-                go.name = hero.BattleData.GeneralID.ToString();
-                go.transform.parent = Grid.transform;
-                go.transform.localScale = Vector3.one;
+                GameObject go = ObjectHelp.AddRow(Grid, ItemPrefab, hero.BattleData.GeneralID.ToString());
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = hero.ModelData.Name + " Lv." + hero.BattleData.Level + " " + (int)hero.BattleData.Power;
                 var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");

@@ -36,18 +36,12 @@ public class LeaguePanel : PopUIPanel
             Lab_resource.text = res.league.resource.ToString();
         }
         Lab_leader.text = res.cmd_name ?? string.Empty;
-        for (int i = MemberGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(MemberGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(MemberGrid);
         if (res.memberInfos != null)
         {
             foreach (var member in res.memberInfos)
             {
-                GameObject go = MemberPrefab != null ? (GameObject)Instantiate(MemberPrefab) : new GameObject();
-                go.name = member.Key;
-                go.transform.parent = MemberGrid.transform;
-                go.transform.localScale = Vector3.one;
+                GameObject go = ObjectHelp.AddRow(MemberGrid, MemberPrefab, member.Key);
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = member.Value.r_name + " Lv." + member.Value.level;
             }

@@ -29,25 +29,16 @@ public class NoticePanel : PopUIPanel
     {
         m_got = true;
         m_notices.Clear();
-        for (int i = TitleGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(TitleGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(TitleGrid);
         if (res != null && res.notices != null)
         {
             for (int i = 0; i < res.notices.Count; i++)
             {
                 var data = res.notices[i].GetNotice();
                 m_notices.Add(data);
-                GameObject go = TitlePrefab != null ? (GameObject)Instantiate(TitlePrefab) : new GameObject();
-                go.name = i.ToString();
-                go.transform.parent = TitleGrid.transform;
-                go.transform.localScale = Vector3.one;
+                GameObject go = ObjectHelp.AddRow(TitleGrid, TitlePrefab, i.ToString(), gameObject, "OnTitleClick");
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = data.Title;
-                var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-                msg.target = gameObject;
-                msg.functionName = "OnTitleClick";
             }
         }
         TitleGrid.Reposition();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Child lookups and layer setting, also usable as extension methods on GameObject and Transform.
+/// Child lookups, layer setting and the rows of a list, the lookups also usable as extension methods on GameObject
+/// and Transform.
 /// </summary>
 public static class ObjectHelp
 {
@@ -46,6 +47,37 @@ public static class ObjectHelp
     public static T GetChildComponent<T>(this GameObject parent, string name) where T : Component
     {
         return parent == null ? null : GetChildComponent<T>(parent.transform, name);
+    }
+
+    /// <summary>
+    /// A row of a list: a clone of prefab (a blank object where the prefab is missing art) named name, shown under
+    /// grid at scale one; with a method, a click on it calls that method on target.
+    /// </summary>
+    public static GameObject AddRow(UIGrid grid, GameObject prefab, string name, GameObject target = null, string method = null)
+    {
+        GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+        go.name = name;
+        go.transform.parent = grid.transform;
+        go.transform.localScale = Vector3.one;
+        go.SetActive(true);
+        if (method != null)
+        {
+            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+            msg.target = target;
+            msg.functionName = method;
+        }
+        return go;
+    }
+
+    /// <summary>
+    /// Removes every row of grid.
+    /// </summary>
+    public static void ClearRows(UIGrid grid)
+    {
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
     }
 
     /// <summary>

@@ -21,13 +21,7 @@ public class SmeltPanel : PopUIPanel
         }
         foreach (var hero in heros.OrderByDescending(h => h.BattleData.Power))
         {
-            GameObject go = HeroPrefab != null ? (GameObject)Instantiate(HeroPrefab) : new GameObject();
-            go.name = hero.BattleData.GeneralID.ToString();
-            go.transform.parent = HeroGrid.transform;
-            go.transform.localScale = Vector3.one;
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
-            msg.target = gameObject;
-            msg.functionName = "OnHeroClick";
+            GameObject go = ObjectHelp.AddRow(HeroGrid, HeroPrefab, hero.BattleData.GeneralID.ToString(), gameObject, "OnHeroClick");
             var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
             label.text = hero.ModelData.Name + " Lv." + hero.BattleData.Level;
         }

@@ -23,10 +23,7 @@ public class TaskPanel2 : PopUIPanel
     private void OnGetTasks(RecivedTasksRes res)
     {
         m_tasks.Clear();
-        for (int i = TaskGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(TaskGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(TaskGrid);
         if (res.tasks != null)
         {
             foreach (var task in res.tasks.Values)
@@ -45,10 +42,7 @@ public class TaskPanel2 : PopUIPanel
             return;
         }
         m_tasks[task.task_id] = task;
-        GameObject go = TaskPrefab != null ? (GameObject)Instantiate(TaskPrefab) : new GameObject();
-        go.name = task.task_id;
-        go.transform.parent = TaskGrid.transform;
-        go.transform.localScale = Vector3.one;
+        GameObject go = ObjectHelp.AddRow(TaskGrid, TaskPrefab, task.task_id);
         var rows = TaskPrefab != null ? new[] { go.GetComponent<TaskControll>() } : new TaskControll[0];
         if (rows.Length > 0)
         {

@@ -50,18 +50,12 @@ public class WroldBossPartUI : PopUIPanel
 
     private void OnRank(WorldBossRankRes res)
     {
-        for (int i = RankGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Destroy(RankGrid.transform.GetChild(i).gameObject);
-        }
+        ObjectHelp.ClearRows(RankGrid);
         if (res.ranks != null)
         {
             for (int i = 0; i < res.ranks.Count; i++)
             {
-                GameObject go = RankPrefab != null ? (GameObject)Instantiate(RankPrefab) : new GameObject();
-                go.name = (i + 1).ToString();
-                go.transform.parent = RankGrid.transform;
-                go.transform.localScale = Vector3.one;
+                GameObject go = ObjectHelp.AddRow(RankGrid, RankPrefab, (i + 1).ToString());
                 var labels = go.GetComponentsInChildren<UILabel>();
                 if (labels.Length >= 3)
                 {

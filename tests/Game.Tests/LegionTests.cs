@@ -184,7 +184,7 @@ public class LegionTests : RequestLog
     {
         play.EnterTown();
         GameUIManager.Show(EmMainUIBtnFuncType.Legion);
-        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Legion" && play.Label("RightName") == "Bears", 6000), "the war does not show: " + Application.loadedLevelName + " " + play.Label("RightName") + " " + EngineHost.LastException);
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Legion" && play.Label("RightName") == "Bears", 6000), "the war does not show");
     }
 
     [Fact]

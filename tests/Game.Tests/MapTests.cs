@@ -22,16 +22,9 @@ public class MapTests : RequestLog
         });
     }
 
-    /// <summary>The game afresh (the heroes and bag fetched once are static caches a new sign-in keeps), in the town.</summary>
+    /// <summary>The game afresh, in the town.</summary>
     static Play Start(string replies, int progress = -1)
     {
-        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-        foreach (string list in new[] { "s_redHeros", "s_blackHeros", "s_bag" })
-        {
-            ((System.Collections.IList)typeof(PlayerData).GetField(list, flags).GetValue(null)).Clear();
-        }
-        typeof(PlayerData).GetField("s_heroLoaded", flags).SetValue(null, false);
-        typeof(PlayerData).GetField("s_bagLoaded", flags).SetValue(null, false);
         var play = new Play(replies);
         play.EnterTown();
         if (progress > 0)

@@ -10,19 +10,13 @@ using Xunit;
 public class TownTests : RequestLog
 {
     /// <summary>
-    /// The game started afresh, as a new user: building levels (SBuildingData) and the heroes, soldiers
-    /// and bag fetched once (PlayerData) are static caches of the process that a new sign-in keeps.
+    /// The game started afresh, as a new user: building levels (SBuildingData) are a static cache of the
+    /// process that a new sign-in keeps.
     /// </summary>
     static Play Start(string replies = null)
     {
         const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         ((System.Collections.IDictionary)typeof(SBuildingData).GetField("s_buildings", flags).GetValue(null)).Clear();
-        foreach (string list in new[] { "s_redHeros", "s_blackHeros", "s_bag" })
-        {
-            ((System.Collections.IList)typeof(PlayerData).GetField(list, flags).GetValue(null)).Clear();
-        }
-        typeof(PlayerData).GetField("s_heroLoaded", flags).SetValue(null, false);
-        typeof(PlayerData).GetField("s_bagLoaded", flags).SetValue(null, false);
         return new Play(replies);
     }
 

@@ -8,7 +8,7 @@ using SerData;
 /// (null in local tests). CurData keeps each hero's hp and sp from an earlier fight of the same
 /// stage (null: every hero comes in fresh).
 /// </summary>
-public class PVESpecialBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
+public class PVESpecialBattleArg : BattleArgBase
 {
     public class SpecialState
     {
@@ -28,6 +28,12 @@ public class PVESpecialBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
         DefData = defData;
         Units = units;
         Home = BattleNodeGenerater.GetDataFrom(EmBuildType.Castle, 1);
+        BgName = "bg10";
+        LimitTime = PVEBattleArg.DefaultLimitTime;
+        AtkName = PlayerData.Name;
+        AtkLv = PlayerData.Lv.ToString();
+        DefName = defData != null ? defData.ID : string.Empty;
+        DefLv = string.Empty;
     }
 
     public SpecialStartRes StartData { get; private set; }
@@ -35,120 +41,8 @@ public class PVESpecialBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
     public SpecialState CurData { get; set; }
     public SpecialBattleDefData DefData { get; private set; }
 
-    public EmBattleArgType ArgType
+    public override EmBattleArgType ArgType
     {
         get { return EmBattleArgType.PVESpecial; }
     }
-
-    public int RandomSeed
-    {
-        get { return 0; }
-    }
-
-    public string BackLevel { get; set; }
-    public BattleNodeData Home { get; private set; }
-
-    public BattleNodeData Wall
-    {
-        get { return null; }
-    }
-
-    public BattleNodeData Castal
-    {
-        get { return null; }
-    }
-
-    public BattleNodeData ResGold
-    {
-        get { return null; }
-    }
-
-    public BattleNodeData ResFood
-    {
-        get { return null; }
-    }
-
-    public Dictionary<int, BattleNodeData> DefItemsAhead { get; private set; }
-    public Dictionary<int, BattleNodeData> DefItemsBack { get; private set; }
-
-    public DialogStory StartStorys
-    {
-        get { return null; }
-    }
-
-    public DialogStory EndStorys
-    {
-        get { return null; }
-    }
-
-    public List<RedHeroData> Heros { get; private set; }
-
-    public RedHeroData Employe
-    {
-        get { return null; }
-    }
-
-    public List<BlackHeroData> Units { get; private set; }
-
-    public Dictionary<int, BattleNodeData> FriendsAhead
-    {
-        get { return null; }
-    }
-
-    public Dictionary<int, BattleNodeData> FriendsBack
-    {
-        get { return null; }
-    }
-
-    public string BgName
-    {
-        get { return "bg10"; }
-    }
-
-    public int Gold
-    {
-        get { return 0; }
-    }
-
-    public int Food
-    {
-        get { return 0; }
-    }
-
-    public int Energy
-    {
-        get { return 0; }
-    }
-
-    public bool NeedSync
-    {
-        get { return false; }
-    }
-
-    public float LimitTime
-    {
-        get { return PVEBattleArg.DefaultLimitTime; }
-    }
-
-    public string AtkName
-    {
-        get { return PlayerData.Name; }
-    }
-
-    public string AtkLv
-    {
-        get { return PlayerData.Lv.ToString(); }
-    }
-
-    public string DefName
-    {
-        get { return DefData != null ? DefData.ID : string.Empty; }
-    }
-
-    public string DefLv
-    {
-        get { return string.Empty; }
-    }
-
-    public bool IsWin { get; set; }
 }

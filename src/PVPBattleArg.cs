@@ -6,10 +6,11 @@ using GameData;
 /// targets; Gold and Food are what the town holds. Read and written by LitJson as part of a
 /// PvPBattleReport, so it has a public parameterless constructor and settable properties.
 /// </summary>
-public class PVPBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
+public class PVPBattleArg : BattleArgBase
 {
     public PVPBattleArg()
     {
+        NeedSync = true;
     }
 
     public PVPBattleArg(string backLevel, BattleNodeData home, BattleNodeData wall, BattleNodeData castal,
@@ -39,9 +40,10 @@ public class PVPBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
         DefName = defName;
         DefLv = defLv;
         BgName = "bg10";
+        NeedSync = true;
     }
 
-    public EmBattleArgType ArgType
+    public override EmBattleArgType ArgType
     {
         get { return EmBattleArgType.PVP; }
     }
@@ -49,49 +51,4 @@ public class PVPBattleArg : IBattleArg, IRealBattleArg, IBattleDefArg
     public EmPVPType PVPType { get; set; }
     public string Uid { get; set; }
     public int WinToken { get; set; }
-    public int RandomSeed { get; set; }
-    public string BackLevel { get; set; }
-    public BattleNodeData Home { get; set; }
-    public BattleNodeData Wall { get; set; }
-    public BattleNodeData Castal { get; set; }
-    public BattleNodeData ResGold { get; set; }
-    public BattleNodeData ResFood { get; set; }
-    public Dictionary<int, BattleNodeData> DefItemsAhead { get; set; }
-    public Dictionary<int, BattleNodeData> DefItemsBack { get; set; }
-
-    public DialogStory StartStorys
-    {
-        get { return null; }
-    }
-
-    public DialogStory EndStorys
-    {
-        get { return null; }
-    }
-
-    public List<RedHeroData> Heros { get; set; }
-    public RedHeroData Employe { get; set; }
-    public List<BlackHeroData> Units { get; set; }
-    public Dictionary<int, BattleNodeData> FriendsAhead { get; set; }
-    public Dictionary<int, BattleNodeData> FriendsBack { get; set; }
-    public string BgName { get; set; }
-    public int Gold { get; set; }
-    public int Food { get; set; }
-
-    public int Energy
-    {
-        get { return 0; }
-    }
-
-    public bool NeedSync
-    {
-        get { return true; }
-    }
-
-    public float LimitTime { get; set; }
-    public string AtkName { get; set; }
-    public string AtkLv { get; set; }
-    public string DefName { get; set; }
-    public string DefLv { get; set; }
-    public bool IsWin { get; set; }
 }

@@ -192,20 +192,23 @@ public class GameHost
         return condition();
     }
 
-    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are.</summary>
-    public static GameObject FindShown(string name)
+    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are; with nth,
+    /// the nth of them (1 the first) in the order they were made, as rows show.</summary>
+    public static GameObject FindShown(string name, int nth = 0, Transform under = null)
     {
-        return EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == name);
+        var shown = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && o.name == name && (under == null || Under(o.transform, under))).ToList();
+        return nth > 0 ? shown.ElementAtOrDefault(nth - 1) : shown.LastOrDefault();
     }
 
     /// <summary>
     /// Clicks the shown object of that name. "Panel.Method" stands for a button of Panel's prefab
     /// (missing art) whose UIButtonMessage calls Method on the panel, as NGUI does; "Panel.Method:Button" names
     /// that button (e.g. a list row's "btn_buy", a tab "btn_1"), which the method gets as its sender.
+    /// Of several shown objects (rows) of that name, nth names which (1 the first); 0 takes the last.
     /// </summary>
-    public bool Click(string name)
+    public bool Click(string name, int nth = 0)
     {
-        GameObject go = FindShown(name);
+        GameObject go = FindShown(name, nth);
         if (go != null)
         {
             UICamera.Notify(go, "OnClick", null);
@@ -232,8 +235,7 @@ public class GameHost
             // placeholder child) is the sender; a method taking a component (a tab's UICheckbox) gets that.
             string child = method.Substring(colon + 1);
             method = method.Substring(0, colon);
-            GameObject button = EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == child && Under(o.transform, panel.transform))
-                ?? panel.transform.Find(child).gameObject;
+            GameObject button = FindShown(child, nth, panel.transform) ?? panel.transform.Find(child).gameObject;
             var m = panel.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             Type p = m != null && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
             if (p != null && typeof(Component).IsAssignableFrom(p))
@@ -285,13 +287,13 @@ public class GameHost
         return true;
     }
 
-    /// <summary>Each active panel with its labels' text, one panel a line.</summary>
+    /// <summary>Each active panel (a screen, a level's root, a floating word) with its labels' text, one a line.</summary>
     public string Show()
     {
         var sb = new StringBuilder();
         foreach (GameObject go in EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy))
         {
-            var panel = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m is SUIPanel || m is LoginPanel || m is RiseWord);
+            var panel = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m is SUIPanel || m is RiseWord || s_levels.ContainsValue(m.GetType()));
             if (panel == null)
             {
                 continue;
@@ -311,8 +313,10 @@ public class GameHost
         switch (parts[0])
         {
             case "click":
-                Say(Click(parts[1]) ? "clicked " + parts[1] : "no " + parts[1] + " shown");
-                Frames(30);
+                int nth = 0;
+                bool clicked = parts.Length > 2 ? int.TryParse(parts[2], out nth) && Click(parts[1], nth) : Click(parts[1]);
+                Say(clicked ? "clicked " + string.Join(" ", parts.Skip(1)) : "no " + string.Join(" ", parts.Skip(1)) + " shown");
+                Frames(20); // fewer than a floating word's 30, so that `show` still sees a refusal's word
                 break;
             case "type":
                 Say(Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty) ? "typed into " + parts[1] : "no input " + parts[1]);
@@ -332,14 +336,14 @@ public class GameHost
                     GameUIManager.Show(func);
                 }
                 Say(known ? "opened " + parts[1] : "no function " + (parts.Length > 1 ? parts[1] : string.Empty));
-                Frames(30);
+                Frames(20);
                 break;
             case "quit":
                 return false;
             case "":
                 break;
             default:
-                Say("commands: click NAME | type NAME TEXT | open FUNCTION | show | wait FRAMES | quit");
+                Say("commands: click NAME [N] | type NAME TEXT | open FUNCTION | show | wait FRAMES | quit");
                 break;
         }
         return !Application.QuitRequested;

@@ -65,7 +65,17 @@ public class AccountTests
     [Fact]
     public void AccountAndPasswordSignInThroughTheSignInServerEntersTheGame()
     {
-        using (var play = new Play())
+        string dir = Play.Replies(("serverlist.json", j =>
+        {
+            foreach (string id in new[] { "2", "3" })
+            {
+                JsonNode more = j["server_list"][0].DeepClone();
+                more["id"] = id;
+                more["name"] = "Server" + id;
+                j["server_list"].AsArray().Add(more);
+            }
+        }));
+        using (var play = new Play(dir))
         {
             Assert.True(play.Host.Type("LabelName", "alice"));
             Assert.True(play.Host.Type("LabelPsw", "secret"));
@@ -74,22 +84,21 @@ public class AccountTests
             Assert.Equal("sid_alice", CacheData.M_GatLoginInfo.sid);
             Assert.True(play.Host.WaitUntil(() => play.Label("LabelID") == "Server 1"));
 
-            // Server choice: the list shows the reply's servers; picking one shows it as chosen.
-            var server = JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "serverlist.json")))["server_list"][0];
+            // Server choice: the list shows the reply's servers, rows of one name; picking the second shows it as chosen.
             var login = play.Shown<LoginPanel>();
             play.Click("LoginPanel.OnServerClick");
             Assert.True(login.ServerListGo.activeSelf);
-            var entry = login.Grid.GetComponentsInChildren<ServerControl>().Single();
-            Assert.Equal((string)server["name"], entry.LbName.text);
-            play.Click("LoginPanel.OnServerControlSelect:" + entry.name);
+            var entries = login.Grid.GetComponentsInChildren<ServerControl>();
+            Assert.Equal(new[] { (string)Play.Reply("serverlist")["server_list"][0]["name"], "Server2", "Server3" }, entries.Select(e => e.LbName.text));
+            play.Click("LoginPanel.OnServerControlSelect:" + entries[0].name, 2);
             Assert.False(login.ServerListGo.activeSelf);
-            Assert.Equal((string)server["name"], play.Label("LabelServer"));
-            Assert.Equal(string.Format(login.Config.Get("login_id"), (string)server["id"]), play.Label("LabelID"));
+            Assert.Equal("Server2", play.Label("LabelServer"));
+            Assert.Equal(string.Format(login.Config.Get("login_id"), "2"), play.Label("LabelID"));
 
             play.Click("LoginPanel.OnEnterGameBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Player"));
             Assert.Equal("alice", LocalStoreData.SGame.Account);
-            Assert.Contains("1", LocalStoreData.SGame.GetRecentServers());
+            Assert.Contains("2", LocalStoreData.SGame.GetRecentServers());
         }
     }
 

@@ -87,9 +87,9 @@ public sealed class Play : IDisposable
         return Host.WaitUntil(() => Host.Show().Split('\n').Any(l => l.StartsWith("[RiseWord]") && l.Contains(text)), frames);
     }
 
-    public void Click(string name)
+    public void Click(string name, int nth = 0)
     {
-        Assert.True(Host.Click(name), name + " is not shown");
+        Assert.True(Host.Click(name, nth), name + " is not shown");
         Host.Frames(10);
     }
 

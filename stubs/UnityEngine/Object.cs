@@ -29,11 +29,10 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        /// <summary>As Unity: the object goes at the end of the frame (the next one when called between frames), not at once.</summary>
         public static void Destroy(Object obj, float t)
         {
-            if (IsNull(obj)) return;
-            if (t > 0f || EngineHost.InFrame) EngineHost.QueueDestroy(obj, t);
-            else DestroyNow(obj);
+            if (!IsNull(obj)) EngineHost.QueueDestroy(obj, t);
         }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) DestroyNow(obj); }
         public static void DestroyObject(Object obj) { Destroy(obj); }

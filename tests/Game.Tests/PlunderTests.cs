@@ -255,6 +255,8 @@ public class PlunderTests : RequestLog
             play.Click("BcWarUI.OnConfirmBtnClick");
             Assert.True(play.Host.WaitUntil(() => Sent("GetBuyBurning").Length == 1), "the shop is not refreshed");
             Assert.Equal(ingot - 20 - 10 * (int)list["refreshCount"], PlayerData.Ingot);
+            // the old rows all go from the list's grid, the refresh's rows come
+            Assert.True(play.Host.WaitUntil(() => EngineHost.AllObjects.Count(o => o != null && o.GetComponents<Stagecontrl>().Any() && o.transform.parent.name == "grid") == Play.Reply("GetBuyBurning", dir)["shop"].AsObject().Count));
         }
     }
 

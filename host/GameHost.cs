@@ -42,8 +42,6 @@ public class GameHost
         typeof(PlusinUnitySend),
     };
 
-    public readonly StringBuilder Output = new StringBuilder();
-
     /// <summary>Creates the first scene: the main camera and the boot object with its managers.</summary>
     public void Boot()
     {
@@ -351,7 +349,6 @@ public class GameHost
 
     void Say(string text)
     {
-        Output.AppendLine(text);
         Console.WriteLine(text);
     }
 }

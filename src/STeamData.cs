@@ -33,9 +33,4 @@ public class STeamData : PlayerStoreData
         }
         return res;
     }
-
-    public void SetTeam(List<int> ids)
-    {
-        SetString("team", string.Join(",", ids));
-    }
 }

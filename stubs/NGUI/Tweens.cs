@@ -38,11 +38,6 @@ public abstract class Tweener : MonoBehaviour
     private float mWait;
     private bool mStarted;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-    }
-
     private float AmountPerDelta
     {
         get
@@ -134,19 +129,6 @@ public abstract class Tweener : MonoBehaviour
     public void Play(bool forward)
     {
         mAmountPerDelta = forward ? 1f : -1f;
-        enabled = true;
-    }
-
-    public void Reset()
-    {
-        mStarted = false;
-        mFactor = mAmountPerDelta < 0f ? 1f : 0f;
-        Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        mAmountPerDelta = -mAmountPerDelta;
         enabled = true;
     }
 

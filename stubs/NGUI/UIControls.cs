@@ -11,8 +11,6 @@ public class UICheckbox : MonoBehaviour
 {
     public delegate void OnStateChange(bool state);
 
-    public static UICheckbox current;
-
     public UISprite checkSprite;
     public bool startsChecked = true;
     /// <summary>Reference fields whose null has a meaning are HideInInspector, so stand-in placeholders leave them unwired.</summary>
@@ -91,13 +89,11 @@ public class UICheckbox : MonoBehaviour
         {
             checkSprite.alpha = state ? 1f : 0f;
         }
-        current = this;
         if (onStateChange != null)
         {
             onStateChange(mChecked);
         }
         UICamera.SendTo(eventReceiver, gameObject, functionName, this);
-        current = null;
     }
 }
 
@@ -106,10 +102,6 @@ public class UISlider : MonoBehaviour
 {
     public delegate void OnValueChange(float val);
 
-    public static UISlider current;
-
-    public Transform foreground;
-    public Transform thumb;
     [HideInInspector] public GameObject eventReceiver;
     public string functionName = "OnSliderChange";
     public OnValueChange onValueChange;
@@ -122,12 +114,6 @@ public class UISlider : MonoBehaviour
     {
         get { return mStepValue; }
         set { Set(value); }
-    }
-
-    public float value
-    {
-        get { return sliderValue; }
-        set { sliderValue = value; }
     }
 
     public int numberOfSteps
@@ -163,23 +149,19 @@ public class UISlider : MonoBehaviour
             return;
         }
         mStepValue = step;
-        current = this;
         if (onValueChange != null)
         {
             onValueChange(mStepValue);
         }
         UICamera.SendTo(eventReceiver, gameObject, functionName, mStepValue);
-        current = null;
     }
 }
 
-/// <summary>Text input: keeps text (value is the same), shown on its label when one is wired.</summary>
+/// <summary>Text input: keeps text, shown on its label when one is wired.</summary>
 public class UIInput : MonoBehaviour
 {
     public UILabel label;
     public int maxChars;
-    [HideInInspector] public GameObject eventReceiver;
-    public string functionName = "OnSubmit";
 
     [SerializeField] private string mText = string.Empty;
 
@@ -202,22 +184,9 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public string value
-    {
-        get { return text; }
-        set { text = value; }
-    }
-
     protected virtual void OnSelect(bool isSelected)
     {
         selected = isSelected;
-    }
-
-    /// <summary>What Enter does: functionName(text) to eventReceiver (or upward), then deselects.</summary>
-    public void Submit()
-    {
-        UICamera.SendTo(eventReceiver, gameObject, functionName, mText);
-        selected = false;
     }
 }
 
@@ -249,12 +218,6 @@ public class UISpriteAnimation : MonoBehaviour
     {
         get { return mFPS; }
         set { mFPS = value; }
-    }
-
-    public string namePrefix
-    {
-        get { return mPrefix; }
-        set { mPrefix = value ?? string.Empty; }
     }
 
     public bool loop

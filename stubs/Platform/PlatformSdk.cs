@@ -32,11 +32,6 @@ namespace Platform
         /// <summary>Every ApiBuyShop call, as (productId, svrId, mark, level).</summary>
         public static readonly List<object[]> Purchases = new List<object[]>();
 
-        /// <summary>Every call made on the activity, as "member".</summary>
-        public static readonly List<string> Calls = new List<string>();
-
-        public static bool SignedIn { get; private set; }
-
         private static Func<string, string, object[], object> s_next;
         private static bool s_installed;
 
@@ -55,9 +50,7 @@ namespace Platform
         {
             PurchasesArePaid = false;
             Purchases.Clear();
-            Calls.Clear();
             ShopPrices.Clear();
-            SignedIn = false;
         }
 
         private static int ReadGuestUid()
@@ -82,16 +75,11 @@ namespace Platform
                 return s_next != null ? s_next(javaName, member, args) : null;
             }
             args = args ?? new object[0];
-            Calls.Add(member);
             switch (member)
             {
                 case "ApiLogin":
-                    SignedIn = true;
                     Send("OnLoginCallback", "{\"uid\":" + GuestUid + ",\"uname\":\"guest" + GuestUid
                         + "\",\"sid\":\"" + Guid.NewGuid().ToString("N") + "\",\"isGuest\":1}");
-                    break;
-                case "ApiSignOut":
-                    SignedIn = false;
                     break;
                 case "ApiQueryShopList":
                     QueryShopList(Arg(args, 1));

@@ -17,11 +17,7 @@ public struct TssSdtInt : IEquatable<TssSdtInt>, IComparable<TssSdtInt>
 
     public static TssSdtInt operator +(TssSdtInt a, TssSdtInt b) { return new TssSdtInt(a.m_value + b.m_value); }
     public static TssSdtInt operator -(TssSdtInt a, TssSdtInt b) { return new TssSdtInt(a.m_value - b.m_value); }
-    public static TssSdtInt operator *(TssSdtInt a, TssSdtInt b) { return new TssSdtInt(a.m_value * b.m_value); }
-    public static TssSdtInt operator /(TssSdtInt a, TssSdtInt b) { return new TssSdtInt(a.m_value / b.m_value); }
     public static TssSdtInt operator -(TssSdtInt a) { return new TssSdtInt(-a.m_value); }
-    public static TssSdtInt operator ++(TssSdtInt a) { return new TssSdtInt(a.m_value + 1); }
-    public static TssSdtInt operator --(TssSdtInt a) { return new TssSdtInt(a.m_value - 1); }
     public static bool operator <(TssSdtInt a, TssSdtInt b) { return a.m_value < b.m_value; }
     public static bool operator >(TssSdtInt a, TssSdtInt b) { return a.m_value > b.m_value; }
     public static bool operator <=(TssSdtInt a, TssSdtInt b) { return a.m_value <= b.m_value; }
@@ -46,14 +42,10 @@ public struct TssSdtFloat : IEquatable<TssSdtFloat>, IComparable<TssSdtFloat>
     }
 
     public static implicit operator TssSdtFloat(float value) { return new TssSdtFloat(value); }
-    public static implicit operator TssSdtFloat(int value) { return new TssSdtFloat(value); }
     public static implicit operator float(TssSdtFloat v) { return v.m_value; }
-    public static implicit operator double(TssSdtFloat v) { return v.m_value; }
 
     public static bool operator <(TssSdtFloat a, TssSdtFloat b) { return a.m_value < b.m_value; }
     public static bool operator >(TssSdtFloat a, TssSdtFloat b) { return a.m_value > b.m_value; }
-    public static bool operator <=(TssSdtFloat a, TssSdtFloat b) { return a.m_value <= b.m_value; }
-    public static bool operator >=(TssSdtFloat a, TssSdtFloat b) { return a.m_value >= b.m_value; }
     public static bool operator ==(TssSdtFloat a, TssSdtFloat b) { return a.m_value == b.m_value; }
     public static bool operator !=(TssSdtFloat a, TssSdtFloat b) { return a.m_value != b.m_value; }
 

@@ -25,25 +25,14 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string m_javaName;
         public AndroidJavaObject(string className, params object[] args) { m_javaName = className; }
         internal AndroidJavaObject(string javaName, int marker) { m_javaName = javaName; }
 
         public void Call(string methodName, params object[] args) { AndroidJNIHost.Send(m_javaName, methodName, args); }
-        public T Call<T>(string methodName, params object[] args)
-        {
-            return AndroidJNIHost.As<T>(AndroidJNIHost.Send(m_javaName, methodName, args), m_javaName, methodName);
-        }
-        public void CallStatic(string methodName, params object[] args) { AndroidJNIHost.Send(m_javaName, methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return AndroidJNIHost.As<T>(AndroidJNIHost.Send(m_javaName, methodName, args), m_javaName, methodName);
-        }
-        public T Get<T>(string fieldName) { return AndroidJNIHost.As<T>(AndroidJNIHost.Send(m_javaName, fieldName, null), m_javaName, fieldName); }
         public T GetStatic<T>(string fieldName) { return AndroidJNIHost.As<T>(AndroidJNIHost.Send(m_javaName, fieldName, null), m_javaName, fieldName); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

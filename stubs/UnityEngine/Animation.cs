@@ -1,5 +1,4 @@
 // The Unity engine's stand-in: Animation, AnimationClip/State, Animator and its controllers (state only; nothing is drawn).
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,7 +20,7 @@ namespace UnityEngine
     }
 
     /// <summary>Legacy animation: keeps its clips and which one plays; time runs on the frame clock.</summary>
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         readonly List<AnimationState> m_states = new List<AnimationState>();
         AnimationClip m_clip;
@@ -61,7 +60,6 @@ namespace UnityEngine
             if (s != null) s.clip = clip; else m_states.Add(new AnimationState { name = newName, clip = clip });
         }
         public void RemoveClip(string clipName) { m_states.RemoveAll(s => s.name == clipName); }
-        public void RemoveClip(AnimationClip clip) { m_states.RemoveAll(s => s.clip == clip); }
         public AnimationClip GetClip(string name) { return GetState(name)?.clip; }
 
         public bool Play() { AnimationClip c = clip; return c != null && Play(m_states.FirstOrDefault(s => s.clip == c)?.name ?? c.name); }
@@ -75,7 +73,6 @@ namespace UnityEngine
         }
         public bool IsPlaying(string name) { return m_playing != null && m_playing.name == name && IsRunning(m_playing); }
         public void Stop() { if (m_playing != null) m_playing.enabled = false; m_playing = null; }
-        public IEnumerator GetEnumerator() { return m_states.ToList().GetEnumerator(); }
     }
 
     public class RuntimeAnimatorController : Object
@@ -86,7 +83,6 @@ namespace UnityEngine
     public class AnimationClipPair
     {
         public AnimationClip originalClip;
-        public AnimationClip overrideClip;
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -103,9 +99,7 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string m_name;
-        internal float m_length;
         public bool IsName(string name) { return m_name == name || (m_name != null && m_name.EndsWith("." + name)); }
-        public float length { get { return m_length; } }
     }
 
     /// <summary>Mecanim animator: remembers the state last played.</summary>
@@ -128,8 +122,7 @@ namespace UnityEngine
         public void Play(string stateName) { Play(stateName, -1); }
         public void Play(string stateName, int layer)
         {
-            AnimationClip c = runtimeAnimatorController?.animationClips.FirstOrDefault(x => x.name == stateName);
-            m_state = new AnimatorStateInfo { m_name = stateName, m_length = c == null ? 0f : c.length };
+            m_state = new AnimatorStateInfo { m_name = stateName };
         }
         public void StopPlayback() { m_state = new AnimatorStateInfo(); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_state; }

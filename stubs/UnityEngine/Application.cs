@@ -5,26 +5,19 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Application
     {
         static string s_dataPath;
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived = handler; }
         internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
 
         public static string loadedLevelName { get; private set; } = "";
-        public static int loadedLevel { get; private set; }
-        /// <summary>Level names in build order: loadedLevel is the index of a name here, LoadLevel(int) names it.</summary>
-        public static List<string> Levels { get; } = new List<string>();
         /// <summary>Set by Quit(); the host stops its frame loop when it sees it.</summary>
         public static bool QuitRequested { get; private set; }
         public static int targetFrameRate { get; set; } = 30;
-        public static bool isEditor { get { return false; } }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         /// <summary>A temp folder of this process.</summary>
         public static string persistentDataPath
         {
@@ -40,11 +33,10 @@ namespace UnityEngine
         }
 
         public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
-        public static void LoadLevel(int index) { EngineHost.LoadLevel(index >= 0 && index < Levels.Count ? Levels[index] : index.ToString()); }
         public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
 
-        internal static void SetLoadedLevel(string name) { loadedLevelName = name; loadedLevel = Math.Max(0, Levels.IndexOf(name)); }
-        internal static void ResetState() { QuitRequested = false; loadedLevelName = ""; loadedLevel = 0; }
+        internal static void SetLoadedLevel(string name) { loadedLevelName = name; }
+        internal static void ResetState() { QuitRequested = false; loadedLevelName = ""; }
     }
 
     /// <summary>
@@ -118,26 +110,17 @@ namespace UnityEngine
             Application.RaiseLog(text, type == LogType.Log ? "" : Environment.StackTrace, type);
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
             Application.RaiseLog(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-    }
+    public enum KeyCode { F = 102 }
 
     /// <summary>No keyboard, mouse or touches: the host plays the player's part by clicks instead.</summary>
     public static class Input

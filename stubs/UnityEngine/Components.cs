@@ -22,7 +22,6 @@ namespace UnityEngine
         public Material(Material source) { if (source != null) { name = source.name; foreach (var kv in source.m_props) m_props[kv.Key] = kv.Value; } }
         internal Material() { }
         public Texture mainTexture { get { return m_props.TryGetValue("_MainTex", out object t) ? t as Texture : null; } set { m_props["_MainTex"] = value; } }
-        public Color color { get { return m_props.TryGetValue("_Color", out object c) ? (Color)c : Color.white; } set { m_props["_Color"] = value; } }
         public bool HasProperty(string propertyName) { return m_props.ContainsKey(propertyName); }
         public void SetColor(string propertyName, Color c) { m_props[propertyName] = c; }
         public void SetTextureScale(string propertyName, Vector2 scale) { m_props[propertyName + "_ST"] = scale; }
@@ -68,7 +67,6 @@ namespace UnityEngine
     {
         float m_start = float.NegativeInfinity;
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying { get { return clip != null && (loop ? m_start > float.NegativeInfinity : Time.time - m_start < clip.length); } }
         public void Play() { m_start = Time.time; }
@@ -79,7 +77,7 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
     /// <summary>A camera draws nothing; it keeps its settings and maps points between world, viewport and screen.</summary>
     public class Camera : Behaviour
     {
@@ -145,7 +143,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; set; }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
     }
 
     /// <summary>No physics runs: a rigidbody keeps its settings and the velocity its forces gave it.</summary>
@@ -166,10 +163,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
@@ -181,7 +174,6 @@ namespace UnityEngine
             return best < float.PositiveInfinity;
         }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit hit; return Raycast(origin, direction, out hit, maxDistance, layerMask); }
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return RaycastAll(origin, direction, maxDistance, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
@@ -234,20 +226,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Emits nothing; keeps its settings and whether it plays.</summary>
+    /// <summary>Emits nothing; keeps its settings.</summary>
     public class ParticleSystem : Component
     {
-        float m_start = float.NegativeInfinity;
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
         public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public bool isPlaying { get { return loop ? m_start > float.NegativeInfinity : Time.time - m_start < startDelay + duration + startLifetime; } }
-        public void Play() { m_start = Time.time; }
-        public void Stop() { m_start = float.NegativeInfinity; }
     }
 
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+    public enum NavMeshPathStatus { PathComplete = 0 }
     /// <summary>No nav mesh: the agent walks straight to its destination at its speed on the frame clock.</summary>
     public class NavMeshAgent : Behaviour
     {

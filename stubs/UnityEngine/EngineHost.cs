@@ -125,8 +125,6 @@ namespace UnityEngine
             foreach (GameObject go in s_live.Where(g => g.transform.parent == null && !g.m_keepOnLoad).ToList()) go.DestroyTree();
             Application.SetLoadedLevel(name);
             LevelLoader?.Invoke(name);
-            foreach (MonoBehaviour mb in s_behaviours.ToList())
-                if (!mb.m_destroyed && mb.isActiveAndEnabled) Messages.Call(mb, "OnLevelWasLoaded", Application.loadedLevel);
         }
 
         // ---- objects and lifecycle ----
@@ -302,7 +300,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static object Call(Object target, string name, object value) { return Call(target, name, value, true); }
         internal static object Call(Object target, string name, object value, bool withValue)
         {
             MethodInfo m = withValue ? Find(target.GetType(), name, value)
@@ -347,7 +344,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly System.Diagnostics.Stopwatch s_clock = System.Diagnostics.Stopwatch.StartNew();
         static float s_timeScale = 1f;
 
         public static float deltaTime { get; private set; }
@@ -355,7 +351,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
 
         internal static void Advance(float dt)
@@ -370,7 +365,6 @@ namespace UnityEngine
             frameCount = 0;
             s_timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            s_clock.Restart();
         }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
-        public virtual float progress { get { return isDone ? 1f : 0f; } }
     }
 
     /// <summary>A running coroutine: a stack of enumerators (nested IEnumerators run inside it).</summary>
@@ -24,7 +23,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator m_routine;
         internal readonly string m_methodName;
         internal object m_wait;          // what the top enumerator yielded
         internal float m_resumeTime;
@@ -34,7 +32,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            m_owner = owner; m_routine = routine; m_methodName = methodName;
+            m_owner = owner; m_methodName = methodName;
             m_stack.Push(routine);
         }
     }
@@ -48,9 +46,7 @@ namespace UnityEngine
         // ---- Invoke ----
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineHost.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { EngineHost.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 
         // ---- coroutines ----
@@ -80,8 +76,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) EngineHost.StopRoutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { if (routine != null) EngineHost.StopRoutines(this, c => c.m_routine == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, c => c.m_methodName == methodName); }
         public void StopAllCoroutines() { EngineHost.StopRoutines(this, c => true); }
     }

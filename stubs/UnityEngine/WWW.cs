@@ -34,13 +34,10 @@ namespace UnityEngine
         byte[] m_bytes = new byte[0];
         string m_error;
 
-        public string url { get; }
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, WithContentType(form.headers)) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             Task.Run(() => Fetch(url, postData, headers ?? new Dictionary<string, string>()));
         }
         static Dictionary<string, string> WithContentType(Dictionary<string, string> h)
@@ -76,7 +73,6 @@ namespace UnityEngine
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_done ? 1f : 0f; } }
         public string error { get { return m_done ? m_error : null; } }
-        public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
         public string text { get { return m_done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
         public void Dispose() { if (!m_done) m_cancel.Cancel(); }
 

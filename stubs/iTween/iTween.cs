@@ -70,14 +70,6 @@ public class iTween : MonoBehaviour
         }
     }
 
-    public static void Stop(GameObject target)
-    {
-        foreach (iTween tween in target.GetComponents<iTween>())
-        {
-            Destroy(tween);
-        }
-    }
-
     public static void StopByName(string name)
     {
         foreach (iTween tween in FindObjectsOfType<iTween>())

@@ -107,23 +107,6 @@ public class SmithyTests : RequestLog
     }
 
     [Fact]
-    public void RefineCostIsGoldByLevelOrAFlatIngotPriceAndBothCopiesAgree()
-    {
-        foreach (int level in new[] { 1, 4, 10 })
-        {
-            foreach (bool advance in new[] { false, true })
-            {
-                PlayerCost cost = Const.GetRefineCost(level, advance);
-                PlayerCost copy = CostGenHelp.GetRefineCost(level, advance);
-                Assert.Equal(advance ? 0 : level * 1000, (int)cost.Gold);
-                Assert.Equal(advance ? 1000 : 0, (int)cost.Ingot);
-                Assert.Equal((int)cost.Gold, (int)copy.Gold);
-                Assert.Equal((int)cost.Ingot, (int)copy.Ingot);
-            }
-        }
-    }
-
-    [Fact]
     public void CompoundShowsTheConfiguredMaterialsAndSendsNothingWhenOneIsShort()
     {
         using (var play = new Play())

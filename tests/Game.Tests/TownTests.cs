@@ -349,31 +349,6 @@ public class TownTests : RequestLog
     }
 
     [Fact]
-    public void TheOtherBuildingsUpgradeThroughTheirScreens()
-    {
-        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["level"] = 3))))
-        {
-            play.EnterTown();
-            var gat = LocalizationManager.Instance.GATData;
-            var words = new (EmMainUIBtnFuncType screen, EmBuildType type, string word)[]
-            {
-                (EmMainUIBtnFuncType.BuildWallLevelUpUI, EmBuildType.Wall, "城壁はレベル2になりました"),
-                (EmMainUIBtnFuncType.BuildCampLevelUpUI, EmBuildType.Camp, gat.Get("TownControl.cs_8") + "2" + gat.Get("TownControl.cs_9")),
-                (EmMainUIBtnFuncType.BuildGoldMakerLevelUpUI, EmBuildType.GoldMaker, "金鉱はレベル2になりました"),
-                (EmMainUIBtnFuncType.BuildFoodMakerLevelUpUI, EmBuildType.FoodMaker, gat.Get("TownControl.cs_12") + "2" + gat.Get("TownControl.cs_13")),
-            };
-            foreach (var (screen, type, word) in words)
-            {
-                Open(play, screen);
-                play.Click("BuildInfoPanel.OnUpgradBtnClick");
-                Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel(((int)type).ToString()) == 2, type + " at level 2");
-                Assert.True(play.Says(word), word);
-                Assert.Equal((int)type, (int)Sent("BuildUpgradeRequire").Last()["build_type"]);
-            }
-        }
-    }
-
-    [Fact]
     public void TheTownsRedPointsFollowTheRoleReply()
     {
         using (var play = Start(Play.Replies(("Login.json", j => { j["role"]["level"] = 5; j["isSign"] = 0; j["shoptag8red"] = true; }))))

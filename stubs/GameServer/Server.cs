@@ -21,6 +21,8 @@ namespace GameServer
         private readonly TcpListener m_chat;
         private readonly List<TcpClient> m_clients = new List<TcpClient>();
         private volatile bool m_running = true;
+        /// <summary>The roles that CreateRole made in this run, by open id.</summary>
+        private readonly Dictionary<string, JsonNode> m_roles = new Dictionary<string, JsonNode>();
 
         private static readonly System.Text.Json.JsonSerializerOptions Json = new System.Text.Json.JsonSerializerOptions
         {
@@ -157,7 +159,7 @@ namespace GameServer
                 case "oapi/signin":
                     return Reply("signin", args).ToJsonString(Json);
                 case "melvofenApi.php":
-                    return Encrypt(Reply("Login", args).ToJsonString(Json));
+                    return Encrypt(SignIn(args).ToJsonString(Json));
                 case "index.php":
                     var data = JsonNode.Parse(Decrypt(form.TryGetValue("data", out var d) ? d : "{}")) as JsonObject ?? new JsonObject();
                     string session = form.TryGetValue("sessionToken", out var t) ? t : "";
@@ -167,10 +169,32 @@ namespace GameServer
                         data["uid"] = "u_" + session.Substring(2);
                     string api = (string)data["api"] ?? "";
                     Console.WriteLine("GameServer: " + api);
-                    return Encrypt(Reply(api, data).ToJsonString(Json));
+                    JsonNode reply = Reply(api, data);
+                    if (api == "CreateRole" && reply["role"] != null)
+                        lock (m_roles) m_roles[session.StartsWith("s_") ? session.Substring(2) : session] = reply["role"].DeepClone();
+                    return Encrypt(reply.ToJsonString(Json));
                 default:
                     return Encrypt("{\"state\":-7}");
             }
+        }
+
+        /// <summary>
+        /// Login.json: a platform guest (a numeric open id) has its role from the start; an account
+        /// name typed at the login has none (the game then shows its role screen) until its CreateRole,
+        /// whose role it keeps for the rest of the run.
+        /// </summary>
+        private JsonNode SignIn(JsonObject args)
+        {
+            JsonNode reply = Reply("Login", args);
+            string openid = (string)args["openid"] ?? "";
+            lock (m_roles)
+            {
+                if (m_roles.TryGetValue(openid, out JsonNode role))
+                    reply["role"] = role.DeepClone();
+                else if (openid.Length == 0 || !openid.All(char.IsDigit))
+                    reply.AsObject().Remove("role");
+            }
+            return reply;
         }
 
         /// <summary>

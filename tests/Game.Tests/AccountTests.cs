@@ -17,22 +17,6 @@ public class AccountTests
         return play.Host.Show().Contains(text);
     }
 
-    /// <summary>A copy of the stand-in's replies where the sign-in answers an account without a role.</summary>
-    static string NewAccountReplies()
-    {
-        string src = RepliesDir();
-        string dir = Path.Combine(Path.GetTempPath(), "replies-newaccount-" + Environment.ProcessId);
-        Directory.CreateDirectory(dir);
-        foreach (string f in Directory.GetFiles(src))
-        {
-            File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
-        }
-        var login = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "Login.json"))).AsObject();
-        login.Remove("role");
-        File.WriteAllText(Path.Combine(dir, "Login.json"), login.ToJsonString());
-        return dir;
-    }
-
     static string RepliesDir()
     {
         var up = new DirectoryInfo(AppContext.BaseDirectory);
@@ -87,19 +71,19 @@ public class AccountTests
             Assert.Equal(string.Format(login.Config.Get("login_id"), (string)server["id"]), play.Label("LabelID"));
 
             play.Click("LoginPanel.OnEnterGameBtnClick");
-            Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Player"));
+            // An account name typed at the login has no role yet (the stand-in's guest has one).
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RoleCreatePanel>() != null), "no role creation");
             Assert.Equal("alice", LocalStoreData.SGame.Account);
             Assert.Contains("1", LocalStoreData.SGame.GetRecentServers());
         }
     }
 
     [Fact]
-    public void ANewAccountCreatesItsRoleAndTheTownShowsTheChosenName()
+    public void ANewAccountNameCreatesItsRoleAndTheNextSignInKeepsIt()
     {
-        using (var play = new Play(NewAccountReplies()))
+        using (var play = new Play())
         {
-            play.Click("LoginPanel.OnGuestLogin");
-            play.Click("LoginPanel.OnEnterGameBtnClick");
+            SignIn(play, "liubei");
             Assert.True(play.Host.WaitUntil(() => play.Shown<RoleCreatePanel>() != null), "no role creation");
 
             // An empty name is refused by the screen's own check.
@@ -120,7 +104,24 @@ public class AccountTests
             Assert.Equal("Liu Bei", PlayerData.RoleData.r_name);
             // The female look goes to the server as 0.
             Assert.Equal(0, PlayerData.RoleData.sex);
+
+            // The role stays with the account: signing in again enters the town under the chosen name.
+            GameUIManager.Show(EmMainUIBtnFuncType.SettingUI);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SettingPanle>() != null), "no settings");
+            play.Click("SettingPanle.OnLogoutBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LabelServer") == "Local"), "not back at the login");
+            SignIn(play, "liubei");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Liu Bei" && play.Shown<TownMainUIPanel2>() != null), "the town does not show the role");
+            Assert.Null(play.Shown<RoleCreatePanel>());
         }
+    }
+
+    /// <summary>Signs in under the typed account name (no password) and enters the chosen server.</summary>
+    static void SignIn(Play play, string account)
+    {
+        Assert.True(play.Host.Type("LabelName", account));
+        play.Click("LoginPanel.OnLoginClick");
+        play.Click("LoginPanel.OnEnterGameBtnClick");
     }
 
     [Fact]

@@ -420,4 +420,127 @@ public class HeroTests : RequestLog
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
+
+    [Fact]
+    public void AHeroAboveLevelTenOpensWithTheExpOfItsLevel()
+    {
+        using (var play = new Play(Play.Replies(("GetGeneralList.json", list => list["generals"]["4200001"]["level"] = 30))))
+        {
+            play.EnterTown();
+            OpenHero(play, 4200001);
+            Assert.Equal("LV.30", play.Label("Lab_lv"));
+            Assert.Equal(ConfigManager.GetConfig<LevelConfigItem>(30).Exp.ToString(), play.Label("Lab_exp2"));
+        }
+    }
+
+    [Fact]
+    public void TheFiveThousandExpPotionIsAConsumableThatOpensTheExpList()
+    {
+        string replies = Play.Replies(("GetBagList.json", bag => bag["bag"]["21"] = JsonNode.Parse("{\"b_index\":21,\"item_id\":\"5500063\",\"item_count\":1}")));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null
+                && play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().Any(u => u.Prop != null && u.Prop.RealID == "5500063")));
+            GameObject slot = play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().First(u => u.Prop != null && u.Prop.RealID == "5500063").gameObject;
+            play.Shown<TownBagPanel>().SendMessage("OnPropMouseDown", slot);
+            play.Host.Frames(10);
+            Assert.Equal(EmPropType.Consume, PlayerData.GetOnePropByCfgID("5500063").PropType);
+            Assert.Equal(Play.Word("ViewBtnUseConsume.cs_0"), play.Label("Btn1"));
+            play.Click("PropViewPanel.OnBtn1Click");
+            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("4200001") != null), "the exp list does not show");
+            play.Click("4200001");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500063") == 0), "the potion is not spent");
+            Assert.Contains(Sent("UseHeroExp"), r => (int)r["b_index"] == 21 && (int)r["general_id"] == 4200001);
+        }
+    }
+
+    [Fact]
+    public void AHeroSlotsItemIsCompoundedFromTheBagsMaterials()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            LoadBag(play);
+            HeroPanel hero = OpenHero(play, 4200001);
+            // the last slot holds the Jade Necklace of his list; its recipe's materials are in the bag
+            var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(ConfigManager.GetConfig<EquipmentConfigItem>("3100006").CompoundId);
+            Assert.Equal(15, hero.Hv_equip[5].State);
+            hero.SendMessage("OnClickEquip", hero.Hv_equip[5].gameObject);
+            play.Host.Frames(10);
+            Assert.Equal("Jade Necklace", play.Label("Name"));
+            play.Click("EquipViewPanel.OnBtn1Click");
+            play.Click("PropChildCompound.OnClickBtnHc");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("3100006") == 1), "the necklace is not made");
+            Assert.Equal("3100006", (string)Sent("ComposeEquipment").Single()["id"]);
+            Assert.Equal(0, PlayerData.GetCountByCfgID(recipe.Equip1.ToString()));
+            Assert.Equal(0, PlayerData.GetCountByCfgID(recipe.Equip2.ToString()));
+        }
+    }
+
+    [Fact]
+    public void AHeroSlotShortOfAMaterialShowsTheRecipeAndSendsNothing()
+    {
+        // one refining stone of the two the necklace's recipe takes
+        using (var play = new Play(Play.Replies(("GetBagList.json", bag => bag["bag"]["12"]["item_count"] = 1))))
+        {
+            play.EnterTown();
+            LoadBag(play);
+            HeroPanel hero = OpenHero(play, 4200001);
+            var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100006");
+            var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(equip.CompoundId);
+            Assert.True(hero.Hv_equip[5].HaventEquipe.enabled);
+            hero.SendMessage("OnClickEquip", hero.Hv_equip[5].gameObject);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("BAtrValue0"))));
+            Assert.Equal(LocalizationManager.Instance.AtrData.Get(EmAttribute.AtrHP.ToString()), play.Label("BAtrDes0"));
+            Assert.Equal(equip.HpMaxAdd.ToString(), play.Label("BAtrValue0"));
+
+            int gold = PlayerData.RoleData.gold;
+            play.Click("EquipViewPanel.OnBtn1Click");
+            var compound = play.Shown<EquipViewPanel>().Right;
+            Assert.Equal(recipe.UseGold.ToString(), compound.Hc_gold.text);
+            string[] owned = { PlayerData.GetCountByCfgID(recipe.Equip1.ToString()).ToString(), "1" };
+            string[] need = { recipe.Equip1_count.ToString(), recipe.Equip2_count.ToString() };
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(owned[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num1").text);
+                Assert.Equal(need[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num2").text);
+            }
+            Assert.False(compound.Hc_childLab[2].gameObject.activeSelf);
+            Assert.Equal(Color.red, (Color)ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[1], "lab_num1").color);
+
+            var bag = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
+            play.Click("PropChildCompound.OnClickBtnHc");
+            Assert.True(play.Says(Play.Word("PropChildCompound.cs_1")));
+            play.Host.Frames(60);
+            Assert.Empty(Sent("ComposeEquipment"));
+            Assert.Equal(gold, PlayerData.RoleData.gold);
+            Assert.Equal(bag, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
+        }
+    }
+
+    [Fact]
+    public void TheTrialShowsItsHeroAndTheAttemptsLeftAndResetsFreeOnce()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Piece);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BattlePiece>() != null), "the trial does not show");
+            play.Click("BattlePiece.OnBtn:DPS");
+            var trial = Play.Reply("PieceInfo")["info"];
+            string name = ConfigManager.GetConfig<ModelConfigItem>((int)trial["general_id"]).Name;
+            Assert.True(play.Host.WaitUntil(() => play.Label("Piece") == name + Play.Word("BattlePiece.cs_2")), "the trial's hero does not show");
+            Assert.DoesNotContain(".cs_", play.Host.Show()); // no word shows as its key
+            int attempts = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel).HeroSlCount - int.Parse((string)Play.Reply("PieceNum")["bCount"]);
+            Assert.Equal("残り挑戦回数:" + attempts, play.Label("Num"));
+
+            play.Click("BattlePiece.Rest");
+            Assert.True(play.Says(Play.Word("BattlePiece.cs_5")));
+            Assert.Single(Sent("PieceResInfo"));
+            // the next reset costs 20 ingots
+            Assert.Equal("20", play.Label("Gold"));
+        }
+    }
 }

@@ -111,6 +111,8 @@ public class MapTests : RequestLog
             Until(play, () => play.Label("Gold") == reply["gold"].ToString(), "the reward's gold");
             Assert.Equal(reply["food"].ToString(), play.Label("Food"));
             Assert.Equal(reply["exp"].ToString(), play.Label("Exp"));
+            // the reply's copy of the hero leaves him his stats
+            Assert.NotEqual(0, PlayerData.GetRedHero((int)reply["generals"][0]["general_id"]).BattleData.HpMax);
             var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
             Assert.Equal(energy - (stage.Energy - 1), PlayerData.RoleData.energy);
             Assert.Equal(10110001, LocalStoreData.SLevel.CurLevel);
@@ -215,6 +217,8 @@ public class MapTests : RequestLog
             OpenStage(play, "10110001");
             play.Click("MapPassUI.OnClickVipBtn");
             Until(play, () => play.Shown<SweepBattleTenPanel>() != null, "the ten sweeps' reward");
+            // the lord's exp bar reads the level data past his level 23
+            Until(play, () => play.Label("Lab_lv") == "Lv. " + Play.Reply("SweepBattleTen", replies)["generals"][0]["level"], "the lord's level");
             var ten = Sent("SweepBattleTen").Last();
             Assert.Equal("10110001", ten["cid"].ToString());
             Assert.Equal("0", ten["b_index"].ToString());

@@ -123,51 +123,6 @@ public class SmithyTests : RequestLog
         }
     }
 
-    [Fact]
-    public void CompoundShowsTheConfiguredMaterialsAndSendsNothingWhenOneIsShort()
-    {
-        using (var play = new Play())
-        {
-            play.EnterTown();
-            var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100011");
-            var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(equip.CompoundId);
-            BagPropData stones = PlayerData.GetOnePropByCfgID(recipe.Equip2);
-            if (stones != null && stones.Count >= recipe.Equip2_count)
-            {
-                PlayerData.DelProp(stones, stones.Count - recipe.Equip2_count + 1);
-            }
-            int gold = PlayerData.RoleData.gold;
-            // HeroPanel opens this tip (state 15) for an equipment slot the hero lacks.
-            AppRoot.GetInstance<GameUIManager>().ShowEquipTip(new EquipmentData(equip), new ViewBtn { BtnName = "ok" }, null, 15, 1);
-            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("BAtrValue0"))));
-            // Equipment values (EquipmentValueHelp) on the left.
-            Assert.Equal(LocalizationManager.Instance.AtrData.Get(EmAttribute.AtrAtk.ToString()), play.Label("BAtrDes0"));
-            Assert.Equal(((int)equip.AtkMaxAdd).ToString(), play.Label("BAtrValue0"));
-
-            play.Click("EquipViewPanel.OnBtn1Click");
-            var compound = play.Shown<EquipViewPanel>().Right;
-            Assert.Equal(0, EngineHost.ExceptionCount);
-            Assert.Equal(recipe.UseGold.ToString(), compound.Hc_gold.text);
-            string[] owned = { Count(recipe.Equip1.ToString()).ToString(), Count(recipe.Equip2.ToString()).ToString() };
-            string[] need = { recipe.Equip1_count.ToString(), recipe.Equip2_count.ToString() };
-            for (int i = 0; i < 2; i++)
-            {
-                Assert.Equal(owned[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num1").text);
-                Assert.Equal(need[i], ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[i], "lab_num2").text);
-            }
-            Assert.False(compound.Hc_childLab[2].gameObject.activeSelf);
-            Assert.Equal(Color.red, (Color)ObjectHelp.GetChildComponent<UILabel>(compound.Hc_childLab[1], "lab_num1").color);
-
-            var bag = PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList();
-            play.Click("PropChildCompound.OnClickBtnHc");
-            Assert.True(play.Says(Play.Word("PropChildCompound.cs_1")));
-            play.Host.Frames(60);
-            Assert.Empty(Sent("ComposeEquipment"));
-            Assert.Equal(gold, PlayerData.RoleData.gold);
-            Assert.Equal(bag, PlayerData.GetBagProps().Select(b => b.RealID + "x" + b.Count).ToList());
-        }
-    }
-
     static PropViewPanel OpenBagTip(Play play, TownBagPanel bag, string id)
     {
         GameObject slot = bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null && p.Prop.RealID == id).gameObject;

@@ -70,6 +70,35 @@ public class LegionTests : RequestLog
     }
 
     [Fact]
+    public void TheWorldBossRankingListsTheReplysDamageAndTheCooldownIsBoughtOff()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "GetWorldBossInit", "init.leave", 600);
+        PvPTests.Set(dir, "GetWorldBossInit", "init.coolTime", 30);
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
+            Assert.True(play.Host.WaitUntil(() => play.Label("BossStateDes") == Play.Word("WroldBossUIPanel.cs_11")), "the boss is not there");
+            play.Click("WroldBossUIPanel.ViewRankClick");
+            var ranks = Play.Reply("GetWorldBossRank", dir)["ranks"].AsArray();
+            Assert.True(play.Host.WaitUntil(() => play.Shown<WroldBossPartUI>() != null
+                && play.Shown<WroldBossPartUI>().RankGrid.transform.childCount == ranks.Count), "the ranking does not show");
+            Assert.Equal("-", play.Label("Lab_myRank"));
+            play.Click("WroldBossPartUI.OnCloseClick");
+
+            int ingot = PlayerData.Ingot;
+            play.Host.Frames(31);
+            play.Click("WroldBossUIPanel.ClearWBCoolTimeClick");
+            Assert.Equal(string.Format(Play.Word("WroldBossPartUI.cs_0"), WroldBossPartUI.ClearCoolCost), play.Label("Lab_confirm"));
+            play.Click("WroldBossPartUI.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - WroldBossPartUI.ClearCoolCost), "the cooldown is not bought off");
+            Assert.Single(Sent("ClearWorldBossCool"));
+            Assert.Equal(0, play.Shown<WroldBossUIPanel>().WBInitData.init.coolTime);
+        }
+    }
+
+    [Fact]
     public void TheLeaderSignsTheLeagueUpWhileTheSignUpRunsAndALowLeagueIsRefused()
     {
         string dir = PvPTests.CopyReplies();

@@ -31,11 +31,16 @@ public class PvPTests : RequestLog
         File.WriteAllText(file, root.ToJsonString());
     }
 
-    /// <summary>Attacks with the picked heroes, gives the fight up and waits for the PvP result screen.</summary>
-    static BattlePvPPanel FightAndGiveUp(Play play)
+    /// <summary>Attacks with the picked heroes the rival of the reply's targetInfos, who defends with his formation's
+    /// general, gives the fight up and waits for the PvP result screen.</summary>
+    static BattlePvPPanel FightAndGiveUp(Play play, JsonNode target)
     {
         play.Click("PlunderControl.OnAttackClick");
         Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Label("Lab_defName") != null, 900), "the battle does not start");
+        Assert.Equal((string)target["role"]["r_name"] + " Lv." + target["role"]["level"], play.Label("Lab_defName"));
+        string defender = target["targetGenerals"].AsObject().First().Key;
+        var field = play.Shown<BattleField>();
+        Assert.True(play.Host.WaitUntil(() => field.Nodes.Any(n => n != null && !n.IsLeft && n.OriData != null && n.OriData.CfgID == defender)), "the rival's general does not defend");
         play.Click("BattleUIPanel.OnGiveUpBtnClick");
         Assert.True(play.Host.WaitUntil(() => play.Label("ADhonor") != null, 600), "no result shows");
         return play.Shown<BattlePvPPanel>();
@@ -78,16 +83,12 @@ public class PvPTests : RequestLog
             Assert.Equal(gold - cost, PlayerData.Gold);
             Assert.Equal(EmPVPType.Normal.ToString(), play.Label("Lab_target"));
 
-            JsonNode rival = Play.Reply("PvPSearchRequire", dir)["targetInfos"]["role"];
+            JsonNode rival = Play.Reply("PvPSearchRequire", dir)["targetInfos"];
             JsonNode spoils = Play.Reply("PvPBattlePost", dir);
             int honor = PlayerData.Honor;
             gold = PlayerData.Gold;
-            play.Click("PlunderControl.OnAttackClick");
-            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_defName") != null, 900), "the battle does not start");
-            Assert.Equal((string)rival["r_name"] + " Lv." + rival["level"], play.Label("Lab_defName"));
-            play.Click("BattleUIPanel.OnGiveUpBtnClick");
-            Assert.True(play.Host.WaitUntil(() => play.Label("ADhonor") != null, 600), "no result shows");
-            Assert.Equal((string)rival["uid"], (string)Sent("PvPBattlePost").Single()["uid"]);
+            FightAndGiveUp(play, rival);
+            Assert.Equal((string)rival["role"]["uid"], (string)Sent("PvPBattlePost").Single()["uid"]);
             Assert.Equal(gold + (int)spoils["gold"], PlayerData.Gold);
             Assert.Equal(honor + (int)spoils["tokens"], PlayerData.Honor);
             var next = ConfigManager.GetConfigs<RankConfig>().Datas.First(r => honor < r.level);
@@ -149,7 +150,11 @@ public class PvPTests : RequestLog
             play.Click("RevengeControlLost.OnBtnDown:Brt_revege");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_target") != null), "the hero choice does not show");
             Assert.Equal(hater["name"] + " Lv." + hater["level"], play.Label("Lab_target"));
-            FightAndGiveUp(play);
+            // the rival of the reply is the attacker of the log
+            JsonNode target = Play.Reply("GetRoleBattleDataRequire")["targetInfos"];
+            Assert.Equal((string)hater["name"], (string)target["role"]["r_name"]);
+            Assert.Equal((int)hater["level"], (int)target["role"]["level"]);
+            FightAndGiveUp(play, target);
             Assert.Equal((string)hater["uid"], (string)Sent("GetRoleBattleDataRequire").Single()["uid"]);
             Assert.Single(Sent("PvPBattlePost"));
         }

@@ -1,4 +1,5 @@
 using System.Collections;
+using LitJson;
 using SerData;
 using UnityEngine;
 
@@ -259,6 +260,7 @@ public class GameManager : MonoBehaviour
             LocalStoreData.SGame.Server = info.Server.api + "," + info.Server.socket_host + "," + info.Server.socket_port;
         }
         LocalStoreData.Init(info.Account, info.ServerID);
+        yield return StartCoroutine(WaitGetActivities(net));
 
         if (res.role == null || string.IsNullOrEmpty(res.role.r_name))
         {
@@ -281,6 +283,34 @@ public class GameManager : MonoBehaviour
         }
         PlayerData.SetData(res);
         LoadFirstLevel();
+    }
+
+    /// <summary>
+    /// The events as their screens read them from LocalStoreData.SOperator: "type{N}" the server's
+    /// open flag of event N, "BussinessData{N}" an open event's data, "type1_4" the player's
+    /// progress in them, which also carries the accumulated sign-in (PlayerData.LeijiSignInfo).
+    /// </summary>
+    private IEnumerator WaitGetActivities(NetworkManager net)
+    {
+        AllActivityInfoRes all = null;
+        yield return StartCoroutine(net.GetAllActivityInfo(r => all = r));
+        if (all != null && all.infos != null)
+        {
+            foreach (var info in all.infos)
+            {
+                string type = info.Key;
+                LocalStoreData.SOperator.SetInt("type" + type, info.Value);
+                if (info.Value == 1)
+                {
+                    yield return StartCoroutine(net.GetConfigBussinessData(type, r => LocalStoreData.SOperator.SetString("BussinessData" + type, JsonMapper.ToJson(r))));
+                }
+            }
+        }
+        yield return StartCoroutine(net.GetBussinessInfo(r =>
+        {
+            LocalStoreData.SOperator.SetString("type1_4", JsonMapper.ToJson(r));
+            PlayerData.LeijiSignInfo = r;
+        }));
     }
 
     /// <summary>

@@ -1139,6 +1139,21 @@ public class NetworkManager : MonoBehaviour
         return Post("GetUpLvReward", callBack, "type", type, "bussiness_id", bussinessId);
     }
 
+    public IEnumerator GetAllActivityInfo(Action<AllActivityInfoRes> callBack)
+    {
+        return Post("GetAllActivityInfo", callBack);
+    }
+
+    public IEnumerator GetConfigBussinessData(string type, Action<ConfigBussinessDataRes> callBack)
+    {
+        return Post("GetConfigBussinessData", callBack, "type", type);
+    }
+
+    public IEnumerator GetBussinessInfo(Action<BussinessInfoRes> callBack)
+    {
+        return Post("GetBussinessInfo", callBack);
+    }
+
     public IEnumerator GetBussinessReward(string bussinessId, int type, Action<GetBussinessRewardRes> callBack)
     {
         return Post("GetBussinessReward", callBack, "bussiness_id", bussinessId, "type", type);

@@ -167,7 +167,9 @@ namespace GameServer
                         data["uid"] = "u_" + session.Substring(2);
                     string api = (string)data["api"] ?? "";
                     Console.WriteLine("GameServer: " + api);
-                    return Encrypt(Reply(api, data).ToJsonString(Json));
+                    // A request of one type of several (an event's data) has its reply in <api>_<type>.json, as a socket code has.
+                    string typed = api + "_" + data["type"];
+                    return Encrypt(Reply(File.Exists(Path.Combine(RepliesDir, typed + ".json")) ? typed : api, data).ToJsonString(Json));
                 default:
                     return Encrypt("{\"state\":-7}");
             }

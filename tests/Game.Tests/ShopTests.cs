@@ -224,18 +224,11 @@ public class ShopTests : RequestLog
     {
         using (var play = new Play())
         {
-            play.EnterTown();
-            // The event as the device keeps it: nothing in src stores "type16" / "BussinessData16" / "type1_4".
-            // first_charge 1: recharged, not yet claimed.
-            LocalStoreData.SOperator.SetInt("type16", 1);
-            LocalStoreData.SOperator.SetString("BussinessData16", @"{""infos"":{""type"":16,""startTime"":""2026-12-01 00:00:00"",
-                ""endTime"":""2027-01-31 23:59:59""},""config"":{""a"":{""bussiness_id"":0},""b"":{""bussiness_id"":1601,""reward_id"":1}},
-                ""rewards"":{""1"":{""reward_id"":1,""gold"":25000}}}");
-            LocalStoreData.SOperator.SetString("type1_4", @"{""first_charge"":1}");
+            play.EnterTown(); // the sign-in fetches the event (GetConfigBussinessData) and the player's first_charge 1: recharged, not yet claimed
             play.Click("TownMainUIPanel2.OnBrtClickPremierRecharge");
             PremierRecharge panel = play.Shown<PremierRecharge>();
             Func<int, string> w = i => Play.Word("PremierRecharge.cs_" + i);
-            Assert.Equal("2026 " + w(4) + " 12 " + w(5) + " 01 " + w(6) + "   -  2027 " + w(7) + " 01 " + w(8) + " 31 " + w(9) + " ", panel.Time.text);
+            Assert.Equal("2025 " + w(4) + " 01 " + w(5) + " 01 " + w(6) + "   -  2033 " + w(7) + " 05 " + w(8) + " 18 " + w(9) + " ", panel.Time.text);
             Assert.Equal("2.5" + LocalizationManager.GetShowWord("wan"), panel.Enfant.Count[0].text);
             Assert.True(panel.Effect.activeSelf);
 
@@ -257,11 +250,8 @@ public class ShopTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            // As the device keeps it: nothing in src stores "type14" / "BussinessData14".
-            LocalStoreData.SOperator.SetInt("type14", 1);
-            LocalStoreData.SOperator.SetString("BussinessData14", @"{""infos"":{""type"":14,""endTime"":""2027-01-31 23:59:59""}}");
             play.Click("TownMainUIPanel2.OnBrtClickRechargeReward");
-            Assert.Equal("2027-01-31 23:59:59", play.Shown<RechargeReward>().Time.text);
+            Assert.Equal("2033-05-18 00:00:00", play.Shown<RechargeReward>().Time.text);
             play.Click("RechargeReward.OnBrtClickRecharge");
             Assert.True(play.Host.WaitUntil(() => play.Shown<VipPanel2>() != null), "the recharge screen does not open");
             Assert.Null(play.Shown<RechargeReward>());

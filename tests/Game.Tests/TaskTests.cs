@@ -188,10 +188,7 @@ public class TaskTests : RequestLog
     {
         using (var play = new Play())
         {
-            play.EnterTown();
-            // The accumulated sign-in as the server describes it (nothing in src fetches it): day 1 gives gold and wine.
-            PlayerData.LeijiSignInfo = LitJson.JsonMapper.ToObject<BussinessInfoRes>(@"{""config"":{""1"":{""bussiness_id"":801,""reward_id"":1},
-                ""2"":{""bussiness_id"":802,""reward_id"":2}},""rewards"":{""1"":{""gold"":500,""wine"":300},""2"":{""gold2"":20,""item_ids"":[""5600099""],""counts"":[""1""]}}}");
+            play.EnterTown(); // the sign-in fetches the accumulated sign-in's days (GetBussinessInfo): day 1 gives gold and wine
             play.Click("TownMainUIPanel2.OnClickLeijiSign");
             Assert.True(play.Host.WaitUntil(() => play.Shown<SignAccumulateManager>() != null), "the accumulated sign does not show");
             SignAccumulateConctroll[] days = play.Shown<SignAccumulateManager>().SevenDays;
@@ -199,23 +196,9 @@ public class TaskTests : RequestLog
             Assert.Equal(new[] { "5500001", "5600099" }, days[1].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
             Assert.True(days[0].Brt[0].activeSelf && days[1].Brt[1].activeSelf); // no day fetched yet: the first is to claim
 
-            JsonNode got = Play.Reply("GetBussinessReward")["reward"];
-            int gold = PlayerData.Gold;
-            play.Shown<SignAccumulateManager>().OnClickLingqu(days[0].Brt[0]); // the first day's claim button
-            Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the day's reward was not paid");
-            Assert.Equal(gold + (int)got["gold"], PlayerData.Gold);
+            Assert.Equal("801 8", Fetch(play, () => play.Shown<SignAccumulateManager>().OnClickLingqu(days[0].Brt[0]))); // the first day's claim button
             Assert.Null(play.Shown<SignAccumulateManager>());
         }
-    }
-
-    /// <summary>An activity's data as the device keeps it (no src request stores "type{N}", "BussinessData{N}",
-    /// "type1_4"): open, its tiers and rewards, the player's progress (JSON with ' for ").</summary>
-    static void Activity(int type, string rows, string rewards, string progress)
-    {
-        LocalStoreData.SOperator.SetInt("type" + type, 1);
-        LocalStoreData.SOperator.SetString("BussinessData" + type, ("{'infos':{'type':" + type + ",'time_start':0,'time_end':2000000000,'startTime':'2033-03-01 10:30:00','endTime':'2033-05-18 00:00:00'," +
-            "'beginTime':'00:00:00','overTime':'23:59:59','weekdays':['0','1','2','3','4','5','6']},'config':{" + rows + "},'rewards':{" + rewards + "}}").Replace('\'', '"'));
-        LocalStoreData.SOperator.SetString("type1_4", progress.Replace('\'', '"'));
     }
 
     /// <summary>Fetches a reward: the GetBussinessReward reply's gold is paid; returns "id type" as sent.</summary>
@@ -235,8 +218,6 @@ public class TaskTests : RequestLog
         using (var play = new Play(Play.Replies(("GetUpLvReward.json", j => j["vip_level"] = 1))))
         {
             play.EnterTown();
-            Activity(13, "'1':{'bussiness_id':1301,'done_value':1,'target_id':1},'2':{'bussiness_id':1302,'done_value':20,'target_id':2}," +
-                "'3':{'bussiness_id':1303,'done_value':30,'target_id':3}", "", "{}");
             play.Click("TownMainUIPanel2.OnBrtClickUpLvReward");
             Assert.True(play.Host.WaitUntil(() => play.Shown<UpLvReward>() != null), "the level rewards do not show");
             UpLvReward up = play.Shown<UpLvReward>();
@@ -258,8 +239,6 @@ public class TaskTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            Activity(15, "'a':{'bussiness_id':1502,'done_value':500,'reward_id':2},'b':{'bussiness_id':1501,'done_value':100,'reward_id':1}",
-                "'1':{'gold':2500,'wine':300},'2':{'gold2':50}", "{'c_recharge':200}");
             play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Activity" && ShownAll<Active1>().Length == 2), "the recharge page does not show");
             Active1[] tiers = ShownAll<Active1>();
@@ -308,17 +287,15 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheEventsListTheOpenOperatorsAndFetchAReachedReward()
     {
-        using (var play = new Play())
+        using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["2"] = 0))))
         {
             play.EnterTown();
-            Activity(1, "'1':{'bussiness_id':101,'type':3,'done_value':1,'reward_id':1},'2':{'bussiness_id':102,'type':3,'done_value':5,'reward_id':2}",
-                "'1':{'gold':800,'wine':25000},'2':{'gold2':30,'item_ids':['5600099'],'counts':['2']}", "{}");
-            Activity(5, "", "", "{}");
             GameUIManager.Show(EmMainUIBtnFuncType.EventsOperators);
-            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length == 2), "the events list no operator");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length > 0), "the events list no operator");
             OperatorConfigItem op = ConfigManager.GetConfig<OperatorConfigItem>("1");
             OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");
-            Assert.Equal(new[] { op.Oper_Name, notice.Oper_Name }, ShownAll<OperatorBtn>().Select(b => b.Lab_name.text)); // operator 2 is not open
+            Assert.Equal(ConfigManager.GetConfigs<OperatorConfig>().Datas.Where(o => o.ID != "2").Select(o => o.Oper_Name),
+                ShownAll<OperatorBtn>().Select(b => b.Lab_name.text)); // the server closed operator 2
             play.Click("EventsOperators.OnOperationSelect:" + op.Paixu);
             Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorControll1>().Length == 2), "the operator's rows do not show");
             OperatorControll1[] rows = ShownAll<OperatorControll1>().OrderBy(r => r.name).ToArray();
@@ -340,7 +317,7 @@ public class TaskTests : RequestLog
             play.Click("EventsOperators.OnOperationSelect:" + notice.Paixu);
             OperatorDesPage page = events.M_OperatorDesPage;
             Assert.True(play.Host.WaitUntil(() => page.Lab_title.text == notice.Oper_Title), "the description page does not show");
-            Assert.Equal("3/1 10:30-5/17 24:00", page.Lab_time.text);
+            Assert.Equal("1/1 10:30-5/17 24:00", page.Lab_time.text);
             Assert.Equal(notice.Oper_Des.Replace("\\n", "\n"), page.Lab_des.text);
         }
     }
@@ -351,12 +328,9 @@ public class TaskTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            Activity(21, "", "", "{}");
-            Activity(19, "'1':{'bussiness_id':1901,'target_id':1,'done_value':3,'reward_id':1,'is_daily':1},'2':{'bussiness_id':1902,'target_id':2,'done_value':10,'reward_id':1,'is_daily':2}",
-                "'1':{'gold':700,'wine':40}", "{'progress':{'1':5,'2':4},'reward_19':{'1902':''}}");
             play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");
-            Assert.True(play.Host.WaitUntil(() => play.Label("EndTime3") != null), "the first open activity's page does not show");
-            Assert.Equal(new[] { "ActivePage3", "ActivePage4" }, ShownAll<ActiveBtn>().Select(b => b.name)); // as the center orders them
+            Assert.True(play.Host.WaitUntil(() => ShownAll<Active1>().Length == 2), "the first open activity's page does not show");
+            Assert.Equal(new[] { "ActivePage1", "ActivePage4" }, ShownAll<ActiveBtn>().Select(b => b.name)); // as the center orders them
 
             UICamera.Notify(ShownAll<ActiveBtn>()[1].transform.Find("2").gameObject, "OnClick", null);
             Assert.True(play.Host.WaitUntil(() => ShownAll<Active4>().Length == 2), "the draw page does not show");
@@ -401,13 +375,6 @@ public class TaskTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            Activity(9, "'901':{'bussiness_id':901,'target_id':0,'done_value':0,'reward_id':1},'902':{'bussiness_id':902,'target_id':901,'done_value':600,'reward_id':2}",
-                "'1':{'gold':400,'wine':60},'2':{'gold2':15}", "{'next_id':901,'seconds':0}");
-            EngineHost.Restart(); // the device keeps it; the game reads it at sign-in
-            Platform.PlatformSdk.Reset();
-            play.Host.Boot();
-            Assert.True(play.Host.WaitUntil(() => play.Label("LabelServer") != null), "no login after the restart");
-            play.EnterTown();
             play.Click("TownMainUIPanel2.OnClickLineReward");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LineReward>() != null), "no online reward");
             LineReward line = play.Shown<LineReward>();
@@ -419,7 +386,8 @@ public class TaskTests : RequestLog
             Assert.False(red.BoolLineReward); // the next one waits 600 s, counted down by the clock
             int left = red.SecondLineReward;
             for (int s = 0; s < 3; s++) EngineHost.Step(1f);
-            Assert.Equal(new[] { 600, 597 }, new[] { left, red.SecondLineReward });
+            Assert.InRange(left, 599, 600); // 600 from the claim, less a second the clock may have ticked since
+            Assert.Equal(left - 3, red.SecondLineReward);
             play.Click("TownMainUIPanel2.OnClickLineReward");
             Assert.True(play.Host.WaitUntil(() => play.Shown<LineReward>() != null), "no online reward");
             Assert.Equal("15", play.Shown<LineReward>().M_items[0].Lab_count.text);

@@ -86,6 +86,7 @@ public class GuideTests
         GuideData data = Resources.Load<GuideData>("Guide/" + LocalStoreData.SAccount.GuideCurIndex);
         for (string step = LocalStoreData.SAccount.GuideCurIndexStep; step != "0"; step = LocalStoreData.SAccount.GuideCurIndexStep)
         {
+            Assert.True(play.Host.WaitUntil(() => guide.Guiding), "the guide does not point"); // its step shows once the town's loading ends
             ButtonUnderPointer(play, guide, data.GetStep(step).TargetName);
             play.Click("GuidePanel.OnGuideBtnClick");
         }

@@ -169,7 +169,9 @@ namespace GameServer
                         data["uid"] = "u_" + session.Substring(2);
                     string api = (string)data["api"] ?? "";
                     Console.WriteLine("GameServer: " + api);
-                    JsonNode reply = Reply(api, data);
+                    // A request of one type of several (an event's data) has its reply in <api>_<type>.json, as a socket code has.
+                    string typed = api + "_" + data["type"];
+                    JsonNode reply = Reply(File.Exists(Path.Combine(RepliesDir, typed + ".json")) ? typed : api, data);
                     if (api == "CreateRole" && reply["role"] != null)
                         lock (m_roles) m_roles[session.StartsWith("s_") ? session.Substring(2) : session] = reply["role"].DeepClone();
                     return Encrypt(reply.ToJsonString(Json));

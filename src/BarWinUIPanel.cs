@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// "You got a hero": his picture, name and stars. zhuanhuan says he was owned already and came
 /// as pieces instead. back is a screen hidden meanwhile, shown again on close; sender hears
-/// CloseGetHeroPanel then.
+/// ActiveAvatar then (the bar shows its general again).
 /// </summary>
 public class BarWinUIPanel : PopUIPanel
 {
@@ -50,7 +50,7 @@ public class BarWinUIPanel : PopUIPanel
         }
         if (m_sender != null)
         {
-            m_sender.SendMessage("CloseGetHeroPanel", SendMessageOptions.DontRequireReceiver);
+            m_sender.SendMessage("ActiveAvatar", SendMessageOptions.DontRequireReceiver);
         }
         base.OnClose();
     }

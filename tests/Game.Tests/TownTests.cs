@@ -247,6 +247,17 @@ public class TownTests : RequestLog
             Assert.Equal(food - model.DrinkMaxCount, PlayerData.Food);
             Assert.Equal(PlayerData.Food.ToString(), play.Label("Food"));
             Assert.NotEqual(model.Name, play.Label("m_name"));
+
+            // Closing "you got a hero" shows the bar's general again, and the next one is recruited with his model.
+            Until(play, () => play.Shown<BarWinUIPanel>() != null, "the recruited general's screen");
+            play.Click("BarWinUIPanel.OnOkClick");
+            ZalrolixPanel bar = play.Shown<ZalrolixPanel>();
+            Assert.True(bar.Avatar.gameObject.activeSelf);
+            int heroes = PlayerData.GetAllRedHeros().Count;
+            play.Host.Frames(30); // the bar takes one request a second
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Until(play, () => PlayerData.GetAllRedHeros().Count > heroes && bar.Avatar.Model != null, "the second general");
+            Assert.Null(EngineHost.LastException);
         }
     }
 

@@ -161,6 +161,8 @@ public sealed class TownMainUIPanel2 : GamePanel
     {
         yield return StartCoroutine(PlayerData.WaitGetHero());
         ShuaxinZhuxianNum();
+        // The bag comes with the heroes: the hero screen counts each hero's pieces in it.
+        yield return StartCoroutine(PlayerData.WaitGetBagProps());
     }
 
     /// <summary>

@@ -17,20 +17,6 @@ public class HeroTests : RequestLog
         return play.Shown<HeroPanel>();
     }
 
-    private static void LoadBag(Play play)
-    {
-        bool done = false;
-        var net = AppRoot.GetInstance<NetworkManager>();
-        net.StartCoroutine(Then(PlayerData.WaitGetBagProps(), () => done = true));
-        Assert.True(play.Host.WaitUntil(() => done));
-    }
-
-    private static System.Collections.IEnumerator Then(System.Collections.IEnumerator first, Action then)
-    {
-        yield return first;
-        then();
-    }
-
     [Fact]
     public void TheHeroListAndScreenShowTheHeroesOfTheReply()
     {
@@ -56,6 +42,18 @@ public class HeroTests : RequestLog
             var pair = play.Shown<HeroPanel>().Partner[0].transform.Find("0").GetComponents<Component>().OfType<HeroYuanfenshuxing>().Single();
             Assert.Equal("[8f2f00]Oath of the Peach Garden", pair.Lab_name.text);
             Assert.Equal("[8f2f00]Attack up", pair.Lab_Vdes.text);
+        }
+    }
+
+    [Fact]
+    public void FromTheTownTheHeroScreenCountsTheHerosPiecesInTheBag()
+    {
+        string replies = Play.Replies(("GetBagList.json", bag => bag["bag"]["40"] = JsonNode.Parse("{\"b_index\":40,\"item_id\":\"4200001\",\"item_count\":25}")));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            OpenHero(play, 4200001);
+            Assert.Equal("25", play.Label("Lab_piece1"));
         }
     }
 
@@ -94,7 +92,6 @@ public class HeroTests : RequestLog
         {
             play.EnterTown();
             PlayerData.Lv = 3;
-            LoadBag(play);
             int bindex = PlayerData.GetBagProps().First(p => p.RealID == "5500061").Index;
             AppRoot.GetInstance<GameUIManager>().ShowHeroList_Expui(bindex, 300);
             Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("4200002") != null), "the exp list does not show");
@@ -113,7 +110,6 @@ public class HeroTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200001);
             var data = PlayerData.GetRedHero(4200001);
             int star = (int)data.BattleData.StarLevel;
@@ -175,7 +171,6 @@ public class HeroTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200001);
             // the prefab names the six equipment slots "0".."5"
             for (int i = 0; i < 6; i++)
@@ -215,7 +210,6 @@ public class HeroTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            LoadBag(play);
             GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
             var panel = play.Shown<HeroPiecePanel>();
@@ -265,7 +259,6 @@ public class HeroTests : RequestLog
 
     private static HeroPanel OpenWearing(Play play)
     {
-        LoadBag(play);
         HeroPanel hero = OpenHero(play, 4200001);
         for (int i = 0; i < 6; i++)
         {
@@ -331,7 +324,6 @@ public class HeroTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            LoadBag(play);
             PlayerData.Lv = 23; // bonds open at lord level 23
             OpenHero(play, PlayerData.PlayerHeroID);
             Assert.True(play.Host.WaitUntil(() => PlayerData.RoleYuanInfo != null), "the bonds are not fetched");
@@ -392,7 +384,6 @@ public class HeroTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200003);
             // ModelData opens his god form; quality 9 and five stars show the button
             Assert.True(hero.GodBtn.activeSelf);

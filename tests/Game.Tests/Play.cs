@@ -71,13 +71,14 @@ public sealed class Play : IDisposable
         return dir;
     }
 
-    /// <summary>Guest sign-in, then enter the game on the chosen server, until the town shows.</summary>
+    /// <summary>Guest sign-in, then enter the game on the chosen server, until the town shows and has loaded the bag.</summary>
     public TownMainUIPanel2 EnterTown()
     {
         Click("LoginPanel.OnGuestLogin");
         Click("LoginPanel.OnEnterGameBtnClick");
+        var bagLoaded = typeof(GameData.PlayerData).GetField("s_bagLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
         Assert.True(Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && Shown<TownMainUIPanel2>() != null
-            && !string.IsNullOrEmpty(Label("LbName"))), "the town does not show");
+            && !string.IsNullOrEmpty(Label("LbName")) && (bool)bagLoaded.GetValue(null)), "the town does not show, or without the bag");
         return Shown<TownMainUIPanel2>();
     }
 

@@ -5,10 +5,10 @@ using UnityEngine;
 /// <summary>
 /// Runs the game from boot to the levels. At start it loads the configs and goes to the login
 /// level, where LoginPanel is asked to start the sign-in. DoLogin signs in to the server; a new
-/// account gets the role creation screen, a known one enters the town. Every level change goes
-/// through LoadLevel/WaitLoadLevel: the loading screen (SceneLoadingPanel, the UI prefab
-/// "sceneloading" kept on the boot object) shows, Application.LoadLevel swaps the level, and the
-/// loading screen hides again.
+/// account gets the role creation screen and then the tutorial battle, a known one enters the town.
+/// Every level change goes through LoadLevel/WaitLoadLevel: the loading screen (SceneLoadingPanel,
+/// the UI prefab "sceneloading" kept on the boot object) shows, Application.LoadLevel swaps the
+/// level, and the loading screen hides again.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -280,17 +280,18 @@ public class GameManager : MonoBehaviour
             LocalStoreData.MakeData();
         }
         PlayerData.SetData(res);
-        LoadFirstLevel();
+        GameReady = true;
+        EnterHome();
     }
 
     /// <summary>
-    /// The player's data is in: the game is ready and the town loads.
+    /// A new role's data is in: the game is ready and its first level, the tutorial battle, loads.
     /// </summary>
     public void LoadFirstLevel()
     {
         GameReady = true;
         FriendInfo = null;
-        LoadLevel(Const.TOWNLEVEL, true, false);
+        AppRoot.GetInstance<BattleManager>().CreateTutorialsBattle();
     }
 
     #endregion

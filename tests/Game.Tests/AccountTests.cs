@@ -94,7 +94,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void ANewAccountCreatesItsRoleAndTheTownShowsTheChosenName()
+    public void ANewAccountCreatesItsRoleFightsTheTutorialBattleAndTheTownShowsTheChosenName()
     {
         using (var play = new Play(NewAccountReplies()))
         {
@@ -116,6 +116,12 @@ public class AccountTests
             Assert.Equal("create_03", panel.SpIcon.spriteName);
             Assert.True(play.Host.Type("LbName", " Liu Bei "));
             play.Click("RoleCreatePanel.OnCreateBtnClick");
+            // The new role's first level is the tutorial battle (BattleManager.Tb1); its reward leads to the map, then the town.
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_atkName") == "Liu Bei Lv.1" && play.Shown<TutorialsBattleUIPanel>() != null), "no tutorial battle");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BattleRewardPanel>() != null, 6000), "the tutorial battle does not end");
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Assert.True(play.Host.WaitUntil(() => UnityEngine.Application.loadedLevelName == "Game_MapS1"), "no map after the tutorial");
+            GameUIManager.Show(EmMainUIBtnFuncType.SwitchTownAndMap);
             Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Liu Bei" && play.Shown<TownMainUIPanel2>() != null), "the town does not show the name");
             Assert.Equal("Liu Bei", PlayerData.RoleData.r_name);
             // The female look goes to the server as 0.

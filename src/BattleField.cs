@@ -980,6 +980,11 @@ public class BattleField : BattleGame, INetReciver
                 dmg += (int)node.HpMax - Mathf.Max(0, (int)node.Hp);
             }
         }
+        if (res.reward != null)
+        {
+            // The gold and wine won reach the player, as the legion's reward does (LegionReward.Show).
+            PlayerData.Cost(-new PlayerCost { Gold = res.reward.gold, Food = res.reward.wine });
+        }
         GameUIManager ui = AppRoot.GetInstance<GameUIManager>();
         StartCoroutine(ui.ShowBossReport(res.reward != null ? res.reward.gold.ToString() : "0",
             res.reward != null ? res.reward.wine.ToString() : "0", dmg.ToString(), IsWin, res.killer == PlayerData.Name));

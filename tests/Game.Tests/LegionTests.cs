@@ -273,12 +273,13 @@ public class LegionTests : RequestLog
         PvPTests.Set(dir, "GetWorldBossInit", "init.times", 3);
         PvPTests.Set(dir, "GetWorldBossInspire", "buff_id", "11065");
         PvPTests.Set(dir, "BossBattlePost", "reward.gold", 500);
+        PvPTests.Set(dir, "BossBattlePost", "reward.wine", 30);
         using (var play = new Play(dir))
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.WorldBoss);
             Assert.True(play.Host.WaitUntil(() => play.Label("TodayLeftTimes") == Play.Word("WroldBossUIPanel.cs_13") + "3"), "the boss is not there");
-            int ingot = PlayerData.Ingot;
+            int ingot = PlayerData.Ingot, gold = PlayerData.Gold, food = PlayerData.Food;
             play.Click("WroldBossUIPanel.InspireClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("InspireEffectText") == "40%"), "no inspire");
             Assert.Equal(ingot - 10, PlayerData.Ingot);
@@ -294,6 +295,8 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => play.Shown<BossReward>() != null && play.Label("Lab_money") == "500", 900), "no boss result");
             int dmg = field.Nodes.Where(n => n != null && !n.IsLeft).Sum(n => (int)n.HpMax - Math.Max(0, (int)n.Hp));
             Assert.Equal(dmg.ToString(), play.Label("Lab_dmg"));
+            // the reward shown reaches the player's gold and wine
+            Assert.Equal((gold + 500, food + 30), (PlayerData.Gold, PlayerData.Food));
             play.Click("BossReward.OnOkClick");
             Assert.True(play.Host.WaitUntil(() => play.Shown<TownMainUIPanel2>() != null), "no way back");
 

@@ -1,9 +1,11 @@
+using SerData;
 using UnityEngine;
 
 /// <summary>
-/// The prize wheel (转盘, "Zp"): gold mode or ingot mode, and the prize pool of the wheel type
-/// last asked for (5 gold, 6 ingot). The wheel's own screen and server request are not part of
-/// this client's code; the manager keeps the state they read.
+/// The prize wheel (转盘, "Zp"): gold mode or ingot mode. It asks the server for the wheel's data
+/// (GetZPData: spins and free times of both wheels) and for the price count of a wheel type
+/// (GetRefreshPriceZp: 5 gold, 6 ingot), and keeps what comes back. The wheel's own screen is not
+/// part of this client's code.
 /// </summary>
 public class TableManager : MonoBehaviour
 {
@@ -13,30 +15,25 @@ public class TableManager : MonoBehaviour
     public bool IsGoldMod = true;
 
     /// <summary>
-    /// The wheel type whose prize pool is wanted.
+    /// The wheel data of the last GetZPData reply; null before it.
     /// </summary>
-    public int PoolType { get; private set; }
+    public ZpData Data { get; private set; }
 
     /// <summary>
-    /// True when the pool must be asked for again before the wheel shows it.
+    /// The price count of the last GetRefreshPriceZp reply.
     /// </summary>
-    public bool NeedRefresh { get; private set; }
-
-    /// <summary>
-    /// How many times the wheel data was asked for.
-    /// </summary>
-    public int Requests { get; private set; }
+    public int PriceCount { get; private set; }
 
     public void GetRefreshPriceZp(int type, bool refresh)
     {
-        PoolType = type;
-        NeedRefresh = NeedRefresh || refresh;
+        NetworkManager net = AppRoot.GetInstance<NetworkManager>();
+        StartCoroutine(net.Post<ZpPriceCount>("GetRefreshPriceZp", res => PriceCount = res.count,
+            "type", type, "refresh", refresh ? 1 : 0));
     }
 
     public void GetZPData()
     {
-        Requests++;
-        NeedRefresh = false;
-        Debug.Log(string.Format("Wheel data asked: {0} wheel, pool {1}", IsGoldMod ? "gold" : "ingot", PoolType));
+        NetworkManager net = AppRoot.GetInstance<NetworkManager>();
+        StartCoroutine(net.Post<ZpData>("GetZPData", res => Data = res));
     }
 }

@@ -523,4 +523,21 @@ public class TownTests : RequestLog
             Assert.Equal(food - 2 * price, PlayerData.Food);
         }
     }
+
+    [Fact]
+    public void TheWheelsAskTheServerForTheirDataAndPriceAndKeepThem()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            var wheel = AppRoot.GetInstance<TableManager>();
+            Open(play, EmMainUIBtnFuncType.ToTableIngotScene);
+            Until(play, () => wheel.Data != null && wheel.PriceCount != 0, "the wheel's replies");
+            Assert.False(wheel.IsGoldMod);
+            Assert.Equal((int)Play.Reply("GetZPData")["goldBondFreeTime"], wheel.Data.goldBondFreeTime);
+            Assert.Equal((int)Play.Reply("GetRefreshPriceZp")["count"], wheel.PriceCount);
+            Assert.Equal(6, (int)Sent("GetRefreshPriceZp").Single()["type"]);
+            Assert.Single(Sent("GetZPData"));
+        }
+    }
 }

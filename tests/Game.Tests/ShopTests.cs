@@ -65,6 +65,26 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
+    public void AVipTabPurchaseCountsDownTheRowsLimit()
+    {
+        string replies = Play.Replies(("GetShopEquipList.json", j => j["shopItems"]["1"]["buy_limit_count"] = "5"));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
+            play.Host.Frames(10);
+            play.Click("ShopPanel.OnOperationSelect:btn_3"); // the VIP tab: local tag 4, server tag 9
+            UILabel left = play.Shown<ShopControl>().M_ShopVip.Lab_count;
+            Assert.Equal("5", left.text);
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            play.Click("YijianViewPanel.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => left.text == "4"), "the limit is not counted down " + EngineHost.LastException);
+            Assert.Null(EngineHost.LastException);
+        }
+        Directory.Delete(replies, true);
+    }
+
+    [Fact]
     public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrices()
     {
         using (var play = new Play())

@@ -16,15 +16,21 @@ public class ShopTests : RequestLog
         CacheData.Fetched_Info = null;
     }
 
+    /// <summary>The town's shop, on the tab of that button.</summary>
+    static void OpenTab(Play play, string tab)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
+        play.Host.Frames(10);
+        play.Click("ShopPanel.OnOperationSelect:" + tab);
+    }
+
     [Fact]
     public void ATabListsItsGoodsBuyingPaysThePriceAndLackingIngotsOffersRecharge()
     {
         using (var play = new Play())
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
-            play.Host.Frames(10);
-            play.Click("ShopPanel.OnOperationSelect:btn_1");
+            OpenTab(play, "btn_1");
             ShopControl row = play.Shown<ShopControl>();
             Assert.Equal("2", row.m_tag_id); // the props tab asks for shop tag 2
             Assert.Equal(row.m_name, play.Label("Lab_name"));
@@ -53,9 +59,7 @@ public class ShopTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
-            play.Host.Frames(10);
-            play.Click("ShopPanel.OnOperationSelect:btn_0");
+            OpenTab(play, "btn_0");
             Assert.True(PlayerData.VipLevel < int.Parse(play.Shown<ShopControl>().m_vip_level));
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             Assert.True(play.Says("VIP" + Play.Word("ShopPanel.cs_0")));
@@ -71,9 +75,7 @@ public class ShopTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
-            play.Host.Frames(10);
-            play.Click("ShopPanel.OnOperationSelect:btn_3"); // the VIP tab: local tag 4, server tag 9
+            OpenTab(play, "btn_3"); // the VIP tab: local tag 4, server tag 9
             UILabel left = play.Shown<ShopControl>().M_ShopVip.Lab_count;
             Assert.Equal("5", left.text);
             play.Click("ShopPanel.OnClickBuy:btn_buy");

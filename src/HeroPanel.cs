@@ -3461,9 +3461,10 @@ public class HeroPanel : PopUIPanel
 
     public void OnGemClick(GameObject sender)
     {
+        // Set before the screen shows: with the bag already loaded it reads the hero at once.
+        CacheData.CurrentWarcraftRedHeroData = m_data;
         var gameUI = AppRoot.GetInstance<GameUIManager>();
         gameUI.ShowGemMainUI();
-        CacheData.CurrentWarcraftRedHeroData = m_data;
     }
 
     #endregion

@@ -16,15 +16,21 @@ public class ShopTests : RequestLog
         CacheData.Fetched_Info = null;
     }
 
+    /// <summary>The town's shop, on the tab of that button.</summary>
+    static void OpenTab(Play play, string tab)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
+        play.Host.Frames(10);
+        play.Click("ShopPanel.OnOperationSelect:" + tab);
+    }
+
     [Fact]
     public void ATabListsItsGoodsBuyingPaysThePriceAndLackingIngotsOffersRecharge()
     {
         using (var play = new Play())
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
-            play.Host.Frames(10);
-            play.Click("ShopPanel.OnOperationSelect:btn_1");
+            OpenTab(play, "btn_1");
             ShopControl row = play.Shown<ShopControl>();
             Assert.Equal("2", row.m_tag_id); // the props tab asks for shop tag 2
             Assert.Equal(row.m_name, play.Label("Lab_name"));
@@ -53,13 +59,29 @@ public class ShopTests : RequestLog
         using (var play = new Play(replies))
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.ShopUi);
-            play.Host.Frames(10);
-            play.Click("ShopPanel.OnOperationSelect:btn_0");
+            OpenTab(play, "btn_0");
             Assert.True(PlayerData.VipLevel < int.Parse(play.Shown<ShopControl>().m_vip_level));
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             Assert.True(play.Says("VIP" + Play.Word("ShopPanel.cs_0")));
             Assert.True(string.IsNullOrEmpty(play.Label("Lab_price"))); // the buying dialog was not filled
+        }
+        Directory.Delete(replies, true);
+    }
+
+    [Fact]
+    public void AVipTabPurchaseCountsDownTheRowsLimit()
+    {
+        string replies = Play.Replies(("GetShopEquipList.json", j => j["shopItems"]["1"]["buy_limit_count"] = "5"));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            OpenTab(play, "btn_3"); // the VIP tab: local tag 4, server tag 9
+            UILabel left = play.Shown<ShopControl>().M_ShopVip.Lab_count;
+            Assert.Equal("5", left.text);
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            play.Click("YijianViewPanel.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => left.text == "4"), "the limit is not counted down " + EngineHost.LastException);
+            Assert.Null(EngineHost.LastException);
         }
         Directory.Delete(replies, true);
     }

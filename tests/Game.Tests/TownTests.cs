@@ -248,6 +248,17 @@ public class TownTests : RequestLog
             Assert.Equal(food - model.DrinkMaxCount, PlayerData.Food);
             Assert.Equal(PlayerData.Food.ToString(), play.Label("Food"));
             Assert.NotEqual(model.Name, play.Label("m_name"));
+
+            // Closing "you got a hero" shows the bar's general again, and the next one is recruited with his model.
+            Until(play, () => play.Shown<BarWinUIPanel>() != null, "the recruited general's screen");
+            play.Click("BarWinUIPanel.OnOkClick");
+            ZalrolixPanel bar = play.Shown<ZalrolixPanel>();
+            Assert.True(bar.Avatar.gameObject.activeSelf);
+            int heroes = PlayerData.GetAllRedHeros().Count;
+            play.Host.Frames(30); // the bar takes one request a second
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Until(play, () => PlayerData.GetAllRedHeros().Count > heroes && bar.Avatar.Model != null, "the second general");
+            Assert.Null(EngineHost.LastException);
         }
     }
 
@@ -486,6 +497,23 @@ public class TownTests : RequestLog
             Assert.Equal(2, Sent("BlackHeroRecuitRequire").Count(r => (int)r["id"] == 4100001));
             Assert.Equal(count + 2, PlayerData.GetBlackHero(4100001).BattleData.Count);
             Assert.Equal(food - 2 * price, PlayerData.Food);
+        }
+    }
+
+    [Fact]
+    public void TheWheelsAskTheServerForTheirDataAndPriceAndKeepThem()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            var wheel = AppRoot.GetInstance<TableManager>();
+            Open(play, EmMainUIBtnFuncType.ToTableIngotScene);
+            Until(play, () => wheel.Data != null && wheel.PriceCount != 0, "the wheel's replies");
+            Assert.False(wheel.IsGoldMod);
+            Assert.Equal((int)Play.Reply("GetZPData")["goldBondFreeTime"], wheel.Data.goldBondFreeTime);
+            Assert.Equal((int)Play.Reply("GetRefreshPriceZp")["count"], wheel.PriceCount);
+            Assert.Equal(6, (int)Sent("GetRefreshPriceZp").Single()["type"]);
+            Assert.Single(Sent("GetZPData"));
         }
     }
 }

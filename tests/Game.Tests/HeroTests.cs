@@ -453,7 +453,6 @@ public class HeroTests : RequestLog
         using (var play = new Play())
         {
             play.EnterTown();
-            LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200001);
             // the last slot holds the Jade Necklace of his list; its recipe's materials are in the bag
             var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(ConfigManager.GetConfig<EquipmentConfigItem>("3100006").CompoundId);
@@ -477,7 +476,6 @@ public class HeroTests : RequestLog
         using (var play = new Play(Play.Replies(("GetBagList.json", bag => bag["bag"]["12"]["item_count"] = 1))))
         {
             play.EnterTown();
-            LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200001);
             var equip = ConfigManager.GetConfig<EquipmentConfigItem>("3100006");
             var recipe = ConfigManager.GetConfig<EquipCompoundConfigItem>(equip.CompoundId);

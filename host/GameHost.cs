@@ -192,10 +192,17 @@ public class GameHost
         return condition();
     }
 
-    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are.</summary>
+    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are;
+    /// "a/b/name" takes the one whose parents are named so (lists that name their items alike).</summary>
     public static GameObject FindShown(string name)
     {
-        return EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && o.name == name);
+        return EngineHost.AllObjects.LastOrDefault(o => o != null && o.activeInHierarchy && Named(o.transform, name));
+    }
+
+    static bool Named(Transform t, string path)
+    {
+        int slash = path.LastIndexOf('/');
+        return t != null && t.name == path.Substring(slash + 1) && (slash < 0 || Named(t.parent, path.Substring(0, slash)));
     }
 
     /// <summary>

@@ -60,8 +60,6 @@ public class GameHost
         }
         Spawn("GatMSDKCallBack").transform.parent = root.transform;
         root.transform.Find("GatMSDKCallBack").GetComponent<GatMSDKCallBack>();
-        // the thieves' screen names each thief's slot by his campaign stage (art): one thief, on the first stage
-        ((GameObject)Resources.Load("UI/StolenTreasure")).GetComponent<StolenTreasureMain>().Thiefs[0].name = "10110001";
     }
 
     /// <summary>A blank object standing for the scene's object of that name (its components get wired).</summary>
@@ -106,9 +104,9 @@ public class GameHost
             ((ArenaField)c).LeftTown.InitArenaStates(); // their states act for them (ArenaStart moves the gates too)
             ((ArenaField)c).RightTown.InitArenaStates();
             ((ArenaField)c).UI.BattleManager = go; // the arena panel's BattleManager is the scene's field object
-            foreach (Component node in new Component[] { ((ArenaField)c).ArenaNodeLoad.transform, ((ArenaField)c).LeftTown, ((ArenaField)c).RightTown })
+            foreach (Component node in new Component[] { ((ArenaField)c).LeftTown, ((ArenaField)c).RightTown })
             {
-                node.GetComponent<ArenaHurtAction>(); // the node prefab and the gates carry their hurt action from the start
+                node.GetComponent<ArenaHurtAction>(); // the gates carry their hurt action from the start
                 node.GetComponent<MusicPlayer>();
             }
         }

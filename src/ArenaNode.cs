@@ -73,7 +73,8 @@ public class ArenaNode : MonoBehaviour
 
 	}
 
-    void Start()
+    // Awake: SetData starts loading the sounds into the player in the frame the node is made, before its Start.
+    void Awake()
     {
         m_musicPlayer = GetComponent<MusicPlayer>();
     }

@@ -156,20 +156,13 @@ public class AccountTests
         }
     }
 
-    /// <summary>Opens the settings' switch page, with switch1 of the prefab (missing art) under Panel2.</summary>
+    /// <summary>Opens the settings' switch page; its music switch is switch1 under Panel2.</summary>
     static SettingSwitchControl OpenSwitches(Play play)
     {
         GameUIManager.Show(EmMainUIBtnFuncType.SettingUI);
         Assert.True(play.Host.WaitUntil(() => play.Shown<SettingPanle>() != null), "no settings");
-        var panel = play.Shown<SettingPanle>();
-        var control = new UnityEngine.GameObject("switch1").AddComponent<SettingSwitchControl>();
-        control.transform.parent = panel.Panel2.transform;
-        control.OnSwitch = new UnityEngine.GameObject("OnSwitch").AddComponent<UISprite>();
-        control.OffSwitch = new UnityEngine.GameObject("OffSwitch").AddComponent<UISprite>();
-        control.OnSwitch.transform.parent = control.OffSwitch.transform.parent = control.transform;
-        control.Reciver = panel.gameObject;
         play.Click("SettingPanle.OnOpenSettingBtnClick");
-        return control;
+        return GameHost.FindShown("Panel2/switch1").GetComponent<SettingSwitchControl>();
     }
 
     [Fact]
@@ -181,7 +174,7 @@ public class AccountTests
             var music = OpenSwitches(play);
             bool before = LocalStoreData.SGame.SettingMusicOff;
             Assert.Equal(before, !music.OnSwitch.Greyed);
-            play.Click("SettingSwitchControl.OnSwitchClick:" + (before ? "OffSwitch" : "OnSwitch"));
+            play.Click("switch1/" + (before ? "OffSwitch" : "OnSwitch"));
             Assert.Equal(!before, LocalStoreData.SGame.SettingMusicOff);
 
             // The program ends and starts again: the switch page shows the saved state.

@@ -29,19 +29,6 @@ public class EquipExtraTests
         return dir;
     }
 
-    /// <summary>What the prefab's UIButtonMessage on that shown object does: calls the method on its scripts.</summary>
-    static void Press(string name, string method)
-    {
-        GameHost.FindShown(name).SendMessage(method, SendMessageOptions.DontRequireReceiver);
-    }
-
-    /// <summary>Press on the named item inside that list (several lists name their items alike).</summary>
-    static void In(Component list, string name, string method)
-    {
-        var go = list.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-        go.SendMessage(method, go, SendMessageOptions.DontRequireReceiver);
-    }
-
     static string RepliesDir()
     {
         var up = new DirectoryInfo(System.AppContext.BaseDirectory);
@@ -61,18 +48,10 @@ public class EquipExtraTests
         return play;
     }
 
-    /// <summary>Clicks the wing screen's tab checkbox of that name (the prefab's tabs are missing art).</summary>
+    /// <summary>Clicks the wing screen's tab checkbox of that name.</summary>
     static void Tab(Play play, string name)
     {
-        var panel = play.Shown<WingPanel>();
-        var go = new GameObject(name);
-        go.transform.parent = panel.transform;
-        var box = go.AddComponent<UICheckbox>();
-        box.checkSprite = new GameObject("check").AddComponent<UISprite>();
-        box.startsChecked = false;
-        box.eventReceiver = panel.gameObject;
-        play.Host.Frames(1);
-        play.Click(name);
+        play.Click("tabs/" + name);
         play.Host.Frames(60); // the screen takes no second click within 50 frames
     }
 
@@ -80,14 +59,7 @@ public class EquipExtraTests
     {
         AppRoot.GetInstance<GameUIManager>().ShowWingMain(PlayerData.GetRedHero(4200001));
         Assert.True(play.Host.WaitUntil(() => play.Shown<WingPanel>() != null));
-        var panel = play.Shown<WingPanel>();
-        // The prefab's four material views of the mix-up tab (missing art).
-        for (int i = panel.WingViewLst.Count; i < 4; i++)
-        {
-            var view = (GameObject)Object.Instantiate(Resources.Load("wingview"));
-            view.transform.parent = panel.transform;
-            panel.WingViewLst.Add(view.GetComponent<WingView>());
-        }
+        play.Host.Frames(10); // its tabs take clicks from their first frame on
     }
 
     [Fact]
@@ -153,16 +125,11 @@ public class EquipExtraTests
             }));
     }
 
-    /// <summary>The hero screen's gem button, with the gem screens' prefab values (missing art): page size and item of the bag list, six slots.</summary>
+    /// <summary>The hero screen's gem button.</summary>
     static void OpenGems(Play play)
     {
         CacheData.ClearGems(); // the game's static caches outlive a session in this one process
         CacheData.ClearGemsEqp();
-        var gemUi = ((GameObject)Resources.Load("UI/GemMainUI")).GetComponent<GemMainUI>();
-        gemUi.mGemBookListRight.mPageViewControl.ElementNumPreOnePage = 8;
-        gemUi.mGemBookListRight.mPageViewControl.GoPageViewContent.GoWarcraftElement.GetComponent<GemUIItem>();
-        gemUi.mGemBookListLeft.count = 6;
-        ((GameObject)Resources.Load("UI/GemLoadUI")).GetComponent<GemLoadUI>().mGemBookLoadList.count = 6;
         AppRoot.GetInstance<GameUIManager>().ShowHeroViewUi(PlayerData.GetRedHero(4200001));
         play.Host.Frames(30);
         play.Click("HeroPanel.OnGemClick");
@@ -181,11 +148,10 @@ public class EquipExtraTests
             // Wear both rubies (weapon and dagger slots): the suit of two shows.
             foreach (string slot in new[] { "GemItem1", "GemItem4" })
             {
-                Press("GoWarcraftElement00", "OnClickItem");
-                play.Host.Frames(10);
+                play.Click("GoWarcraftElement00");
                 play.Click("GemShowInfoUI.OnEqpmentBtnClick");
-                Press(slot, "OnClickItem");
-                play.Host.Frames(90);
+                play.Click(slot);
+                play.Host.Frames(80);
             }
             var shown = play.Shown<GemMainUI>();
             Assert.Equal(suit.GemLevel.ToString(), shown.mGemSypathizeShowItemUi.mSypathizeNum.spriteName);
@@ -193,23 +159,20 @@ public class EquipExtraTests
             Assert.Equal(2, CacheData.CurrentWarcraftRedHeroData.BattleData.GemEquipments.Count);
 
             // Take the dagger's ruby off: back in the bag, the suit is gone.
-            Press("GemItem4", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("GemItem4");
             play.Click("GemShowInfoUI.OnUnLoadBtnClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "1"));
             Assert.Equal("0", shown.mGemSypathizeShowItemUi.mSypathizeNum.spriteName);
 
             // Upgrade it with pieces, then decompose it.
-            Press("GoWarcraftElement00", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("GoWarcraftElement00");
             play.Click("GemShowInfoUI.OnUpgradeBtnClick");
             Assert.Equal(gem.GemPieceNum.ToString(), play.Label("m_LblCost"));
             play.Click("GemUpgradeUI.OnClickConfrim");
             play.Host.WaitUntil(() => play.Shown<GemUpgradeUI>() == null);
             var next = ConfigManager.GetConfig<GemConfigItem>(gem.GemNextId);
             Assert.Equal("Lv." + next.GemLevel, GameHost.FindShown("GoWarcraftElement00").GetComponentsInChildren<UILabel>().First(l => l.name == "mLblLv").text);
-            Press("GoWarcraftElement00", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("GoWarcraftElement00");
             play.Click("GemShowInfoUI.OnDecomposeBtnClick");
             Assert.Equal("X" + next.GemDecomposeNum, play.Label("Lab_get"));
             play.Click("GemOpterationUI.OnClickConfrim");
@@ -225,13 +188,8 @@ public class EquipExtraTests
     {
         using (var play = Town(Replies(("Login", j => j["role"]["level"] = 50))))
         {
-            // The warcraft screens' prefab values (missing art): cells of the bag page and of the slots.
             CacheData.ClearWarcrafts(); // the game's static caches outlive a session in this one process
             CacheData.ClearWarcraftsEqp();
-            var ui = ((GameObject)Resources.Load("UI/WarcraftMainUI")).GetComponent<WarcraftMainUI>();
-            ui.mWarcraftBookListRight.count = CacheData.WarcraftFreeCells;
-            ui.mWarcraftBookListLeft.count = CacheData.WarcraftSlotCount;
-            ((GameObject)Resources.Load("UI/WarcraftUpgradeUI")).GetComponent<WarcraftUpgradeUI>().mWarcraftBookListRight.count = CacheData.WarcraftFreeCells;
             AppRoot.GetInstance<GameUIManager>().ShowHeroViewUi(PlayerData.GetRedHero(4200001));
             play.Host.Frames(30);
             play.Click("HeroPanel.OnClickBingfa");
@@ -240,20 +198,17 @@ public class EquipExtraTests
             var book = ConfigManager.GetConfig<WarcraftConfigItem>("1_1");
 
             // Equip the first book of the bag.
-            In(main.mWarcraftBookListRight, "Warcraftitem1", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("mWarcraftBookListRight/1/Warcraftitem1");
             Assert.Equal(book.Name, play.Label("mLblName"));
             play.Click("WarcraftShowInfoUI.OnEqpmentBtnClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200001).BattleData.Warcraft.ContainsValue("w1")));
             Assert.True(play.Says(book.Desc));
 
             // Upgrade it, feeding the second book.
-            In(main.mWarcraftBookListLeft, "Warcraftitem1", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("mWarcraftBookListLeft/1/Warcraftitem1");
             play.Click("WarcraftShowInfoUI.OnUpgradeBtnClick");
             int levelExp = int.Parse(play.Label("mLblNextlv"));
-            In(play.Shown<WarcraftUpgradeUI>().mWarcraftBookListRight, "Warcraftitem2", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("WarcraftUpgradeUI/mWarcraftBookListRight/2/Warcraftitem2");
             play.Click("WarcraftUpgradeUI.OnUpgradeBtnClick");
             play.Host.WaitUntil(() => play.Label("mLblCurrentLv") != "0");
             var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(RepliesDir(), "GetUpgradeWarcraftRequire.json")));
@@ -262,16 +217,14 @@ public class EquipExtraTests
             play.Click("WarcraftUpgradeUI.OnCloseBtnClick");
 
             // Unload it back into the bag.
-            In(main.mWarcraftBookListLeft, "Warcraftitem1", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("mWarcraftBookListLeft/1/Warcraftitem1");
             play.Click("WarcraftShowInfoUI.OnUnLoadBtnClick");
             Assert.True(play.Host.WaitUntil(() => !PlayerData.GetRedHero(4200001).BattleData.Warcraft.ContainsValue("w1")));
 
             // Buy the first locked cell of the bag (page 2).
             int cells = CacheData.mMaxCount, ingot = PlayerData.Ingot, cost = CacheData.GetCostCoin();
             play.Click("UIPageWarcraftControl.OnPageDown");
-            In(main.mWarcraftBookListRight, "Warcraftitem" + (cells + 1), "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("mWarcraftBookListRight/" + (cells + 1) + "/Warcraftitem" + (cells + 1));
             Assert.Equal("X" + cost, play.Label("Lab_yuanbao"));
             play.Click("ConfirmTaskPanel.OnConfirmBtnClick");
             Assert.True(play.Host.WaitUntil(() => CacheData.mMaxCount == cells + 1));
@@ -307,8 +260,7 @@ public class EquipExtraTests
             OpenGems(play);
             Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "2"));
             var gem = ConfigManager.GetConfig<GemConfigItem>(7000501);
-            Press("GoWarcraftElement00", "OnClickItem");
-            play.Host.Frames(10);
+            play.Click("GoWarcraftElement00");
             play.Click("GemShowInfoUI.OnUpgradeBtnClick");
             Assert.Equal(gem.GemPieceNum.ToString(), play.Label("m_LblCostRed"));
             Assert.Equal("5", play.Label("m_LblLeave"));

@@ -6,19 +6,10 @@ using Xunit;
 
 public class GuideTests
 {
-    /// <summary>
-    /// The pointed button's collider, which the guide's tap forwarding hits: prefab art that the
-    /// placeholder lacks, put right behind the pointer as the step's position places it.
-    /// </summary>
-    static GameObject ButtonUnderPointer(Play play, GuidePanel guide, string name)
+    /// <summary>Waits for the step's pointer, which the guide's tap forwarding casts from onto the pointed button.</summary>
+    static void PointerShown(Play play, GuidePanel guide)
     {
         Assert.True(play.Host.WaitUntil(() => guide.Point.gameObject.activeInHierarchy), "the pointer does not show");
-        GameObject go = GameHost.FindShown(name);
-        go.layer = LayerMask.NameToLayer("MUI");
-        var box = go.AddComponent<BoxCollider>();
-        box.center = go.transform.InverseTransformPoint(guide.Point.position + Vector3.forward * 5f);
-        box.size = new Vector3(100f, 100f, 2f);
-        return go;
     }
 
     static string Dialog(Play play)
@@ -42,7 +33,7 @@ public class GuideTests
                 var guide = play.Shown<GuidePanel>();
                 Assert.True(play.Host.WaitUntil(() => Dialog(play) == first.Des), "the first step does not show");
                 Assert.True(guide.Guiding);
-                ButtonUnderPointer(play, guide, first.TargetName);
+                PointerShown(play, guide);
                 Assert.Equal(new Vector3(first.PosX, first.PosY, 0f), guide.Point.localPosition);
 
                 play.Click("GuidePanel.OnGuideBtnClick");
@@ -51,7 +42,7 @@ public class GuideTests
                 Assert.Equal(second.StepID, LocalStoreData.SAccount.GuideCurIndexStep);
                 Assert.True(play.Host.WaitUntil(() => sent.ToString().Contains("GameServer: SaveGuideInfo")));
 
-                ButtonUnderPointer(play, guide, second.TargetName);
+                PointerShown(play, guide);
                 play.Click("GuidePanel.OnGuideBtnClick");
                 Assert.Equal("0", LocalStoreData.SAccount.GuideCurIndexStep);
                 Assert.False(guide.Guiding);
@@ -83,10 +74,9 @@ public class GuideTests
     static void FinishGuide(Play play)
     {
         var guide = play.Shown<GuidePanel>();
-        GuideData data = Resources.Load<GuideData>("Guide/" + LocalStoreData.SAccount.GuideCurIndex);
-        for (string step = LocalStoreData.SAccount.GuideCurIndexStep; step != "0"; step = LocalStoreData.SAccount.GuideCurIndexStep)
+        while (LocalStoreData.SAccount.GuideCurIndexStep != "0")
         {
-            ButtonUnderPointer(play, guide, data.GetStep(step).TargetName);
+            PointerShown(play, guide);
             play.Click("GuidePanel.OnGuideBtnClick");
         }
         Assert.False(guide.Guiding);
@@ -97,8 +87,6 @@ public class GuideTests
     {
         using (var play = new Play())
         {
-            // The guide prefab's dialog root "obj" (art), hidden until a step shows.
-            ((GameObject)Resources.Load("UI/guideui")).transform.Find("obj").gameObject.SetActive(false);
             play.EnterTown();
             FinishGuide(play);
             foreach (int won in new[] { 10110002, 10110003 })
@@ -118,13 +106,11 @@ public class GuideTests
         }
     }
 
-    /// <summary>Selects the hero screen's skill tab "1" (its checkbox is missing art).</summary>
-    static void SkillTab(Play play, HeroPanel hero)
+    /// <summary>Selects the hero screen's skill tab "1".</summary>
+    static void SkillTab(Play play)
     {
-        var box = new GameObject("1").AddComponent<UICheckbox>();
-        box.isChecked = true;
-        hero.SendMessage("OnOperationSelect", box);
-        play.Host.Frames(30);
+        play.Click("uck/1");
+        play.Host.Frames(20);
     }
 
     static HeroPanel OpenHero(Play play, int id)
@@ -133,12 +119,8 @@ public class GuideTests
         Assert.True(play.Host.WaitUntil(() => play.Label(id.ToString()) != null), "the hero list does not show");
         play.Click(id.ToString());
         Assert.True(play.Host.WaitUntil(() => play.Label("Lab_exp2") != null), "the hero screen does not show");
-        HeroPanel hero = play.Shown<HeroPanel>();
-        // the prefab holds each skill's icon in a row "skill1".."skill5" (art)
-        hero.m_spskillicon4.transform.parent = hero.transform.Find("skill4");
-        hero.m_spskillicon5.transform.parent = hero.transform.Find("skill5");
-        SkillTab(play, hero);
-        return hero;
+        SkillTab(play);
+        return play.Shown<HeroPanel>();
     }
 
     [Fact]
@@ -162,7 +144,7 @@ public class GuideTests
             hero.SendMessage("OnClickSkillUpBtn", hero.transform.Find("skill1/btn").gameObject);
             Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("SoftBoot_skill") == null), "the soft guide stays");
             Assert.True(hero.Box_Skill.enabled);
-            SkillTab(play, hero);
+            SkillTab(play);
             Assert.Null(GameHost.FindShown("SoftBoot_skill"));
         }
     }

@@ -69,6 +69,7 @@ public class HeroTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null
                 && play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().Any(u => u.Prop != null && u.Prop.RealID == "5500061")));
             GameObject slot = play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().First(u => u.Prop != null && u.Prop.RealID == "5500061").gameObject;
+            Assert.Equal(PlayerData.GetCountByCfgID("5500061").ToString(), slot.transform.parent.GetComponentInChildren<UILabel>().text); // each slot counts its own
             play.Shown<TownBagPanel>().SendMessage("OnPropMouseDown", slot);
             play.Host.Frames(10);
             Assert.Equal("Exp Potion 2", play.Label("LbName"));
@@ -143,9 +144,6 @@ public class HeroTests : RequestLog
             play.EnterTown();
             HeroPanel hero = OpenHero(play, 4200002);
             var data = PlayerData.GetRedHero(4200002);
-            // the prefab holds each skill's icon and buttons in a row "skill1".."skill5"
-            hero.m_spskillicon4.transform.parent = hero.transform.Find("skill4");
-            hero.m_spskillicon5.transform.parent = hero.transform.Find("skill5");
             GameObject skill1 = hero.transform.Find("skill1/btn").gameObject;
 
             hero.SendMessage("OnClickSkillIcon", skill1);
@@ -177,12 +175,6 @@ public class HeroTests : RequestLog
             play.EnterTown();
             LoadBag(play);
             HeroPanel hero = OpenHero(play, 4200001);
-            // the prefab names the six equipment slots "0".."5"
-            for (int i = 0; i < 6; i++)
-            {
-                hero.Hv_equip[i].name = i.ToString();
-            }
-            hero.ShuaxinEquip();
             Assert.Equal(14, hero.Hv_equip[0].State);
             var sword = PlayerData.GetOnePropByCfgID("3100001");
             int count = sword.Count;
@@ -219,17 +211,6 @@ public class HeroTests : RequestLog
             GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
             var panel = play.Shown<HeroPiecePanel>();
-            // the prefab gives each faction's row its own parent and points the rows back at the screen
-            Transform group = panel.M_grid[0].transform.parent;
-            for (int i = 0; i < 4; i++)
-            {
-                var row = new GameObject("row" + i);
-                row.transform.parent = group;
-                panel.M_grid[i].transform.parent = row.transform;
-            }
-            panel.M_grid[0].GetComponents<Component>().OfType<HeroPieceCountry>().Single().Hpp = panel;
-            group.gameObject.SetActive(true);
-            play.Host.Frames(10);
             play.Click("HeroPiecePanel.OnOperationSelect:M_uicheckBox0");
 
             // Kingdom 2 lists Guan Yu, Zhang Fei, Zhao Yun: the player taps the third
@@ -266,13 +247,7 @@ public class HeroTests : RequestLog
     private static HeroPanel OpenWearing(Play play)
     {
         LoadBag(play);
-        HeroPanel hero = OpenHero(play, 4200001);
-        for (int i = 0; i < 6; i++)
-        {
-            hero.Hv_equip[i].name = i.ToString();
-        }
-        hero.ShuaxinEquip();
-        return hero;
+        return OpenHero(play, 4200001);
     }
 
     [Fact]

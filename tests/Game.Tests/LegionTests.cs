@@ -56,6 +56,13 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("LastBossKiller"))), "the world boss does not show");
             Assert.EndsWith("：Ares", play.Label("LastBossKiller"));
             Assert.False(play.Shown<WroldBossUIPanel>().Challenge.activeSelf);
+
+            // its ranking: a row of rank, name and damage for each ranked player of the reply
+            play.Click("WroldBossUIPanel.ViewRankClick");
+            JsonNode second = Play.Reply("GetWorldBossRank")["ranks"][1];
+            Assert.True(play.Host.WaitUntil(() => play.Label("2/Lab_name") == (string)second["r_name"]), "the ranking does not show");
+            Assert.Equal("2", play.Label("2/Lab_rank"));
+            Assert.Equal(second["hurt"].ToString(), play.Label("2/Lab_hurt"));
         }
         dir = PvPTests.CopyReplies();
         PvPTests.Set(dir, "GetWorldBossInit", "init.leave", 600);

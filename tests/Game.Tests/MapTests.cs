@@ -210,6 +210,9 @@ public class MapTests : RequestLog
             Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
             var cache = AppRoot.GetInstance<CacheData>();
             Assert.Equal(1, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
+            play.Click("MultyAtkRewardPanel.OnCloseBtnClick2");
+            Assert.Null(play.Shown<MultyAtkRewardPanel>());
+            Assert.Equal(0, EngineHost.ExceptionCount);
 
             // Ten sweeps: as many as the energy and the stage's attacks left allow; the reply's sweeps count.
             OpenStage(play, "10110001");

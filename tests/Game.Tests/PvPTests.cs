@@ -239,6 +239,7 @@ public class PvPTests : RequestLog
                 .Where(e => (string)e[0] == "atk" && (string)e[2] == "0_1_A").Sum(e => (int)e[3]);
             Assert.Equal((int)log["hpList"]["A"]["4999000"] - taken, field.SelfRoles["0_1_A"].Hp);
             Assert.All(field.EnemyRoles.Values, n => Assert.Equal(0, n.Hp));
+            Assert.Equal(0, EngineHost.ExceptionCount);
 
             // the result: ranks climbed from one's rank to the reply's, the gold won is added
             int climbed = Math.Abs((int)res["rank"] - int.Parse((string)arena["athleticInfo"]["rank"]));

@@ -43,6 +43,11 @@ public class ShopTests : RequestLog
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
             Assert.Equal(ingot - price, PlayerData.Ingot);
+
+            // back to a tab already shown: its rows, not league rows, check no league level
+            play.Click("ShopPanel.OnOperationSelect:btn_0");
+            play.Click("ShopPanel.OnOperationSelect:btn_1");
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 
@@ -134,11 +139,6 @@ public class ShopTests : RequestLog
             GameUIManager.Show(EmMainUIBtnFuncType.Lottery);
             play.Host.Frames(10);
             LotteryTenFa ten = play.Shown<LotteryPanel>().Ltf;
-            // The prefab holds ten cards, each named by its index (the placeholder has fewer, named Ltfc0...).
-            Transform cards = ten.Ltfc[0].transform.parent;
-            ten.Ltfc = Enumerable.Range(0, 10).Select(i => i < ten.Ltfc.Length ? ten.Ltfc[i]
-                : (LotteryTenFaControll)UnityEngine.Object.Instantiate(ten.Ltfc[0], cards)).ToArray();
-            for (int i = 0; i < 10; i++) ten.Ltfc[i].name = i.ToString();
             int ingot = PlayerData.Ingot;
             play.Click("LotteryPanel.OnClickBf:btn_bf3");
             Assert.True(play.Host.WaitUntil(() => ten.Two_btn.activeInHierarchy), "the ten cards do not all show");

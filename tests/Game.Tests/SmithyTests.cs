@@ -88,6 +88,26 @@ public class SmithyTests : RequestLog
     }
 
     [Fact]
+    public void AHeroFromLevelThirtyIsChosenInTheSmithysHeroList()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", j =>
+        {
+            foreach (var g in j["generals"].AsObject()) g.Value["level"] = 35;
+        }));
+        using (var play = new Play(replies))
+        {
+            OpenSmithy(play);
+            play.Click("SmeltPanel2.BrtOnClickHeroList");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SmithyControl>() != null));
+            RedHeroData hero = play.Shown<SmithyControl>().Data;
+            Assert.True(hero.BattleData.Level >= 30);
+            play.Click("SmithyControl.BrtClickHero");
+            Assert.Null(play.Shown<SmithyHeroPanel>());
+            Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(hero.BattleData.GeneralID).HeName, play.Label("Lab_wuqiName"));
+        }
+    }
+
+    [Fact]
     public void HeroScreenOpensTheForgeOnThatHeroAndRefusesAWeaponResetBelowLevelTen()
     {
         using (var play = new Play())

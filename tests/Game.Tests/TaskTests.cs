@@ -334,9 +334,6 @@ public class TaskTests : RequestLog
 
             // An operator with no tab of its own shows the description page; an end at 0:00 reads as 24:00 of the day before.
             EventsOperators events = play.Shown<EventsOperators>();
-            var title = new GameObject("title"); // the prefab holds the title picture in a frame of its own (missing art)
-            title.transform.parent = events.transform;
-            events.Spr_title.transform.parent = title.transform;
             play.Click("EventsOperators.OnOperationSelect:" + notice.Paixu);
             OperatorDesPage page = events.M_OperatorDesPage;
             Assert.True(play.Host.WaitUntil(() => page.Lab_title.text == notice.Oper_Title), "the description page does not show");

@@ -58,8 +58,6 @@ public class GameHost
         }
         Spawn("GatMSDKCallBack").transform.parent = root.transform;
         root.transform.Find("GatMSDKCallBack").GetComponent<GatMSDKCallBack>();
-        // the thieves' screen names each thief's slot by his campaign stage (art): one thief, on the first stage
-        ((GameObject)Resources.Load("UI/StolenTreasure")).GetComponent<StolenTreasureMain>().Thiefs[0].name = "10110001";
     }
 
     /// <summary>A blank object standing for the scene's object of that name (its components get wired).</summary>
@@ -104,9 +102,9 @@ public class GameHost
             ((ArenaField)c).LeftTown.InitArenaStates(); // their states act for them (ArenaStart moves the gates too)
             ((ArenaField)c).RightTown.InitArenaStates();
             ((ArenaField)c).UI.BattleManager = go; // the arena panel's BattleManager is the scene's field object
-            foreach (Component node in new Component[] { ((ArenaField)c).ArenaNodeLoad.transform, ((ArenaField)c).LeftTown, ((ArenaField)c).RightTown })
+            foreach (Component node in new Component[] { ((ArenaField)c).LeftTown, ((ArenaField)c).RightTown })
             {
-                node.GetComponent<ArenaHurtAction>(); // the node prefab and the gates carry their hurt action from the start
+                node.GetComponent<ArenaHurtAction>(); // the gates carry their hurt action from the start
                 node.GetComponent<MusicPlayer>();
             }
         }
@@ -190,12 +188,18 @@ public class GameHost
         return condition();
     }
 
-    /// <summary>The active object of that name, the one shown last (deepest, newest) when several are; with nth,
-    /// the nth of them (1 the first) in the order they were made, as rows show.</summary>
+    /// <summary>The active object of that name ("a/b/name": the one whose parents are named a/b), the one shown
+    /// last (deepest, newest) when several are; with nth, the nth of them (1 the first) in the order they were made, as rows show.</summary>
     public static GameObject FindShown(string name, int nth = 0, Transform under = null)
     {
-        var shown = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && o.name == name && (under == null || Under(o.transform, under))).ToList();
+        var shown = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && Named(o.transform, name) && (under == null || Under(o.transform, under))).ToList();
         return nth > 0 ? shown.ElementAtOrDefault(nth - 1) : shown.LastOrDefault();
+    }
+
+    static bool Named(Transform t, string path)
+    {
+        int slash = path.LastIndexOf('/');
+        return t != null && t.name == path.Substring(slash + 1) && (slash < 0 || Named(t.parent, path.Substring(0, slash)));
     }
 
     /// <summary>

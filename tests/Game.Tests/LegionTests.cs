@@ -84,6 +84,10 @@ public class LegionTests : RequestLog
             var ranks = Play.Reply("GetWorldBossRank", dir)["ranks"].AsArray();
             Assert.True(play.Host.WaitUntil(() => play.Shown<WroldBossPartUI>() != null
                 && play.Shown<WroldBossPartUI>().RankGrid.transform.childCount == ranks.Count), "the ranking does not show");
+            // a row of rank, name and damage for each ranked player of the reply
+            Assert.Equal((string)ranks[1]["r_name"], play.Label("2/Lab_name"));
+            Assert.Equal("2", play.Label("2/Lab_rank"));
+            Assert.Equal(ranks[1]["hurt"].ToString(), play.Label("2/Lab_hurt"));
             Assert.Equal("-", play.Label("Lab_myRank"));
             play.Click("WroldBossPartUI.OnCloseClick");
 

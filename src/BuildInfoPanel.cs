@@ -668,7 +668,7 @@ public class BuildInfoPanel : BuildPanel
 
     /// <summary>
     /// Camp and Bar switch to their own UI rather than closing, and the four other upgradable types
-    /// close. Any other type throws.
+    /// close, as do the mail, league and activity buildings (info only). Any other type throws.
     /// </summary>
     internal void OnBackClick(GameObject sender)
     {
@@ -684,6 +684,9 @@ public class BuildInfoPanel : BuildPanel
             case EmBuildType.GoldMaker:
             case EmBuildType.FoodMaker:
             case EmBuildType.Wall:
+            case EmBuildType.Mail:
+            case EmBuildType.League:
+            case EmBuildType.Huodong:
                 Close();
                 break;
             default:

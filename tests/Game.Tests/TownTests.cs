@@ -62,6 +62,16 @@ public class TownTests : RequestLog
             BuildingConfigItem wall = Building(EmBuildType.Wall, LocalStoreData.SBuilding.GetBuildingLevel("107001"));
             Assert.Equal(wall.DefNum.ToString(), play.Label("Lab_wall1"));
             Assert.Equal(wall.AtkJiacheng + "%", play.Shown<BuildInfoPanel>().Lab_wall[2].text);
+            play.Click("BuildInfoPanel.OnBackClick");
+
+            // The mail, league and activity buildings show their info only: the back button closes it.
+            foreach (var info in new[] { EmMainUIBtnFuncType.EmailInfoUi, EmMainUIBtnFuncType.LeagueInfoUi, EmMainUIBtnFuncType.HuodongInfoUi })
+            {
+                Open(play, info);
+                Assert.NotNull(play.Shown<BuildInfoPanel>());
+                play.Click("BuildInfoPanel.OnBackClick");
+                Assert.Null(play.Shown<BuildInfoPanel>());
+            }
         }
     }
 

@@ -288,7 +288,7 @@ public class TownTests : RequestLog
             Open(play, EmMainUIBtnFuncType.FriendUI);
             play.Click("FriendFindPanel.OnOperationSelect:btn_4");
             Until(play, () => play.Shown<EmployUI>() != null, "the hire slots");
-            EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd != null);
+            EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd.BattleData != null);
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
             Assert.Equal("500", slot.goldText.text);
             Assert.Equal("2", slot.countText.text);
@@ -478,7 +478,7 @@ public class TownTests : RequestLog
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
             play.Click("FriendFindPanel.OnOperationSelect:btn_4");
-            Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd != null).ToArray();
+            Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd.BattleData != null).ToArray();
             Until(play, () => slots().Length > 0, "the hired general");
             EmployUI slot = slots().Single();
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
@@ -489,6 +489,29 @@ public class TownTests : RequestLog
             Assert.Equal("4200001", Sent("UnRegisterEmploy").Single()["general_id"].ToString());
             Assert.Equal("4200002", Sent("RegisterEmploy").Single()["general_id"].ToString());
             Assert.Equal(0, PlayerData.GetRedHero(4200001).BattleData.State);
+            Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
+            Assert.Equal("4200002", slot.imgSp.spriteName);
+        }
+    }
+
+    [Fact]
+    public void HiringOutAGeneralInAnEmptySlotRegistersHimThere()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.FriendUI);
+            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            Until(play, () => play.Shown<EmployUI>()?.name == "EmployControl(Clone)", "the hire slots");
+            // The last slot is empty (the reply hires out one general): as Unity's prefab does, it holds a blank general.
+            EmployUI slot = play.Shown<EmployUI>();
+            Assert.Null(slot.hd.BattleData);
+            play.Click("EmployUI.OnImgBtnClick");
+            Until(play, () => play.Shown<EmployListUI>() != null, "the generals to hire");
+            play.Click("EmployListUI.OnClickEmploy:4200002");
+            play.Host.Frames(20);
+            Assert.Equal("4200002", Sent("RegisterEmploy").Single()["general_id"].ToString());
+            Assert.Empty(Sent("UnRegisterEmploy"));
             Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
             Assert.Equal("4200002", slot.imgSp.spriteName);
         }

@@ -64,12 +64,12 @@ public class BuildCampControl : MonoBehaviour
         var buildOpenConfig = ConfigManager.GetConfig<BuildingOpenConfigItem>(cBuildUnitId);
 
         // Opening needs two things: the player level must reach this building's OpenLevel, and the
-        // building level must reach OpenLevelNeed. A missing building config keeps the entry
-        // closed.
+        // building level must reach OpenLevelNeed, or the soldier is already the player's (unlocked
+        // by paying). A missing building config keeps the entry closed.
         if (buildOpenConfig != null && buildOpenConfig.OpenLevel <= PlayerData.Lv)
         {
             var curBuildLevel = LocalStoreData.SBuilding.GetBuildingLevel(cBuildUnitId.ToString());
-            Open = curBuildLevel >= this.CfgData.OpenLevelNeed;
+            Open = curBuildLevel >= this.CfgData.OpenLevelNeed || Herodata != null;
         }
         if (Open)
         {

@@ -325,12 +325,17 @@ public class BuildCampPanel : PopUIPanel
     private void OnUnlockSuccess(SerData.HeroRes obj)
     {
         // The returned hero is added only when the response carries one, but the unlock cost is
-        // charged either way.
+        // charged either way. A soldier the player lacks is his from now on (level 1, none
+        // recruited), which opens his entry.
         SerData.SerRedHeroData ser = obj.general;
         if (ser != null)
         {
             GameData.RedHeroBattleData battleData = new GameData.RedHeroBattleData(ser);
             PlayerData.AddHero(battleData);
+        }
+        if (Cur.Herodata == null)
+        {
+            PlayerData.AddUnit(new GameData.BlackHeroBattleData(new SerData.SerBlackHeroData { general_id = System.Convert.ToInt32(Cur.CfgData.ID), level = 1 }));
         }
 
         PlayerCost cost = Const.GetUnlockCost(Cur.CfgData);

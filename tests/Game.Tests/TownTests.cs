@@ -456,6 +456,7 @@ public class TownTests : RequestLog
             var panel = play.Shown<BuildCampPanel>();
             BuildCampControl locked = panel.GetComponentsInChildren<BuildCampControl>().Last();
             play.Click(locked.name);
+            Assert.False(locked.Open);
             int gold = PlayerData.Gold, food = PlayerData.Food, ingot = PlayerData.Ingot;
             var heroes = PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray();
             play.Click("BuildCampPanel.OnUnlockBtnClick");
@@ -467,6 +468,10 @@ public class TownTests : RequestLog
             Assert.True(panel.Panel1.activeSelf);
             Assert.False(panel.Panel3.activeSelf);
             Assert.Equal(heroes, PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray());
+            // The soldier is the player's now, and his entry opens (at level 1, none recruited).
+            Assert.True(locked.Open);
+            Assert.Equal("LV1", locked.LbLv.text);
+            Assert.Equal("0", locked.LbCount.text);
         }
     }
 

@@ -36,12 +36,10 @@ public class LegionMain : MonoBehaviour {
     protected virtual void Awake()
     {
         var cache = AppRoot.GetInstance<CacheData>();
-        var network = AppRoot.GetInstance<NetworkManager>();
         StartCoroutine(Network.GetLBInfo(Init));
-        // The log offset resets to 0 so the first fetch returns the full log. Later polls ask only
-        // for what comes after it.
+        // The log offset resets to 0 so the first fetch (once Init has the opponent's name) returns
+        // the full log. Later polls ask only for what comes after it.
         cache.Index = 0;
-        StartCoroutine(network.GetFightLog(0, Show));
     }
 
 
@@ -185,6 +183,7 @@ public class LegionMain : MonoBehaviour {
 
     public void Init(LegionInterFace leg)
     {
+        StartCoroutine(Network.GetFightLog(0, Show));
         // A non-null self_info means the war has already ended, so only the result screen is
         // shown.
         if (leg.self_info == null)

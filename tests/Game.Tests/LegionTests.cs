@@ -221,6 +221,22 @@ public class LegionTests : RequestLog
     }
 
     [Fact]
+    public void TheWarAsksForItsFightLogOnceTheRivalIsKnownAndShowsBothScores()
+    {
+        string dir = WarReplies();
+        PvPTests.Set(dir, "GetFightLog", "jfinfo", J("{'Wolves':12,'Bears':7}"));
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Legion);
+            // The log's scores are read by the rival's name, which the league info brings: the log is asked for after it.
+            Assert.True(play.Host.WaitUntil(() => Sent("GetFightLog").Length > 0, 6000), "no fight log asked for");
+            Assert.Equal("Bears", play.Label("RightName"));
+            Assert.True(play.Host.WaitUntil(() => play.Label("LeftNum") == "12" && play.Label("RightNum") == "7"), "the scores do not show");
+        }
+    }
+
+    [Fact]
     public void TheWarRecordListsTakenCitiesAndGuardTitlesNewestFirst()
     {
         string dir = WarReplies();

@@ -40,9 +40,10 @@ namespace GameData
 
         public int Count { get; private set; }
 
+        /// <summary>The resource's prop grade, or 4 when the prop has no row.</summary>
         public int Grade
         {
-            get { return 4; }
+            get { return Cfg != null ? Cfg.Grade : 4; }
         }
 
         public EmPropType PropType
@@ -58,11 +59,12 @@ namespace GameData
         /// <summary>The resource's prop name, or the type's name when the prop has no row.</summary>
         public string Name
         {
-            get
-            {
-                var cfg = ConfigManager.GetConfig<PropConfigItem>(RealID);
-                return cfg != null ? cfg.Name : ResType.ToString();
-            }
+            get { return Cfg != null ? Cfg.Name : ResType.ToString(); }
+        }
+
+        private PropConfigItem Cfg
+        {
+            get { return ConfigManager.GetConfig<PropConfigItem>(RealID); }
         }
     }
 }

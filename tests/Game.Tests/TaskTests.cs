@@ -107,6 +107,22 @@ public class TaskTests : RequestLog
     }
 
     [Fact]
+    public void ADaysIngotRewardIsNamedInTheColourOfItsGrade()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Daily);
+            string today = (Play.Reply("GetDaySignInfo")["signMsg"].AsObject().Count + 1).ToString();
+            Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") == today), "today is not signed");
+            // The month's last day (the third) pays ingots.
+            play.Click("DailyMaster.OnSigniconClick:item");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Ingot"), "the reward is not shown");
+            Assert.Equal(GameManager.GetPropColor(ConfigManager.GetConfig<PropConfigItem>("5500001").Grade), play.Shown<NetFrame.Scripts.DialyMaskPanel>().LbName.color);
+        }
+    }
+
+    [Fact]
     public void TheSevenDaySignShowsEachDaysRewardAndClaimingTodayPaysTheReply()
     {
         using (var play = new Play())

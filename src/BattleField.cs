@@ -226,15 +226,7 @@ public class BattleField : BattleGame, INetReciver
         if (security != null && arg is IRealBattleArg && arg.Home != null && arg.Heros != null && arg.Units != null)
         {
             security.SvrEmenyInfos = new List<string>();
-            try
-            {
-                security.CreateBeforeBattle(arg);
-            }
-            catch (Exception e)
-            {
-                // The pre-battle record is statistics only; the fight goes on without it.
-                Debug.LogWarning("pre-battle security record not sent: " + e.Message);
-            }
+            security.CreateBeforeBattle(arg);
         }
 
         UI.ShowUI();
@@ -909,15 +901,7 @@ public class BattleField : BattleGame, INetReciver
         {
             return;
         }
-        try
-        {
-            security.CreateAfterBattle(res, Arg);
-        }
-        catch (Exception e)
-        {
-            // The after-battle records are statistics only; the result stands without them.
-            Debug.LogWarning("after-battle security record not sent: " + e.Message);
-        }
+        security.CreateAfterBattle(res, Arg);
     }
 
     private void OnPvERewardRes(BattleRewardRes res)

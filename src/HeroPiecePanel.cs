@@ -184,6 +184,9 @@ public class HeroPiecePanel : PopUIPanel
         }
         yield return StartCoroutine(PlayerData.WaitGetHero());
         yield return StartCoroutine(PlayerData.WaitGetBagProps());
+        // ShowInfo, which names the hero to open on, is called right after the show returns: with
+        // the data already in, the grid waits a frame for it.
+        yield return 1;
 
         ShowHeros();
     }

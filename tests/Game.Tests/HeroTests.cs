@@ -136,6 +136,21 @@ public class HeroTests : RequestLog
         }
     }
     [Fact]
+    public void ThePieceScreenOpenedForAHeroShowsThatHero()
+    {
+        // 40 pieces of Zhao Yun, whom the player lacks: the town's piece button opens the screen on him.
+        using (var play = new Play(Play.Replies(("GetBagList.json", bag => bag["bag"]["1"]["item_count"] = 40))))
+        {
+            play.EnterTown();
+            LoadBag(play);
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
+            play.Host.Frames(10);
+            Assert.Equal("Zhao Yun", play.Label("Lab_heroName"));
+        }
+    }
+
+    [Fact]
     public void ASkillRisesToTheHerosLevelAtTheCostOfTheFormula()
     {
         using (var play = new Play())

@@ -62,6 +62,16 @@ public class TownTests : RequestLog
             BuildingConfigItem wall = Building(EmBuildType.Wall, LocalStoreData.SBuilding.GetBuildingLevel("107001"));
             Assert.Equal(wall.DefNum.ToString(), play.Label("Lab_wall1"));
             Assert.Equal(wall.AtkJiacheng + "%", play.Shown<BuildInfoPanel>().Lab_wall[2].text);
+            play.Click("BuildInfoPanel.OnBackClick");
+
+            // The mail, league and activity buildings show their info only: the back button closes it.
+            foreach (var info in new[] { EmMainUIBtnFuncType.EmailInfoUi, EmMainUIBtnFuncType.LeagueInfoUi, EmMainUIBtnFuncType.HuodongInfoUi })
+            {
+                Open(play, info);
+                Assert.NotNull(play.Shown<BuildInfoPanel>());
+                play.Click("BuildInfoPanel.OnBackClick");
+                Assert.Null(play.Shown<BuildInfoPanel>());
+            }
         }
     }
 
@@ -290,7 +300,7 @@ public class TownTests : RequestLog
             Open(play, EmMainUIBtnFuncType.FriendUI);
             play.Click("FriendFindPanel.OnOperationSelect:btn_4");
             Until(play, () => play.Shown<EmployUI>() != null, "the hire slots");
-            EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd != null);
+            EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd.BattleData != null);
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
             Assert.Equal("500", slot.goldText.text);
             Assert.Equal("2", slot.countText.text);
@@ -433,6 +443,7 @@ public class TownTests : RequestLog
             var panel = play.Shown<BuildCampPanel>();
             BuildCampControl locked = panel.GetComponentsInChildren<BuildCampControl>().Last();
             play.Click(locked.name);
+            Assert.False(locked.Open);
             int gold = PlayerData.Gold, food = PlayerData.Food, ingot = PlayerData.Ingot;
             var heroes = PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray();
             play.Click("BuildCampPanel.OnUnlockBtnClick");
@@ -444,6 +455,10 @@ public class TownTests : RequestLog
             Assert.True(panel.Panel1.activeSelf);
             Assert.False(panel.Panel3.activeSelf);
             Assert.Equal(heroes, PlayerData.GetAllRedHeros().Select(h => h.BattleData.GeneralID + ":" + h.BattleData.Level + ":" + h.BattleData.HpMax).ToArray());
+            // The soldier is the player's now, and his entry opens (at level 1, none recruited).
+            Assert.True(locked.Open);
+            Assert.Equal("LV1", locked.LbLv.text);
+            Assert.Equal("0", locked.LbCount.text);
         }
     }
 
@@ -455,7 +470,7 @@ public class TownTests : RequestLog
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
             play.Click("FriendFindPanel.OnOperationSelect:btn_4");
-            Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd != null).ToArray();
+            Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd.BattleData != null).ToArray();
             Until(play, () => slots().Length > 0, "the hired general");
             EmployUI slot = slots().Single();
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
@@ -466,6 +481,29 @@ public class TownTests : RequestLog
             Assert.Equal("4200001", Sent("UnRegisterEmploy").Single()["general_id"].ToString());
             Assert.Equal("4200002", Sent("RegisterEmploy").Single()["general_id"].ToString());
             Assert.Equal(0, PlayerData.GetRedHero(4200001).BattleData.State);
+            Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
+            Assert.Equal("4200002", slot.imgSp.spriteName);
+        }
+    }
+
+    [Fact]
+    public void HiringOutAGeneralInAnEmptySlotRegistersHimThere()
+    {
+        using (var play = Start())
+        {
+            play.EnterTown();
+            Open(play, EmMainUIBtnFuncType.FriendUI);
+            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            Until(play, () => play.Shown<EmployUI>()?.name == "EmployControl(Clone)", "the hire slots");
+            // The last slot is empty (the reply hires out one general): as Unity's prefab does, it holds a blank general.
+            EmployUI slot = play.Shown<EmployUI>();
+            Assert.Null(slot.hd.BattleData);
+            play.Click("EmployUI.OnImgBtnClick");
+            Until(play, () => play.Shown<EmployListUI>() != null, "the generals to hire");
+            play.Click("EmployListUI.OnClickEmploy:4200002");
+            play.Host.Frames(20);
+            Assert.Equal("4200002", Sent("RegisterEmploy").Single()["general_id"].ToString());
+            Assert.Empty(Sent("UnRegisterEmploy"));
             Assert.Equal(2, PlayerData.GetRedHero(4200002).BattleData.State);
             Assert.Equal("4200002", slot.imgSp.spriteName);
         }

@@ -139,7 +139,6 @@ public class HeroTests : RequestLog
         using (var play = new Play(Play.Replies(("GetBagList.json", bag => bag["bag"]["1"]["item_count"] = 40))))
         {
             play.EnterTown();
-            LoadBag(play);
             GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
             play.Host.Frames(10);

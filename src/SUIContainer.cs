@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -110,7 +111,9 @@ public class SUIContainer<T> : SUIContainer where T : SUIPanel
 
     protected override SUIPanel FindPanel(GameObject go)
     {
-        T panel = go.GetComponent<T>();
+        // The screen's panel, else the panel the prefab holds where the container names another class
+        // (ShowGetHeroPiece holds a GetHeroPiece, shown through a HeroPiecePanel container).
+        SUIPanel panel = go.GetComponents<T>().FirstOrDefault() ?? go.GetComponents<SUIPanel>().FirstOrDefault() ?? go.GetComponent<T>();
         if (panel == null)
         {
             panel = go.AddComponent<T>();

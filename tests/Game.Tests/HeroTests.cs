@@ -120,6 +120,9 @@ public class HeroTests : RequestLog
 
             play.Click("HeroPanel.OnClickUpStar");
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_23")));
+            // where the pieces drop, on the screen of that hero alone
+            Assert.Equal("Guan Yu", play.Label("HeroName"));
+            Assert.Null(play.Shown<HeroPiecePanel>());
             play.Host.Frames(90);
             Assert.Empty(Sent("HeroStarUpgrade"));
             Assert.Equal(need - 1, PlayerData.GetCountByCfgID(4200001));

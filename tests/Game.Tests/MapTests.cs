@@ -228,6 +228,8 @@ public class MapTests : RequestLog
             Assert.Equal(1 + 2, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
             Assert.Equal(70, PlayerData.RoleData.energy);
             Assert.Equal(tickets - 1 - 2, PlayerData.GetCountByCfgID("5600099"));
+            // the reply's copy of the lord leaves him his stats
+            Assert.NotEqual(0, PlayerData.GetRedHero((int)Play.Reply("SweepBattleTen", replies)["generals"][0]["general_id"]).BattleData.HpMax);
         }
     }
 

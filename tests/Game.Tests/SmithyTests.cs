@@ -126,13 +126,22 @@ public class SmithyTests : RequestLog
         }
     }
 
-    static PropViewPanel OpenBagTip(Play play, TownBagPanel bag, string id)
+    static TownBagPanel OpenBag(Play play)
+    {
+        play.EnterTown();
+        GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
+        Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null && play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().Any(p => p.Prop != null)));
+        return play.Shown<TownBagPanel>();
+    }
+
+    /// <summary>The item's tip: PropViewPanel names it in LbName, EquipViewPanel (equipment) in Name.</summary>
+    static void OpenBagTip(Play play, TownBagPanel bag, string id)
     {
         GameObject slot = bag.GetComponentsInChildren<PropUIData>().First(p => p.Prop != null && p.Prop.RealID == id).gameObject;
         // The slot's button message (missing art) calls OnPropMouseDown with the slot.
         bag.SendMessage("OnPropMouseDown", slot);
-        Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == ConfigManager.GetConfig<PropConfigItem>(id).Name));
-        return play.Shown<PropViewPanel>();
+        string name = ConfigManager.GetConfig<PropConfigItem>(id).Name;
+        Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == name || play.Label("Name") == name));
     }
 
     [Fact]
@@ -140,10 +149,7 @@ public class SmithyTests : RequestLog
     {
         using (var play = new Play())
         {
-            play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.BagUI);
-            Assert.True(play.Host.WaitUntil(() => play.Shown<TownBagPanel>() != null && play.Shown<TownBagPanel>().GetComponentsInChildren<PropUIData>().Any(p => p.Prop != null)));
-            var bag = play.Shown<TownBagPanel>();
+            var bag = OpenBag(play);
             var shown = bag.GetComponentsInChildren<PropUIData>().Where(p => p.Prop != null).Select(p => p.Prop.RealID).OrderBy(x => x);
             Assert.Equal(PlayerData.GetBagProps().Select(p => p.RealID).OrderBy(x => x), shown);
 
@@ -173,6 +179,25 @@ public class SmithyTests : RequestLog
             Assert.Equal(owned - 1, (int)used["count"]);
             Assert.Equal(energy + Reply("UseConsume", "valueItem", "eft_value") * (owned - 1), PlayerData.RoleData.energy);
             Assert.DoesNotContain(bag.GetComponentsInChildren<PropUIData>(), p => p.Prop != null && p.Prop.RealID == ticket);
+        }
+    }
+
+    [Fact]
+    public void EquipmentSoldFromTheBagLeavesIt()
+    {
+        using (var play = new Play())
+        {
+            var bag = OpenBag(play);
+            const string sword = "3100001";
+            int gold = PlayerData.RoleData.gold;
+            OpenBagTip(play, bag, sword);
+            // EquipViewPanel sells on the word of its button's label, which PropChildPanel writes.
+            Assert.Equal(Play.Word("ViewBtnSell.cs_0"), play.Shown<EquipViewPanel>().Lab_btn1.text);
+            play.Click("EquipViewPanel.OnBtn1Click");
+            Assert.True(play.Host.WaitUntil(() => Count(sword) == 0), "the sold sword stays");
+            Assert.Equal(sword, (string)Sent("SellProp").Single()["item_id"]);
+            Assert.Equal(gold + Reply("SellProp", "gold"), PlayerData.RoleData.gold);
+            Assert.DoesNotContain(bag.GetComponentsInChildren<PropUIData>(), p => p.Prop != null && p.Prop.RealID == sword);
         }
     }
 

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
         internal int m_placeholderDepth = -1; // >= 0: a blank placeholder for missing art (see Resources)
+        internal bool m_onlyNamedScripts; // a layout's object that holds no game script but those it names (see Resources)
         string m_tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -84,7 +85,8 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
-            if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && (type = Placeholders.Concrete(type)) != null)
+            if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !(m_onlyNamedScripts && !Cloner.IsEngineSide(type))
+                && (type = Placeholders.Concrete(type)) != null)
                 c = Placeholders.AddWired(this, type);
             return c;
         }

@@ -48,7 +48,8 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, false)
             {
-                m_activeSelf = src.m_activeSelf, tag = src.tag, layer = src.layer, m_placeholderDepth = src.m_placeholderDepth
+                m_activeSelf = src.m_activeSelf, tag = src.tag, layer = src.layer, m_placeholderDepth = src.m_placeholderDepth,
+                m_onlyNamedScripts = src.m_onlyNamedScripts
             };
             map[src] = go;
             map[src.transform] = go.transform;

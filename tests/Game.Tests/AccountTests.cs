@@ -248,9 +248,8 @@ public class AccountTests
         WithRequests((play, requests) =>
         {
             play.EnterTown();
-            // The exchange page of the settings screen's art, shown as GameUIManager shows screens.
-            AppRoot.GetInstance<GameUIManager>().ShowInsUI<CdkExchangePanel>("cdkexchangeui", 300);
-            Assert.True(play.Host.WaitUntil(() => play.Shown<CdkExchangePanel>() != null));
+            play.OpenOperator("29"); // the exchange page is the events screen's tab of operator 29
+            Assert.True(play.Host.WaitUntil(() => play.Shown<CdkExchangePanel>() != null), "the exchange page does not show");
             var panel = play.Shown<CdkExchangePanel>();
 
             play.Click("CdkExchangePanel.OnClick29");
@@ -258,12 +257,12 @@ public class AccountTests
             Assert.DoesNotContain("GetCdkey", requests());
 
             play.Host.Frames(90);
-            play.Host.Type("Cdklb", "AB12CD");
+            play.Host.Type("lb_exchange", "AB12CD");
             play.Click("CdkExchangePanel.OnClick29");
             Assert.True(play.Host.WaitUntil(() => Shows(play, Word("CdkSuccess"))), "no success word");
             Assert.Contains("GameServer: GetCdkey", requests());
             Assert.True(panel.taskCompleteEff.activeSelf);
-            Assert.Equal("", play.Label("Cdklb"));
+            Assert.Equal("", play.Label("lb_exchange"));
         });
     }
 }

@@ -82,6 +82,19 @@ public sealed class Play : IDisposable
         return Shown<TownMainUIPanel2>();
     }
 
+    /// <summary>The events screen (EventsOperators) on that operator's tab, chosen as its button is.</summary>
+    public EventsOperators OpenOperator(string id)
+    {
+        if (Shown<EventsOperators>() == null)
+        {
+            GameUIManager.Show(EmMainUIBtnFuncType.EventsOperators);
+            Assert.True(Host.WaitUntil(() => Shown<OperatorBtn>() != null), "the events list no operator");
+            Host.Frames(10); // the first operator's button checks itself as it starts
+        }
+        Click("EventsOperators.OnOperationSelect:" + ConfigManager.GetConfig<OperatorConfigItem>(id).Paixu);
+        return Shown<EventsOperators>();
+    }
+
     /// <summary>Whether a [RiseWord] line holding the text shows within 120 frames.</summary>
     public bool Says(string text, int frames = 120)
     {

@@ -290,32 +290,45 @@ public class TaskTests : RequestLog
         using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["2"] = 0))))
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.EventsOperators);
-            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorBtn>().Length > 0), "the events list no operator");
-            OperatorConfigItem op = ConfigManager.GetConfig<OperatorConfigItem>("1");
+            EventsOperators events = play.OpenOperator("1");
+            Assert.Null(play.Shown<LeaguePanel>()); // the screen holds no shop row of its own
             OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");
             Assert.Equal(ConfigManager.GetConfigs<OperatorConfig>().Datas.Where(o => o.ID != "2").Select(o => o.Oper_Name),
                 ShownAll<OperatorBtn>().Select(b => b.Lab_name.text)); // the server closed operator 2
-            play.Click("EventsOperators.OnOperationSelect:" + op.Paixu);
             Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorControll1>().Length == 2), "the operator's rows do not show");
             OperatorControll1[] rows = ShownAll<OperatorControll1>().OrderBy(r => r.name).ToArray();
             Assert.Equal(new[] { "101", "102" }, rows.Select(r => r.name));
             Assert.Equal(new[] { "800", "2.5" + LocalizationManager.GetShowWord("wan") }, rows[0].M_Items.Take(2).Select(i => i.Lab_count.text));
             Assert.Equal(new[] { "5500001", "5600099" }, rows[1].M_Items.Take(2).Select(i => i.Spr_icon.spriteName));
-            Assert.Equal(Play.Word("EventsOperators.cs_5") + ":2033-05-18", play.Shown<EventsOperators>().Lab_time.text);
+            Assert.Equal(Play.Word("EventsOperators.cs_5") + ":2033-05-18", events.Lab_time.text);
 
-            GameObject claim = rows[0].transform.Find("btns/get").gameObject; // the row's claim button, two levels down as in the prefab
-            Assert.Equal("101 1", Fetch(play, () => play.Shown<EventsOperators>().OnClickBtnLingqu(claim)));
+            GameObject claim = rows[0].M_ufe.gameObject; // the row's claim button, two levels down
+            Assert.Equal("101 1", Fetch(play, () => play.Click("101/btns/0")));
             Assert.False(claim.activeSelf);
             Assert.Contains("101", LocalStoreData.SOperator.GetString("type1_4")); // kept as fetched
 
             // An operator with no tab of its own shows the description page; an end at 0:00 reads as 24:00 of the day before.
-            EventsOperators events = play.Shown<EventsOperators>();
-            play.Click("EventsOperators.OnOperationSelect:" + notice.Paixu);
+            play.OpenOperator("5");
             OperatorDesPage page = events.M_OperatorDesPage;
             Assert.True(play.Host.WaitUntil(() => page.Lab_title.text == notice.Oper_Title), "the description page does not show");
             Assert.Equal("1/1 10:30-5/17 24:00", page.Lab_time.text);
             Assert.Equal(notice.Oper_Des.Replace("\\n", "\n"), page.Lab_des.text);
+        }
+    }
+
+    [Fact]
+    public void AMissionRowsClaimSendsItsIdAndMarksItClaimed()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            play.OpenOperator("3");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<OperatorControll2>().Length == 2), "the mission rows do not show");
+            Assert.Empty(ShownAll<OperatorControll1>()); // the first operator's rows hide with its tab
+
+            Assert.Equal("301 3", Fetch(play, () => play.Click("301/btns/0")));
+            Assert.NotNull(GameHost.FindShown("301/btns/1")); // claimed
+            Assert.Contains("301", LocalStoreData.SOperator.GetString("type1_4"));
         }
     }
 

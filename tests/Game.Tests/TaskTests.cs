@@ -311,6 +311,7 @@ public class TaskTests : RequestLog
             play.OpenOperator("5");
             OperatorDesPage page = events.M_OperatorDesPage;
             Assert.True(play.Host.WaitUntil(() => page.Lab_title.text == notice.Oper_Title), "the description page does not show");
+            Assert.Same(page, play.Shown<OperatorDesPage>()); // the title's frame hides, not the screen
             Assert.Equal("1/1 10:30-5/17 24:00", page.Lab_time.text);
             Assert.Equal(notice.Oper_Des.Replace("\\n", "\n"), page.Lab_des.text);
         }

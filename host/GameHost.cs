@@ -213,6 +213,10 @@ public class GameHost
         GameObject go = FindShown(name, nth);
         if (go != null)
         {
+            if (Off(go))
+            {
+                return false;
+            }
             UICamera.Notify(go, "OnClick", null);
             return true;
         }
@@ -231,6 +235,12 @@ public class GameHost
         string method = name.Substring(dot + 1);
         object sender = panel.gameObject;
         int colon = method.IndexOf(':');
+        // the prefab's own buttons for that method (where its layout names them): none taps while all are off
+        var buttons = panel.GetComponentsInChildren<UIButtonMessage>().Where(b => b.functionName == (colon < 0 ? method : method.Substring(0, colon))).ToList();
+        if (buttons.Count > 0 && buttons.All(b => Off(b.gameObject)))
+        {
+            return false;
+        }
         if (colon >= 0)
         {
             // "Panel.Method:Button": that button of the prefab (the shown one under the panel, else the blank
@@ -256,6 +266,12 @@ public class GameHost
         }
         panel.SendMessage(method, sender, SendMessageOptions.DontRequireReceiver);
         return true;
+    }
+
+    /// <summary>A button whose collider is off (a greyed button): NGUI's touch does not reach it.</summary>
+    static bool Off(GameObject go)
+    {
+        return go.GetComponents<Collider>().Any(c => !c.enabled);
     }
 
     static bool Under(Transform t, Transform root)

@@ -242,9 +242,19 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void TheFirstRechargeEventShowsItsDatesAndRewardAndClaimingItPaysTheReply()
+    public void TheFirstRechargeEventShowsItsDatesAndRewardAndClaimingItPaysTheReplyOnceRecharged()
     {
+        // not recharged (the shipped event info, first_charge 0): the claim button is greyed and takes no tap
         using (var play = new Play())
+        {
+            play.EnterTown();
+            play.Click("TownMainUIPanel2.OnBrtClickPremierRecharge");
+            Assert.True(play.Shown<PremierRecharge>().Brt[0].GetComponent<UISprite>().Greyed);
+            Assert.False(play.Host.Click("PremierRecharge.OnBrtClickGetReward"));
+            play.Host.Frames(30);
+            Assert.Empty(Sent("GetBussinessReward"));
+        }
+        using (var play = new Play(Play.Replies(("GetBussinessInfo.json", j => j["first_charge"] = 1))))
         {
             play.EnterTown(); // the sign-in fetches the event (GetConfigBussinessData) and the player's first_charge 1: recharged, not yet claimed
             play.Click("TownMainUIPanel2.OnBrtClickPremierRecharge");

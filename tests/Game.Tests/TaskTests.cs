@@ -252,7 +252,8 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheRechargePageShowsItsTiersAndFetchingAReachedOneMarksIt()
     {
-        using (var play = new Play())
+        // 200 recharged (the shipped event info answers unpaid)
+        using (var play = new Play(Play.Replies(("GetBussinessInfo.json", j => j["c_recharge"] = 200))))
         {
             play.EnterTown();
             play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");

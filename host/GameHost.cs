@@ -235,12 +235,6 @@ public class GameHost
         string method = name.Substring(dot + 1);
         object sender = panel.gameObject;
         int colon = method.IndexOf(':');
-        // the prefab's own buttons for that method (where its layout names them): none taps while all are off
-        var buttons = panel.GetComponentsInChildren<UIButtonMessage>().Where(b => b.functionName == (colon < 0 ? method : method.Substring(0, colon))).ToList();
-        if (buttons.Count > 0 && buttons.All(b => Off(b.gameObject)))
-        {
-            return false;
-        }
         if (colon >= 0)
         {
             // "Panel.Method:Button": that button of the prefab (the shown one under the panel, else the blank
@@ -263,6 +257,12 @@ public class GameHost
             {
                 sender = button;
             }
+        }
+        // the prefab's own buttons for that method (where its layout names them): none taps while all are off
+        var buttons = panel.GetComponentsInChildren<UIButtonMessage>().Where(b => b.functionName == method).ToList();
+        if (buttons.Count > 0 && buttons.All(b => Off(b.gameObject)))
+        {
+            return false;
         }
         panel.SendMessage(method, sender, SendMessageOptions.DontRequireReceiver);
         return true;

@@ -111,9 +111,9 @@ public class SUIContainer<T> : SUIContainer where T : SUIPanel
 
     protected override SUIPanel FindPanel(GameObject go)
     {
-        // The screen's panel, else the panel the prefab holds where the container names another class
-        // (ShowGetHeroPiece holds a GetHeroPiece, shown through a HeroPiecePanel container).
-        SUIPanel panel = go.GetComponents<T>().FirstOrDefault() ?? go.GetComponents<SUIPanel>().FirstOrDefault() ?? go.GetComponent<T>();
+        // The prefab's panel, a T first: it may hold another class than the container names (ShowGetHeroPiece
+        // holds a GetHeroPiece, shown through a HeroPiecePanel container). A blank placeholder gets a wired T.
+        SUIPanel panel = go.GetComponents<SUIPanel>().OrderBy(p => p is T ? 0 : 1).FirstOrDefault() ?? go.GetComponent<T>();
         if (panel == null)
         {
             panel = go.AddComponent<T>();

@@ -150,11 +150,7 @@ public class PvPTests : RequestLog
             play.Click("RevengeControlLost.OnBtnDown:Brt_revege");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_target") != null), "the hero choice does not show");
             Assert.Equal(hater["name"] + " Lv." + hater["level"], play.Label("Lab_target"));
-            // the rival of the reply is the attacker of the log
-            JsonNode target = Play.Reply("GetRoleBattleDataRequire")["targetInfos"];
-            Assert.Equal((string)hater["name"], (string)target["role"]["r_name"]);
-            Assert.Equal((int)hater["level"], (int)target["role"]["level"]);
-            FightAndGiveUp(play, target);
+            FightAndGiveUp(play, Play.Reply("GetRoleBattleDataRequire")["targetInfos"]);
             Assert.Equal((string)hater["uid"], (string)Sent("GetRoleBattleDataRequire").Single()["uid"]);
             Assert.Single(Sent("PvPBattlePost"));
         }

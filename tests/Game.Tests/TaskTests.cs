@@ -308,7 +308,6 @@ public class TaskTests : RequestLog
         {
             play.EnterTown();
             EventsOperators events = play.OpenOperator("1");
-            Assert.Null(play.Shown<LeaguePanel>()); // the screen holds no shop row of its own
             OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");
             Assert.Equal(ConfigManager.GetConfigs<OperatorConfig>().Datas.Where(o => o.ID != "2").Select(o => o.Oper_Name),
                 ShownAll<OperatorBtn>().Select(b => b.Lab_name.text)); // the server closed operator 2

@@ -227,7 +227,6 @@ public class TownTests : RequestLog
             Assert.True(panel.Panel3.activeSelf);
             Assert.False(panel.Panel1.activeSelf);
             Assert.Equal(string.Format(Local.Get("camp_opentip"), locked.CfgData.OpenLevelNeed), play.Label("LbOpenTip"));
-            Assert.Contains(locked.CfgData.OpenLevelNeed.ToString(), play.Label("LbOpenTip"));
 
             play.Click("BuildCampPanel.OnRecruitBtnClick");
             Assert.Null(PlayerData.GetBlackHero(locked.CfgData.ID));

@@ -739,8 +739,8 @@ public class BattleField : BattleGame, INetReciver
                 yield return StartCoroutine(net.Post<GetIncome>("PreciousBattlePost", OnPreciousRes,
                     "consume", Consume));
                 break;
-            default:
-                yield return StartCoroutine(net.Post<GameResponseBase>(Arg.ArgType + "BattlePost", OnOtherRes,
+            case EmBattleArgType.PVEBurning:
+                yield return StartCoroutine(net.Post<SpecialRewardRes>("PVEBurningBattlePost", OnBurningRes,
                     "consume", Consume));
                 break;
         }
@@ -981,9 +981,16 @@ public class BattleField : BattleGame, INetReciver
         StartCoroutine(AppRoot.GetInstance<GameUIManager>().ShowPreciousRepot(res));
     }
 
-    private void OnOtherRes(GameResponseBase res)
+    /// <summary>
+    /// The burning result: the run (BattleManager.BurningInfo) keeps the heroes' hp and sp and a win takes
+    /// the stage; the report's close goes back to the burning map, which asks the next stage.
+    /// </summary>
+    private void OnBurningRes(SpecialRewardRes res)
     {
-        BattleExit();
+        BurningInfo run = ((PVEBurningArg)Arg).CurData;
+        run.selfInfo = ((BurningBattleConsume)Consume).heros;
+        run.index += IsWin ? 1 : 0;
+        StartCoroutine(AppRoot.GetInstance<GameUIManager>().ShowSpecialReport(this, res));
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ public class PVEBurningArg : DefenderBattleArg
     {
         MapID = mapID;
         CurData = curData;
+        BackLevel = "Game_Burning";
     }
 
     public int MapID { get; private set; }

@@ -182,9 +182,10 @@ public class PlunderTests : RequestLog
     }
 
     [Fact]
-    public void TheBurningMapOpensTheFirstStageAndItsFightIsPosted()
+    public void TheBurningMapOpensTheFirstStageAndItsWonFightComesBackToTheMapAtTheNextStage()
     {
         string dir = PvPTests.CopyReplies();
+        foreach (string hero in new[] { "4200001", "4200002" }) PvPTests.Set(dir, "GetGeneralList", "generals." + hero + ".attack_max", 400);
         using (var play = new Play(dir))
         {
             OpenBurning(play);
@@ -196,7 +197,14 @@ public class PlunderTests : RequestLog
             Assert.Equal(Play.Word("BcNodeUI.cs_0") + ": 1/15", play.Label("LabID"));
             Assert.Equal((string)Play.Reply("GetBurningBattleInfo", dir)["target"]["role"]["r_name"], play.Label("LabName"));
             play.Click("BcNodeUI.OnAttackClick");
-            FightAndGiveUp(play, "BcTeamMapPanel.OnAttackClick", "PVEBurningBattlePost");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Click("BcTeamMapPanel.OnAttackClick")), "no heroes to pick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BattleRewardPanel>() != null, 6000), "no result shows");
+            Assert.Equal(1, (int)Sent("PVEBurningBattlePost").Single()["consume"]["result"]);
+            Assert.True(play.Shown<BattleRewardPanel>().burningPanel.activeSelf); // the burning win
+            play.Click("BattleRewardPanel.OnBtnClick");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Burning" && Sent("GetBurningBattleInfo").Length == 2), "the map does not ask the next stage");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BcMapField>().bcNodes[0].DestoryTown.activeSelf), "stage 1 is not taken");
+            Assert.True(play.Shown<BcMapField>().bcNodes[1].SpImage.Greyed); // stage 2 waits for stage 1's box
         }
     }
 

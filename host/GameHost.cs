@@ -164,12 +164,17 @@ public class GameHost
         }
     }
 
+    /// <summary>Runs n frames, then on as a player waits for the screen: until 10 frames have passed since a request of
+    /// the game last awaited its reply (the game takes the reply and goes on, e.g. loads a level that asks more), at most 3000 more.</summary>
     public void Frames(int n)
     {
-        for (int i = 0; i < n && !Application.QuitRequested; i++)
+        int quiet = 10; // frames since a request last awaited its reply
+        for (int i = 0; (i < n || quiet < 10 && i < n + 3000) && !Application.QuitRequested; i++)
         {
+            quiet = EngineHost.AwaitingReply ? 0 : quiet + 1;
             EngineHost.Step();
             System.Threading.Thread.Sleep(1);
+            quiet = EngineHost.AwaitingReply ? 0 : quiet;
         }
     }
 
@@ -268,6 +273,25 @@ public class GameHost
         return true;
     }
 
+    /// <summary>
+    /// Drags the shown object of that name by (dx, dy) screen units as NGUI delivers a touch that moves: its press,
+    /// the drag and its release (no click after a drag; no object lies under the touch to take an OnDrop).
+    /// </summary>
+    public bool Drag(string name, float dx, float dy)
+    {
+        GameObject go = FindShown(name);
+        if (go == null || Off(go))
+        {
+            return false;
+        }
+        UICamera.Notify(go, "OnPress", true);
+        Frames(1);
+        UICamera.Notify(go, "OnDrag", new Vector2(dx, dy));
+        Frames(1);
+        UICamera.Notify(go, "OnPress", false);
+        return true;
+    }
+
     /// <summary>A button whose collider is off (a greyed button): NGUI's touch does not reach it.</summary>
     static bool Off(GameObject go)
     {
@@ -336,6 +360,13 @@ public class GameHost
                 Say(clicked ? "clicked " + string.Join(" ", parts.Skip(1)) : "no " + string.Join(" ", parts.Skip(1)) + " shown");
                 Frames(20); // fewer than a floating word's 30, so that `show` still sees a refusal's word
                 break;
+            case "drag":
+                string[] d = line.Trim().Split(' ');
+                int dx = 0, dy = 0;
+                bool dragged = d.Length == 4 && int.TryParse(d[2], out dx) && int.TryParse(d[3], out dy) && Drag(d[1], dx, dy);
+                Say(dragged ? "dragged " + string.Join(" ", d.Skip(1)) : "no " + (d.Length > 1 ? d[1] : string.Empty) + " shown");
+                Frames(20);
+                break;
             case "type":
                 Say(Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty) ? "typed into " + parts[1] : "no input " + parts[1]);
                 break;
@@ -361,7 +392,7 @@ public class GameHost
             case "":
                 break;
             default:
-                Say("commands: click NAME [N] | type NAME TEXT | open FUNCTION | show | wait FRAMES | quit");
+                Say("commands: click NAME [N] | drag NAME DX DY | type NAME TEXT | open FUNCTION | show | wait FRAMES | quit");
                 break;
         }
         return !Application.QuitRequested;

@@ -25,6 +25,9 @@ namespace UnityEngine
         /// <summary>The last exception a script threw inside an engine callback (it is logged, not thrown).</summary>
         public static Exception LastException;
         public static int ExceptionCount;
+        internal static int s_requests;
+        /// <summary>Whether a request of the game (a WWW) still awaits its reply.</summary>
+        public static bool AwaitingReply { get { return s_requests > 0; } }
 
         public static bool InFrame { get; private set; }
         public static IEnumerable<GameObject> AllObjects { get { return s_live.ToList(); } }

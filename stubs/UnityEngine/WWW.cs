@@ -38,6 +38,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form) : this(url, form.data, WithContentType(form.headers)) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
+            Interlocked.Increment(ref EngineHost.s_requests);
             Task.Run(() => Fetch(url, postData, headers ?? new Dictionary<string, string>()));
         }
         static Dictionary<string, string> WithContentType(Dictionary<string, string> h)
@@ -67,7 +68,7 @@ namespace UnityEngine
             }
             catch (OperationCanceledException) { m_error = "Aborted"; }
             catch (Exception e) { m_error = e.InnerException != null ? e.InnerException.Message : e.Message; }
-            finally { m_done = true; }
+            finally { m_done = true; Interlocked.Decrement(ref EngineHost.s_requests); }
         }
 
         public bool isDone { get { return m_done; } }

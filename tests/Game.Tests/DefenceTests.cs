@@ -15,15 +15,14 @@ public class DefenceTests : RequestLog
             && Heroes(play).Length > 0), "the defence screen does not show\n" + play.Host.Show());
     }
 
-    /// <summary>Presses the hero/unit button, drags it over the slot and lets it go (NGUI press, forwarded drag, release).</summary>
+    /// <summary>Drags the hero/unit button over the slot and lets it go, as the host's `drag` does.</summary>
     static void Drop(Play play, string button, int slot)
     {
         var panel = play.Shown<BattleDefUIPanel>();
         var field = play.Shown<BattleDefField>();
-        play.Click("BattleDefUIPanel.OnHeroBtnPress:" + button);
         Vector3 to = field.SlotPos(slot) - field.transform.position;
-        panel.SendMessage("OnDrag", new Vector2(to.x / panel.DragScale, to.z / panel.DragScale));
-        play.Click("BattleDefUIPanel.OnHeroBtnRelease:" + button);
+        Assert.True(play.Host.Drag(button, to.x / panel.DragScale, to.z / panel.DragScale), button + " is not shown");
+        play.Host.Frames(10);
     }
 
     /// <summary>The hero buttons the screen shows, by name (model id), with their name labels.</summary>
@@ -73,6 +72,23 @@ public class DefenceTests : RequestLog
             Assert.Equal(shown.Where(b => !b.StartsWith("4200001=")), Heroes(play)); // in the saved defence: no button
             Assert.False(play.Shown<BattleDefField>().HaveWall);
             Assert.True(play.Shown<BattleDefField>().Saved);
+        });
+    }
+
+    [Fact]
+    public void AUnitDraggedOnTheFieldIsSavedAndKeepsItsButton()
+    {
+        Run(play =>
+        {
+            Drop(play, "BlackGrid/0", 7); // the first unit by ID, 4100001
+            Assert.NotNull(GameHost.FindShown("BlackGrid/0"));
+            play.Click("BattleDefUIPanel.OnDefBtnClick:btn_save");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BattleDefField>().Saved), "the save is not answered");
+            var sent = JsonNode.Parse(Sent("SaveFormation").Single()["formation"].ToString());
+            Assert.Equal(4100001, (int)sent["blackheros"][0]["ID"]);
+            Assert.Equal(7, (int)sent["blackheros"][0]["pos"]);
+            Assert.Empty(sent["redheros"].AsArray());
+            Assert.Equal(7, PlayerData.DefData.blackheros.Single().pos);
         });
     }
 

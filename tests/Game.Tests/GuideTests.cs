@@ -142,7 +142,7 @@ public class GuideTests
             Assert.False(hero.Box_Skill.enabled);
 
             // The big skill rises: the guide goes, and is not shown again.
-            hero.SendMessage("OnClickSkillUpBtn", hero.transform.Find("skill1/btn").gameObject);
+            play.Click("m_spskillUp1");
             Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("SoftBoot_skill") == null), "the soft guide stays");
             Assert.True(hero.Box_Skill.enabled);
             SkillTab(play);

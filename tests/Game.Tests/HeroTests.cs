@@ -157,9 +157,7 @@ public class HeroTests : RequestLog
             play.EnterTown();
             HeroPanel hero = OpenHero(play, 4200002);
             var data = PlayerData.GetRedHero(4200002);
-            GameObject skill1 = hero.transform.Find("skill1/btn").gameObject;
-
-            hero.SendMessage("OnClickSkillIcon", skill1);
+            play.Click("m_spskillicon1");
             Assert.True(play.Host.WaitUntil(() => play.Label("lab_skillName") != null), "the skill tip does not show");
             Assert.Equal("Rage 2", play.Label("lab_skillName"));
             Assert.Equal("ﾚﾍﾞﾙ 0", play.Label("lab_skillLevel"));
@@ -167,7 +165,7 @@ public class HeroTests : RequestLog
             play.Shown<SkillTipPanel>().Close();
             play.Host.Frames(5);
 
-            hero.SendMessage("OnClickSkillUpBtn", skill1);
+            play.Click("m_spskillUp1");
             Assert.True(play.Host.WaitUntil(() => data.BattleData.BigSkillLvl == 1), "the skill does not rise");
             Assert.Contains(Sent("HeroSkillUpgrade"), r => (string)r["skill_id"] == "130003");
             Assert.Equal("Lv1", hero.m_lbskilllv1.text);
@@ -177,6 +175,12 @@ public class HeroTests : RequestLog
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_34")));
             Assert.Single(Sent("HeroSkillUpgrade"));
             Assert.Equal(1, (int)data.BattleData.BigSkillLvl);
+
+            // skill 1's button toggled off, skill 2's (a level deeper) rises
+            play.Click("m_spskillUp1");
+            play.Click("skill2/bg/m_spskillUp2");
+            Assert.True(play.Host.WaitUntil(() => data.BattleData.SmallSkillLvl == 1), "skill 2 does not rise");
+            Assert.Contains(Sent("HeroSkillUpgrade"), r => (string)r["skill_id"] == "130004");
         }
     }
 
@@ -222,16 +226,14 @@ public class HeroTests : RequestLog
             GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
             var panel = play.Shown<HeroPiecePanel>();
-            play.Click("HeroPiecePanel.OnOperationSelect:M_uicheckBox0");
-
-            // Kingdom 2 lists Guan Yu, Zhang Fei, Zhao Yun: the player taps the third
-            play.Click("2");
+            // the first tab, Kingdom 2, lists Guan Yu, Zhang Fei, Zhao Yun: the player taps the third
+            play.Click("row0/M_grid0/2");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_heroName") == "Zhao Yun"), "Zhao Yun is not selected");
             Assert.Equal(LocalizationManager.Instance.GATData.Get("HeroPiecePanel.cs_6"), play.Label("lab_wenzi"));
             var button = panel.Btn_lingqu.GetComponents<Component>().OfType<BoxCollider>().Single();
             Assert.True(button.enabled);
             int errors = EngineHost.ExceptionCount;
-            play.Click("HeroPiecePanel.OnClickPiece");
+            play.Click("Btn_lingqu");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetRedHero(4200003) != null), "the hero is not added");
             Assert.Contains(Sent("HeroHecheng"), r => (string)r["general_id"] == "4200003");
             Assert.Equal(40 - ConfigManager.GetConfig<ModelConfigItem>("4200003").NeedCount, PlayerData.GetCountByCfgID(4200003));
@@ -240,6 +242,28 @@ public class HeroTests : RequestLog
             Assert.Equal(errors, EngineHost.ExceptionCount);
         }
     }
+
+    [Fact]
+    public void TheCountryTabsListTheirHeroesAndTooFewPiecesRecruitNone()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
+            play.Click("M_uicheckBox/1"); // Kingdom 1: Cao Cao alone
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_heroName") == "Cao Cao"), "the tab lists no Cao Cao");
+            play.Click("M_uicheckBox/0");
+            play.Click("row0/M_grid0/2");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_heroName") == "Zhao Yun"), "Zhao Yun is not selected");
+            // 10 of his 30 pieces: the greyed button takes no tap, by name or by its method
+            Assert.False(play.Host.Click("Btn_lingqu"));
+            Assert.False(play.Host.Click("HeroPiecePanel.OnClickPiece"));
+            play.Host.Frames(30);
+            Assert.Empty(Sent("HeroHecheng"));
+        }
+    }
+
     /// <summary>Replies where the hero wears his six items (parts 9,1,2,5,7,8) and has that quality.</summary>
     private static string Promotable(int quality)
     {

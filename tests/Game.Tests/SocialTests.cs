@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json.Nodes;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -150,7 +151,7 @@ public class SocialTests
             }
             play.Host.Frames(2);
             Assert.True(panel.RedPoint.activeSelf);
-            play.Click("ChatPanel.OnOperationSelect:1");
+            play.Click("Checkboxs/1");
             ChatDataPanel row = All<ChatDataPanel>().Single();
             Assert.True(row.RedPoint.activeSelf);
             Assert.Equal("GuanYu", row.labName.text);
@@ -164,10 +165,45 @@ public class SocialTests
         }
     }
 
+    /// <summary>The next frame the chat socket sends to a client.</summary>
+    static JsonNode Next(NetworkStream s)
+    {
+        var head = new byte[2];
+        s.ReadExactly(head);
+        var body = new byte[(head[0] << 8) | head[1]];
+        s.ReadExactly(body);
+        return JsonNode.Parse(body);
+    }
+
+    [Fact]
+    public void ATalkOpenedFromTheWorldListSendsAPrivateLine()
+    {
+        using (var play = new Play())
+        {
+            OpenChat(play);
+            var url = new Uri(NetworkManager.ServerUrl);
+            using (var other = new TcpClient(url.Host, url.Port + 1))
+            {
+                NetworkStream s = other.GetStream();
+                s.ReadTimeout = 10000;
+                Frame(s, "{\"cmd\":1,\"deviceId\":\"u_GuanYu\",\"sessionToken\":\"s_GuanYu\",\"name\":\"GuanYu\"}");
+                Frame(s, "{\"cmd\":5,\"code\":1,\"msg\":\"Hi all\"}");
+                Assert.True(play.Host.WaitUntil(() => All<ChatDataPanel>().Any(r => r.labName.text == "GuanYu")), "the world line does not show");
+                play.Click("ChatDataPanel.OnClickHeroImg");
+                Assert.True(play.Host.WaitUntil(() => play.Shown<ChatTip>() != null), "no tip for the sender");
+                play.Click("ChatTip.SendChatBtnClick");
+                Assert.True(Send(play, "Just you"));
+                JsonNode line;
+                do line = Next(s); while ((string)line["msg"] != "Just you");
+                Assert.Equal(2, (int)line["code"]);
+            }
+        }
+    }
+
+    /// <summary>The friend screen opens on its first tab, the friend list.</summary>
     static FriendFindPanel OpenFriends(Play play)
     {
         var panel = Open<FriendFindPanel>(play, EmMainUIBtnFuncType.FriendUI);
-        play.Click("FriendFindPanel.OnOperationSelect:btn_1");
         Assert.True(play.Host.WaitUntil(() => Friends().Count == 2), "the friend list does not show");
         return panel;
     }
@@ -223,7 +259,7 @@ public class SocialTests
         using (var play = new Play())
         {
             OpenFriends(play);
-            play.Click("FriendFindPanel.OnOperationSelect:btn_2");
+            play.Click("btn_2");
             Assert.True(play.Host.WaitUntil(() => All<RandFriendUI>().Count(r => !string.IsNullOrEmpty(r.Uid)) >= 2), "no random players");
             Assert.Equal(new[] { "u_XiaoQiao", "u_ZhaoYun" }, All<RandFriendUI>().Select(r => r.Uid).Where(u => !string.IsNullOrEmpty(u)).OrderBy(u => u));
 

@@ -298,7 +298,7 @@ public class TownTests : RequestLog
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
-            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            play.Click("btn_4");
             Until(play, () => play.Shown<EmployUI>() != null, "the hire slots");
             EmployUI slot = EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Single(e => e.hd.BattleData != null);
             Assert.Equal(4200001, slot.hd.BattleData.GeneralID);
@@ -469,7 +469,7 @@ public class TownTests : RequestLog
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
-            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            play.Click("btn_4");
             Func<EmployUI[]> slots = () => EngineHost.AllObjects.SelectMany(o => o.GetComponents<Component>().OfType<EmployUI>()).Where(e => e.hd.BattleData != null).ToArray();
             Until(play, () => slots().Length > 0, "the hired general");
             EmployUI slot = slots().Single();
@@ -493,7 +493,7 @@ public class TownTests : RequestLog
         {
             play.EnterTown();
             Open(play, EmMainUIBtnFuncType.FriendUI);
-            play.Click("FriendFindPanel.OnOperationSelect:btn_4");
+            play.Click("btn_4");
             Until(play, () => play.Shown<EmployUI>()?.name == "EmployControl(Clone)", "the hire slots");
             // The last slot is empty (the reply hires out one general): as Unity's prefab does, it holds a blank general.
             EmployUI slot = play.Shown<EmployUI>();

@@ -50,7 +50,7 @@ public class MusicPlayer : MonoBehaviour
 
     protected void Play(AudioClip clip, bool loop)
     {
-        if (clip == null || LocalStoreData.SGame.SettingMusicOff)
+        if (clip == null || !LocalStoreData.SGame.SettingMusicOff)
         {
             return;
         }

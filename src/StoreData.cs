@@ -543,8 +543,8 @@ public class SGameData : StoreData
     {
         get
         {
-            // A missing key reads as 0, so the camera counts as off until set; a stored 1 means
-            // on.
+            // Holds the settings switch's open state (SettingPanle.SwitchTo): a missing key or 0
+            // reads true, the camera on; a stored 1 means off.
             return GetInt("settingbigskillcam") == 0;
         }
         set
@@ -570,7 +570,8 @@ public class SGameData : StoreData
     {
         get
         {
-            // Despite the key name, 1 means on and 0 or a missing key means off.
+            // Holds the settings switch's open state (SettingPanle.SwitchTo): a missing key or 0
+            // reads true, the music on; a stored 1 means off.
             return GetInt("settingmusicon") == 0;
         }
         set

@@ -674,9 +674,9 @@ public class WroldBossUIPanel : PopUIPanel
             return;
         }
 
-        // The 10-gold check happens before the request, but the 10 ingots are only charged after a
+        // The 10-ingot check happens before the request, but the 10 ingots are only charged after a
         // successful response.
-        if (PlayerData.RoleData.gold < 10)//元宝不足
+        if (PlayerData.RoleData.gold_bond < 10)//元宝不足
         {
             AppRoot.GetInstance<GameUIManager>().ShowBuyGold2();
             return;

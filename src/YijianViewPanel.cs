@@ -21,10 +21,15 @@ public class YijianViewPanel : MonoBehaviour
     private int m_max = 1;
 
     /// <summary>
-    /// limit is the most the row allows; -1 means no limit.
+    /// limit is the most the row allows; -1 means no limit, 0 (sold out) opens no dialog.
     /// </summary>
     public void Show(ShopControl shop, bool overlayable, int limit)
     {
+        if (limit == 0)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
         m_shop = shop;
         m_count = 1;
         if (!overlayable)
@@ -33,7 +38,7 @@ public class YijianViewPanel : MonoBehaviour
         }
         else
         {
-            m_max = limit < 0 ? NoLimitMax : Mathf.Max(1, limit);
+            m_max = limit < 0 ? NoLimitMax : limit;
         }
         if (Lab_name != null)
         {

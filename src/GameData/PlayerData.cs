@@ -28,7 +28,6 @@ namespace GameData
         {
             RoleData = new RoleData();
             ChatList = new Dictionary<string, int>();
-            IsActiveBigSkillCam = true;
         }
 
         #region role
@@ -88,7 +87,7 @@ namespace GameData
         public static bool shoptag8red { get; set; }
         /// <summary>The town's entry pop-ups are done (the guide waits for them); none is started here, SignForAWeek's close sets it again.</summary>
         public static bool PopCompleted { get; set; } = true;
-        public static bool IsActiveBigSkillCam { get; set; }
+        public static bool IsActiveBigSkillCam { get { return LocalStoreData.SGame.SettingBigSkillCamOff; } }
 
         /// <summary>shop type -> month card end time.</summary>
         public static Dictionary<string, int> vip_monthCard { get; set; }
@@ -206,7 +205,9 @@ namespace GameData
         {
             if (res != null && res.build != null && LocalStoreData.SBuilding != null)
             {
-                LocalStoreData.SBuilding.SetBuildingLevel(res.build.build_id.ToString(), res.build.build_level);
+                string id = res.build.build_id.ToString();
+                Cost(Const.GetUpgradeBuildingCost(ConfigManager.GetConfig<BuildingConfigItem>(id + "_" + LocalStoreData.SBuilding.GetBuildingLevel(id))));
+                LocalStoreData.SBuilding.SetBuildingLevel(id, res.build.build_level);
             }
         }
 

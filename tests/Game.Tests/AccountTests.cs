@@ -182,16 +182,19 @@ public class AccountTests
     }
 
     [Fact]
-    public void TheMusicSwitchKeepsItsStateAcrossARestart()
+    public void TheMusicAndSkillCameraSwitchesKeepTheirStateAcrossARestart()
     {
         using (var play = new Play())
         {
             play.EnterTown();
             var music = OpenSwitches(play);
-            bool before = LocalStoreData.SGame.SettingMusicOff;
+            bool before = LocalStoreData.SGame.SettingMusicOff, cam = PlayerData.IsActiveBigSkillCam;
             Assert.Equal(before, !music.OnSwitch.Greyed);
+            Assert.Equal(cam, !GameHost.FindShown("Panel2/switch2").GetComponent<SettingSwitchControl>().OnSwitch.Greyed);
             play.Click("switch1/" + (before ? "OffSwitch" : "OnSwitch"));
+            play.Click("switch2/" + (cam ? "OffSwitch" : "OnSwitch"));
             Assert.Equal(!before, LocalStoreData.SGame.SettingMusicOff);
+            Assert.Equal(!cam, PlayerData.IsActiveBigSkillCam); // what the battle's big skill reads
 
             // The program ends and starts again: the switch page shows the saved state.
             UnityEngine.EngineHost.Restart();
@@ -203,6 +206,7 @@ public class AccountTests
             Assert.Equal(!before, LocalStoreData.SGame.SettingMusicOff);
             Assert.Equal(!before, !music.OnSwitch.Greyed);
             Assert.Equal(before, !music.OffSwitch.Greyed);
+            Assert.Equal(!cam, !GameHost.FindShown("Panel2/switch2").GetComponent<SettingSwitchControl>().OnSwitch.Greyed);
         }
     }
 

@@ -44,7 +44,7 @@ public class LegionTests : RequestLog
     }
 
     [Fact]
-    public void TheWorldBossShowsItsKillerWhenGoneAndItsNameWhenThere()
+    public void TheWorldBossShowsItsKillerWhenGoneItsNameWhenThereAndNeedsTenIngotsToInspire()
     {
         string dir = PvPTests.CopyReplies();
         PvPTests.Set(dir, "GetWorldBossInit", "init.leave", 0);
@@ -59,6 +59,8 @@ public class LegionTests : RequestLog
         }
         dir = PvPTests.CopyReplies();
         PvPTests.Set(dir, "GetWorldBossInit", "init.leave", 600);
+        PvPTests.Set(dir, "GetWorldBossInit", "init.times", 3);
+        PvPTests.Set(dir, "Login", "role.gold_bond", 5);
         using (var play = new Play(dir))
         {
             play.EnterTown();
@@ -66,6 +68,11 @@ public class LegionTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => play.Label("BossStateDes") == Play.Word("WroldBossUIPanel.cs_11")), "the boss is not there");
             Assert.Equal(Play.Word("WroldBossUIPanel.cs_12") + " ", play.Label("WorldBossName"));
             Assert.Equal(string.Empty, play.Label("LastBossKiller") ?? string.Empty);
+            // 5 ingots, enough gold: the inspire's 10 ingots are short, recharge is offered and nothing is sent
+            play.Click("WroldBossUIPanel.InspireClick");
+            Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
+            Assert.Empty(Sent("GetWorldBossInspire"));
+            Assert.Equal(5, PlayerData.Ingot);
         }
     }
 

@@ -41,6 +41,8 @@ public class PvPTests : RequestLog
         string defender = target["targetGenerals"].AsObject().First().Key;
         var field = play.Shown<BattleField>();
         Assert.True(play.Host.WaitUntil(() => field.Nodes.Any(n => n != null && !n.IsLeft && n.OriData != null && n.OriData.CfgID == defender)), "the rival's general does not defend");
+        // the settings' music switch is on at the start: the battle's music plays
+        Assert.True(play.Host.WaitUntil(() => AppRoot.GetInstance<BgmHelp>().GetComponent<AudioSource>()?.isPlaying == true), "no battle music");
         play.Click("BattleUIPanel.OnGiveUpBtnClick");
         Assert.True(play.Host.WaitUntil(() => play.Label("ADhonor") != null, 600), "no result shows");
         return play.Shown<BattlePvPPanel>();

@@ -74,19 +74,24 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void AVipTabPurchaseCountsDownTheRowsLimit()
+    public void AVipTabPurchaseCountsDownTheRowsLimitAndASoldOutRowIsNotBought()
     {
-        string replies = Play.Replies(("GetShopEquipList.json", j => j["shopItems"]["1"]["buy_limit_count"] = "5"));
+        string replies = Play.Replies(("GetShopEquipList.json", j => { j["shopItems"]["1"]["buy_limit_count"] = "1"; j["shopItems"]["1"]["gold_bond"] = "100"; }));
         using (var play = new Play(replies))
         {
             play.EnterTown();
             OpenTab(play, "btn_3"); // the VIP tab: local tag 4, server tag 9
             UILabel left = play.Shown<ShopControl>().M_ShopVip.Lab_count;
-            Assert.Equal("5", left.text);
+            Assert.Equal("1", left.text);
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             play.Click("YijianViewPanel.OnConfirmClick");
-            Assert.True(play.Host.WaitUntil(() => left.text == "4"), "the limit is not counted down " + EngineHost.LastException);
+            Assert.True(play.Host.WaitUntil(() => left.text == "0"), "the limit is not counted down " + EngineHost.LastException);
             Assert.Null(EngineHost.LastException);
+            // sold out (ingots enough): no buying dialog, nothing sent
+            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            Assert.Null(play.Shown<YijianViewPanel>());
+            Assert.Single(Sent("GetbuyShopItem"));
+            Assert.Equal("0", left.text);
         }
         Directory.Delete(replies, true);
     }

@@ -86,10 +86,12 @@ public class TownTests : RequestLog
             Assert.Equal("+" + (next.Hp - cur.Hp), play.Label("Lab_castle24"));
             Assert.Equal(cur.CostMoney.ToString(), play.Label("Lab_castle28"));
             Assert.Equal(cur.CostFood.ToString(), play.Label("Lab_castle29"));
+            int gold = PlayerData.Gold, food = PlayerData.Food;
 
             play.Click("BuildInfoPanel.OnUpgradBtnClick");
-            // The reply names the building of the request (build_type) at its new level.
+            // The reply names the building of the request (build_type) at its new level; the shown price is paid.
             Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
+            Assert.Equal((gold - cur.CostMoney, food - cur.CostFood), (PlayerData.Gold, PlayerData.Food));
             Assert.Null(play.Shown<BuildInfoPanel>());
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("TownControl.cs_6") + "2"));
         }
@@ -124,9 +126,11 @@ public class TownTests : RequestLog
             play.Click("BuyEngryUI.BrtClose");
             Assert.True(shown(1, EmBuildType.Castle));
 
-            // The castle's arrow (button "3") upgrades it; its next level needs a higher lord level.
+            // The castle's arrow (button "3") upgrades it for its level's price; its next level needs a higher lord level.
+            int gold = PlayerData.Gold;
             play.Click("TownControl.OnBuildingUpQuick:3");
             Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
+            Assert.Equal(gold - Building(EmBuildType.Castle, 1).CostMoney, PlayerData.Gold);
             Assert.False(shown(1, EmBuildType.Castle));
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("TownControl.cs_16") + "2"));
         }

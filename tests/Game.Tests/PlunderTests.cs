@@ -140,9 +140,13 @@ public class PlunderTests : RequestLog
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Daobaozei);
             Assert.True(play.Host.WaitUntil(() => play.Shown<StolenTreasureMain>() != null), "the thieves do not show");
-            string stage = play.Shown<StolenTreasureMain>().Thiefs[0].name; // a slot named by a stage holds a thief
+            GameObject slot = play.Shown<StolenTreasureMain>().Thiefs[0];
+            string stage = slot.name, thief = slot.GetComponentInChildren<UILabel>().text; // a slot named by a stage holds a thief, his name on it
+            Assert.NotEmpty(thief);
             play.Click(stage);
-            Assert.True(play.Host.WaitUntil(() => play.Shown<StolenTreasureWar>() != null), "the thief does not show");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_name") == thief), "the thief does not show");
+            Assert.Equal(slot.transform.Find("reward").GetComponentsInChildren<UISprite>().Select(s => s.spriteName),
+                play.Shown<StolenTreasureWar>().Spr_items.Where(s => s.gameObject.activeSelf).Select(s => s.spriteName)); // the items he carries
             play.Click("StolenTreasureWar.OnAttackClick");
             Assert.True(play.Host.WaitUntil(() => play.Label("Lab_target") == stage), "no heroes to pick");
             Assert.Equal(stage, FightAndGiveUp(play, "PlunderControl.OnAttackClick", "BattlePost")["cid"].ToString());

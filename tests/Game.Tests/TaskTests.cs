@@ -15,13 +15,6 @@ public class TaskTests : RequestLog
             .SelectMany(o => o.GetComponents<Component>().OfType<T>()).ToArray();
     }
 
-    /// <summary>Rows of that kind, shown or not: the placeholder prefab keeps all of a screen's pages under one
-    /// group, so a page switch that hides the other page's slot hides them too.</summary>
-    static T[] Made<T>() where T : Component
-    {
-        return EngineHost.AllObjects.Where(o => o != null).SelectMany(o => o.GetComponents<Component>().OfType<T>()).ToArray();
-    }
-
     [Fact]
     public void TheTaskListShowsEachTaskAndClaimingAFinishedOnePaysItsRewardAndListsTheNext()
     {
@@ -173,9 +166,9 @@ public class TaskTests : RequestLog
             // The next page: the leagues; the player is in none, so his place says so.
             JsonNode leagues = Play.Reply("GetLeagueRanking");
             play.Click("AllRankingList2.OnClickFanye:btn_right");
-            Assert.True(play.Host.WaitUntil(() => Made<RkLeague>().Length >= leagues["list"].AsArray().Count), "the league ranking does not show");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkLeague>().Length >= leagues["list"].AsArray().Count), "the league ranking does not show");
             Assert.Equal(leagues["list"].AsArray().Select(r => (string)r["name"] + " " + r["vitality"]),
-                Made<RkLeague>().Where(r => r.M_RankingLeague != null).OrderBy(r => int.Parse(r.name)).Select(r => r.Lab_name_lv_hyd[0].text + " " + r.Lab_name_lv_hyd[2].text));
+                ShownAll<RkLeague>().Where(r => r.M_RankingLeague != null).OrderBy(r => int.Parse(r.name)).Select(r => r.Lab_name_lv_hyd[0].text + " " + r.Lab_name_lv_hyd[2].text));
             Assert.Contains(LocalizationManager.Instance.GATData.Get("RkTop2.cs_0"), top.Top2.Lab_pm.text);
         }
     }
@@ -211,8 +204,9 @@ public class TaskTests : RequestLog
             Assert.Equal(new[] { "5500003", "5500002" }, days[0].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
             Assert.Equal(new[] { "5500001", "5600099" }, days[1].Icon1.Select(i => i.spriteName).Where(n => !string.IsNullOrEmpty(n)));
             Assert.True(days[0].Brt[0].activeSelf && days[1].Brt[1].activeSelf); // no day fetched yet: the first is to claim
+            Assert.False(play.Host.Click("Brt0", 2)); // the later days are locked: their claim buttons are hidden
 
-            Assert.Equal("801 8", Fetch(play, () => play.Shown<SignAccumulateManager>().OnClickLingqu(days[0].Brt[0]))); // the first day's claim button
+            Assert.Equal("801 8", Fetch(play, () => play.Click("Brt0"))); // the first day's claim button
             Assert.Null(play.Shown<SignAccumulateManager>());
         }
     }

@@ -258,9 +258,9 @@ public class GameHost
                 sender = button;
             }
         }
-        // the prefab's own buttons for that method (where its layout names them): none taps while all are off
-        var buttons = panel.GetComponentsInChildren<UIButtonMessage>().Where(b => b.functionName == method).ToList();
-        if (buttons.Count > 0 && buttons.All(b => Off(b.gameObject)))
+        // the prefab's own buttons for that method (where its layout names them): none taps while all are off or hidden
+        var buttons = panel.GetComponentsInChildren<UIButtonMessage>(true).Where(b => b.functionName == method).ToList();
+        if (buttons.Count > 0 && buttons.All(b => Off(b.gameObject) || !b.gameObject.activeInHierarchy))
         {
             return false;
         }

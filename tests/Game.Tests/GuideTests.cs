@@ -46,6 +46,7 @@ public class GuideTests
                 play.Click("GuidePanel.OnGuideBtnClick");
                 Assert.Equal("0", LocalStoreData.SAccount.GuideCurIndexStep);
                 Assert.False(guide.Guiding);
+                Assert.Null(Dialog(play)); // the dialog goes with the last step
 
                 // Back in the town, the finished guide shows nothing.
                 GameManager.EnterHome();

@@ -126,6 +126,10 @@ public class MapTests : RequestLog
             GameManager.EnterHome();
             string des = Resources.Load<GuideData>("Guide/" + mapper.GuideID).GetStep(mapper.StepID).Des;
             Until(play, () => play.Label("lbcontent") == des, "the battle's guide step");
+            // its tap, forwarded to the task button, opens the tasks
+            Until(play, () => play.Shown<GuidePanel>().Point.gameObject.activeInHierarchy, "the guide's pointer");
+            play.Click("GuidePanel.OnGuideBtnClick");
+            Until(play, () => play.Shown<TaskPanel2>() != null, "the tasks");
         }
     }
 
@@ -247,6 +251,7 @@ public class MapTests : RequestLog
             Until(play, () => play.Shown<MapPricePanel>() != null, "the second box");
             Assert.Equal(boxes[1].StarCount.ToString(), play.Label("StarCount"));
             Assert.False(play.Shown<MapPricePanel>().Btn.activeSelf);
+            Assert.False(play.Host.Click("MapPricePanel.OnGetPriceClick")); // its claim button is hidden
             play.Click("MapPricePanel.OnClose");
             Until(play, () => play.Shown<MapPricePanel>() == null, "the box's closing");
 

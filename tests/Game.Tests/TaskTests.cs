@@ -304,9 +304,10 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheEventsListTheOpenOperatorsAndFetchAReachedReward()
     {
-        using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["2"] = 0))))
+        using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => { j["infos"]["2"] = 0; j["infos"]["14"] = 0; }))))
         {
             play.EnterTown();
+            Assert.False(play.Host.Click("TownMainUIPanel2.OnBrtClickPremierRecharge")); // closed too: the town hides its button
             EventsOperators events = play.OpenOperator("1");
             Assert.Null(play.Shown<LeaguePanel>()); // the screen holds no shop row of its own
             OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");

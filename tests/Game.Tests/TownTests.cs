@@ -144,6 +144,8 @@ public class TownTests : RequestLog
             Assert.False(panel.Brt.GetComponents<Component>().OfType<Collider>().Single().enabled);
             Assert.Equal(LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_14") + "[FF0000]" + Building(EmBuildType.Camp, 2).CanUpLv + "[-]"
                 + LocalizationManager.Instance.GATData.Get("BuildInfoPanel.cs_15"), play.Label("Lab_camp23"));
+            // the greyed button takes no tap: no upgrade is asked for
+            Assert.False(play.Host.Click("BuildInfoPanel.OnUpgradBtnClick"));
 
             play.Click("BuildInfoPanel.OnBackClick");
 

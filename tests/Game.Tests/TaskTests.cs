@@ -298,9 +298,10 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheEventsListTheOpenOperatorsAndFetchAReachedReward()
     {
-        using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["2"] = 0))))
+        using (var play = new Play(Play.Replies(("GetAllActivityInfo.json", j => { j["infos"]["2"] = 0; j["infos"]["14"] = 0; }))))
         {
             play.EnterTown();
+            Assert.False(play.Host.Click("TownMainUIPanel2.OnBrtClickPremierRecharge")); // closed too: the town hides its button
             EventsOperators events = play.OpenOperator("1");
             OperatorConfigItem notice = ConfigManager.GetConfig<OperatorConfigItem>("5");
             Assert.Equal(ConfigManager.GetConfigs<OperatorConfig>().Datas.Where(o => o.ID != "2").Select(o => o.Oper_Name),

@@ -243,10 +243,14 @@ public class GameHost
         if (colon >= 0)
         {
             // "Panel.Method:Button": that button of the prefab (the shown one under the panel, else the blank
-            // placeholder child) is the sender; a method taking a component (a tab's UICheckbox) gets that.
+            // placeholder child; none that is hidden) is the sender; a method taking a component (a tab's UICheckbox) gets that.
             string child = method.Substring(colon + 1);
             method = method.Substring(0, colon);
-            GameObject button = FindShown(child, nth, panel.transform) ?? panel.transform.Find(child).gameObject;
+            GameObject button = FindShown(child, nth, panel.transform) ?? panel.transform.Find(child)?.gameObject;
+            if (button == null || !button.activeInHierarchy)
+            {
+                return false;
+            }
             var m = panel.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             Type p = m != null && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
             if (p != null && typeof(Component).IsAssignableFrom(p))

@@ -170,6 +170,13 @@ public class TaskTests : RequestLog
             Assert.Equal(leagues["list"].AsArray().Select(r => (string)r["name"] + " " + r["vitality"]),
                 ShownAll<RkLeague>().Where(r => r.M_RankingLeague != null).OrderBy(r => int.Parse(r.name)).Select(r => r.Lab_name_lv_hyd[0].text + " " + r.Lab_name_lv_hyd[2].text));
             Assert.Contains(LocalizationManager.Instance.GATData.Get("RkTop2.cs_0"), top.Top2.Lab_pm.text);
+
+            // Back past the arena: the merit ranking, its rows from the reply's comma-joined entries.
+            play.Click("AllRankingList2.OnClickFanye:btn_left");
+            play.Click("AllRankingList2.OnClickFanye:btn_left");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkRongyu>().Length == 2), "the merit ranking does not show");
+            Assert.Equal(Play.Reply("GetRankingList")["rank"].AsArray().Select(r => ((string)r).Split(',')[2]),
+                ShownAll<RkRongyu>().OrderBy(r => int.Parse(r.name)).Select(r => r.Lab_name_lv_zg[0].text));
         }
     }
 

@@ -173,6 +173,10 @@ public class EquipExtraTests
             var next = ConfigManager.GetConfig<GemConfigItem>(gem.GemNextId);
             Assert.Equal("Lv." + next.GemLevel, GameHost.FindShown("GoWarcraftElement00").GetComponentsInChildren<UILabel>().First(l => l.name == "mLblLv").text);
             play.Click("GoWarcraftElement00");
+            // The top ruby is upgraded no further: the refusal, no upgrade screen.
+            play.Click("GemShowInfoUI.OnUpgradeBtnClick");
+            Assert.True(play.Says("主君殿、この宝石は既にレベルマックスです。"));
+            Assert.Null(play.Shown<GemUpgradeUI>());
             play.Click("GemShowInfoUI.OnDecomposeBtnClick");
             Assert.Equal("X" + next.GemDecomposeNum, play.Label("Lab_get"));
             play.Click("GemOpterationUI.OnClickConfrim");

@@ -108,6 +108,25 @@ public class SmithyTests : RequestLog
     }
 
     [Fact]
+    public void AWeaponAtTheLevelCapShowsItsStats()
+    {
+        string replies = Play.Replies(("Login.json", j =>
+        {
+            j["general"]["level"] = j["maxLevel"].DeepClone();
+            j["general"]["weapon_level"] = j["maxLevel"].DeepClone();
+        }));
+        using (var play = new Play(replies))
+        {
+            OpenSmithy(play);
+            Assert.Equal("+" + PlayerData.maxLevel, play.Label("WeaponLv"));
+            var level = ConfigManager.GetConfig<HeroEquipLevelConfigItem>(PlayerData.maxLevel);
+            Assert.Equal(((int)(ConfigManager.GetConfig<ModelConfigItem>(4999000).HeAtk * level.Atk)).ToString(), play.Label("Text0"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+        System.IO.Directory.Delete(replies, true);
+    }
+
+    [Fact]
     public void HeroScreenOpensTheForgeOnThatHeroAndRefusesAWeaponResetBelowLevelTen()
     {
         using (var play = new Play())

@@ -86,7 +86,7 @@ public class MapTests : RequestLog
     [Fact]
     public void AStageWonFromTheMapShowsTheRepliesRewardAndOpensTheNextStage()
     {
-        string dir = Play.Replies(Heroes(5000, 400));
+        string dir = Play.ReplyDir; // the shipped guest's heroes win the first stage
         var reply = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "BattlePost.json")));
         using (var play = Start(dir))
         {
@@ -185,10 +185,8 @@ public class MapTests : RequestLog
         string replies = Play.Replies(
             ("Login.json", j => { j["role"]["level"] = 23; j["vip_level"] = 5; }),
             ("GetAttackInfo.json", j => j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3}}")),
-            ("SweepBattlePost.json", j => j.Remove("roleUpgradeAwards")),
             ("SweepBattleTen.json", j =>
             {
-                j.Remove("roleUpgradeAwards");
                 j["energy"] = 70;
                 j["j_count"] = 2;
                 j["rwd_data"]["item_infos"] = JsonNode.Parse("[{\"items\":[],\"itemsCount\":[]},{\"items\":[],\"itemsCount\":[]}]");
@@ -197,7 +195,7 @@ public class MapTests : RequestLog
         {
             ToMap(play);
             var stage = ConfigManager.GetConfig<MapHardConfigItem>("10110001");
-            int energy = PlayerData.RoleData.energy;
+            int energy = PlayerData.RoleData.energy, gold = PlayerData.RoleData.gold, ingots = PlayerData.RoleData.gold_bond;
             OpenStage(play, "10110001");
             int tickets = PlayerData.GetCountByCfgID("5600099");
             Assert.Equal(tickets.ToString(), play.Label("SaodangCount"));
@@ -210,6 +208,10 @@ public class MapTests : RequestLog
             Assert.True(play.Says(string.Format(LocalizationManager.GetCommonWord("SweepSuccess"), tickets - 1)));
             Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
             Assert.Equal(energy - stage.Energy, PlayerData.RoleData.energy);
+            // a sweep leaves the player his level and adds its gold, as a battle does
+            Assert.Equal(23, PlayerData.Lv);
+            gold += (int)Play.Reply("SweepBattlePost", replies)["gold"];
+            Assert.Equal(gold, PlayerData.RoleData.gold);
             var cache = AppRoot.GetInstance<CacheData>();
             Assert.Equal(1, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
             play.Click("MultyAtkRewardPanel.OnCloseBtnClick2");
@@ -228,6 +230,9 @@ public class MapTests : RequestLog
             Assert.Equal(1 + 2, cache.MapData[cache.SelectMapName].atkInfos["10110001"]);
             Assert.Equal(70, PlayerData.RoleData.energy);
             Assert.Equal(tickets - 1 - 2, PlayerData.GetCountByCfgID("5600099"));
+            Assert.Equal(23, PlayerData.Lv);
+            Assert.Equal(ingots, PlayerData.RoleData.gold_bond);
+            Assert.Equal(gold + 2 * (int)Play.Reply("SweepBattleTen", replies)["rwd_data"]["gold"], PlayerData.RoleData.gold);
             // the reply's copy of the lord leaves him his stats
             Assert.NotEqual(0, PlayerData.GetRedHero((int)Play.Reply("SweepBattleTen", replies)["generals"][0]["general_id"]).BattleData.HpMax);
         }

@@ -41,7 +41,7 @@ public class ShopTests : RequestLog
             play.Click("YijianViewPanel.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot != ingot), "the purchase was not paid");
             Assert.Equal(ingot - price, PlayerData.Ingot);
-            Assert.Equal(gold - int.Parse(row.m_gold), PlayerData.Gold);
+            Assert.Equal(gold, PlayerData.Gold); // a good has its one price
             Assert.Equal(PlayerData.Ingot.ToString(), play.Label("Lab_gold"));
             Assert.True(play.Says(Play.Word("ShopPanel.cs_1")));
 
@@ -92,7 +92,7 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrices()
+    public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrice()
     {
         using (var play = new Play())
         {
@@ -107,8 +107,7 @@ public class ShopTests : RequestLog
             play.Click(id);
             Assert.True(play.Says(Play.Word("ExchangeShopPanel.cs_0"), 3000), "no purchase word");
             Assert.Equal(ingot - int.Parse((string)item["gold_bond"]), PlayerData.Ingot);
-            Assert.Equal(gold - int.Parse((string)item["gold"]), PlayerData.Gold);
-            Assert.Equal(honor - int.Parse((string)item["tokens"]), PlayerData.Honor);
+            Assert.Equal((gold, honor), (PlayerData.Gold, PlayerData.Honor));
         }
     }
 
@@ -128,7 +127,7 @@ public class ShopTests : RequestLog
             string name = ConfigManager.GetConfig<PropConfigItem>((string)drawn["item_id"]).Name;
             Assert.Equal(string.Format(LocalizationManager.GetCommonWord("GeiHeroPiece"), name, reply["itemCounts"][0]), play.Label("Lab_Des"));
             Assert.Equal((int)drawn["item_count"], PlayerData.GetCountByBindex((int)drawn["b_index"]));
-            Assert.Equal(gold - (int)reply["gold"], PlayerData.RoleData.gold);
+            Assert.Equal(gold, PlayerData.RoleData.gold); // the guest's first single draw is free
             Assert.Equal(PlayerData.RoleData.gold.ToString(), play.Label("Lab_gold_gold20"));
 
             Assert.True(ingot < 2500);

@@ -202,6 +202,28 @@ public class SmithyTests : RequestLog
     }
 
     [Fact]
+    public void TheGuestsChestOpensWithItsKeyAndHisPackIsUsedFromTheBag()
+    {
+        using (var play = new Play())
+        {
+            var bag = OpenBag(play);
+            const string chest = "5500091", pack = "5500070";
+            string key = ConfigManager.GetConfig<PropConfigItem>(chest).OpenKey;
+            Assert.True(Count(key) > 0);
+            foreach (var (id, api) in new[] { (chest, "OpenBox"), (pack, "UsePack") })
+            {
+                var item = Play.Reply(api)["bagItems"][0];
+                OpenBagTip(play, bag, id);
+                play.Click("PropViewPanel.OnBtn1Click");
+                Assert.True(play.Host.WaitUntil(() => Count(id) == 0 && PlayerData.GetPropByIndex((int)item["b_index"]) != null), api + " is not done");
+                Assert.Equal(id, (string)Sent(api).Single()["item_id"]);
+                Assert.Equal((string)item["item_id"], PlayerData.GetPropByIndex((int)item["b_index"]).RealID);
+            }
+            Assert.Equal(0, Count(key));
+        }
+    }
+
+    [Fact]
     public void TheOneClickUpgradeNeedsTheVipLevelThenSendsTheFlagAndShowsTheRepliedWeapon()
     {
         using (var play = new Play())

@@ -208,7 +208,7 @@ public class HeroTests : RequestLog
 
             // with no more of his equipment in the bag, one-key wear only says so
             Assert.Null(PlayerData.GetOnePropByCfgID("3100001"));
-            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            play.Click("Btn_onejian_jinjie");
             play.Host.Frames(5);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_45")));
             Assert.Empty(Sent("WearGeneralWeaponOneKey"));
@@ -296,7 +296,7 @@ public class HeroTests : RequestLog
             Assert.Equal("9", hero.Btn_onejian_jinjie.spriteName);
             Assert.Equal("50", play.Label("Lab_atk1"));
 
-            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            play.Click("Btn_onejian_jinjie");
             Assert.True(play.Host.WaitUntil(() => play.Shown<HeroUpgrandUI>() != null), "the promotion screen does not show");
             Assert.Contains(Sent("HeroEvolve"), r => (string)r["general_id"] == "4200001");
             Assert.Equal("+2", hero.Lab_pinjie.text);
@@ -320,7 +320,7 @@ public class HeroTests : RequestLog
             play.EnterTown();
             HeroPanel hero = OpenWearing(play);
             Assert.Equal("9", hero.Btn_onejian_jinjie.spriteName);
-            hero.SendMessage("OnClickJinjie", hero.Btn_onejian_jinjie.gameObject);
+            play.Click("Btn_onejian_jinjie");
             play.Host.Frames(10);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroPanel.cs_54")));
             Assert.Empty(Sent("HeroEvolve"));

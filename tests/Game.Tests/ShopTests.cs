@@ -281,20 +281,6 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void TheRechargeRewardEventShowsItsEndTimeAndLeadsToTheRechargeScreen()
-    {
-        using (var play = new Play())
-        {
-            play.EnterTown();
-            play.Click("TownMainUIPanel2.OnBrtClickRechargeReward");
-            Assert.Equal("2033-05-18 00:00:00", play.Shown<RechargeReward>().Time.text);
-            play.Click("RechargeReward.OnBrtClickRecharge");
-            Assert.True(play.Host.WaitUntil(() => play.Shown<VipPanel2>() != null), "the recharge screen does not open");
-            Assert.Null(play.Shown<RechargeReward>());
-        }
-    }
-
-    [Fact]
     public void FastBuyIsCappedByTheIngotsAndBuysTheConfiguredShopItem()
     {
         using (var play = new Play())

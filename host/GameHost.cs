@@ -171,10 +171,9 @@ public class GameHost
         int quiet = 10; // frames since a request last awaited its reply
         for (int i = 0; (i < n || quiet < 10 && i < n + 3000) && !Application.QuitRequested; i++)
         {
-            quiet = EngineHost.AwaitingReply ? 0 : quiet + 1;
             EngineHost.Step();
             System.Threading.Thread.Sleep(1);
-            quiet = EngineHost.AwaitingReply ? 0 : quiet;
+            quiet = EngineHost.AwaitingReply ? 0 : quiet + 1;
         }
     }
 

@@ -241,14 +241,19 @@ public class GameHost
         int colon = method.IndexOf(':');
         if (colon >= 0)
         {
-            // "Panel.Method:Button": that button of the prefab (the shown one under the panel, else the blank
-            // placeholder child; none that is hidden) is the sender; a method taking a component (a tab's UICheckbox) gets that.
+            // "Panel.Method:Button": that button of the prefab (the shown one under the panel; none that the screen
+            // does not hold) is the sender; a method taking a component gets that. A tab is tapped, as it leaves it checked.
             string child = method.Substring(colon + 1);
             method = method.Substring(0, colon);
-            GameObject button = FindShown(child, nth, panel.transform) ?? panel.transform.Find(child)?.gameObject;
-            if (button == null || !button.activeInHierarchy)
+            GameObject button = FindShown(child, nth, panel.transform);
+            if (button == null || Off(button))
             {
                 return false;
+            }
+            if (button.GetComponents<Component>().OfType<UICheckbox>().Any(c => c.enabled))
+            {
+                UICamera.Notify(button, "OnClick", null);
+                return true;
             }
             var m = panel.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             Type p = m != null && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;

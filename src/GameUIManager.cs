@@ -1502,6 +1502,7 @@ public class GameUIManager : SUIManager
 
     IEnumerator WaitShowTeamUI(MapHardConfigItem mhci, string blevel, bool isdaily, Func<RedHeroData, bool> action,int gkId=0)
     {
+        yield return StartCoroutine(PlayerData.WaitGetHero());
         var uic = new SUIContainer<HeroIntoBattlePanel>("teamui", layer: 100);
         yield return StartCoroutine(ShowUI(uic));
         var panel = uic.GetPanel();

@@ -114,6 +114,11 @@ public class AccountTests
             Assert.True(play.Host.WaitUntil(() => play.Shown<BattleRewardPanel>() != null, 6000), "the tutorial battle does not end");
             play.Click("BattleRewardPanel.OnBtnClick");
             Assert.True(play.Host.WaitUntil(() => UnityEngine.Application.loadedLevelName == "Game_MapS1"), "no map after the tutorial");
+            // The first stage's team screen, reached before the town fetched any hero, lists the role's two heroes.
+            play.Click("10110001");
+            play.Click("MapPassUI.OnAttClick");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_count") == "2/5"), "the team screen lists no heroes");
+            play.Click("HeroIntoBattlePanel.OnCloseClick");
             GameUIManager.Show(EmMainUIBtnFuncType.SwitchTownAndMap);
             Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Liu Bei" && play.Shown<TownMainUIPanel2>() != null), "the town does not show the name");
             Assert.Equal("Liu Bei", PlayerData.RoleData.r_name);

@@ -114,6 +114,7 @@ public class TownTests : RequestLog
             Assert.True(shown(1, EmBuildType.Castle));
             Assert.False(shown(0, EmBuildType.Wall));
             Assert.False(shown(2, EmBuildType.Camp));
+            Assert.False(play.Host.Click("2")); // a hidden arrow takes no tap
 
             // With less gold than the next level costs, the arrow is gone when the town shows again.
             int spent = PlayerData.Gold - Building(EmBuildType.Castle, 2).CostMoney + 1;
@@ -128,7 +129,7 @@ public class TownTests : RequestLog
 
             // The castle's arrow (button "3") upgrades it for its level's price; its next level needs a higher lord level.
             int gold = PlayerData.Gold;
-            play.Click("TownControl.OnBuildingUpQuick:3");
+            play.Click("3");
             Until(play, () => LocalStoreData.SBuilding.GetBuildingLevel("101001") == 2, "the castle's level 2");
             Assert.Equal(gold - Building(EmBuildType.Castle, 1).CostMoney, PlayerData.Gold);
             Assert.False(shown(1, EmBuildType.Castle));

@@ -220,11 +220,9 @@ public class PvPTests : RequestLog
             play.Click("JjCmain.Attack:Change1");
             Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
 
-            // pick one's own hero (its entry's click; the panel gets the message as the prefab's depth sends it), put it on box [0,1], attack
-            var hero = play.Shown<JjcForm>().HeroGrid.GetComponentsInChildren<FormWujiangControl>().First(h => h.name == "4999000");
-            hero.OnSelectClick(hero.gameObject);
-            play.Click("JjcForm.OnPrefabWujiangClick:4999000");
-            play.Click("JjcForm.OnBoxClick:[0,1]");
+            // pick one's own hero, put it on box [0,1], attack
+            play.Click("4999000");
+            play.Click("[0,1]");
             int gold = PlayerData.Gold;
             play.Click("JjcForm.OnSaveFormClick");
             JsonNode sent = Sent("AthleticAttack").Single();

@@ -27,7 +27,9 @@ public class ShopTests : RequestLog
     [Fact]
     public void ATabListsItsGoodsBuyingPaysThePriceAndLackingIngotsOffersRecharge()
     {
-        using (var play = new Play())
+        // a stackable good (sweep tickets) at 300: three of them in one purchase
+        string replies = Play.Replies(("GetShopEquipList.json", j => { j["shopItems"]["1"]["item_id"] = "5600099"; j["shopItems"]["1"]["gold_bond"] = "300"; }));
+        using (var play = new Play(replies))
         {
             play.EnterTown();
             OpenTab(play, "btn_1");
@@ -38,9 +40,13 @@ public class ShopTests : RequestLog
 
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             Assert.Equal(row.m_gold_bond, play.Label("Lab_price"));
+            play.Click("Add");
+            play.Click("Add");
+            Assert.Equal((3 * price).ToString(), play.Label("Lab_price"));
             play.Click("YijianViewPanel.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot != ingot), "the purchase was not paid");
-            Assert.Equal(ingot - price, PlayerData.Ingot);
+            Assert.Equal(3, (int)Sent("GetbuyShopItem").Single()["count"]);
+            Assert.Equal(ingot - 3 * price, PlayerData.Ingot);
             Assert.Equal(gold, PlayerData.Gold); // a good has its one price
             Assert.Equal(PlayerData.Ingot.ToString(), play.Label("Lab_gold"));
             Assert.True(play.Says(Play.Word("ShopPanel.cs_1")));
@@ -48,13 +54,14 @@ public class ShopTests : RequestLog
             Assert.True(PlayerData.Ingot < price);
             play.Click("ShopPanel.OnClickBuy:btn_buy");
             Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
-            Assert.Equal(ingot - price, PlayerData.Ingot);
+            Assert.Equal(ingot - 3 * price, PlayerData.Ingot);
 
             // back to a tab already shown: its rows, not league rows, check no league level
             play.Click("ShopPanel.OnOperationSelect:btn_0");
             play.Click("ShopPanel.OnOperationSelect:btn_1");
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
+        Directory.Delete(replies, true);
     }
 
     [Fact]

@@ -180,6 +180,10 @@ public class SmithyTests : RequestLog
             play.Click("PropViewPanel.OnBtn2Click");
             Assert.Equal(Play.Word("PropViewPanel.cs_7"), play.Label("Lab_title"));
             Assert.Equal(owned.ToString(), play.Label("Lab_max"));
+            play.Click("Add");
+            Assert.Equal("2", play.Label("Lab_count"));
+            play.Click("Minus");
+            play.Click("Minus"); // not below one
             play.Click("OneClickUse.OnConfirmClick");
             Assert.True(play.Host.WaitUntil(() => Count(ticket) == owned - 1), "the sold ticket stays");
             var sold = Sent("SellProp").Single();

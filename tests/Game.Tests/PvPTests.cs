@@ -187,10 +187,9 @@ public class PvPTests : RequestLog
             var goods = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
                 .SelectMany(o => o.GetComponents<Component>().OfType<JjcShopContrl>()).Where(g => g.m_tokens != null).ToList();
             JjcShopContrl dear = goods.First(g => int.Parse(g.m_tokens) > honor), cheap = goods.First(g => int.Parse(g.m_tokens) <= honor);
-            var shop = play.Shown<JjcShop>();
-            shop.OnClickBuy(dear.transform.Find("btn_buy").gameObject);
+            UICamera.Notify(dear.transform.Find("btn_buy").gameObject, "OnClick", null); // the row's own buy button, tapped
             Assert.Equal(honor.ToString(), play.Label("Honor"));
-            shop.OnClickBuy(cheap.transform.Find("btn_buy").gameObject);
+            UICamera.Notify(cheap.transform.Find("btn_buy").gameObject, "OnClick", null);
             Assert.Equal((honor - int.Parse(cheap.m_tokens)).ToString(), play.Label("Honor"));
             Assert.True(play.Says(Play.Word("JjcShop.cs_1")));
             Assert.Equal(cheap.m_shop_id, (string)Sent("AthleticShopBuy").Single()["shop_id"]);

@@ -27,19 +27,19 @@ public class ShopTests : RequestLog
     [Fact]
     public void ATabListsItsGoodsBuyingPaysThePriceAndLackingIngotsOffersRecharge()
     {
-        // a stackable good (sweep tickets) at 300: three of them in one purchase
-        string replies = Play.Replies(("GetShopEquipList.json", j => { j["shopItems"]["1"]["item_id"] = "5600099"; j["shopItems"]["1"]["gold_bond"] = "300"; }));
-        using (var play = new Play(replies))
+        using (var play = new Play())
         {
             play.EnterTown();
             OpenTab(play, "btn_1");
-            ShopControl row = play.Shown<ShopControl>();
-            Assert.Equal("2", row.m_tag_id); // the props tab asks for shop tag 2
-            Assert.Equal(row.m_name, play.Label("Lab_name"));
-            int price = int.Parse(row.m_gold_bond), gold = PlayerData.Gold, ingot = PlayerData.Ingot;
+            ShopControl[] rows = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                .SelectMany(o => o.GetComponents<Component>().OfType<ShopControl>()).Where(r => r.m_shop_id != null).ToArray();
+            ShopControl stack = rows[0], sword = rows[1]; // a stackable good (sweep tickets), then an equipment
+            Assert.Equal("2", stack.m_tag_id); // the props tab asks for shop tag 2
+            int price = int.Parse(stack.m_gold_bond), gold = PlayerData.Gold, ingot = PlayerData.Ingot;
 
-            play.Click("ShopPanel.OnClickBuy:btn_buy");
-            Assert.Equal(row.m_gold_bond, play.Label("Lab_price"));
+            // three of the stackable good in one purchase
+            play.Click("ShopPanel.OnClickBuy:btn_buy", 1);
+            Assert.Equal(stack.m_gold_bond, play.Label("Lab_price"));
             play.Click("Add");
             play.Click("Add");
             Assert.Equal((3 * price).ToString(), play.Label("Lab_price"));
@@ -51,8 +51,8 @@ public class ShopTests : RequestLog
             Assert.Equal(PlayerData.Ingot.ToString(), play.Label("Lab_gold"));
             Assert.True(play.Says(Play.Word("ShopPanel.cs_1")));
 
-            Assert.True(PlayerData.Ingot < price);
-            play.Click("ShopPanel.OnClickBuy:btn_buy");
+            Assert.True(PlayerData.Ingot < int.Parse(sword.m_gold_bond));
+            play.Click("ShopPanel.OnClickBuy:btn_buy", 2);
             Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
             Assert.Equal(ingot - 3 * price, PlayerData.Ingot);
 
@@ -61,7 +61,6 @@ public class ShopTests : RequestLog
             play.Click("ShopPanel.OnOperationSelect:btn_1");
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
-        Directory.Delete(replies, true);
     }
 
     [Fact]

@@ -247,6 +247,8 @@ public class PvPTests : RequestLog
             Assert.Equal(gold + (int)res["gold"], PlayerData.Gold);
             play.Click("JjcResults.OnBtnClick");
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc" && play.Label("LeftName") != null), "back does not reach the arena");
+            play.Click("avatar2"); // a rival's figure shows his lineup
+            Assert.True(play.Host.WaitUntil(() => play.Label("Label") == arena["rivalList"][1]["r_name"] + Play.Word("JjcForm.cs_3")), "the rival's lineup does not show");
         }
     }
 }

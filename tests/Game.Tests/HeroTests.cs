@@ -42,6 +42,8 @@ public class HeroTests : RequestLog
             var pair = play.Shown<HeroPanel>().Partner[0].transform.Find("0").GetComponents<Component>().OfType<HeroYuanfenshuxing>().Single();
             Assert.Equal("[8f2f00]Oath of the Peach Garden", pair.Lab_name.text);
             Assert.Equal("[8f2f00]Attack up", pair.Lab_Vdes.text);
+            play.Click("uck2/1"); // the partner tab hides the bonds
+            Assert.False(pair.gameObject.activeInHierarchy);
         }
     }
 
@@ -83,6 +85,8 @@ public class HeroTests : RequestLog
             Assert.Equal("1", row.Lab_lv2.text);
             Assert.Equal("Maxレベル", row.Lab_manji.text);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_13")));
+            play.Click("HeroListPanel2.OnPageClick:1"); // the page of heroes recruited from pieces
+            Assert.StartsWith("Zhao Yun ", play.Label("4200003"));
         }
     }
 
@@ -146,6 +150,8 @@ public class HeroTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
             play.Host.Frames(10);
             Assert.Equal("Zhao Yun", play.Label("Lab_heroName"));
+            play.Click("btn_skill1");
+            Assert.True(play.Host.WaitUntil(() => play.Label("lab_skillName") == ConfigManager.GetConfig<SkillConfigItem>(130005).SkillName), "his big skill's tip does not show");
         }
     }
 
@@ -533,6 +539,8 @@ public class HeroTests : RequestLog
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Piece);
             Assert.True(play.Host.WaitUntil(() => play.Shown<BattlePiece>() != null), "the trial does not show");
+            play.Click("CheckOut01");
+            Assert.Contains(Sent("PicePrizePool"), r => (int)r["type"] == 3);
             play.Click("BattlePiece.OnBtn:DPS");
             var trial = Play.Reply("PieceInfo")["info"];
             string name = ConfigManager.GetConfig<ModelConfigItem>((int)trial["general_id"]).Name;
@@ -540,6 +548,8 @@ public class HeroTests : RequestLog
             Assert.DoesNotContain(".cs_", play.Host.Show()); // no word shows as its key
             int attempts = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel).HeroSlCount - int.Parse((string)Play.Reply("PieceNum")["bCount"]);
             Assert.Equal("残り挑戦回数:" + attempts, play.Label("Num"));
+            play.Click("Ordinary1");
+            Assert.Equal("piece2", play.Shown<BattlePiece>().Pieces.spriteName);
 
             play.Click("BattlePiece.Rest");
             Assert.True(play.Says(Play.Word("BattlePiece.cs_5")));

@@ -153,10 +153,9 @@ public class MapTests : RequestLog
             Assert.Empty(Sent("AfterBattleSecurity1"));
             Assert.Equal(energy, PlayerData.RoleData.energy);
             Assert.Equal(-1, LocalStoreData.SLevel.CurLevel);
+            play.Click("btn3"); // the loss screen's way to the smithy
             play.Click("BattleRewardPanel.OnBtnClick");
-            Until(play, () => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110001") != null, "the map after the battle");
-            Assert.Equal(new[] { "10110001" }, Stages());
-
+            Until(play, () => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<SmeltPanel2>() != null, "the smithy after the battle");
         }
     }
 

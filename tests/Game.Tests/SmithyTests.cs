@@ -211,6 +211,9 @@ public class SmithyTests : RequestLog
         using (var play = new Play())
         {
             var bag = OpenBag(play);
+            play.Host.Frames(1); // the screen's first frame
+            play.Click("btn_3"); // the equipment tab
+            Assert.Equal(PlayerData.GetBagEquips().Select(p => p.RealID).OrderBy(x => x), bag.GetComponentsInChildren<PropUIData>().Where(p => p.Prop != null).Select(p => p.Prop.RealID).OrderBy(x => x));
             const string sword = "3100001";
             int gold = PlayerData.RoleData.gold;
             OpenBagTip(play, bag, sword);

@@ -80,6 +80,8 @@ public class MapTests : RequestLog
             Assert.Equal(stage.Energy.ToString(), play.Label("PowerLab"));
             Assert.Equal(3, play.Shown<MapPassUI>().StarObjs.Count(o => o.activeSelf));
             Assert.Equal(stage.LockCount >= 2, play.Shown<MapPassUI>().HardBtn.activeSelf);
+            play.Click("hard"); // the same place's hard stage
+            Assert.Equal(ConfigManager.GetConfig<MapHardConfigItem>("10120001").Gold, play.Label("GoldLab"));
         }
     }
 

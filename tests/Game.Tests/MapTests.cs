@@ -57,7 +57,7 @@ public class MapTests : RequestLog
     {
         string replies = Play.Replies(("GetAttackInfo.json", j =>
         {
-            j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2}}");
+            j["infos"] = JsonNode.Parse("{\"10110001\":{\"cp_id\":10110001,\"star\":3},\"10110002\":{\"cp_id\":10110002,\"star\":2},\"10110003\":{\"cp_id\":10110003,\"star\":3}}");
             j["atkInfos"] = JsonNode.Parse("{\"10110001\":1}");
         }));
         using (var play = Start(replies, 10110002))
@@ -68,7 +68,7 @@ public class MapTests : RequestLog
             Assert.Equal(new[] { "10110001", "10110002", "10110003" }, expected);
             Assert.Equal(expected, Stages());
             var boxes = ConfigManager.GetConfigs<MapStarConfig>().Datas.Where(c => c.MapID == 1).ToList();
-            Assert.Equal("5", play.Label("curLab"));
+            Assert.Equal("8", play.Label("curLab"));
             Assert.Equal(boxes.Last().mapCount.ToString(), play.Label("maxLab"));
             Assert.Equal(boxes[0].StarCount.ToString(), play.Label("boxLabs0"));
 
@@ -82,6 +82,12 @@ public class MapTests : RequestLog
             Assert.Equal(stage.LockCount >= 2, play.Shown<MapPassUI>().HardBtn.activeSelf);
             play.Click("hard"); // the same place's hard stage
             Assert.Equal(ConfigManager.GetConfig<MapHardConfigItem>("10120001").Gold, play.Label("GoldLab"));
+            Assert.False(play.Shown<MapPassUI>().VeryHardBtn.activeSelf); // 10130001 is the gold trial, not its very hard stage
+
+            play.Click("MapPassUI.OnClose");
+            play.Click("10110003"); // a stage with no hard row shows no hard tab
+            Until(play, () => play.Label("LevelLab") == "River Ford", "the third stage's panel");
+            Assert.False(play.Shown<MapPassUI>().HardBtn.activeSelf);
         }
     }
 

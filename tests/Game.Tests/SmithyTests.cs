@@ -42,6 +42,15 @@ public class SmithyTests : RequestLog
             Assert.Equal(SmeltExp(id).ToString(), play.Label("Lab_exp1"));
             Assert.Equal("1/" + owned, slot.Lab_num.text);
 
+            // A second entry chosen and taken back out by its minus button; then its minus hides.
+            SmeltItem other = panel.M_smeltItems[1];
+            play.Click(other.name);
+            Assert.Equal((SmeltExp(id) + SmeltExp(other.Id)).ToString(), play.Label("Lab_exp1"));
+            play.Click(other.name + "/Spr_tip/btn_minus");
+            Assert.Equal(other.M_count2.ToString(), other.Lab_num.text);
+            Assert.Equal(SmeltExp(id).ToString(), play.Label("Lab_exp1"));
+            Assert.False(play.Host.Click(other.name + "/Spr_tip/btn_minus"));
+
             play.Click("SmeltPanel2.OnClickSmelt");
             Assert.True(play.Host.WaitUntil(() => Count(id) == owned - 1), "the smelted item stays in the bag");
             var sent = Sent("HeroWeaponUpgrade").Single();
@@ -85,6 +94,32 @@ public class SmithyTests : RequestLog
             Assert.NotNull(play.Shown<SmithyHeroPanel>());
             Assert.Equal(ConfigManager.GetConfig<ModelConfigItem>(4999000).HeName, play.Label("Lab_wuqiName"));
         }
+    }
+
+    [Fact]
+    public void TheSmeltListTurnsItsPagesOfSixteen()
+    {
+        string replies = Play.Replies(("GetBagList.json", j =>
+        {
+            for (int i = 40; i < 58; i++) // 18 swords beside the shipped sword and stone
+            {
+                j["bag"][i.ToString()] = new System.Text.Json.Nodes.JsonObject { ["b_index"] = i, ["item_id"] = "3100001", ["item_count"] = i - 39 };
+            }
+        }));
+        using (var play = new Play(replies))
+        {
+            SmeltPanel2 panel = OpenSmithy(play);
+            Assert.Equal(20, panel.BagpropdataList.Count);
+            play.Click("btn_left"); // page 1 stays
+            Assert.Equal("1/2", panel.Lab_num.text);
+            play.Click("btn_right");
+            Assert.Equal("2/2", panel.Lab_num.text);
+            Assert.Equal(panel.BagpropdataList.Skip(16).Select(b => b.Index), panel.M_smeltItems.Where(s => s.M_count2 > 0).Select(s => s.Bindex));
+            play.Click("btn_left");
+            Assert.Equal("1/2", panel.Lab_num.text);
+            Assert.Equal(panel.BagpropdataList.Take(16).Select(b => b.Index), panel.M_smeltItems.Select(s => s.Bindex));
+        }
+        System.IO.Directory.Delete(replies, true);
     }
 
     [Fact]

@@ -354,21 +354,50 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheActivityCenterListsTheOpenActivitiesAndTheDrawPageFetches()
     {
-        using (var play = new Play())
+        // The draw's reward also holds a ticket and a sword; the ranking event (type 24) opens, its two tiers with that reward.
+        string replies = Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["24"] = 1), ("GetConfigBussinessData_19.json", j =>
+        {
+            j["rewards"]["1"]["item_ids"] = new JsonArray("5600099", "3100001");
+            j["rewards"]["1"]["counts"] = new JsonArray("2", "1");
+            j["rewards"]["1"]["general_id"] = "-1";
+        }));
+        JsonNode ranking = Play.Reply("GetConfigBussinessData_19", replies);
+        ranking["infos"]["type"] = 24;
+        File.WriteAllText(Path.Combine(replies, "GetConfigBussinessData_24.json"), ranking.ToJsonString());
+        using (var play = new Play(replies))
         {
             play.EnterTown();
             play.Click("TownMainUIPanel2.OnBrtClickActiveCenter");
             Assert.True(play.Host.WaitUntil(() => ShownAll<Active1>().Length == 2), "the first open activity's page does not show");
-            Assert.Equal(new[] { "ActivePage1", "ActivePage4" }, ShownAll<ActiveBtn>().Select(b => b.name)); // as the center orders them
+            Assert.Equal(new[] { "ActivePage1", "ActivePage4", "ActivePage7" }, ShownAll<ActiveBtn>().Select(b => b.name)); // as the center orders them
 
             UICamera.Notify(ShownAll<ActiveBtn>()[1].transform.Find("2").gameObject, "OnClick", null);
             Assert.True(play.Host.WaitUntil(() => ShownAll<Active4>().Length == 2), "the draw page does not show");
             Active4[] rows = ShownAll<Active4>(); // by is_daily
             Assert.Equal(Play.Word("Active4.cs_4") + Play.Word("Active4.cs_7") + "：(3/3)", rows[0].Fois.text); // 5 of 3: reached
             Assert.Equal(Play.Word("Active4.cs_1") + Play.Word("Active4.cs_3") + "：(4/10)", rows[1].Fois.text); // fetched before
+            RewardTips(play, "Control19");
             Assert.Equal("1901 19", Fetch(play, rows[0].OnBrtClickGet));
             Assert.Contains("1901", LocalStoreData.SOperator.GetString("type1_4"));
+
+            UICamera.Notify(ShownAll<ActiveBtn>()[2].transform.Find("2").gameObject, "OnClick", null);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<Active7Control1>().Length == 2), "the ranking page's tiers do not show");
+            RewardTips(play, "Control1");
         }
+        Directory.Delete(replies, true);
+    }
+
+    /// <summary>A reward row's slots (row: the row's prefab): gold and wine (1, 2) open no tip, the ticket (3) its item tip, the sword (4) its equipment tip.</summary>
+    static void RewardTips(Play play, string row)
+    {
+        Assert.False(play.Host.Click(row + "(Clone)/1"));
+        Assert.False(play.Host.Click(row + "(Clone)/2"));
+        play.Click(row + "(Clone)/3");
+        Assert.True(play.Host.WaitUntil(() => play.Label("LbName") == "Sweep Ticket"), "no ticket tip");
+        play.Click(row + "(Clone)/4");
+        Assert.True(play.Host.WaitUntil(() => play.Label("Name") == "Iron Sword"), "no sword tip");
+        play.Click("PropViewPanel.Close");
+        play.Click("EquipViewPanel.Close");
     }
 
     [Fact]

@@ -415,6 +415,13 @@ public class EventsOperators : PopUIPanel
                         TabBar_item8.SetActive(false);
                         TabBar_item9.SetActive(false);
                         TabBar_item10.SetActive(true);
+                        // Each good of shopids_tag10 shows in the page's row named by its index.
+                        BussinessInfoRes shop_infoRes = JsonMapper.ToObject<BussinessInfoRes>(LocalStoreData.SOperator.GetString("type1_4"), true);
+                        Event_30.Lab_canBuyYuanbao.text = shop_infoRes.daily_charge_usable_goldb2.ToString();
+                        for (int i = 0; i < shop_infoRes.shopids_tag10.Count; i++)
+                        {
+                            Event_30.transform.FindChild(i.ToString()).GetComponent<Operator_30>().Show(shop_infoRes.shopids_tag10[i]);
+                        }
                         break;
                     default:
                         Top.SetActive(false);

@@ -335,6 +335,101 @@ public class TaskTests : RequestLog
         }
     }
 
+    /// <summary>The game with the server's time at half past that hour (the game's local time).</summary>
+    static Play At(int hour)
+    {
+        int time = MathHelp.ConvertDateTimeInt(new DateTime(2026, 3, 2, hour, 30, 0));
+        return new Play(Play.Replies(("Login.json", j => j["current_time"] = time)));
+    }
+
+    [Fact]
+    public void InAFreeWindowTheEnergyPageGivesTheRepliesEnergyOnce()
+    {
+        using (var play = At(12))
+        {
+            play.EnterTown();
+            EventsOperators events = play.OpenOperator("4");
+            int energy = PlayerData.RoleData.energy;
+            Assert.False(play.Host.Click("TabBar_item4/1")); // the evening slot is greyed before 18:00
+            play.Click("TabBar_item4/0");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.RoleData.energy != energy), "the energy was not given");
+            Assert.Equal(energy + (int)Play.Reply("GetBussinessEnergy")["energy"], PlayerData.RoleData.energy);
+            Assert.Equal("Get", events.Spr_energy.spriteName);
+            Assert.False(play.Host.Click("TabBar_item4/0"));
+            Assert.Single(Sent("GetBussinessEnergy"));
+        }
+    }
+
+    [Fact]
+    public void OutsideTheFreeWindowsEnergyIsBoughtOnlyAfterTheConfirmation()
+    {
+        using (var play = At(21))
+        {
+            play.EnterTown();
+            play.OpenOperator("4");
+            play.Click("TabBar_item4/1");
+            play.Click("BcWarUI.OnCancelBtnClick");
+            Assert.Empty(Sent("ReplenishReceiveEnergy"));
+            play.Click("TabBar_item4/1");
+            play.Click("BcWarUI.OnConfirmBtnClick");
+            int ingots = (int)Play.Reply("ReplenishReceiveEnergy")["gold_bond"];
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingots), "the ingots are not the reply's");
+            Assert.Single(Sent("ReplenishReceiveEnergy"));
+            Assert.Empty(Sent("GetBussinessEnergy"));
+        }
+    }
+
+    [Fact]
+    public void TheDailyGiftPaysItsRewardOnce()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            EventsOperators events = play.OpenOperator("28");
+            JsonNode reward = Play.Reply("GetDaliyReward")["reward"];
+            int gold = PlayerData.Gold;
+            play.Click("Spr_btn");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Gold != gold), "the gift was not paid");
+            Assert.Equal(gold + (int)reward["gold"], PlayerData.Gold);
+            Assert.Equal((int)reward["item"]["item_count"], PlayerData.GetCountByBindex((int)reward["item"]["b_index"]));
+            Assert.Equal(2, ShownAll<GetManyItem>().Length); // the gold, then the item
+            Assert.Equal("Get", events.Event_28.Spr_btn.spriteName);
+            events.OnClick28(events.Event_28.Spr_btn.gameObject); // taken today: even a tap that reached it sends nothing
+            play.Host.Frames(20);
+            Assert.Single(Sent("GetDaliyReward"));
+        }
+    }
+
+    [Fact]
+    public void TheLimitedShopListsItsGoodsAndAGoodBoughtToItsLimitIsGreyed()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            EventsOperators events = play.OpenOperator("30");
+            Operator_30[] rows = ShownAll<Operator_30>();
+            Assert.Equal(new[] { "限購0/5", "限購2/3" }, rows.Select(r => r.Lab_buyLimit.text));
+            Assert.Equal(new[] { "20", "50" }, rows.Select(r => r.Lab_yuanbao.text));
+            Assert.Equal("200", events.Event_30.Lab_canBuyYuanbao.text);
+
+            int ingots = PlayerData.Ingot;
+            play.Click("0/Btn_buy");
+            play.Click("Add");
+            play.Click("YijianViewPanel.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot != ingots), "the purchase was not paid");
+            Assert.Equal(2, (int)Sent("GetbuyShopItem").Single()["count"]);
+            Assert.Equal(ingots - 40, PlayerData.Ingot);
+            Assert.Equal("限購2/5", rows[0].Lab_buyLimit.text);
+            Assert.Equal("160", events.Event_30.Lab_canBuyYuanbao.text);
+
+            play.Click("1/Btn_buy"); // the last one of the second good
+            play.Click("YijianViewPanel.OnConfirmClick");
+            Assert.True(play.Host.WaitUntil(() => rows[1].Btn_buy.Greyed), "the good at its limit is not greyed");
+            Assert.False(play.Host.Click("1/Btn_buy"));
+            Assert.Equal(2, Sent("GetbuyShopItem").Length);
+        }
+    }
+
     [Fact]
     public void AMissionRowsClaimSendsItsIdAndMarksItClaimed()
     {

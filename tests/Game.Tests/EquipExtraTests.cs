@@ -114,6 +114,31 @@ public class EquipExtraTests
         }
     }
 
+    [Fact]
+    public void TheRecipesRefiningStoneOpensItsStageWhoseSweepsWithoutATicketAreConfirmed()
+    {
+        string replies = Replies(("Login", j => j["role"]["level"] = 7),
+            ("GetBagList", j => j["bag"].AsObject().Remove("0")),
+            ("SweepBattlePost", j => j["sweep_b_index"] = -1));
+        using (var play = Town(replies))
+        {
+            LocalStoreData.SLevel.CurLevel = 10110002; // the stages won, as this device saved them
+            OpenWings(play);
+            Tab(play, "2");
+            play.Click("WingViewLst0/ImgSprite");
+            Assert.True(play.Host.WaitUntil(() => play.Label("NameMap0") == "Village Raid"), "the where-to-get tip does not show");
+            Assert.Equal("Refining Stone", play.Label("PropName"));
+            int ingots = PlayerData.Ingot;
+            play.Click("AcessTipsPanel.OnClickSaodang:1");
+            play.Click("yesbtn");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbGold") == "100"), "the sweep's result does not show");
+            Assert.Equal(ingots - 2, PlayerData.Ingot);
+            play.Click("coll"); // sweep again
+            play.Click("yesbtn");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingots - 4), "the sweep-again does not sweep");
+        }
+    }
+
     /// <summary>A level 50 lord with two rubies and that many gem pieces.</summary>
     static string GemReplies(int pieces)
     {

@@ -139,6 +139,66 @@ public class HeroTests : RequestLog
             Assert.Equal(need - Const.GetNextStarPieces((int)data.BattleData.StarLevel), PlayerData.GetCountByCfgID(4200001));
         }
     }
+    /// <summary>Guan Yu's get-pieces screen, with the first stage won as this device saved it.</summary>
+    private static GetHeroPiece OpenGetPieces(Play play)
+    {
+        play.EnterTown();
+        LocalStoreData.SLevel.CurLevel = 10110001;
+        OpenHero(play, 4200001);
+        play.Click("HeroPanel.OnClickUpStar");
+        Assert.True(play.Host.WaitUntil(() => play.Label("NameMap1") != null), "the get-pieces screen lists no stage");
+        return play.Shown<GetHeroPiece>();
+    }
+
+    [Fact]
+    public void TheGetPiecesScreenListsItsStagesAndSweepsTheWonOneFromLordLevelSeven()
+    {
+        using (var play = new Play())
+        {
+            GetHeroPiece screen = OpenGetPieces(play);
+            Assert.Equal("Yellow Turbans", play.Label("NameMap0"));
+            Assert.Equal("Village Raid", play.Label("NameMap1"));
+            Assert.True(screen.NoOpen[1].activeInHierarchy);
+            Assert.False(play.Host.Click("GetHeroPiece.OnClickSaodang:2"));
+
+            play.Click("GetHeroPiece.OnClickSaodang:1");
+            Assert.True(play.Says(Play.Word("GetHeroPiece.cs_0") + "7"));
+            Assert.Empty(Sent("SweepBattlePost"));
+
+            PlayerData.Lv = 7;
+            int tickets = PlayerData.GetCountByCfgID("5600099");
+            play.Click("GetHeroPiece.OnClickSaodang:1");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbGold") != null), "the sweep's result does not show");
+            Assert.Equal("10110001", Sent("SweepBattlePost").Single()["cid"].ToString());
+            Assert.Equal(tickets - 1, PlayerData.GetCountByCfgID("5600099"));
+            Assert.Equal(Play.Reply("SweepBattlePost")["gold"].ToString(), play.Label("LbGold"));
+            play.Click("btn_again");
+            Assert.True(play.Host.WaitUntil(() => Sent("SweepBattlePost").Length == 2), "the sweep-again sends no sweep");
+        }
+    }
+
+    [Fact]
+    public void WithoutATicketTheSweepIsConfirmedAndCostsTwoIngots()
+    {
+        string replies = Play.Replies(("Login.json", j => j["role"]["level"] = 7),
+            ("GetBagList.json", bag => bag["bag"].AsObject().Remove("0")),
+            ("SweepBattlePost.json", j => j["sweep_b_index"] = -1));
+        using (var play = new Play(replies))
+        {
+            GetHeroPiece screen = OpenGetPieces(play);
+            int ingots = PlayerData.Ingot;
+            play.Click("GetHeroPiece.OnClickSaodang:1");
+            play.Click("nobtn");
+            Assert.False(screen.Confirm_sweep.activeSelf);
+            Assert.Empty(Sent("SweepBattlePost"));
+
+            play.Click("GetHeroPiece.OnClickSaodang:1");
+            play.Click("yesbtn");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingots - 2), "the sweep takes no ingots");
+            Assert.Single(Sent("SweepBattlePost"));
+        }
+    }
+
     [Fact]
     public void ThePieceScreenOpenedForAHeroShowsThatHero()
     {

@@ -350,6 +350,7 @@ namespace UnityEngine
         static float s_timeScale = 1f;
 
         public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -358,13 +359,14 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
+            unscaledDeltaTime = dt;
             deltaTime = dt * s_timeScale;
             time += deltaTime;
             frameCount++;
         }
         internal static void ResetClock()
         {
-            deltaTime = time = fixedTime = 0f;
+            deltaTime = unscaledDeltaTime = time = fixedTime = 0f;
             frameCount = 0;
             s_timeScale = 1f;
             fixedDeltaTime = 0.02f;

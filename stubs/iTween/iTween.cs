@@ -155,7 +155,7 @@ public class iTween : MonoBehaviour
     private void Update()
     {
         bool unscaled = m_args.ContainsKey("ignoretimescale") && (bool)m_args["ignoretimescale"];
-        float dt = unscaled && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime;
+        float dt = unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
         if (m_delay > 0f)
         {
             m_delay -= dt;

@@ -136,6 +136,37 @@ public class MapTests : RequestLog
     }
 
     [Fact]
+    public void LearnedRageSkillsAndAGodGeneralsSkillPlayWithTheCloseUpOnAndOffAndTheBattleEnds()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", j =>
+        {
+            var god = JsonNode.Parse(j["generals"]["4200001"].ToJsonString()).AsObject();
+            (god["general_id"], god["quality"], god["star_level"], god["god_general_id"], god["god_skill4_level"]) = (4200003, 9, 5, 4200003, 1);
+            j["generals"]["4200003"] = god;
+            foreach (string id in new[] { "4200001", "4200002" }) j["generals"][id]["big_skill_lvl"] = 1;
+        }));
+        foreach (bool closeUp in new[] { true, false })
+        {
+            using (var play = Start(replies))
+            {
+                LocalStoreData.SGame.SettingBigSkillCamOff = closeUp; // what the settings' switch2 keeps
+                ToMap(play);
+                play.Click("10110001");
+                Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+                play.Click("MapPassUI.OnAttClick");
+                Until(play, () => play.Label("Lab_count") == "3/" + HeroIntoBattlePanel.MaxHeros, "the team screen");
+                play.Click("HeroIntoBattlePanel.OnFightClick");
+                Until(play, () => play.Shown<BattleRewardPanel>() != null || EngineHost.LastException != null, "the battle's end", 30 * 200);
+                Assert.Null(EngineHost.LastException);
+                // each hero began his rage skill (Zhao Yun: his god skill)
+                var heroes = play.Shown<BattleField>().Nodes.Where(n => n.IsLeft && n.OriData.HeroID / 100000 == 42).ToList();
+                Assert.Equal(3, heroes.Count);
+                Assert.All(heroes, n => Assert.NotEqual(0, n.BSkillSecurityAngry));
+            }
+        }
+    }
+
+    [Fact]
     public void ALostStageGrantsNothing()
     {
         using (var play = Start(Play.Replies(Heroes(300, 20))))

@@ -534,19 +534,21 @@ public class HeroTests : RequestLog
     [Fact]
     public void TheTrialShowsItsHeroAndTheAttemptsLeftAndResetsFreeOnce()
     {
-        using (var play = new Play())
+        Action<JsonObject> caoCao = j => j["info"]["general_id"] = 4200004;
+        string dir = Play.Replies(("PieceNum.json", caoCao), ("PieceInfo.json", caoCao), ("PieceResInfo.json", caoCao));
+        using (var play = new Play(dir))
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Piece);
             Assert.True(play.Host.WaitUntil(() => play.Shown<BattlePiece>() != null), "the trial does not show");
             play.Click("CheckOut01");
             Assert.Contains(Sent("PicePrizePool"), r => (int)r["type"] == 3);
-            play.Click("BattlePiece.OnBtn:DPS");
-            var trial = Play.Reply("PieceInfo")["info"];
+            play.Click("BattlePiece.OnBtn:Assist");
+            var trial = Play.Reply("PieceInfo", dir)["info"];
             string name = ConfigManager.GetConfig<ModelConfigItem>((int)trial["general_id"]).Name;
             Assert.True(play.Host.WaitUntil(() => play.Label("Piece") == name + Play.Word("BattlePiece.cs_2")), "the trial's hero does not show");
             Assert.DoesNotContain(".cs_", play.Host.Show()); // no word shows as its key
-            int attempts = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel).HeroSlCount - int.Parse((string)Play.Reply("PieceNum")["bCount"]);
+            int attempts = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel).HeroSlCount - int.Parse((string)Play.Reply("PieceNum", dir)["bCount"]);
             Assert.Equal("残り挑戦回数:" + attempts, play.Label("Num"));
             play.Click("Ordinary1");
             Assert.Equal("piece2", play.Shown<BattlePiece>().Pieces.spriteName);

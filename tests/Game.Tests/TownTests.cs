@@ -221,6 +221,21 @@ public class TownTests : RequestLog
     }
 
     [Fact]
+    public void ASoldierUpgradedToTheTopLevelShowsTheNextLevelsGains()
+    {
+        using (var play = Start(Play.Replies(("GetGeneralList.json", j => j["units"]["4100001"]["level"] = 9))))
+        {
+            play.EnterTown();
+            LocalStoreData.SBuilding.SetBuildingLevel("103001", 5); // the camp at its top level, as this device saved it
+            Open(play, EmMainUIBtnFuncType.BuildCampUI);
+            play.Click("BuildCampPanel.OnUpgradeBtnClick");
+            Until(play, () => play.Label("LbNextLevel") == "[00ff00]11[-]", "the level after the top one");
+            Assert.Equal("10", play.Label("LbLevel"));
+            Assert.Null(EngineHost.LastException);
+        }
+    }
+
+    [Fact]
     public void ASoldierTheCampHasNotOpenedShowsTheLevelItNeedsAndIsNotRecruited()
     {
         using (var play = Start())

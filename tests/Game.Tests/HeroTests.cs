@@ -139,6 +139,7 @@ public class HeroTests : RequestLog
             Assert.Equal(need - Const.GetNextStarPieces((int)data.BattleData.StarLevel), PlayerData.GetCountByCfgID(4200001));
         }
     }
+
     /// <summary>Guan Yu's get-pieces screen, with the first stage won as this device saved it.</summary>
     private static GetHeroPiece OpenGetPieces(Play play)
     {

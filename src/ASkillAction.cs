@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// An arena node casting a skill from the fight log. SkillData holds the casts by log frame; their
-/// hits are applied when the log says the skill is over (CheckHitLst), or when the caster dies.
+/// hits are applied when the cast's effect strikes (HitTrigger), the log says the skill is over
+/// (CheckHitLst), or the caster dies.
 /// A big skill pauses the match (ArenaField.IsSkilling) while its clip plays.
 /// </summary>
 public class ASkillAction : ArenaNodeAction
@@ -80,6 +81,14 @@ public class ASkillAction : ArenaNodeAction
             }
         }
         SkillData.Clear();
+    }
+
+    /// <summary>
+    /// The cast's effect strikes (its SkillCollider's timed call): the queued hits land.
+    /// </summary>
+    public void HitTrigger()
+    {
+        CheckHitLst();
     }
 
     private ArenaNode Find(string role)

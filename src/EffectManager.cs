@@ -260,6 +260,11 @@ public class EffectManager : MonoBehaviour
         }
         eff.transform.parent = target.transform;
         eff.transform.localPosition = Vector3.zero;
+        if (type == EffectPlayType.Play)
+        {
+            // An arena cast's effect strikes for its caster (Skill3D hands the node to its collider).
+            eff.GetComponent<Skill3D>().SetSkillData(root.GetComponent<ArenaNode>());
+        }
         yield return new WaitForSeconds(cfg.PlayTime > 0f ? cfg.PlayTime : 1f);
         Remove(eff);
     }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An effect that lasts a while and acts in ticks: it turns active after fActiveTime, acts at most
-/// hitCount times fIntervalTime apart (LastingCheckHit -> DoSomething), and stops acting after
-/// fCloseATime (0 or less: no end). time is the seconds since it began.
+/// An effect that lasts a while and acts in ticks: it turns active after fActiveTime, strikes at
+/// most hitCount times fIntervalTime apart, each object it meets once a strike (LastingCheckHit ->
+/// DoSomething), and stops acting after fCloseATime (0 or less: no end). time is the seconds since
+/// it began.
 /// </summary>
 public class LastingEffect : MonoBehaviour
 {
@@ -16,6 +18,7 @@ public class LastingEffect : MonoBehaviour
     public float intervalTime;
     public float nextTime;
     public bool isActive;
+    private readonly List<GameObject> m_struck = new List<GameObject>();
 
     public void SetLastingData(int count, float activeTime, float interval, float closeTime)
     {
@@ -36,22 +39,31 @@ public class LastingEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Acts on go when the effect is active, has hits left and the interval since the last hit
-    /// has passed.
+    /// Acts on go when the effect is active and go is not yet struck by the current strike; once
+    /// the interval since the last strike has passed, a new one begins while hits are left.
     /// </summary>
     public void LastingCheckHit(GameObject go)
     {
-        if (!isActive || hitCount <= 0 || go == null)
+        if (!isActive || go == null)
         {
             return;
         }
-        if (intervalTime != 0 && time < nextTime)
+        if (time >= nextTime)
+        {
+            if (hitCount <= 0)
+            {
+                return;
+            }
+            intervalTime = time;
+            nextTime = time + fIntervalTime;
+            hitCount--;
+            m_struck.Clear();
+        }
+        if (m_struck.Contains(go))
         {
             return;
         }
-        intervalTime = time;
-        nextTime = time + fIntervalTime;
-        hitCount--;
+        m_struck.Add(go);
         DoSomething(go);
     }
 

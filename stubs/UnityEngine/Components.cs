@@ -1,4 +1,4 @@
-// The Unity engine's stand-in: renderers, materials, textures, audio, cameras, colliders, rigidbodies, particles, navigation, physics queries.
+// The Unity engine's stand-in: renderers, materials, textures, audio, cameras, colliders, rigidbodies, particles, navigation, physics queries and trigger contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,11 +156,38 @@ namespace UnityEngine
 
     /// <summary>
     /// Rays against the colliders' boxes (Collider.bounds, axis-aligned) of active objects; no
-    /// bodies are simulated. As in Unity, a collider the ray starts inside is not hit.
+    /// bodies are simulated. As in Unity, a collider the ray starts inside is not hit. Each fixed
+    /// step a trigger collider and each collider whose box overlaps its own are sent
+    /// OnTriggerEnter, then OnTriggerStay while they overlap, and OnTriggerExit once they part.
     /// </summary>
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
+        static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+
+        internal static void TriggerStep()
+        {
+            var now = new HashSet<(Collider, Collider)>();
+            if (s_touching.Count == 0 && !EngineHost.Live.Any(go => go.m_components.Any(c => c is Collider t && t.isTrigger))) return;
+            List<Collider> all = EngineHost.Live.Where(go => go.activeInHierarchy)
+                .SelectMany(go => go.GetComponents<Collider>()).Where(c => c.enabled).ToList();
+            foreach (Collider t in all.Where(c => c.isTrigger))
+                foreach (Collider c in all)
+                    if (c.gameObject != t.gameObject && !now.Contains((c, t)) && Overlap(t.bounds, c.bounds)) now.Add((t, c));
+            foreach (var pair in now) Send(pair, s_touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in s_touching.Where(p => !now.Contains(p) && p.Item1.gameObject != null && p.Item2.gameObject != null)) Send(pair, "OnTriggerExit");
+            s_touching = now;
+        }
+        static void Send((Collider, Collider) pair, string message)
+        {
+            pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
+            pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
+        }
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            Vector3 d = a.center - b.center, r = a.extents + b.extents;
+            return Math.Abs(d.x) <= r.x && Math.Abs(d.y) <= r.y && Math.Abs(d.z) <= r.z;
+        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)

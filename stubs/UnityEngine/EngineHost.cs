@@ -50,7 +50,7 @@ namespace UnityEngine
             set { s_resourcesRoot = value; }
         }
 
-        /// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end-of-frame, destroys, level load.</summary>
+        /// <summary>Runs one frame: Start, fixed steps (FixedUpdate, triggers), Update, Invoke, coroutines, LateUpdate, end-of-frame, destroys, level load.</summary>
         public static void Step(float deltaTime = 1f / 30f)
         {
             if (InFrame) return;
@@ -74,6 +74,7 @@ namespace UnityEngine
                     Time.fixedTime += Time.fixedDeltaTime;
                     foreach (MonoBehaviour mb in s_behaviours.ToList())
                         if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed) CallMessage(mb, "FixedUpdate");
+                    Physics.TriggerStep();
                 }
                 foreach (MonoBehaviour mb in s_behaviours.ToList())
                     if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed) CallMessage(mb, "Update");

@@ -173,6 +173,37 @@ public class MapTests : RequestLog
     }
 
     [Fact]
+    public void AllThreeLearnedSkillsStrikeWhatTheirEffectsMeetAndTheStageIsWon()
+    {
+        string replies = Play.Replies(("GetGeneralList.json", j =>
+        {
+            foreach (string id in new[] { "4200001", "4200002" })
+            {
+                foreach (string skill in new[] { "small_skill_lvl", "big_skill_lvl", "skill_lv3" }) j["generals"][id][skill] = 1;
+                j["generals"][id]["quality"] = 6; // the third skill's quality
+            }
+        }));
+        using (var play = Start(replies))
+        {
+            ToMap(play);
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            Until(play, () => play.Label("Lab_count") != null, "the team screen");
+            play.Click("HeroIntoBattlePanel.OnFightClick");
+            // Guan Yu's rage skill puts its buff on each unit it strikes
+            Until(play, () => play.Shown<BattleField>().Nodes.Any(n => n && n.GetComponents<BuffStatus>().Any(b => b.bci.ID == "110001")), "the rage skill's buff", 30 * 200);
+            var heroes = new[] { "4200001", "4200002" }.Select(id => AppRoot.GetInstance<GameBattleSecurity>().LeftCombatDatas[id]).ToList();
+            Until(play, () => play.Shown<BattleRewardPanel>() != null || EngineHost.LastException != null, "the battle's end", 30 * 200);
+            Assert.Null(EngineHost.LastException);
+            Assert.True(play.Shown<BattleField>().IsWin);
+            Assert.NotEmpty(Sent("BattlePost"));
+            // each hero's rage skill and third skill struck (what AfterBattleSecurity1 recorded)
+            Assert.All(heroes, hero => Assert.True(hero.BigSkillData.SkillHitCount > 0 && hero.BigSkillData.SkillDmgTotal > 0 && hero.SmallSkillData.SkillHitCount > 0));
+        }
+    }
+
+    [Fact]
     public void ALostStageGrantsNothing()
     {
         using (var play = Start(Play.Replies(Heroes(300, 20))))

@@ -207,31 +207,35 @@ public class PvPTests : RequestLog
         }
     }
 
+    /// <summary>From the town, the first rival attacked with one's own hero on box [0,1] ("0_1_A"), up to the fight's start.</summary>
+    static ArenaField Attack(Play play, JsonNode arena)
+    {
+        GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+        Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)arena["rivalList"][0]["r_name"]), "the rivals do not show");
+        play.Click("JjCmain.Attack:Change1");
+        Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
+        play.Click("4999000");
+        play.Click("[0,1]");
+        play.Click("JjcForm.OnSaveFormClick");
+        Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Arena" && play.Shown<ArenaField>() != null
+            && play.Shown<ArenaField>().GameStart), "the fight does not start");
+        return play.Shown<ArenaField>();
+    }
+
     [Fact]
     public void AnArenaAttackReplaysTheFightLogToTheResultAndBack()
     {
         using (var play = new Play())
         {
             play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
             JsonNode arena = Play.Reply("AthleticInit")["athletic"];
-            Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") == (string)arena["rivalList"][0]["r_name"]), "the rivals do not show");
-            play.Click("JjCmain.Attack:Change1");
-            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the attack form does not show");
-
-            // pick one's own hero, put it on box [0,1], attack
-            play.Click("4999000");
-            play.Click("[0,1]");
             int gold = PlayerData.Gold;
-            play.Click("JjcForm.OnSaveFormClick");
+            var field = Attack(play, arena);
             JsonNode sent = Sent("AthleticAttack").Single();
             Assert.Equal("{\"4999000\":[0,1]}", (string)sent["form"]);
             Assert.Equal((string)arena["rivalList"][0]["uid"], (string)sent["uid"]);
 
-            // the fight replays the reply's log: the hero at [0,1] ("0_1_A") takes the rival's hits, the rival side falls
-            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Arena" && play.Shown<ArenaField>() != null
-                && play.Shown<ArenaField>().GameStart), "the fight does not start");
-            var field = play.Shown<ArenaField>();
+            // the fight replays the reply's log: the hero at [0,1] takes the rival's hits, the rival side falls
             JsonNode res = Play.Reply("AthleticAttack")["result"], log = res["fightLog"];
             Assert.True(play.Host.WaitUntil(() => play.Shown<JjcResults>() != null), "the result does not show");
             Assert.True(field.GameOver);
@@ -249,6 +253,28 @@ public class PvPTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc" && play.Label("LeftName") != null), "back does not reach the arena");
             play.Click("avatar2"); // a rival's figure shows his lineup
             Assert.True(play.Host.WaitUntil(() => play.Label("Label") == arena["rivalList"][1]["r_name"] + Play.Word("JjcForm.cs_3")), "the rival's lineup does not show");
+        }
+    }
+
+    [Fact]
+    public void AnArenaSkillsHitsLandWhenItsEffectStrikes()
+    {
+        string replies = Play.Replies(("AthleticAttack.json", j =>
+        {
+            j["result"]["fightLog"]["Log"]["24"] = JsonNode.Parse("[[\"sSk\",\"0_1_A\",130002,0,[[\"0_0_B\",300,0]]]]");
+            j["result"]["fightLog"]["Log"]["60"] = JsonNode.Parse("[[\"sSkOver\",\"0_1_A\"]]");
+        }));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            var field = Attack(play, Play.Reply("AthleticInit", replies)["athletic"]);
+            ArenaNode rival = field.EnemyRoles["0_0_B"];
+            int hp = rival.Hp;
+            // the skill's effect strikes before the log says the skill is over
+            Assert.True(play.Host.WaitUntil(() => rival.Hp == hp - 300), "the skill's hit does not land");
+            Assert.True(field.FrameCount < 60, "landed at frame " + field.FrameCount);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcResults>() != null), "the result does not show");
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 }

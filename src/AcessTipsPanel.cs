@@ -117,7 +117,7 @@ public class AcessTipsPanel : SUIMaskPanel
     {
         if (PlayerData.Lv < 7)
         {
-            Gui.ShowWord(LocalizationManager.Instance.GATData.Get("GetHeroPiece.cs_0") + "7" + LocalizationManager.Instance.GATData.Get("GetHeroPiece.cs_1"));
+            Gui.ShowWord(LocalizationManager.Instance.GATData.Get("GetHeroPiece.cs_0") + "7" + LocalizationManager.Instance.GATData.Get("GetHeroPiece.cs_1") + "、" + LocalizationManager.Instance.GATData.Get("GetHeroPiece.cs_2"));
             return;
         }
         Now_gb = sender;
@@ -217,7 +217,7 @@ public class AcessTipsPanel : SUIMaskPanel
         ShaoDangShow.gameObject.SetActive(true);
         ShaoDangShow.Pcc = this;
         ShaoDangShow.Show(obj, olddata, stage != null ? stage.Exp : 0, null);
-        PlayerData.Cost(new PlayerCost { Gold = -obj.gold });
+        PlayerData.Cost(new PlayerCost { Gold = obj.gold });
         if (obj.items != null)
         {
             PlayerData.AddProp(obj.items);

@@ -129,9 +129,14 @@ public class EquipExtraTests
             Assert.True(play.Host.WaitUntil(() => play.Label("NameMap0") == "Village Raid"), "the where-to-get tip does not show");
             Assert.Equal("Refining Stone", play.Label("PropName"));
             int ingots = PlayerData.Ingot;
+            PlayerData.Lv = 6;
+            play.Click("AcessTipsPanel.OnClickSaodang:1");
+            Assert.True(play.Says(Play.Word("GetHeroPiece.cs_0") + "7" + Play.Word("GetHeroPiece.cs_1") + "、" + Play.Word("GetHeroPiece.cs_2"))); // as GetHeroPiece refuses
+            PlayerData.Lv = 7;
             play.Click("AcessTipsPanel.OnClickSaodang:1");
             play.Click("yesbtn");
             Assert.True(play.Host.WaitUntil(() => play.Label("LbGold") == "100"), "the sweep's result does not show");
+            Assert.Equal(10000, PlayerData.Gold); // the reply's total 10100 less its gold 100, as GetHeroPiece takes it
             Assert.Equal(ingots - 2, PlayerData.Ingot);
             play.Click("coll"); // sweep again
             play.Click("yesbtn");

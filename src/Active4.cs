@@ -165,6 +165,7 @@ public class Active4 : MonoBehaviour
                     {
                         return;
                     }
+                    m_itemid.Add(dic.Value.general_id);
                     Items[_c].SetActive(true);
                     // General and currency slots lose their collider, so only prop slots respond
                     // to taps.

@@ -449,12 +449,13 @@ public class TaskTests : RequestLog
     [Fact]
     public void TheActivityCenterListsTheOpenActivitiesAndTheDrawPageFetches()
     {
-        // The draw's reward also holds a ticket and a sword; the ranking event (type 24) opens, its two tiers with that reward.
+        // The draw's reward holds Guan Yu, gold, a ticket and a sword; the ranking event (type 24) opens, its two tiers with that reward.
         string replies = Play.Replies(("GetAllActivityInfo.json", j => j["infos"]["24"] = 1), ("GetConfigBussinessData_19.json", j =>
         {
             j["rewards"]["1"]["item_ids"] = new JsonArray("5600099", "3100001");
             j["rewards"]["1"]["counts"] = new JsonArray("2", "1");
-            j["rewards"]["1"]["general_id"] = "-1";
+            j["rewards"]["1"]["general_id"] = "4200001";
+            j["rewards"]["1"]["wine"] = 0;
         }));
         JsonNode ranking = Play.Reply("GetConfigBussinessData_19", replies);
         ranking["infos"]["type"] = 24;
@@ -482,7 +483,7 @@ public class TaskTests : RequestLog
         Directory.Delete(replies, true);
     }
 
-    /// <summary>A reward row's slots (row: the row's prefab): gold and wine (1, 2) open no tip, the ticket (3) its item tip, the sword (4) its equipment tip.</summary>
+    /// <summary>A reward row's slots (row: the row's prefab): the general and gold (1, 2) open no tip, the ticket (3) its item tip, the sword (4) its equipment tip.</summary>
     static void RewardTips(Play play, string row)
     {
         Assert.False(play.Host.Click(row + "(Clone)/1"));

@@ -368,6 +368,7 @@ public class TaskTests : RequestLog
             play.EnterTown();
             play.OpenOperator("4");
             play.Click("TabBar_item4/1");
+            Assert.EndsWith("?", play.Shown<BcWarUI>().Label.text); // asks before it pays
             play.Click("BcWarUI.OnCancelBtnClick");
             Assert.Empty(Sent("ReplenishReceiveEnergy"));
             play.Click("TabBar_item4/1");

@@ -168,7 +168,6 @@ namespace UnityEngine
         internal static void TriggerStep()
         {
             var now = new HashSet<(Collider, Collider)>();
-            if (s_touching.Count == 0 && !EngineHost.Live.Any(go => go.m_components.Any(c => c is Collider t && t.isTrigger))) return;
             List<Collider> all = EngineHost.Live.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.GetComponents<Collider>()).Where(c => c.enabled).ToList();
             foreach (Collider t in all.Where(c => c.isTrigger))

@@ -29,7 +29,7 @@ public class Active4 : MonoBehaviour
 
     bool m_canget = true;
     /// <summary>
-    /// ShowItems appends ids in slot order for currency and prop slots, but never for a general.
+    /// ShowItems appends ids in slot order for general, currency and prop slots.
     /// BrtClickLookChildInfo reads the list by position.
     /// </summary>
     private readonly System.Collections.Generic.List<string> m_itemid = new System.Collections.Generic.List<string>();

@@ -45,7 +45,6 @@ public class BattleField : BattleGame, INetReciver
     public float ColumnGap = 2.5f;
 
     public Transform EftLayer;
-    public Transform NodeLayer;
 
     private readonly Dictionary<GameObject, NodeSkillData> m_leftHalos = new Dictionary<GameObject, NodeSkillData>();
     private readonly Dictionary<GameObject, NodeSkillData> m_rightHalos = new Dictionary<GameObject, NodeSkillData>();
@@ -85,10 +84,6 @@ public class BattleField : BattleGame, INetReciver
         if (EftLayer == null)
         {
             EftLayer = NewChild("EftLayer").transform;
-        }
-        if (NodeLayer == null)
-        {
-            NodeLayer = NewChild("NodeLayer").transform;
         }
         // GetComponents (not GetComponent) so a placeholder root does not get parts made for it.
         if (GetComponents<BattleFPS>().Length == 0)
@@ -319,12 +314,12 @@ public class BattleField : BattleGame, INetReciver
 
     /// <summary>
     /// A node object with the parts every battle node carries: collider, avatar, hurt handling,
-    /// health bar, frame-event checker and a model with an Animation.
+    /// health bar, frame-event checker and a model with an Animation. It is a root object, since
+    /// the battle actions read its side and spot from transform.root.
     /// </summary>
     private BattleNode NewNode(string nodeName, Vector3 pos, bool building)
     {
         var go = new GameObject(nodeName);
-        go.transform.parent = NodeLayer;
         go.transform.position = pos;
         var box = go.AddComponent<BoxCollider>();
         // A building stands across all three rows so every row's search ray meets it.
@@ -472,10 +467,6 @@ public class BattleField : BattleGame, INetReciver
         pos.y = 0;
         pos.z = BattleNode.GetRowPos(row);
         node.transform.position = pos;
-        if (NodeLayer != null)
-        {
-            node.transform.parent = NodeLayer;
-        }
         CompleteNode(node);
         if (Report != null && GameStart)
         {

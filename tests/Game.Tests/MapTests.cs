@@ -41,6 +41,17 @@ public class MapTests : RequestLog
         play.Host.Frames(10);
     }
 
+    /// <summary>From the town, the first stage's fight with the heroes the team screen offers.</summary>
+    static void Fight(Play play)
+    {
+        ToMap(play);
+        play.Click("10110001");
+        Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+        play.Click("MapPassUI.OnAttClick");
+        Until(play, () => play.Label("Lab_count") != null, "the team screen");
+        play.Click("HeroIntoBattlePanel.OnFightClick");
+    }
+
     static string[] Stages()
     {
         return EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && o.GetComponents<Component>().OfType<MapNodeUI>().Any())
@@ -185,12 +196,7 @@ public class MapTests : RequestLog
         }));
         using (var play = Start(replies))
         {
-            ToMap(play);
-            play.Click("10110001");
-            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
-            play.Click("MapPassUI.OnAttClick");
-            Until(play, () => play.Label("Lab_count") != null, "the team screen");
-            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Fight(play);
             // Guan Yu's rage skill puts its buff on each unit it strikes
             Until(play, () => play.Shown<BattleField>().Nodes.Any(n => n && n.GetComponents<BuffStatus>().Any(b => b.bci.ID == "110001")), "the rage skill's buff", 30 * 200);
             var heroes = new[] { "4200001", "4200002" }.Select(id => AppRoot.GetInstance<GameBattleSecurity>().LeftCombatDatas[id]).ToList();
@@ -200,6 +206,33 @@ public class MapTests : RequestLog
             Assert.NotEmpty(Sent("BattlePost"));
             // each hero's rage skill and third skill struck (what AfterBattleSecurity1 recorded)
             Assert.All(heroes, hero => Assert.True(hero.BigSkillData.SkillHitCount > 0 && hero.BigSkillData.SkillDmgTotal > 0 && hero.SmallSkillData.SkillHitCount > 0));
+        }
+    }
+
+    [Fact]
+    public void TheRageSkillStandsAtItsCasterAndWeakensEachEnemyItStrikesForItsTime()
+    {
+        // weak heroes, so the enemies still stand when Guan Yu's rage comes; only he has skills
+        string replies = Play.Replies(Heroes(400, 2), ("GetGeneralList.json", j =>
+        {
+            foreach (string skill in new[] { "small_skill_lvl", "big_skill_lvl" }) j["generals"]["4200001"][skill] = 1;
+            j["generals"]["4200001"]["quality"] = 2;
+        }));
+        using (var play = Start(replies))
+        {
+            Fight(play);
+            GameObject effect = null;
+            Until(play, () => (effect = GameObject.Find("eff_130001(Clone)")) != null, "the rage skill's effect", 30 * 200);
+            BattleNode guanYu = play.Shown<BattleField>().Nodes.First(n => n && n.OriData.CfgID == "4200001");
+            // a left caster's effect stands where he stands and faces his way
+            Assert.Equal(guanYu.transform.position, effect.transform.position);
+            Assert.Equal(guanYu.GetComponent<AvatarCreator>().Model.transform.eulerAngles, effect.transform.eulerAngles);
+            BattleNode enemy = null;
+            Until(play, () => (enemy = play.Shown<BattleField>().Nodes.FirstOrDefault(n => n && !n.IsLeft && n.BuffAddDmgLst.Count > 0)) != null, "the buff on an enemy");
+            Assert.All(enemy.BuffAddDmgLst, b => Assert.True(b.bci.ID == "110001" && b.bPercentage && b.addDmg < 0));
+            Until(play, () => enemy.BuffAddDmgLst.Count == 0, "the buff's end");
+            Assert.True((int)enemy.Hp > 0);
+            Assert.Null(EngineHost.LastException);
         }
     }
 

@@ -137,12 +137,7 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
         public override Bounds bounds
         {
-            get
-            {
-                // A mirrored (negative) scale still gives a box of positive size.
-                Vector3 s = Vector3.Scale(size, transform.lossyScale);
-                return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-            }
+            get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
         }
     }
     public class Collision

@@ -88,6 +88,38 @@ public class AccountTests
     }
 
     [Fact]
+    public void WithTwentyFiveServersEachAreaRowListsItsServersAndOneChosenIsEntered()
+    {
+        string dir = Play.Replies(("serverlist.json", j =>
+        {
+            for (int id = 2; id <= 25; id++)
+            {
+                JsonNode more = j["server_list"][0].DeepClone();
+                more["id"] = id.ToString();
+                more["name"] = "Server" + id;
+                j["server_list"].AsArray().Add(more);
+            }
+        }));
+        using (var play = new Play(dir))
+        {
+            play.Click("LoginPanel.OnGuestLogin");
+            var login = play.Shown<LoginPanel>();
+            play.Click("LoginPanel.OnServerClick");
+            // The area rows after Recent ("0"): 1-20 and 21-25, both named 997.
+            play.Click("997", 1);
+            Assert.Equal(new[] { "Local" }.Concat(Enumerable.Range(2, 19).Select(i => "Server" + i)),
+                login.Grid.GetComponentsInChildren<ServerControl>().Select(e => e.LbName.text));
+            play.Click("997", 2);
+            Assert.Equal(Enumerable.Range(21, 5).Select(i => "Server" + i), login.Grid.GetComponentsInChildren<ServerControl>().Select(e => e.LbName.text));
+            play.Click("LoginPanel.OnServerControlSelect:ServerControlPrefab(Clone)", 3);
+            Assert.Equal("Server23", play.Label("LabelServer"));
+            play.Click("LoginPanel.OnEnterGameBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<TownMainUIPanel2>() != null), "the town does not show");
+            Assert.Contains("23", LocalStoreData.SGame.GetRecentServers());
+        }
+    }
+
+    [Fact]
     public void ANewAccountNameCreatesItsRoleFightsTheTutorialBattleAndTheNextSignInKeepsIt()
     {
         using (var play = new Play())

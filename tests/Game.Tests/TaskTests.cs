@@ -181,6 +181,31 @@ public class TaskTests : RequestLog
     }
 
     [Fact]
+    public void ARankingRowTappedOnEachPageShowsItsTip()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.RankingListUi);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkPvp>().Length == 4), "the arena ranking does not show");
+            // The arena row asks the server for that player (RankGeneral of its uid): the player's own row.
+            play.Click("MyPanel1/grid/2");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_lv_name_league_power1") == "Player"), "no arena tip");
+
+            play.Click("AllRankingList2.OnClickFanye:btn_right");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkLeague>().Count(r => r.M_RankingLeague != null) == 2), "the league ranking does not show");
+            play.Click("MyPanel2/grid/2");
+            Assert.Equal("Wei Cao Cao", play.Label("Lab_name_tz_lv_num_xy0") + " " + play.Label("Lab_name_tz_lv_num_xy1"));
+
+            play.Click("AllRankingList2.OnClickFanye:btn_left");
+            play.Click("AllRankingList2.OnClickFanye:btn_left");
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkRongyu>().Length == 2), "the merit ranking does not show");
+            play.Click("MyPanel0/grid/1");
+            Assert.Equal("Lu Bu", play.Label("Lab_lv_name_zg_league1"));
+        }
+    }
+
+    [Fact]
     public void TheSecretaryListsTheTipsOfTheLordsLevelAndATipLeadsToItsFunction()
     {
         using (var play = new Play())

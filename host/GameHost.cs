@@ -85,6 +85,10 @@ public class GameHost
         {
             Spawn("MainCamera").GetComponent<CameraDrag>(); // the burning scene's camera rig, found by name
         }
+        if (level == "Game_MapS1")
+        {
+            Spawn("MapController"); // the map scene's controller, found by name (BuyEngryUI)
+        }
         Component c = go.GetComponent(type);
         Type screen;
         if (s_levelScreens.TryGetValue(level, out screen))

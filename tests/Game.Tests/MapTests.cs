@@ -279,6 +279,32 @@ public class MapTests : RequestLog
         }
     }
 
+    [Fact]
+    public void EnergyBoughtOnTheMapLeavesTheMapShownAndTheStageIsFought()
+    {
+        using (var play = Start(Play.Replies(("Login.json", j => j["role"]["energy"] = 3))))
+        {
+            ToMap(play);
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            play.Click("BuyFoodPanel.OnBuyBtnClicks");
+            play.Click("BuyEngryUI.buyHungerOnClick");
+            Until(play, () => PlayerData.RoleData.energy == 63, "the bought energy");
+            play.Click("BuyEngryUI.BrtClose");
+            Assert.Null(play.Shown<TownMainUIPanel2>());
+            Assert.Null(EngineHost.LastException);
+
+            play.Click("10110001");
+            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
+            play.Click("MapPassUI.OnAttClick");
+            Until(play, () => play.Label("Lab_count") != null, "the team screen");
+            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
+            Assert.NotEmpty(Sent("BattlePost"));
+        }
+    }
+
     static void OpenStage(Play play, string id)
     {
         play.Click(id);

@@ -97,10 +97,13 @@ public class GameHost
             ui.transform.parent = SUIManager.UIRoot;
             ui.GetComponent(screen);
         }
+        if (level == "Game_Town2" || level == "Game_Arena")
+        {
+            Spawn("EffCamObj").GetComponent<EffectCamera3D>(); // the town's and the arena's skill camera rig, found by name
+        }
         if (level == "Game_Arena")
         {
-            Spawn("EffCamObj").GetComponent<EffectCamera3D>(); // the arena scene's skill camera rig, found by name
-            Spawn("eftlayer"); // and its effects layer (ArenaHurtAction finds it by name)
+            Spawn("eftlayer"); // the arena scene's effects layer (ArenaHurtAction finds it by name)
             ((ArenaField)c).LeftTown.name = "ba"; // the scene's gates are named as the fight log calls them
             ((ArenaField)c).RightTown.name = "bb";
             ((ArenaField)c).LeftTown.InitArenaStates(); // their states act for them (ArenaStart moves the gates too)

@@ -331,6 +331,27 @@ public class HeroTests : RequestLog
         }
     }
 
+    [Fact]
+    public void TheSkillShowingOfTwoHeroesEndsAndTheListDragsAgain()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.HeroPieceUi);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("Lab_heroName"))), "the piece screen does not show");
+            foreach (string hero in new[] { "row0/M_grid0/0", "row0/M_grid0/1" })
+            {
+                play.Click(hero);
+                play.Click("HeroPiecePanel.OnClickWushuangji");
+                var cover = play.Shown<HeroPiecePanel>().GetComponent<BoxCollider>(); // blocks taps while the skill shows
+                Assert.True(play.Host.WaitUntil(() => !cover.enabled), "the skill showing does not end");
+            }
+            Assert.Null(EngineHost.LastException);
+            Assert.True(play.Host.Drag("HeroLeftDrag", 0, 50));
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_heroName") == "Cao Cao"), "the country list does not turn");
+        }
+    }
+
     /// <summary>Replies where the hero wears his six items (parts 9,1,2,5,7,8) and has that quality.</summary>
     private static string Promotable(int quality)
     {

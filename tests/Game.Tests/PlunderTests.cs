@@ -178,6 +178,29 @@ public class PlunderTests : RequestLog
         }
     }
 
+    [Fact]
+    public void ARivalChangeWithTooLittleGoldIsRefusedWithItsWord()
+    {
+        string dir = PvPTests.CopyReplies();
+        PvPTests.Set(dir, "Login", "role.level", 11);
+        PvPTests.Set(dir, "Login", "role.gold", 200); // 35 left after the search's 165
+        PvPTests.Set(dir, "Login", "role.league_name", "Wei");
+        PvPTests.Set(dir, "PvPSearchRequire", "targetInfos.role.league_name", "Wei"); // a rival of the player's league
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("LbGold"))), "the search screen does not show");
+            play.Click("CfmCostPanel.OnBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Click("PlunderControl.OnAttackClick")), "no heroes to pick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<ConfirmPanel>() != null, 900), "no change of rival is offered");
+            play.Click("ConfirmPanel.OnConfirmBtnClick");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BattleUIChange>() != null), "the change screen does not show");
+            play.Click("BattleUIChange.BtnClick");
+            Assert.True(play.Says("Not enough gold to change the rival."));
+        }
+    }
+
     void OpenBurning(Play play)
     {
         play.EnterTown();

@@ -85,6 +85,10 @@ public class GameHost
         {
             Spawn("MainCamera").GetComponent<CameraDrag>(); // the burning scene's camera rig, found by name
         }
+        if (level == "Game_MapS1")
+        {
+            Spawn("MapController"); // the map scene's controller, found by name (BuyEngryUI)
+        }
         Component c = go.GetComponent(type);
         Type screen;
         if (s_levelScreens.TryGetValue(level, out screen))
@@ -93,10 +97,13 @@ public class GameHost
             ui.transform.parent = SUIManager.UIRoot;
             ui.GetComponent(screen);
         }
+        if (level == "Game_Town2" || level == "Game_Arena")
+        {
+            Spawn("EffCamObj").GetComponent<EffectCamera3D>(); // the town's and the arena's skill camera rig, found by name
+        }
         if (level == "Game_Arena")
         {
-            Spawn("EffCamObj").GetComponent<EffectCamera3D>(); // the arena scene's skill camera rig, found by name
-            Spawn("eftlayer"); // and its effects layer (ArenaHurtAction finds it by name)
+            Spawn("eftlayer"); // the arena scene's effects layer (ArenaHurtAction finds it by name)
             ((ArenaField)c).LeftTown.name = "ba"; // the scene's gates are named as the fight log calls them
             ((ArenaField)c).RightTown.name = "bb";
             ((ArenaField)c).LeftTown.InitArenaStates(); // their states act for them (ArenaStart moves the gates too)

@@ -230,8 +230,9 @@ public class GameHost
             return false;
         }
         string type = name.Substring(0, dot);
-        MonoBehaviour panel = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
-            .SelectMany(o => o.GetComponents<MonoBehaviour>()).LastOrDefault(m => m.GetType().Name == type);
+        var panels = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+            .SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(m => m.GetType().Name == type).ToList();
+        MonoBehaviour panel = panels.LastOrDefault();
         if (panel == null)
         {
             return false;
@@ -245,11 +246,14 @@ public class GameHost
             // does not hold) is the sender; a method taking a component gets that. A tab is tapped, as it leaves it checked.
             string child = method.Substring(colon + 1);
             method = method.Substring(0, colon);
-            GameObject button = FindShown(child, nth, panel.transform);
+            // where each row is such a panel, the Nth button of them all, handed to its own row
+            var shown = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy && Named(o.transform, child) && panels.Any(p => Under(o.transform, p.transform))).ToList();
+            GameObject button = nth > 0 ? shown.ElementAtOrDefault(nth - 1) : shown.LastOrDefault();
             if (button == null || Off(button))
             {
                 return false;
             }
+            panel = panels.Last(p => Under(button.transform, p.transform));
             if (button.GetComponents<Component>().OfType<UICheckbox>().Any(c => c.enabled))
             {
                 UICamera.Notify(button, "OnClick", null);

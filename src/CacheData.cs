@@ -27,7 +27,7 @@ public class CacheData : MonoBehaviour
 
     #region arena
 
-    public Jjc Arena;
+    public Jjc Arena = new Jjc { fightLog = new ArenaFightLog() };
     public int AtckCD;
     public string JjcDRank;
     public string JjcDname;

@@ -277,4 +277,53 @@ public class PvPTests : RequestLog
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
+
+    [Fact]
+    public void TheFightListShowsTwoFightsAndEachRowReplaysItsLogWithNoArenaFightBefore()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+            var fights = Play.Reply("FightList")["fightList"].AsArray();
+            string[] rows = { "Win(Clone)", "Lost(Clone)" }; // fightResult 1 with fightState 1, then with fightState 0
+            for (int i = 0; i < rows.Length; i++)
+            {
+                Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc" && play.Label("LeftName") != null), "the arena does not show");
+                play.Host.Frames(20); // the rivals' figures load
+                play.Click("JjCmain.OnFightListClick");
+                Assert.True(play.Host.WaitUntil(() => play.Label("List1Name") != null), "the fight list does not show");
+                var shown = EngineHost.AllObjects.Where(o => o != null && o.activeInHierarchy)
+                    .SelectMany(o => o.GetComponents<Component>().OfType<JjcFightListContrl>());
+                Assert.Equal(fights.Select(f => (string)f["rival_name"]), shown.Select(r => r.List1Name.text));
+                play.Click("JjcFightListContrl.OnFightLog:" + rows[i], 1);
+                Assert.Equal((string)fights[i]["logKey"], (string)Sent("FightLog")[i]["key"]);
+                Assert.True(play.Host.WaitUntil(() => play.Shown<ArenaField>() != null && play.Shown<ArenaField>().GameOver, 1200), "the replay does not end");
+                Assert.Equal(0, EngineHost.ExceptionCount);
+            }
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc"), "the replay does not lead back to the arena");
+        }
+    }
+
+    [Fact]
+    public void TheArenaShopRefreshesForTenThenTwentyIngotsAndIsRefusedWithTooFew()
+    {
+        string replies = Play.Replies(("Login.json", j => j["role"]["gold_bond"] = 45));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+            Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") != null), "the arena does not show");
+            play.Host.Frames(20); // the rivals' figures load
+            play.Click("JjCmain.Shop");
+            foreach (int left in new[] { 35, 15, 15 }) // 10 at no refresh yet, 20 at the reply's one, then 15 is too few
+            {
+                play.Click("JjcShop.OnRestar");
+                play.Click("BcWarUI.OnConfirmBtnClick");
+                Assert.Equal(left, PlayerData.Ingot);
+            }
+            Assert.True(play.Says(Play.Word("JjcShop.cs_2")));
+            Assert.Equal(2, Sent("AthleticShopRes").Length);
+        }
+    }
 }

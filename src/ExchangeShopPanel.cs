@@ -31,7 +31,7 @@ public class ExchangeShopPanel : PopUIPanel
                 m_items[item.shop_id] = item;
                 GameObject go = ObjectHelp.AddRow(ItemGrid, ItemPrefab, item.shop_id, gameObject, "OnBuyClick");
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
-                label.text = item.name + " " + item.price;
+                label.text = item.name + " " + item.gold_bond;
                 var icon = ObjectHelp.GetChildComponent<UISprite>(go, "icon");
                 if (icon != null)
                 {
@@ -47,6 +47,11 @@ public class ExchangeShopPanel : PopUIPanel
         ShopItems item;
         if (!m_items.TryGetValue(sender.name, out item))
         {
+            return;
+        }
+        if (PlayerData.Ingot < ToInt(item.gold_bond))
+        {
+            Gui.ShowBuyGold2();
             return;
         }
         var net = AppRoot.GetInstance<NetworkManager>();

@@ -103,22 +103,63 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void TheExchangeShopListsItsGoodsAndBuyingOnePaysItsPrice()
+    public void TheExchangeShopListsItsGoodsAtTheirChargeBuyingOnePaysItAndLackingIngotsOffersRecharge()
     {
         using (var play = new Play())
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.ExchangeShop);
             play.Host.Frames(10);
-            JsonNode item = Play.Reply("GetShopEquipList")["shopItems"].AsObject().First().Value;
+            JsonObject goods = Play.Reply("GetShopEquipList")["shopItems"].AsObject();
+            JsonNode item = goods.First().Value, dear = goods.Last().Value;
             string id = (string)item["shop_id"];
-            Assert.Equal(item["name"] + " " + item["price"], play.Label(id));
+            Assert.Equal(item["name"] + " " + item["gold_bond"], play.Label(id));
             int ingot = PlayerData.Ingot, gold = PlayerData.Gold, honor = PlayerData.Honor;
 
             play.Click(id);
             Assert.True(play.Says(Play.Word("ExchangeShopPanel.cs_0"), 3000), "no purchase word");
             Assert.Equal(ingot - int.Parse((string)item["gold_bond"]), PlayerData.Ingot);
             Assert.Equal((gold, honor), (PlayerData.Gold, PlayerData.Honor));
+
+            Assert.True(PlayerData.Ingot < int.Parse((string)dear["gold_bond"]));
+            play.Click((string)dear["shop_id"]);
+            Assert.Equal(Play.Word("BuyFoodPanel.cs_2") + "\n" + Play.Word("BuyFoodPanel.cs_3"), play.Label("Lab_des"));
+            Assert.Single(Sent("GetbuyShopItem"));
+            Assert.Equal(ingot - int.Parse((string)item["gold_bond"]), PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void AGoodsIconShowsThatGoodsTip()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            OpenTab(play, "btn_1");
+            foreach (var good in Play.Reply("GetShopEquipList")["shopItems"].AsObject())
+            {
+                play.Click(good.Key + "/spr_icon");
+                Assert.Equal(ConfigManager.GetConfig<PropConfigItem>((string)good.Value["item_id"]).Name, play.Shown<PropViewPanel>()?.LbName.text);
+            }
+        }
+    }
+
+    [Fact]
+    public void ABurningShopGoodsIconShowsThatGoodsTip()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.SpecialBattle2);
+            Assert.True(play.Host.WaitUntil(() => play.Label("ResetCount") != null), "the burning map does not open");
+            play.Click("BruningUIPanel.StageShow");
+            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("obj(Clone)/spr_icon", 2) != null), "the shop lists no goods");
+            for (int row = 1; row <= 2; row++) // the rows in the order of their index
+            {
+                play.Click("obj(Clone)/spr_icon", row);
+                string item = (string)Play.Reply("GetStageList")["shop"][row.ToString()]["item_id"];
+                Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(item).Name, play.Shown<PropViewPanel>()?.LbName.text);
+            }
         }
     }
 

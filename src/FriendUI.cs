@@ -103,6 +103,11 @@ public class FriendUI : FriendUIControl
 
     public void OnChatBtnClick()
     {
+        ChatManager mgr = AppRoot.GetInstance<ChatManager>();
+        mgr.ChatMessageF.level = m_level;
+        mgr.ChatMessageF.name = LabName.text;
+        mgr.ChatMessageF.sex = m_sex;
+        mgr.ChatMessageF.uid = Uid;
         Tell("OnChatClick");
     }
 

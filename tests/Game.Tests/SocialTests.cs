@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Mail, chat and friends, played from the town.</summary>
-public class SocialTests
+public class SocialTests : RequestLog
 {
     static List<T> All<T>() where T : Component
     {
@@ -200,6 +200,25 @@ public class SocialTests
         }
     }
 
+    [Fact]
+    public void AHornMessageIsSentForItsIngotsAndAnEmptyOneRefused()
+    {
+        string replies = Play.Replies(("Login.json", j => j["vip_level"] = 1)); // the horn opens at VIP 1
+        using (var play = new Play(replies))
+        {
+            Open<ChatPanel>(play, EmMainUIBtnFuncType.ChatUi);
+            play.Click("ChatPanel.OnSpeakerClick");
+            play.Click("Suona.BrtClickSend");
+            Assert.True(play.Says(Play.Word("Suona.cs_0")));
+            int ingot = PlayerData.Ingot;
+            Assert.True(play.Host.Type("Input", "Hello all"));
+            play.Click("Suona.BrtClickSend");
+            Assert.True(play.Host.WaitUntil(() => PlayerData.Ingot == ingot - 100), "the horn is not paid");
+            Assert.Equal(new[] { "Hello all" }, Sent("SendNotice").Select(r => (string)r["msg"]));
+        }
+        System.IO.Directory.Delete(replies, true);
+    }
+
     /// <summary>The friend screen opens on its first tab, the friend list.</summary>
     static FriendFindPanel OpenFriends(Play play)
     {
@@ -304,6 +323,18 @@ public class SocialTests
             Assert.Equal(EmPVPType.Friend.ToString(), play.Label("Lab_target"));
             play.Click("PlunderControl.OnAttackClick");
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.BATTLELEVEL && play.Shown<BattleUIPanel>() != null, 600), "the battle does not start");
+        }
+    }
+
+    [Fact]
+    public void AFriendRowsChatTalksToThatFriend()
+    {
+        using (var play = new Play())
+        {
+            OpenFriends(play);
+            play.Click("FriendUI.OnChatBtnClick"); // the last row's: ZhangFei
+            Assert.True(play.Host.WaitUntil(() => All<ChatDataPanel>().Count == 1), "the chat opens with no talk");
+            Assert.Equal(("ZhangFei", "Lv4"), (All<ChatDataPanel>()[0].labName.text, All<ChatDataPanel>()[0].labLv.text));
         }
     }
 }

@@ -140,7 +140,6 @@ public class GameHost
             // the scene's map bg/Map, the stages and their boxes (named by number) laid out in a row, the mask's offsets at them
             go.name = "Map";
             go.transform.parent = new GameObject("bg").transform;
-            ((GameObject)Resources.Load("UI/stage")).GetComponent<StagePanel>(); // the shop prefab carries its panel (StagePanel.OnNo)
             var map = (BcMapField)c;
             map.OffsetArr = new Vector3[map.bcNodes.Length];
             for (int i = 0; i < map.bcNodes.Length; i++)

@@ -467,6 +467,7 @@ public class PropChildCompound : MonoBehaviour, INetReciver
                     propTen = count - pd.Count;
                 if (propTen > 0)
                 {
+                    Last_tenCount = propTen;
                     LastSaodangId = int.Parse(item.ID);
                     Evp.Left.gameObject.SetActive(false);
                     Evp.Confirm_chuzhan.SetActive(true);

@@ -304,4 +304,76 @@ public class EquipExtraTests
             play.Click("GemMainUI.Close");
         }
     }
+
+    /// <summary>A level 23 lord of VIP 2 (ten sweeps open) whose device has won up to stage 10110002; the hero screen's
+    /// Jade Necklace tip on its recipe's Refining Stone, which is not compounded: its where-to-get lists stage 10110002.</summary>
+    static Play StoneTip(params (string file, System.Action<JsonObject> change)[] changes)
+    {
+        var play = Town(Replies(changes.Prepend(("Login", j => { j["role"]["level"] = 23; j["vip_level"] = 2; })).ToArray()));
+        LocalStoreData.SLevel.CurLevel = 10110002;
+        GameUIManager.Show(EmMainUIBtnFuncType.HeroUI);
+        Assert.True(play.Host.WaitUntil(() => play.Label("4200001") != null));
+        play.Click("4200001");
+        Assert.True(play.Host.WaitUntil(() => play.Label("Lab_exp2") != null));
+        play.Click("HeroPanel.OnClickEquip:Hv_equip/5");
+        Assert.True(play.Host.WaitUntil(() => play.Label("Name") == "Jade Necklace"));
+        play.Click("EquipViewPanel.OnBtn1Click");
+        play.Click("Hc_childIcon1");
+        return play;
+    }
+
+    [Fact]
+    public void TheTipsTenSweepReadsTheStagesAttacksTodayFromTheReply()
+    {
+        using (var play = StoneTip())
+        {
+            play.Click("Spr_vipBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SweepBattleTenPanel>() != null), "the ten sweeps' result does not show");
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void TheTipListsTheItemsStagesAndOneTappedOpensTheMapThere()
+    {
+        using (var play = StoneTip())
+        {
+            Assert.Equal("Chapter 1", play.Label("Node0/Lab_zhangjie"));
+            Assert.Equal("Village Raid", play.Label("Node0/Lab_name"));
+            Assert.Null(GameHost.FindShown("Node1"));
+            play.Click("Node0");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_MapS1" && GameHost.FindShown("10110002") != null), "the map does not show the stage");
+            Assert.Equal(1, LocalStoreData.SLevel.CurAreaMap);
+        }
+    }
+
+    [Fact]
+    public void ASweepFromTheTipShowsItsResultAndItsReturnBringsTheTipBack()
+    {
+        using (var play = StoneTip())
+        {
+            Assert.Null(play.Shown<MultyAtkRewardPanel>());
+            play.Click("Btn_Lab0");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbGold") == "100"), "the sweep's result does not show");
+            Assert.Null(play.Shown<PropChildCompound>());
+            play.Click("BtnReturn");
+            Assert.Null(play.Shown<MultyAtkRewardPanel>());
+            Assert.Equal("Jade Necklace", play.Shown<PropChildCompound>().Hc_name.text);
+        }
+    }
+
+    [Fact]
+    public void TheTipsTenSweepPaidInIngotsIsRefusedWithTooFew()
+    {
+        using (var play = StoneTip(("Login", j => j["role"]["gold_bond"] = 3), ("GetBagList", j => j["bag"].AsObject().Remove("0"))))
+        {
+            play.Click("Spr_vipBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains("[FF0000]6[-]")), "the ingots are not asked");
+            play.Click("EquipViewPanel.OnClickTenOk");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<BuyFoodPanel>() != null), "the ten sweeps are not refused");
+            play.Host.Frames(60);
+            Assert.Null(play.Shown<SweepBattleTenPanel>());
+            Assert.Equal(3, PlayerData.Ingot);
+        }
+    }
 }

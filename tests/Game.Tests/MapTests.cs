@@ -41,10 +41,9 @@ public class MapTests : RequestLog
         play.Host.Frames(10);
     }
 
-    /// <summary>From the town, the first stage's fight with the heroes the team screen offers.</summary>
+    /// <summary>On the map, the first stage's fight with the heroes the team screen offers.</summary>
     static void Fight(Play play)
     {
-        ToMap(play);
         play.Click("10110001");
         Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
         play.Click("MapPassUI.OnAttClick");
@@ -196,6 +195,7 @@ public class MapTests : RequestLog
         }));
         using (var play = Start(replies))
         {
+            ToMap(play);
             Fight(play);
             // Guan Yu's rage skill puts its buff on each unit it strikes
             Until(play, () => play.Shown<BattleField>().Nodes.Any(n => n && n.GetComponents<BuffStatus>().Any(b => b.bci.ID == "110001")), "the rage skill's buff", 30 * 200);
@@ -220,6 +220,7 @@ public class MapTests : RequestLog
         }));
         using (var play = Start(replies))
         {
+            ToMap(play);
             Fight(play);
             GameObject effect = null;
             Until(play, () => (effect = GameObject.Find("eff_130001(Clone)")) != null, "the rage skill's effect", 30 * 200);
@@ -243,11 +244,7 @@ public class MapTests : RequestLog
         {
             ToMap(play);
             int energy = PlayerData.RoleData.energy;
-            play.Click("10110001");
-            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
-            play.Click("MapPassUI.OnAttClick");
-            Until(play, () => play.Label("Lab_count") != null, "the team screen");
-            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Fight(play);
             // The heroes fall; the units left to send (drag input) keep the fight on until its time is up.
             Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
             Assert.False(play.Shown<BattleField>().IsWin);
@@ -294,12 +291,7 @@ public class MapTests : RequestLog
             play.Click("BuyEngryUI.BrtClose");
             Assert.Null(play.Shown<TownMainUIPanel2>());
             Assert.Null(EngineHost.LastException);
-
-            play.Click("10110001");
-            Until(play, () => play.Shown<MapPassUI>() != null, "the stage panel");
-            play.Click("MapPassUI.OnAttClick");
-            Until(play, () => play.Label("Lab_count") != null, "the team screen");
-            play.Click("HeroIntoBattlePanel.OnFightClick");
+            Fight(play);
             Until(play, () => play.Shown<BattleRewardPanel>() != null, "the battle's end", 30 * 200);
             Assert.NotEmpty(Sent("BattlePost"));
         }

@@ -227,10 +227,10 @@ public class SocialTests : RequestLog
         return panel;
     }
 
-    /// <summary>The rows that stand for a player (the prefab's own unfilled rows have no uid).</summary>
+    /// <summary>The friend rows.</summary>
     static List<FriendUI> Friends()
     {
-        return All<FriendUI>().Where(f => !string.IsNullOrEmpty(f.Uid)).ToList();
+        return All<FriendUI>();
     }
 
     static T Row<T>(string uid) where T : FriendUIControl
@@ -332,9 +332,15 @@ public class SocialTests : RequestLog
         using (var play = new Play())
         {
             OpenFriends(play);
-            play.Click("FriendUI.OnChatBtnClick"); // the last row's: ZhangFei
-            Assert.True(play.Host.WaitUntil(() => All<ChatDataPanel>().Count == 1), "the chat opens with no talk");
-            Assert.Equal(("ZhangFei", "Lv4"), (All<ChatDataPanel>()[0].labName.text, All<ChatDataPanel>()[0].labLv.text));
+            foreach (var (row, friend) in new[] { (1, ("GuanYu", "Lv5")), (2, ("ZhangFei", "Lv4")) })
+            {
+                Assert.True(play.Host.WaitUntil(() => Friends().Count == 2), "the friend list does not show");
+                play.Click("FriendUI.OnChatBtnClick:LabName", row);
+                Assert.True(play.Host.WaitUntil(() => All<ChatDataPanel>().Count == 1), "the chat opens with no talk");
+                Assert.Equal(friend, (All<ChatDataPanel>()[0].labName.text, All<ChatDataPanel>()[0].labLv.text));
+                play.Click("ChatPanel.Close");
+                GameUIManager.Show(EmMainUIBtnFuncType.FriendUI);
+            }
         }
     }
 }

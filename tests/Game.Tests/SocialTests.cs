@@ -223,14 +223,8 @@ public class SocialTests : RequestLog
     static FriendFindPanel OpenFriends(Play play)
     {
         var panel = Open<FriendFindPanel>(play, EmMainUIBtnFuncType.FriendUI);
-        Assert.True(play.Host.WaitUntil(() => Friends().Count == 2), "the friend list does not show");
+        Assert.True(play.Host.WaitUntil(() => All<FriendUI>().Count == 2), "the friend list does not show");
         return panel;
-    }
-
-    /// <summary>The friend rows.</summary>
-    static List<FriendUI> Friends()
-    {
-        return All<FriendUI>();
     }
 
     static T Row<T>(string uid) where T : FriendUIControl
@@ -249,7 +243,7 @@ public class SocialTests : RequestLog
         using (var play = new Play())
         {
             OpenFriends(play);
-            Assert.Equal(new[] { "GuanYu", "ZhangFei" }, Friends().Select(f => f.LabName.text));
+            Assert.Equal(new[] { "GuanYu", "ZhangFei" }, All<FriendUI>().Select(f => f.LabName.text));
             UICamera.Notify(Row<FriendUI>("u_GuanYu").gameObject, "OnClick", null);
             play.Host.Frames(10);
             var info = play.Shown<FriendChildInfo>();
@@ -334,7 +328,7 @@ public class SocialTests : RequestLog
             OpenFriends(play);
             foreach (var (row, friend) in new[] { (1, ("GuanYu", "Lv5")), (2, ("ZhangFei", "Lv4")) })
             {
-                Assert.True(play.Host.WaitUntil(() => Friends().Count == 2), "the friend list does not show");
+                Assert.True(play.Host.WaitUntil(() => All<FriendUI>().Count == 2), "the friend list does not show");
                 play.Click("FriendUI.OnChatBtnClick:LabName", row);
                 Assert.True(play.Host.WaitUntil(() => All<ChatDataPanel>().Count == 1), "the chat opens with no talk");
                 Assert.Equal(friend, (All<ChatDataPanel>()[0].labName.text, All<ChatDataPanel>()[0].labLv.text));

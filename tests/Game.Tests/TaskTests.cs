@@ -188,9 +188,9 @@ public class TaskTests : RequestLog
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.RankingListUi);
             Assert.True(play.Host.WaitUntil(() => ShownAll<RkPvp>().Length == 4), "the arena ranking does not show");
-            // The arena row asks the server for that player (RankGeneral of its uid): the player's own row.
-            play.Click("MyPanel1/grid/2");
-            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_lv_name_league_power1") == "Player"), "no arena tip");
+            // The arena row asks the server for that player (RankGeneral of its uid).
+            play.Click("MyPanel1/grid/1");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_lv_name_league_power1") == "Lu Bu"), "no arena tip");
 
             play.Click("AllRankingList2.OnClickFanye:btn_right");
             Assert.True(play.Host.WaitUntil(() => ShownAll<RkLeague>().Count(r => r.M_RankingLeague != null) == 2), "the league ranking does not show");
@@ -202,6 +202,29 @@ public class TaskTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => ShownAll<RkRongyu>().Length == 2), "the merit ranking does not show");
             play.Click("MyPanel0/grid/1");
             Assert.Equal("Lu Bu", play.Label("Lab_lv_name_zg_league1"));
+        }
+    }
+
+    [Fact]
+    public void TheArenaTipShowsTheRivalsHeroesWithTheirStarsAndClosesWithNoException()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.RankingListUi);
+            Assert.True(play.Host.WaitUntil(() => ShownAll<RkPvp>().Length == 4), "the arena ranking does not show");
+            Assert.Empty(ShownAll<RkTipPvp>());
+            play.Click("MyPanel1/grid/1");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RkTipPvp>() != null), "no arena tip");
+            // each shown hero: its level and how many of its five stars show
+            Assert.Equal(new[] { "9:3", "7:1" }, play.Shown<RkTipPvp>().R_heros.Where(h => h.gameObject.activeSelf)
+                .Select(h => h.Lab_lv.text + ":" + h.Stars.Count(s => s.activeSelf)));
+            play.Click("Btn_close");
+            Assert.Empty(ShownAll<RkTipPvp>());
+            play.Click("MyPanel1/grid/3");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<RkTipPvp>() != null), "no second arena tip");
+            play.Click("AllRankingList2.Close");
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 

@@ -55,6 +55,7 @@ public class Active2 : MonoBehaviour
                 SprBg[1].SetActive(false);
                 State[2].SetActive(true);
                 gameObject.GetComponent<Collider>().enabled = false;
+                return;
             }
             else
             {

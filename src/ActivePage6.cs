@@ -138,7 +138,7 @@ public class ActivePage6 : ActivityPagePanel {
         // the tier key passed in the request below.
         m_type = 20;
         var networkMgr = AppRoot.GetInstance<NetworkManager>();
-        StartCoroutine(networkMgr.GetConfigillusionFood(20, 20, (obj)=> { OnGetIllusionFoodRes(obj); }));
+        StartCoroutine(networkMgr.GetConfigillusionFood(20, 20, (obj)=> { m_type = 20; OnGetIllusionFoodRes(obj); }));
     }
 
 
@@ -146,14 +146,14 @@ public class ActivePage6 : ActivityPagePanel {
         Brt[1].gameObject.GetComponent<Collider>().enabled = false;
         m_type = 100;
         var networkMgr = AppRoot.GetInstance<NetworkManager>();
-        StartCoroutine(networkMgr.GetConfigillusionFood(20, 100, (obj) => { OnGetIllusionFoodRes(obj); }));
+        StartCoroutine(networkMgr.GetConfigillusionFood(20, 100, (obj) => { m_type = 100; OnGetIllusionFoodRes(obj); }));
     }
 
     public void BrtGetType3() {
         Brt[2].gameObject.GetComponent<Collider>().enabled = false;
         m_type = 250;
         var networkMgr = AppRoot.GetInstance<NetworkManager>();
-        StartCoroutine(networkMgr.GetConfigillusionFood(20, 250, (obj) => { OnGetIllusionFoodRes(obj); }));
+        StartCoroutine(networkMgr.GetConfigillusionFood(20, 250, (obj) => { m_type = 250; OnGetIllusionFoodRes(obj); }));
     }
 
     void OnGetIllusionFoodRes(IllusionFood obj) {

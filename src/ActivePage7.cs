@@ -145,14 +145,16 @@ public class ActivePage7 : ActivityPagePanel {
         // Pages hold 20 ranks, so numbering starts at the page's offset. Page 3 starts from 40 and
         // its first row shows rank 41.
         m_num = (m_page - 1) * 20;
-        foreach (var item in obj.rank) {
-            m_num++;
-            GameObject control2 = (GameObject)GameObject.Instantiate(Control2);
-            control2.transform.parent = Grid2.transform;
-            control2.transform.localScale = Vector3.one;
-            control2.transform.localPosition = new Vector3(0, 0, -1);
-            var active7Control2 = control2.GetComponent<Active7Control2>();
-            active7Control2.Show(m_num, item);
+        if (obj != null && obj.rank != null) {
+            foreach (var item in obj.rank) {
+                m_num++;
+                GameObject control2 = (GameObject)GameObject.Instantiate(Control2);
+                control2.transform.parent = Grid2.transform;
+                control2.transform.localScale = Vector3.one;
+                control2.transform.localPosition = new Vector3(0, 0, -1);
+                var active7Control2 = control2.GetComponent<Active7Control2>();
+                active7Control2.Show(m_num, item);
+            }
         }
 
 
@@ -181,14 +183,16 @@ public class ActivePage7 : ActivityPagePanel {
 
     private void OnRankListDataLeft(CostRankListRes obj) {
         m_num = (m_page - 1) * 20;
-        foreach (var item in obj.rank) {
-            m_num++;
-            GameObject control2 = (GameObject)GameObject.Instantiate(Control2);
-            control2.transform.parent = Grid2.transform;
-            control2.transform.localScale = Vector3.one;
-            control2.transform.localPosition = new Vector3(0, 0, -1);
-            var active7Control2 = control2.GetComponent<Active7Control2>();
-            active7Control2.Show(m_num, item);
+        if (obj != null && obj.rank != null) {
+            foreach (var item in obj.rank) {
+                m_num++;
+                GameObject control2 = (GameObject)GameObject.Instantiate(Control2);
+                control2.transform.parent = Grid2.transform;
+                control2.transform.localScale = Vector3.one;
+                control2.transform.localPosition = new Vector3(0, 0, -1);
+                var active7Control2 = control2.GetComponent<Active7Control2>();
+                active7Control2.Show(m_num, item);
+            }
         }
 
 
@@ -215,7 +219,7 @@ public class ActivePage7 : ActivityPagePanel {
     void OnRankListRight(CostRankListRes obj) {
 
         // An arrow shows only when the probed page has at least one row.
-        if (obj == null || obj.rank.Count == 0) {
+        if (obj == null || obj.rank == null || obj.rank.Count == 0) {
             Brt[1].SetActive(false);
         }
         else {
@@ -226,7 +230,7 @@ public class ActivePage7 : ActivityPagePanel {
 
     void OnRankListLeft(CostRankListRes obj) {
 
-        if (obj == null || obj.rank.Count == 0) {
+        if (obj == null || obj.rank == null || obj.rank.Count == 0) {
             Brt[0].SetActive(false);
         } else {
             Brt[0].SetActive(true);

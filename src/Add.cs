@@ -59,5 +59,6 @@ public class Add : MonoBehaviour
     void OnDisable()
     {
         isPress = false;
+        CancelInvoke("add");
     }
 }

@@ -620,8 +620,17 @@ public class HeroExpControl : MonoBehaviour
     void OnDisable()
     {
         // Resets press and hold flags so a press interrupted by disabling does not leave the
-        // toggle inverted.
+        // toggle inverted, and ends a hold as its release does.
         m_isPress = false;
         m_isLong = false;
+        if (IsInvoking("Add"))
+        {
+            if (jishu > 0)
+            {
+                HaePanel2.HeroAddExp(jishu, m_data.BattleData.GeneralID);
+            }
+            jishu = 0;
+            CancelInvoke("Add");
+        }
     }
 }

@@ -56,5 +56,6 @@ public class Minus : MonoBehaviour
     void OnDisable()
     {
         isPress = false;
+        CancelInvoke("minus");
     }
 }

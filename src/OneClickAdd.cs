@@ -34,5 +34,6 @@ public class OneClickAdd : MonoBehaviour
     private void OnDisable()
     {
         isPress = false;
+        CancelInvoke("add");
     }
 }

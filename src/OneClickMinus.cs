@@ -34,5 +34,6 @@ public class OneClickMinus : MonoBehaviour
     private void OnDisable()
     {
         isPress = false;
+        CancelInvoke("add");
     }
 }

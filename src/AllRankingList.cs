@@ -98,7 +98,7 @@ public class AllRankingList : PopUIPanel
         {
             // The page is marked before the request starts, so a second show does not fetch it
             // again.
-            if (!dict_league.ContainsKey(NextPage_league))
+            if (NextPage_league >= 0 && !dict_league.ContainsKey(NextPage_league))
             {
                 dict_league.Add(NextPage_league, 0);
                 StartCoroutine(m_net.GetLeagueRanking(OnGetLeagueRankingRes, NextPage_league));
@@ -282,6 +282,14 @@ public class AllRankingList : PopUIPanel
         {
             if (Page_list < 3)
             {
+                if (!isClickedzhangong && Page_list == 1)
+                {
+                    isClickedzhangong = true;
+                    if (PlayerData.AppRankingZGData == null)
+                        StartCoroutine(m_net.GetRankingList(OnGetRankingListRes));
+                    else
+                        OnGetRankingListRes(PlayerData.AppRankingZGData);
+                }
                 M_Tops[Page_list].SetActive(false);
                 M_Tops[Page_list + 1].SetActive(true);
                 M_buttoms[Page_list].SetActive(false);

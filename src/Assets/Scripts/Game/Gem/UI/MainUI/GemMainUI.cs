@@ -183,6 +183,7 @@ namespace Assets.Scripts.Game.Gem.UI.MainUI
                         Gemequipments.Remove(newGemPostype);
                     }
                 }
+                CacheData.CurrentWarcraftRedHeroData.BattleData.GemEquipments[newGemPostype] = gemUIItemDataRight.ConfigItem.GemId;
             }
             else
             {

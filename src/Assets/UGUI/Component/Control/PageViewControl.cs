@@ -198,6 +198,9 @@ namespace Assets.UGUI.Component.Control
 
         internal void FillData(List<ControlDataBase> warcraftUIItemDatas)
         {
+            ControlBaseDataList = warcraftUIItemDatas;
+            InitPageNum();
+            InitPageNumUi();
             SetPageViewConentReflushUi(warcraftUIItemDatas);
         }
 

@@ -82,7 +82,7 @@ public abstract class AttackAction : BattleNodeAction
         }
 
         //实际距离超过配制距离
-        if (dis > Node.AtkAreaX + 2 || dis <= 0)
+        if (dis > Node.AtkAreaX + 2 || dis < 0)
         {
             Debug.Log("atkx error");
             yield break;

@@ -22,13 +22,21 @@ public class AttackBuildingCasteLineAction:AttackAction
         var fo = CreateFlyObject();
 
         // Components already on the prefab are reused, not added again.
-        var flyatk = fo.GetComponent<FlyAttack>() ?? fo.AddComponent<FlyAttack>();
+        var flyatk = fo.GetComponent<FlyAttack>();
+        if (flyatk == null)
+        {
+            flyatk = fo.AddComponent<FlyAttack>();
+        }
         flyatk.BNode = Node;
         flyatk.Side = Node.Side;
         flyatk.NeedDestroy = true;
         flyatk.Delay = Delay;
       
-        var rig = fo.GetComponent<Rigidbody>() ?? fo.AddComponent<Rigidbody>();
+        var rig = fo.GetComponent<Rigidbody>();
+        if (rig == null)
+        {
+            rig = fo.AddComponent<Rigidbody>();
+        }
         // Gravity is off, so Line alone sets the path.
         rig.useGravity = false;
 
@@ -51,7 +59,11 @@ public class AttackBuildingCasteLineAction:AttackAction
 
     private void SetCasteWay(GameObject flygo, BattleNode target, Vector3 targetpos)
     {
-        var line = flygo.GetComponent<Line>() ?? flygo.AddComponent<Line>();
+        var line = flygo.GetComponent<Line>();
+        if (line == null)
+        {
+            line = flygo.AddComponent<Line>();
+        }
         line.Speed = this.Speed;
         line.Delay = Delay;
         // The projectile follows the target's transform when there is one, and otherwise flies to

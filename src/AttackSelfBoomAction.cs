@@ -50,7 +50,7 @@ public class AttackSelfBoomAction : AttackAction
             HurtAction hurt = node.GetComponent<HurtAction>();
             if (hurt == null)
             {
-                yield break;
+                continue;
             }
             HitInfo hit=hurt.BeAttatk(Node, null, true);
             if (hit != null)
@@ -63,5 +63,6 @@ public class AttackSelfBoomAction : AttackAction
             }
         }
         Node.SetState<DeathAction>();
+        yield break;
     }
 }

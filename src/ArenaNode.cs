@@ -320,6 +320,10 @@ public class ArenaNode : MonoBehaviour
         {
             StartCoroutine(AddSounds(Sound));
         }
+        else
+        {
+            m_soundready = true;
+        }
     }
 
     /// <summary>

@@ -965,6 +965,10 @@ public class BattleNode : MonoBehaviour
         {
             StartCoroutine(AddSounds(OriData.Sound));
         }
+        else
+        {
+            m_soundready = true;
+        }
     }
 
     private IEnumerator AddSounds(SoundConfigItem sd)

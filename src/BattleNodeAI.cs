@@ -245,7 +245,7 @@ public abstract class BattleNodeAI : StateManagerScript<BattleNodeAction>
                         hppers = (int)node.Hp / (float)(int)node.HpMax;
                     }
                 }
-                else
+                else if (!BattleField.Building.Contains(node.name))
                 {
                     curper = (int)node.Hp / (float)(int)node.HpMax;
                     if (hppers > curper)

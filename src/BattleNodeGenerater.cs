@@ -311,22 +311,28 @@ public static class BattleNodeGenerater
 
         res.Angry = sp;
 
-        // Skill ids unlock by quality (2 and 6) plus god-general status. They are matched by
-        // position against the five levels below.
+        // Skill ids unlock by quality (2 and 6) plus god-general status. Each id is collected
+        // together with its own level.
         List<int> sklids = new List<int>();
+        List<int> skllvs = new List<int>();
         sklids.Add(mData.BigSkillID);
+        skllvs.Add(battleData.BigSkillLvl);
         if ((int)data.BattleData.Quality >= 2)
         {
             sklids.Add(mData.LitSkillID);
+            skllvs.Add(battleData.SmallSkillLvl);
         }
         if ((int)data.BattleData.Quality >= 6)
         {
             sklids.Add(mData.LitSkillID2);
+            skllvs.Add(battleData.SmallSkillLv2);
         }
         if(data.BattleData.God_general_id>0)
         {
             sklids.Add(mData.LitSkillID3);
+            skllvs.Add(battleData.SmallSkillLv3);
             sklids.Add(mData.LitSkillID4);
+            skllvs.Add(battleData.SmallSkillLv4);
         }
 
         // These flags only gate the calls. The buff ids themselves are read from the cache by
@@ -342,7 +348,7 @@ public static class BattleNodeGenerater
         }
         // 加上技能数据
         AppendSkillData(res, sklids.ToArray(),
-            new[] { battleData.BigSkillLvl, battleData.SmallSkillLvl, battleData.SmallSkillLv2, battleData.SmallSkillLv3, battleData.SmallSkillLv4 });
+            skllvs.ToArray());
         AppendSoundData(data.Sound, res);
 
         return res;

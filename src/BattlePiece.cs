@@ -368,6 +368,7 @@ public class BattlePiece : PopUIPanel
 		}
 		// A reset returns the stars, difficulty buttons and marker to the simple level.
 		m_maphardId = config.Difficult1;
+		m_typ = "1";
 		int allstars = int.Parse(config.Star1);
 		int star = allstars - Stars;
 		GetStarShow(star, allstars);

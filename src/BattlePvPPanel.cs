@@ -193,8 +193,11 @@ public class BattlePvPPanel : PopUIPanel
 
                     newguanjieImg = rc.Datas[i].ID;
                     guanjie = rc.Datas[i].Name;
-                    honoer = rc.Datas[i + 1].level;
-                    newguanjie = rc.Datas[i + 1].Name;
+                    if (i + 1 < rc.Datas.Count)
+                    {
+                        honoer = rc.Datas[i + 1].level;
+                        newguanjie = rc.Datas[i + 1].Name;
+                    }
                     newmoney = rc.Datas[i].money;
                 }
                 else
@@ -227,7 +230,10 @@ public class BattlePvPPanel : PopUIPanel
                 iTween.Hash("from", fr, "to", to, "time", 1, "onupdate", "SlideChange", "onupdatetarget",
                     gameObject));
             // The badge sprite is 200 plus the rank ID, so ID 5 gives "AllRankingList2_205".
-            Xzhanjie.GetComponent<UISprite>().spriteName = "AllRankingList2_" + (200 + int.Parse(newguanjieImg));
+            int badgeId;
+            Xzhanjie.GetComponent<UISprite>().spriteName = int.TryParse(newguanjieImg, out badgeId)
+                ? "AllRankingList2_" + (200 + badgeId)
+                : newguanjieImg;
             Xzhanjie.GetComponent<UISprite>().MakePixelPerfect();
             // Reaching the old threshold counts as a rank-up. The 3 s wait lets the 1 s bar tween
             // finish before the popup, and Btn is not enabled on this path.

@@ -63,6 +63,8 @@ public class BattleRewardHeroControl : MonoBehaviour
                 {
                     newfal = (float)newhero.Exp / (float)newconfig.Exp;
                 }
+                // One full lap for the level change, so the bar always passes full and wraps.
+                newfal++;
             }
             else
             {
@@ -73,6 +75,7 @@ public class BattleRewardHeroControl : MonoBehaviour
             if (!m_dow)
             {
                 gameObject.transform.localScale = new Vector3(1, 1, 1);
+                AddExpNow(oldval, newfal);
 
             }
             else
@@ -80,8 +83,6 @@ public class BattleRewardHeroControl : MonoBehaviour
                 iTween.ScaleTo(gameObject, Vector3.one, 0.1f);
                 StartCoroutine(AddExp(oldval, newfal));
             }
-
-            AddExpNow(oldval, newfal);
         }
     }
     public void AddExpNow(float st, float ed)

@@ -122,7 +122,10 @@ public class BattleRewardPanel : PopUIPanel
         m_battleRes = res;
 
         // Items are filled before the win check, so a lost battle still shows what it dropped.
-        ShowItemsGet(res.items, res.itemsCount);
+        if (res != null)
+        {
+            ShowItemsGet(res.items, res.itemsCount);
+        }
 
         var cache = new CacheData();
         // The icon is shown only when the VIP level's Per_addPvpRes is above 0.
@@ -322,6 +325,7 @@ public class BattleRewardPanel : PopUIPanel
         {
             if (res != null)
             {
+                AddGold = res.gold;
                 Gold.text = res.gold.ToString();
             }
 
@@ -434,12 +438,17 @@ public class BattleRewardPanel : PopUIPanel
                 // for skipped entries.
                 Heros[index].gameObject.SetActive(true);
 
-                // m_battle.Arg must be a PVEBattleArg here, or the cast throws.
-                PVEBattleArg pveArg = (PVEBattleArg)m_battle.Arg;
+                // For a PVE battle the map config gives the exp; otherwise the passed exp is used.
+                PVEBattleArg pveArg = m_battle.Arg as PVEBattleArg;
 
-                MapHardConfigItem cfg = ConfigManager.GetConfig<MapHardConfigItem>(pveArg.ChildID);
+                int heroExp = exp;
+                if (pveArg != null)
+                {
+                    MapHardConfigItem cfg = ConfigManager.GetConfig<MapHardConfigItem>(pveArg.ChildID);
+                    heroExp = cfg.Exp;
+                }
 
-                Heros[index].SetData(oldhero, new RedHeroBattleData(data), cfg.Exp);
+                Heros[index].SetData(oldhero, new RedHeroBattleData(data), heroExp);
 
                 index++;
             }

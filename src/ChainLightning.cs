@@ -152,6 +152,7 @@ public class ChainLightning : MonoBehaviour
 	{
 			if (objs.Count > 0 && num > 0) {
 				int ri = Random.Range(0, tmp.Count - 1);
+				GameObject target = tmp[ri];
 
 				float temDistance = Vector3.Distance(AttObjs[AttObjs.Count - 1].transform.position,tmp[ri].transform.position);
 				tmp.RemoveAt(ri);
@@ -164,8 +165,8 @@ public class ChainLightning : MonoBehaviour
 				}
 				else
 				{
-					AttObjs.Add(objs[ri]);
-					objs.RemoveAt (ri);
+					AttObjs.Add(target);
+					objs.Remove (target);
 					Link (index);
 				}
 			}

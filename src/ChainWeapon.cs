@@ -90,6 +90,7 @@ public class ChainWeapon : MonoBehaviour
 			bNode.BroadcastMessage("HitEnemy", AttObjs[index], SendMessageOptions.DontRequireReceiver);
 			Destroy(createWeapon);
 			Destroy(gameObject);
+			return;
 		}
 		
 		// Drops destroyed or dead candidates; i-- rechecks the entry shifted into the removed

@@ -320,9 +320,9 @@ public class ChatPanel : PopUIPanel {
         Grids[pIndex].Reposition();
         chatIndexs[pIndex]++;
         ChatDataPanel dataPanel = go.GetComponent<ChatDataPanel>();
-        // Once a ChatTip has been opened, messages from anyone but the player take their level
-        // text and portrait from that tip. Before that, level comes from the message.
-        if (ct != null)
+        // Once a ChatTip has been opened, messages from that tip's target take their level
+        // text and portrait from that tip. Otherwise, level comes from the message.
+        if (ct != null && cm.name == ct.name.text)
         {
             if (cm.name == PlayerData.Name)
             {

@@ -69,7 +69,10 @@ public class ChatTip : SUIMaskPanel
     void OnAddSuccess(GameResponseBase obj)
     {
         CacheData cd = AppRoot.GetInstance<CacheData>();
-        cd.FriendUidDatas.list.Add(RoleId);
+        if (cd.FriendUidDatas.list != null)
+        {
+            cd.FriendUidDatas.list.Add(RoleId);
+        }
     }
 
     void SendChatBtnClick()

@@ -195,5 +195,7 @@ public class ConfigManager : MonoBehaviour
     private void ClearCfgs()
     {
         m_cfglist.Clear();
+        m_gamecfglst.Clear();
+        m_md5List.Clear();
     }
 }

@@ -305,7 +305,7 @@ public class EmailPanel : PopUIPanel
             Destroy(gold_bond2.gameObject);
         }
         int childCount = m_page2Grid.transform.childCount;
-        int itemCount = obj.items.Count;
+        int itemCount = obj.items != null ? obj.items.Count : 0;
         for (int i = childCount - 1; i >= 0; i--)
         {
             for (int n = 0; n < itemCount; n++)
@@ -873,6 +873,7 @@ public class EmailPanel : PopUIPanel
             {
                 Destroy(Temp_prefab[i].gameObject);
             }
+            Temp_prefab.Clear();
         }
     }
     public void CloseGridTwo()

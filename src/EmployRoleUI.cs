@@ -110,7 +110,7 @@ public class EmployRoleUI : SUIMaskPanel
                 NetworkManager nm = AppRoot.GetInstance<NetworkManager>();
                 //检查是否当前显示数据的GeneralID与所选中的GeneralID相同
                 //如果相同则不需要(NetworkManager.UnRegisterServer)
-                if (eUI.hd.BattleData != null&&eUI.hd.BattleData.GeneralID != 0 && eUI.hd != hd)
+                if (eUI.hd != null && eUI.hd.BattleData != null&&eUI.hd.BattleData.GeneralID != 0 && eUI.hd != hd)
                 {
                     // The old hero's state is reset locally before the server call. Both callbacks
                     // are empty, so server replies never change the UI.
@@ -153,7 +153,7 @@ public class EmployRoleUI : SUIMaskPanel
                 NetworkManager nm = AppRoot.GetInstance<NetworkManager>();
                 //检查是否当前显示数据的GeneralID与所选中的GeneralID相同
                 //如果相同则不需要(NetworkManager.UnRegisterServer)
-                if (eUI.hd.BattleData != null&&eUI.hd.BattleData.GeneralID != 0 && eUI.hd != hd)
+                if (eUI.hd != null && eUI.hd.BattleData != null&&eUI.hd.BattleData.GeneralID != 0 && eUI.hd != hd)
                 {
                     eUI.hd.BattleData.State = 0;
                     StartCoroutine(nm.UnRegisterEmploy(UnRegisterOk, eUI.hd.BattleData.GeneralID.ToString()));

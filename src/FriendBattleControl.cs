@@ -104,7 +104,6 @@ public class FriendBattleControl : MonoBehaviour
         {
             Spicon.spriteName = data.Icon;
         }
-            Spicon.spriteName = data.Icon;
 
         
         Spicon.MakePixelPerfect();

@@ -210,7 +210,7 @@ public class FriendFindPanel : PopUIPanel {
                 data.transform.parent = m_energyGrid.transform;
                 data.transform.localPosition = new Vector3(0, 0, 0);
                 data.transform.localScale = Vector3.one;
-                m_employGrid.Reposition();
+                m_energyGrid.Reposition();
                 EnergyListUI ui = data.GetComponent<EnergyListUI>();
                 ui.SetEnergyData(item.Value.name, item.Key, m_energyGrid, this, item.Value.sex);
             }
@@ -477,6 +477,15 @@ public class FriendFindPanel : PopUIPanel {
             QQFr.SetActive(false);
             Myinfo.SetActive(false);
             Title.spriteName = "111q";
+            break;
+        case PanelType.QQ:
+            m_searchpanel.gameObject.SetActive(false);
+            m_friend.gameObject.SetActive(false);
+            m_randfriend.gameObject.SetActive(false);
+            m_employpanel.gameObject.SetActive(false);
+            m_energypanel.gameObject.SetActive(false);
+            Myinfo.SetActive(false);
+            QQFr.SetActive(true);
             break;
         default:
             throw new ArgumentOutOfRangeException("type");

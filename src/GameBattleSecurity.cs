@@ -407,6 +407,9 @@ public class GameBattleSecurity : MonoBehaviour
         }
         SvrHeroDatas.Clear();
         HeroHpMax = 0;
+        SvrUserBattlePoint = 0;
+        SvrAuraSkillId = string.Empty;
+        SvrAuraSkillLv = string.Empty;
         foreach (RedHeroData heroData in arg.Heros)
         {
             HeroDataSecurity data = new HeroDataSecurity();
@@ -419,12 +422,10 @@ public class GameBattleSecurity : MonoBehaviour
             data.SvrUserCardSkill = heroData.ModelData.BigSkillID + "," + heroData.ModelData.LitSkillID + "," + heroData.ModelData.LitSkillID2;
             data.SvrUserCardSkillLevel = heroData.BattleData.BigSkillLvl + "," + heroData.BattleData.SmallSkillLvl + "," + heroData.BattleData.SmallSkillLv2;
             SvrHeroDatas.Add(data);
-            SvrAuraSkillId = string.Empty;
-            SvrAuraSkillLv = string.Empty;
             if (heroData.ModelData.LitSkillID > 120000 && heroData.ModelData.LitSkillID < 121000)//如果小技能为气场技能
             {
                 SvrAuraSkillId = SvrAuraSkillId + heroData.ModelData.LitSkillID + ",";
-                SvrAuraSkillLv = SvrAuraSkillLv + heroData.ModelData.LitSkillID + ",";
+                SvrAuraSkillLv = SvrAuraSkillLv + heroData.BattleData.SmallSkillLvl + ",";
             }
             // HeroHpMax is the largest HpMax among heroes whose level does not exceed the player's
             // level. Higher-level heroes are not counted, and it stays 0 when no hero qualifies.
@@ -485,6 +486,12 @@ public class GameBattleSecurity : MonoBehaviour
         SvrBossHpTotal = string.Empty;
         SvrBossAttackMax = string.Empty;
         SvrBossAttackMin = string.Empty;
+        SvrEmenyHpMax = 0;
+        SvrEmenyHpMin = 0;
+        SvrEmenyHpTotal = 0;
+        SvrEmenyAttackMax = 0;
+        SvrEmenyAttackMin = 0;
+        SvrEmenyInfos.Clear();
         //设置东西
         if (isPve)
         {
@@ -534,8 +541,8 @@ public class GameBattleSecurity : MonoBehaviour
                 {
                     foreach (NodeSkillData skillData in temp.Value.Skills)
                     {
-                        data.SvrUserCardSkill = skillData.CfgID + ",";
-                        data.SvrUserCardSkillLevel = skillData.Level + ",";
+                        data.SvrUserCardSkill = data.SvrUserCardSkill + skillData.CfgID + ",";
+                        data.SvrUserCardSkillLevel = data.SvrUserCardSkillLevel + skillData.Level + ",";
                     }
                 }
                 SvrLueduoHeroDatas.Add(data);
@@ -909,6 +916,7 @@ public class GameBattleSecurity : MonoBehaviour
             else
             {
                 SoldierCount1 += "0,";
+                SoldierCount2 += "0,";
                 SoldierAttackMin += "0,";
                 SoldierAttackMax += "0,";
                 SoldierHurtMin += "0,";
@@ -1138,7 +1146,7 @@ public class GameBattleSecurity : MonoBehaviour
                 EnemyAData.EnemySkillCount1 += bigSkillData.SkillCount;
                 EnemyAData.EnemySkillHitCount1 += bigSkillData.SkillHitCount;
                 EnemyAData.EnemySkillMissCount1 += bigSkillData.SkillMiss;
-                if (EnemyAData.EnemySkillDamageMax1 > bigSkillData.SkillDmgMax)
+                if (EnemyAData.EnemySkillDamageMax1 < bigSkillData.SkillDmgMax)
                 {
                     EnemyAData.EnemySkillDamageMax1 = bigSkillData.SkillDmgMax;
                     if (EnemyAData.EnemySkillDamageMin1 == 0)
@@ -1146,7 +1154,7 @@ public class GameBattleSecurity : MonoBehaviour
                         EnemyAData.EnemySkillDamageMin1 = EnemyAData.EnemySkillDamageMax1;
                     }
                 }
-                if (EnemyAData.EnemySkillDamageMin1 < bigSkillData.SkillDmgMin)
+                if (EnemyAData.EnemySkillDamageMin1 > bigSkillData.SkillDmgMin)
                 {
                     EnemyAData.EnemySkillDamageMin1 = bigSkillData.SkillDmgMin;
                 }
@@ -1155,7 +1163,7 @@ public class GameBattleSecurity : MonoBehaviour
                 EnemyAData.EnemySkillCount2 = bigSkillData.SkillCount.ToString();
                 EnemyAData.EnemySkillHitCount2 = bigSkillData.SkillHitCount.ToString();
                 EnemyAData.EnemySkillMissCount2 = bigSkillData.SkillMiss.ToString();
-                if (EnemyAData.EnemySkillDamageMax2 > bigSkillData.SkillDmgMax)
+                if (EnemyAData.EnemySkillDamageMax2 < bigSkillData.SkillDmgMax)
                 {
                     EnemyAData.EnemySkillDamageMax2 = bigSkillData.SkillDmgMax;
                     if (EnemyAData.EnemySkillDamageMin2 == 0)
@@ -1163,7 +1171,7 @@ public class GameBattleSecurity : MonoBehaviour
                         EnemyAData.EnemySkillDamageMin2 = EnemyAData.EnemySkillDamageMax2;
                     }
                 }
-                if (EnemyAData.EnemySkillDamageMin2 < bigSkillData.SkillDmgMin)
+                if (EnemyAData.EnemySkillDamageMin2 > bigSkillData.SkillDmgMin)
                 {
                     EnemyAData.EnemySkillDamageMin2 = bigSkillData.SkillDmgMin;
                 }
@@ -1197,10 +1205,14 @@ public class GameBattleSecurity : MonoBehaviour
             if (EnemyCureMax < current5.Value.HealthMax)
             {
                 EnemyCureMax = current5.Value.HealthMax;
+                if (EnemyCureMin == 0)
+                {
+                    EnemyCureMin = EnemyCureMax;
+                }
             }
-            if (EnemyHurtMin > current5.Value.HealthMin)
+            if (EnemyCureMin > current5.Value.HealthMin)
             {
-                EnemyCureMin += current5.Value.HealthMin;
+                EnemyCureMin = current5.Value.HealthMin;
             }
             EnemyCureTotal += current5.Value.HealthTotal;
         }
@@ -1567,7 +1579,7 @@ public class GameBattleSecurity : MonoBehaviour
         ReduceDefenseTimeMax = 0;
         ReduceDefenseTimeMin = 0;
         ReduceDefenseTimeTotal = 0;
-        ReducePoisonCount = "0";
+        ReducePoisonCount = string.Empty;
         PoisonCount1 = 0;
         PoisonCountMax = 0;
         PoisonCountMin = 0;
@@ -2119,7 +2131,7 @@ public class GameBattleSecurity : MonoBehaviour
         max = Mathf.Max(max, maxNum);
         if (min == 0)
         {
-            min = max;
+            min = minNum;
         }
         else if (minNum != 0)
         {

@@ -2706,7 +2706,7 @@ public class GameUIManager : SUIManager
 
     public IEnumerator WaitGemSypathizeUI()
     {
-        var uic = new SUIContainer<GemLoadUI>("GemSypathizeUI", layer: 300);
+        var uic = new SUIContainer<GemSypathizeUI>("GemSypathizeUI", layer: 300);
         yield return StartCoroutine(ShowInsTipDialog(uic));
     }
     //宝石兑换商店

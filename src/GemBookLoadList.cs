@@ -50,7 +50,10 @@ public class GemBookLoadList : GemBookEqpList
         {
             string mContent = string.Empty + LocalizationManager.Instance.GATData.Get("GemBookLoadList.cs_0") + "、" + LocalizationManager.Instance.GATData.Get("GemBookLoadList.cs_1") + "{0}" + LocalizationManager.Instance.GATData.Get("GemBookLoadList.cs_2") + string.Empty;
 
-            string.Format(mContent, GemCommon.ShowGemPosName(gemUIItemData.mGemPosType));
+            if (null != gemUIItemData)
+            {
+                string.Format(mContent, GemCommon.ShowGemPosName(gemUIItemData.mGemPosType));
+            }
             return;
         }
 

@@ -43,5 +43,6 @@ public class GemOnPress : MonoBehaviour
     void OnDisable()
     {
         isPress = false;
+        CancelInvoke("Send");
     }
 }

@@ -103,7 +103,28 @@ public class GuidePanel : SUIPanel
         while (!PlayerData.PopCompleted && GameManager.InTown)
             yield return 1;
 
-        yield return StartCoroutine(ShowPanel());
+        // Runs the nested steps inside this coroutine, so stopping it by name stops them too.
+        IEnumerator seq = RunInline(ShowPanel());
+        while (seq.MoveNext())
+            yield return seq.Current;
+    }
+
+    private IEnumerator RunInline(IEnumerator routine)
+    {
+        while (routine.MoveNext())
+        {
+            IEnumerator nested = routine.Current as IEnumerator;
+            if (nested != null)
+            {
+                IEnumerator inner = RunInline(nested);
+                while (inner.MoveNext())
+                    yield return inner.Current;
+            }
+            else
+            {
+                yield return routine.Current;
+            }
+        }
     }
     
     private IEnumerator ShowPanel()
@@ -223,10 +244,10 @@ public class GuidePanel : SUIPanel
 		HideSoftPanel();
         
 		Debug.Log("ShowDialog");
-		yield return StartCoroutine(ShowDialog());
+		yield return ShowDialog();
         
 		Debug.Log("ShowPoint");
-        yield return StartCoroutine(ShowPoint());
+        yield return ShowPoint();
         
     }
 

@@ -109,6 +109,11 @@ public class HeroExpControl : MonoBehaviour
         jishu = 0;
         jishuCount = 0;
         jishuTip = 0;
+        isMax = false;
+        gameObject.GetComponent<Collider>().enabled = true;
+        M_Mask.SetActive(false);
+        Lab_Lv.alpha = 1;
+        Lab_manji.text = string.Empty;
         GameData.RedHeroBattleData bdata = data.BattleData;
         ModelConfigItem mciem = data.ModelData;
 
@@ -178,7 +183,7 @@ public class HeroExpControl : MonoBehaviour
     {
         // Add sets m_isLong during a hold, and CheckLong clears it 0.1s after release. This keeps
         // the click that arrives with the release from spending one more item.
-        if (!m_isLong)
+        if (!m_isLong && !isMax)
         {
             //判断满级
             if (m_data.BattleData.Level == PlayerData.Lv)
@@ -208,8 +213,8 @@ public class HeroExpControl : MonoBehaviour
                     return;
                 }
 
-                // A single use is refused unless the stack holds more than one item.
-                if (data.Count <= 1)
+                // A single use is refused unless the stack holds at least one item.
+                if (data.Count < 1)
                 {
                     GameUIManager gui = AppRoot.GetInstance<GameUIManager>();
                     gui.ShowWord("" + LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_3") + "");
@@ -350,7 +355,7 @@ public class HeroExpControl : MonoBehaviour
     private void AddExp(int exp)
     {
 
-        // No code in this class sets isMax back to false, so once capped, every later call only
+        // Only a new Data sets isMax back to false, so once capped, every later call only
         // redraws the capped state.
         if (isMax)
         {

@@ -873,6 +873,10 @@ public class HeroPiecePanel : PopUIPanel
 
             OnAniEnd();
         }
+        else
+        {
+            OnAniEnd();
+        }
     }
 
     private void OnAniEnd()

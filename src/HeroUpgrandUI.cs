@@ -221,6 +221,10 @@ public class HeroUpgrandUI : SUIMaskPanel
 	private void ReadLitSkillName(int skillid)
 	{
 		SkillConfigItem config = ConfigManager.GetConfig<SkillConfigItem>(skillid);
+		if (config == null)
+		{
+			return;
+		}
 		SkillName.text = config.SkillName;
 	}
 

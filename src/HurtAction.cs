@@ -405,11 +405,11 @@ public class HurtAction : MonoBehaviour
 
             if (iscrit)
             {
-                combatData.NAttCrtMax = dmg;
-                if (combatData.NCrtCount < dmg)
+                if (combatData.NAttCrtMax < dmg)
                 {
-                    combatData.NCrtCount++;
+                    combatData.NAttCrtMax = dmg;
                 }
+                combatData.NCrtCount++;
             }
             else
             {

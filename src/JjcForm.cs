@@ -792,6 +792,7 @@ public class JjcForm : PopUIPanel
             cache.HeroBlood.Clear();
         }
         cache.FormHero.Clear();
+        m_form = string.Empty;
         int k = 1;
         string modelname = PlayerData.GetPlayerModel();
         foreach (var go in m_vector3S)
@@ -951,6 +952,7 @@ public class JjcForm : PopUIPanel
     /// </summary>
     public void Save()
     {
+        m_form = string.Empty;
         int num = 1;
         int[] num1 = new int[2];
         foreach (var go in m_vector3S)

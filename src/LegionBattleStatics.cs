@@ -37,6 +37,7 @@ public class LegionBattleStatics : PopUIPanel
         if (end_info != null)
         {
             _mylegionname = PlayerData.RoleData.league_name;
+            _enemylegionname = null;
             // The enemy is any key that is not the own guild's name. With more than two entries,
             // the last such key in enumeration order wins.
             foreach (var kvp in end_info)

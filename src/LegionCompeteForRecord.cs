@@ -184,7 +184,7 @@ public class LegionCompeteForRecord : PopUIPanel {
                         // gets the opposite colour, or a neutral one when it has no name.
                         string display = item.op_lname == PlayerData.RoleData.league_name ? "0c9418" : "92130f";
                         string display2 = item.target_r_name == string.Empty ? "29130f" : display == "92130f" ? "0c9418" : "92130f";
-                        type = string.Format("[{0}]{1}[482e0c]は[{2}]{3}[482e0c] が占領している？？？を攻撃し、占領した。 ", display, item.op_name, display2, item.target_r_name != string.Empty ? item.target_r_name : string.Empty + LocalizationManager.Instance.GATData.Get("LegionCompeteForRecord.cs_44")+ string.Empty, s1, s1);
+                        type = string.Format("[{0}]{1}[482e0c]は[{2}]{3}[482e0c] が占領している{4}を攻撃し、占領した。 ", display, item.op_name, display2, item.target_r_name != string.Empty ? item.target_r_name : string.Empty + LocalizationManager.Instance.GATData.Get("LegionCompeteForRecord.cs_44")+ string.Empty, s1, s1);
                     }
                     break;
                 case 2:

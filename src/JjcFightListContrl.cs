@@ -204,7 +204,7 @@ public class JjcFightListContrl : MonoBehaviour
         {
             cat = "00:00:01";
         }
-        // cat is read as fixed positions HH:MM:SS: hours at 0-1, minutes at 3-4, seconds at 6-7.
+        // cat is read as HH:MM:SS: hours up to the first colon, minutes at 3-4, seconds at 6-7.
         // For 3725 seconds elapsed, "01:02:05" gives "1" plus the cs_5 label.
         if (cat.Substring(0, 2) == "00")
         {
@@ -234,7 +234,8 @@ public class JjcFightListContrl : MonoBehaviour
         }
         else
         {
-            if (int.Parse(cat.Substring(0, 2)) < 24)
+            int hours = int.Parse(cat.Substring(0, cat.IndexOf(':')));
+            if (hours < 24)
             {
                 if (cat.Substring(0, 1) == "0")
                 {
@@ -246,35 +247,35 @@ public class JjcFightListContrl : MonoBehaviour
                 }
 
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 24 && int.Parse(cat.Substring(0, 2)) < 48)
+            else if (hours >= 24 && hours < 48)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_7") + string.Empty;
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 48 && int.Parse(cat.Substring(0, 2)) < 72)
+            else if (hours >= 48 && hours < 72)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_8") + string.Empty;
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 72 && int.Parse(cat.Substring(0, 2)) < 96)
+            else if (hours >= 72 && hours < 96)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_9") + string.Empty;
 
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 96 && int.Parse(cat.Substring(0, 2)) < 120)
+            else if (hours >= 96 && hours < 120)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_10") + string.Empty;
 
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 120 && int.Parse(cat.Substring(0, 2)) < 144)
+            else if (hours >= 120 && hours < 144)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_11") + string.Empty;
 
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 144 && int.Parse(cat.Substring(0, 2)) < 168)
+            else if (hours >= 144 && hours < 168)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_12") + string.Empty;
 
             }
-            else if (int.Parse(cat.Substring(0, 2)) >= 168 && int.Parse(cat.Substring(0, 2)) < 192)
+            else if (hours >= 168 && hours < 192)
             {
                 return string.Empty + LocalizationManager.Instance.GATData.Get("JjcFightListContrl.cs_13") + string.Empty;
 

@@ -64,8 +64,9 @@ public class LegionLable : MonoBehaviour {
         }
         else
         {
-            // "05:10:00" gives "5" plus cs_4. Only the first two characters are read as hours.
-            if (int.Parse(str.Substring(0, 2)) < 24)
+            // "05:10:00" gives "5" plus cs_4. Hours are read up to the first colon.
+            int hours = int.Parse(str.Substring(0, str.IndexOf(':')));
+            if (hours < 24)
             {//小于24小时
                 if (str.Substring(0, 1) == "0")
                     return str.Substring(1, 1) + string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_4")+ string.Empty;
@@ -76,19 +77,19 @@ public class LegionLable : MonoBehaviour {
             {
                 // From 24 hours on, the value falls into one-day buckets (24–47, 48–71, and so on
                 // up to 168–191). Anything from 192 hours up uses the last label.
-                if (int.Parse(str.Substring(0, 2)) >= 24 && int.Parse(str.Substring(0, 2)) < 48)
+                if (hours >= 24 && hours < 48)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_6")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 48 && int.Parse(str.Substring(0, 2)) < 72)
+                else if (hours >= 48 && hours < 72)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_7")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 72 && int.Parse(str.Substring(0, 2)) < 96)
+                else if (hours >= 72 && hours < 96)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_8")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 96 && int.Parse(str.Substring(0, 2)) < 120)
+                else if (hours >= 96 && hours < 120)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_9")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 120 && int.Parse(str.Substring(0, 2)) < 144)
+                else if (hours >= 120 && hours < 144)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_10")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 144 && int.Parse(str.Substring(0, 2)) < 168)
+                else if (hours >= 144 && hours < 168)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_11")+ string.Empty;
-                else if (int.Parse(str.Substring(0, 2)) >= 168 && int.Parse(str.Substring(0, 2)) < 192)
+                else if (hours >= 168 && hours < 192)
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_12")+ string.Empty;
                 else
                     return string.Empty + LocalizationManager.Instance.GATData.Get("LegionLable.cs_13")+ string.Empty;

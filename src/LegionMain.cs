@@ -66,7 +66,7 @@ public class LegionMain : MonoBehaviour {
         {
             if (lhg.jfinfo != null)
             {
-                if (lhg.jfinfo.ContainsKey(m_rightLegionName))
+                if (m_rightLegionName != null && lhg.jfinfo.ContainsKey(m_rightLegionName))
                 {
                     RightNum.text = lhg.jfinfo[m_rightLegionName].ToString();
                 }

@@ -79,6 +79,11 @@ public class LinkLine : MonoBehaviour {
         // If the sender or target is gone by completion, no hit is reported and no effect is made.
         if (SendMsgObj == null || disTran == null)
         {
+            if (SendMsgObj != null)
+            {
+                SendMsgObj.SendMessage("DestorySelfCount");
+            }
+            Destroy(this.gameObject);
             return;
         }
         IsAnimOver = true;

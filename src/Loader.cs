@@ -238,16 +238,20 @@ public class Loader
                     m_content = abr.assetBundle;
                     s_cache.AddToCache(m_resType, m_fname, m_content);
                 }
+                else if (this.m_resType == EmResType.Config)
+                {
+                    s_cache.DelFromCache(m_resType, m_fname);
+                }
             }
         }
         else
         {
             // Polls every frame, with no timeout, until a non-null bundle is cached under this
-            // name.
+            // name or the name leaves the cache.
             while (true)
             {
                 m_content = s_cache.GetFromCache(m_resType, m_fname);
-                if (m_content != null)
+                if (m_content != null || !s_cache.HaveKey(m_resType, m_fname))
                 {
                     break;
                 }

@@ -355,7 +355,19 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
 
     void Test(string str)
     {
-        webLogin d = JsonMapper.ToObject<webLogin>(str, true);
+        webLogin d = null;
+        try
+        {
+            d = JsonMapper.ToObject<webLogin>(str, true);
+        }
+        catch (Exception)
+        {
+        }
+        if (d == null || d.uid == 0)
+        {
+            OnLoginFailed();
+            return;
+        }
         CacheData.M_GatLoginInfo = new GatLoginInfo();
         CacheData.M_GatLoginInfo.uid = d.uid;
         CacheData.M_GatLoginInfo.sid = d.sid;
@@ -387,12 +399,36 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
 
         Debug.Log("URL::" + url.Replace("&password=" + escapedPsw + "&", "&password=***&"));
 
-        while (true)
+        StartCoroutine(WaitLogin(req));
+    }
+
+    private IEnumerator WaitLogin(WWW req)
+    {
+        float start = Time.realtimeSinceStartup;
+        while (!req.isDone)
         {
-            if (req.isDone)
-                break;
+            if (Time.realtimeSinceStartup - start > LoginPanel.Timeout)
+            {
+                req.Dispose();
+                OnLoginFailed();
+                yield break;
+            }
+            yield return null;
+        }
+        if (!string.IsNullOrEmpty(req.error))
+        {
+            OnLoginFailed();
+            yield break;
         }
         Test(req.text);
+    }
+
+    private void OnLoginFailed()
+    {
+        InputGo.SetActive(true);
+        BtnInput.SetActive(true);
+        GameUIManager gui = AppRoot.GetInstance<GameUIManager>();
+        gui.ShowWord(LocalizationManager.GetCommonWord("CommonError_Net"));
     }
 
     #region wechat event
@@ -438,7 +474,7 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
         if (m_infos == null)
             return;
 
-        if (Grid.transform.childCount > 0)
+        if (m_dic.Count > 0)
         {
             return;
         }
@@ -859,6 +895,9 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
 
         if (m_infos == null)
             yield break;
+
+        if (m_infos.server_list == null)
+            m_infos.server_list = new List<ServerInfoItem>();
 
         if (m_infos.server_list.Count == 1)
         {

@@ -131,7 +131,7 @@ public class LotteryOneFa : MonoBehaviour
 					else
 					{
                         Spr_frame.spriteName = "framepis";
-						Lp.ShowGetHeroPanel(theReward.item_id, null, true, int.Parse(countAll));
+						Lp.ShowGetHeroPanel(theReward.item_id, null, true, string.IsNullOrEmpty(countAll) ? 0 : int.Parse(countAll));
 						base.gameObject.SetActive(false);
 					}
                     if (mgr.Lottery_res != null)
@@ -182,7 +182,7 @@ public class LotteryOneFa : MonoBehaviour
 					else
 					{
                         Spr_frame.spriteName = "framepis";
-						Lp.ShowGetHeroPanel(theReward.item_id, null, true, int.Parse(countAll));
+						Lp.ShowGetHeroPanel(theReward.item_id, null, true, string.IsNullOrEmpty(countAll) ? 0 : int.Parse(countAll));
 						base.gameObject.SetActive(false);
 					}
 

@@ -134,7 +134,9 @@ public class LotteryTenFaControll : MonoBehaviour {
         if (m_newHeroPiece)
         {
             // The fragment count is read back from the label that GetHeroToPieces filled.
-            Lp.ShowTenFaHero(m_reward.item_id, Srhd, m_newHeroPiece, int.Parse(Lab_count.text));
+            int pieces;
+            int.TryParse(Lab_count.text, out pieces);
+            Lp.ShowTenFaHero(m_reward.item_id, Srhd, m_newHeroPiece, pieces);
         }
         else
         {

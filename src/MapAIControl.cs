@@ -47,7 +47,7 @@ public class MapAIControl : MonoBehaviour
     internal void Update ()
     {
 		// The unit removes itself once it has a complete path and no distance left.
-		if ((m_agent.enabled) &&(m_agent.pathStatus == NavMeshPathStatus.PathComplete)&&(m_agent.remainingDistance <= 0)) {
+		if ((m_start) && (m_agent.enabled) && (!m_agent.pathPending) &&(m_agent.pathStatus == NavMeshPathStatus.PathComplete)&&(m_agent.remainingDistance <= 0)) {
 			Destroy (gameObject);
 		}
     }

@@ -270,6 +270,8 @@ namespace UnityEngine
         bool m_hasPath;
         public float speed { get; set; } = 3.5f;
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
+        /// <summary>The straight path is there as soon as a destination is set.</summary>
+        public bool pathPending { get { return false; } }
         public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target)
         {

@@ -89,27 +89,27 @@ public class MapPassUI : PopUIPanel
     {
         m_mhci = mhci;
         mapNodeUI = mni;
-        if (mhci.ItemIcon1 != string.Empty)
+        if (!string.IsNullOrEmpty(mhci.ItemIcon1) && mhci.ItemIcon1 != "0")
         {
             var pcd = ConfigManager.GetConfig<PropConfigItem>(mhci.ItemIcon1);
             m_quality1 = pcd.Grade;
         }
-        if (mhci.ItemIcon2 != string.Empty)
+        if (!string.IsNullOrEmpty(mhci.ItemIcon2) && mhci.ItemIcon2 != "0")
         {
             var pcd = ConfigManager.GetConfig<PropConfigItem>(mhci.ItemIcon2);
             m_quality2 = pcd.Grade;
         }
-        if (mhci.ItemIcon3 != string.Empty)
+        if (!string.IsNullOrEmpty(mhci.ItemIcon3) && mhci.ItemIcon3 != "0")
         {
             var pcd = ConfigManager.GetConfig<PropConfigItem>(mhci.ItemIcon3);
             m_quality3 = pcd.Grade;
         }
-        if (mhci.ItemIcon4 != string.Empty)
+        if (!string.IsNullOrEmpty(mhci.ItemIcon4) && mhci.ItemIcon4 != "0")
         {
             var pcd = ConfigManager.GetConfig<PropConfigItem>(mhci.ItemIcon4);
             m_quality4 = pcd.Grade;
         }
-        if (mhci.ItemIcon5 != string.Empty)
+        if (!string.IsNullOrEmpty(mhci.ItemIcon5) && mhci.ItemIcon5 != "0")
         {
             var pcd = ConfigManager.GetConfig<PropConfigItem>(mhci.ItemIcon5);
             m_quality5 = pcd.Grade;

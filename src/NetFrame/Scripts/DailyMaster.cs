@@ -155,9 +155,10 @@ namespace NetFrame.Scripts
 			redPoss.BoolSignRed = false;
 			redPoss.SignRes = 1;
 			
-			// Currency and item updates happen only when the award carries a bag item. Awards go
-			// through Cost as negative amounts. With social == 1, vipGold is added to gold.
-			if (obj != null && obj.award != null && obj.award.bagItem != null)
+			// Currency updates apply to any award; item updates happen only when the award carries
+			// a bag item. Awards go through Cost as negative amounts. With social == 1, vipGold is
+			// added to gold.
+			if (obj != null && obj.award != null)
 			{
 			    if(CacheData.Switch.social == 1)
 				{
@@ -335,7 +336,7 @@ namespace NetFrame.Scripts
 			redPoss.BoolSignRed = false;
 			redPoss.SignRes = 1;
 			
-			if (obj != null && obj.award != null && obj.award.bagItem != null)
+			if (obj != null && obj.award != null)
 			{
 				if(CacheData.Switch.social == 1)
 				{

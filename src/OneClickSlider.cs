@@ -237,6 +237,7 @@ public class OneClickSlider : MonoBehaviour
                     {
                         Now_renkou -= M_renkou;
                         Now_gold -= M_gold;
+                        old_int--;
                     }
                 }
             }
@@ -253,7 +254,7 @@ public class OneClickSlider : MonoBehaviour
         m_nowCount = nowCount;
 
         lab_num1.text = m_nowCount.ToString();
-        lab_num2.text = morenCount - nowCount <= 0 ? "+0" : "+" +( morenCount - nowCount);
+        lab_num2.text = old_int - nowCount <= 0 ? "+0" : "+" +( old_int - nowCount);
 
         // M_renkou must be nonzero. allRenkou 65 and M_renkou 10 give 7 steps, counts 0 to 6.
         m_step = Mathf.FloorToInt(allRenkou / M_renkou) + 1;
@@ -262,7 +263,7 @@ public class OneClickSlider : MonoBehaviour
 
         Spr_now.fillAmount = (nowCount * M_renkou) / (float)allRenkou;
 
-        usd.sliderValue = morenCount <= nowCount ? Spr_now.fillAmount : (morenCount * M_renkou) / (float)allRenkou;
+        usd.sliderValue = old_int <= nowCount ? Spr_now.fillAmount : (old_int * M_renkou) / (float)allRenkou;
     }
 
     void SetNull()

@@ -41,6 +41,10 @@ public class PicesCheckOut : SUIMaskPanel
                 break;
         }
 
+        m_poolValue.Clear();
+        m_poolKey.Clear();
+        m_pool.Clear();
+
         foreach (var value in pool)
         {
             m_poolValue.Add(value.Value);

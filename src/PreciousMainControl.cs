@@ -103,7 +103,8 @@ public class PreciousMainControl : PopUIPanel
             // Seconds from today's boundary, minus the server time. Only a positive result flips
             // m_state later; zero flips it at once, and a negative result never flips it.
             var sec = ConvertDateTimeInt(DateTime.Now, precious.state) - precious.time;
-            StartCoroutine(ActOverOrStar(sec));
+            StopCoroutine("ActOverOrStar");
+            StartCoroutine("ActOverOrStar", sec);
         }
         else
         {
@@ -124,7 +125,8 @@ public class PreciousMainControl : PopUIPanel
             }
 
             var sec = ConvertDateTimeInt(DateTime.Now, precious.state) - precious.time;
-            StartCoroutine(ActOverOrStar(sec));
+            StopCoroutine("ActOverOrStar");
+            StartCoroutine("ActOverOrStar", sec);
         }
 
         //检查所有城池状态
@@ -405,7 +407,7 @@ public class PreciousMainControl : PopUIPanel
     {
         if (building.state == 1)
         {
-            CheckAllBuildingState();
+            StartCoroutine(Network.Enter(Show));
         }
     }
 

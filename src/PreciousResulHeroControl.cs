@@ -17,9 +17,9 @@ public class PreciousResulHeroControl : MonoBehaviour
     /// <param name="icon"></param>
     public void Show(int id, int level, int icon)
     {
-        // Frame takes the id and Icon takes "frame" plus icon, as the names stand.
-        Frame.spriteName = id.ToString();
-        Icon.spriteName = "frame" + icon;
+        // Icon takes the id and Frame takes "frame" plus icon.
+        Icon.spriteName = id.ToString();
+        Frame.spriteName = "frame" + icon;
         Lv.text = level.ToString();
     }
 }

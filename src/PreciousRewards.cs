@@ -49,6 +49,7 @@ public class PreciousRewards : PopUIPanel
             PlayerData.Cost(c);
             var manager = AppRoot.GetInstance<GameUIManager>();
             manager.ShowWord("金貨＋" + m_gold + "、酒＋" + m_wine + "、元宝＋" + m_goldb2, new Vector3(0, 140, 0), new Vector3(0, 200, 0), Color.green);
+            m_gold = m_wine = m_goldb2 = 0;
             StartCoroutine(Network.GetIncome(Income)); 
          }
     }

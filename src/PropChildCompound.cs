@@ -352,6 +352,10 @@ public class PropChildCompound : MonoBehaviour, INetReciver
                 }
                 // One reward entry per clear, so cr is the number of clears made.
                 int cr = obj.rwd_data.item_infos.Count;
+                if (m_atkInfos != null && m_atkInfos.ContainsKey(LastSaodangId.ToString()))
+                {
+                    m_atkInfos[LastSaodangId.ToString()] += cr;
+                }
                 // j_count is how many tickets the server used. They are removed from the local bag
                 // to match.
                 if (obj.j_count > 0)
@@ -627,6 +631,10 @@ public class PropChildCompound : MonoBehaviour, INetReciver
         CacheData cache = AppRoot.GetInstance<CacheData>();
         cache.Num_add((byte)10, 1);
         PlayerData.SweepCount++;
+        if (m_atkInfos != null && m_atkInfos.ContainsKey(Now_saodangId.ToString()))
+        {
+            m_atkInfos[Now_saodangId.ToString()]++;
+        }
         if (Evp.Confirm_sweep.activeSelf)
         {
             Evp.Confirm_sweep.SetActive(false);

@@ -129,13 +129,15 @@ public class AcessTipsPanel : SUIMaskPanel
             var no = Confirm_sweep.transform.Find("nobtn");
             if (yes != null)
             {
-                var msg = yes.GetComponent<UIButtonMessage>() ?? yes.gameObject.AddComponent<UIButtonMessage>();
+                var msg = yes.GetComponent<UIButtonMessage>();
+                if (msg == null) msg = yes.gameObject.AddComponent<UIButtonMessage>();
                 msg.target = gameObject;
                 msg.functionName = "CheckSweep";
             }
             if (no != null)
             {
-                var msg = no.GetComponent<UIButtonMessage>() ?? no.gameObject.AddComponent<UIButtonMessage>();
+                var msg = no.GetComponent<UIButtonMessage>();
+                if (msg == null) msg = no.gameObject.AddComponent<UIButtonMessage>();
                 msg.target = gameObject;
                 msg.functionName = "Cancel";
             }

@@ -163,7 +163,8 @@ public class BattleInUIPanel : BattleUIPanelCommon
         bool ok = false;
         if (go != null && herodata != null && CanOperate())
         {
-            var node = go.GetComponent<BattleNode>() ?? go.AddComponent<BattleNode>();
+            var node = go.GetComponent<BattleNode>();
+            if (node == null) node = go.AddComponent<BattleNode>();
             ok = Field.UI.TryAddDragNode(herodata, node);
         }
         SetDragGO(null, null, !ok);

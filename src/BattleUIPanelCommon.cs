@@ -52,7 +52,8 @@ public class BattleUIPanelCommon : PopUIPanel
         {
             if (m_data == null)
             {
-                m_data = GetComponent<BattleUIDataCommon>() ?? gameObject.AddComponent<BattleUIData>();
+                m_data = GetComponent<BattleUIDataCommon>();
+                if (m_data == null) m_data = gameObject.AddComponent<BattleUIData>();
             }
             return m_data;
         }
@@ -222,7 +223,8 @@ public class BattleUIPanelCommon : PopUIPanel
         {
             icon.spriteName = hero.Icon;
         }
-        var data = go.GetComponent<UIHeroData>() ?? go.AddComponent<UIHeroData>();
+        var data = go.GetComponent<UIHeroData>();
+        if (data == null) data = go.AddComponent<UIHeroData>();
         data.Data = hero;
         data.SetEnable(true);
         grid.Reposition();

@@ -114,7 +114,8 @@ public class HeroListPanel2 : HeroListPanel
                 // A row without its control (no prefab): text, and a click feeds one item.
                 var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
                 label.text = hero.ModelData.Name + " Lv." + hero.BattleData.Level;
-                var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+                var msg = go.GetComponent<UIButtonMessage>();
+                if (msg == null) msg = go.AddComponent<UIButtonMessage>();
                 msg.target = gameObject;
                 msg.functionName = "OnExpRowClick";
             }

@@ -62,7 +62,8 @@ public static class ObjectHelp
         go.SetActive(true);
         if (method != null)
         {
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+            var msg = go.GetComponent<UIButtonMessage>();
+            if (msg == null) msg = go.AddComponent<UIButtonMessage>();
             msg.target = target;
             msg.functionName = method;
         }

@@ -35,7 +35,8 @@ public class PropChildPanel : MonoBehaviour
     /// </summary>
     private PropUIData GetOrAddProp()
     {
-        return GetComponent<PropUIData>() ?? gameObject.AddComponent<PropUIData>();
+        var existing = GetComponent<PropUIData>();
+        return existing != null ? existing : gameObject.AddComponent<PropUIData>();
     }
 
     public void InitData(GameData.EquipmentData data, ViewBtn btn1 = null, ViewBtn btn2 = null, int heroLv = 0)

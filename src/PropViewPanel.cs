@@ -72,7 +72,8 @@ public class PropViewPanel : SUIMaskPanel
     {
         // Reuses the PropUIData already on this object so repeated ShowInfo calls do not stack
         // components.
-        return GetComponent<PropUIData>() ?? gameObject.AddComponent<PropUIData>();
+        var existing = GetComponent<PropUIData>();
+        return existing != null ? existing : gameObject.AddComponent<PropUIData>();
     }
 
     public void ShowInfo(GameData.IProp data, ViewBtn btn1, ViewBtn btn2, bool btn3 = false, string lbPiece = "")

@@ -23,7 +23,8 @@ public class StolenTreasureMain : PopUIPanel
         {
             int id;
             Thiefs[i].SetActive(int.TryParse(Thiefs[i].name, out id));
-            var msg = Thiefs[i].GetComponent<UIButtonMessage>() ?? Thiefs[i].AddComponent<UIButtonMessage>();
+            var msg = Thiefs[i].GetComponent<UIButtonMessage>();
+            if (msg == null) msg = Thiefs[i].AddComponent<UIButtonMessage>();
             msg.target = gameObject;
             msg.functionName = "OnThiefClick";
         }

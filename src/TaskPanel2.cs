@@ -54,7 +54,8 @@ public class TaskPanel2 : PopUIPanel
             // A row without its control (no prefab): the task as text, the row is its button.
             var label = go.GetComponentInChildren<UILabel>() ?? go.AddComponent<UILabel>();
             label.text = cfg.Name + " " + (task.is_finish == 1 ? "OK" : task.finish_count + "/" + cfg.Com_num);
-            var msg = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+            var msg = go.GetComponent<UIButtonMessage>();
+            if (msg == null) msg = go.AddComponent<UIButtonMessage>();
             msg.target = gameObject;
             msg.functionName = "OnTaskBtnClick";
         }

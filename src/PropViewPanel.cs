@@ -67,6 +67,10 @@ public class PropViewPanel : SUIMaskPanel
     GameData.IProp m_data;
     private PropConfigItem m_propdata;
     int m_btn1Btn2;
+    Vector3 m_limitLvPos;
+    Vector3 m_limitLvDesPos;
+    string m_limitLvDesText;
+    bool m_layoutSaved;
 
     private PropUIData GetOrAddProp()
     {
@@ -139,7 +143,7 @@ public class PropViewPanel : SUIMaskPanel
             {
 
                 // When the gem switch is off, the colliders are removed so neither button can be
-                // tapped. InitControls adds a new collider on every show.
+                // tapped. InitControls adds one back on the next show.
                 if (CacheData.Tencent_Logininfo.Server.play_switch.gem != 1)
                 {
 
@@ -353,12 +357,12 @@ public class PropViewPanel : SUIMaskPanel
         	
 			
 			// This runs after the general section, so the gem layout wins over its price, type and
-			// level settings. ShowGemOtherInfo reads Gemcfg.GemId, so a gem config must exist for
-			// this RealID.
+			// level settings. ShowGemOtherInfo reads Gemcfg.GemId, so it runs only when a gem config
+			// exists for this RealID.
 			if (data.RealID.Substring(0, 4) == "7000")
 			{
                 GemConfigItem Gemcfg = ConfigManager.GetConfig<GemConfigItem>(data.RealID);
-				ShowGemOtherInfo(Gemcfg, data);
+				if (Gemcfg != null) ShowGemOtherInfo(Gemcfg, data);
 			}
 
         }
@@ -397,12 +401,25 @@ public class PropViewPanel : SUIMaskPanel
     /// </summary>
     void InitControls()
     {
+        if (!m_layoutSaved)
+        {
+            m_layoutSaved = true;
+            m_limitLvPos = LbLimitLv.gameObject.transform.localPosition;
+            m_limitLvDesPos = LbLimitLvDes.gameObject.transform.localPosition;
+        }
+        LbLimitLv.gameObject.transform.localPosition = m_limitLvPos;
+        LbLimitLvDes.gameObject.transform.localPosition = m_limitLvDesPos;
+        if (m_limitLvDesText != null)
+        {
+            LbLimitLvDes.text = m_limitLvDesText;
+        }
 
         IconGameObject.transform.localPosition = new Vector3(-114.5f, 141.6f, -1);
 
 
         BgSprite.transform.localScale = new Vector3(375, 420, 1);
         LbDes.gameObject.transform.localPosition = new Vector3(-135, 70, -5f);
+        LbDes.gameObject.SetActive(true);
         LbtypeDes.gameObject.transform.localPosition = new Vector3(14.82964f, 142.3152f, -5f);
 
 
@@ -426,12 +443,12 @@ public class PropViewPanel : SUIMaskPanel
 
         // 0l and 80l are long literals that convert to the floats 0 and 80.
         Btn1.transform.localPosition = new Vector3(-80, 0l, 0f);
-        // Each show adds one BoxCollider to each button. The gem switch check in ShowData destroys
-        // one of them.
-        Btn1.AddComponent<BoxCollider>();
+        // Each show adds a BoxCollider to a button that has none. The gem switch check in ShowData
+        // destroys it.
+        if (Btn1.GetComponent<BoxCollider>() == null) Btn1.AddComponent<BoxCollider>();
         Btn2.transform.localPosition = new Vector3(80l, 0l, 0f);
         LbName.gameObject.transform.localPosition = new Vector3(-64.5f, 166.6f, -5f);
-        Btn2.AddComponent<BoxCollider>();
+        if (Btn2.GetComponent<BoxCollider>() == null) Btn2.AddComponent<BoxCollider>();
 
 
         JihuoGameObjectone.SetActive(false);
@@ -524,9 +541,10 @@ public class PropViewPanel : SUIMaskPanel
                         {
                             AppRoot.GetInstance<GameUIManager>().ShowWord(string.Empty + LocalizationManager.Instance.GATData.Get("PropViewPanel.cs_1") + string.Empty, new Vector3(0, 140), new Vector3(0, 200), Color.red);
                             Close();
+                            return;
                         }
-                        // This break leads on to the type checks below, so they still run after
-                        // Close when the league name is empty.
+                        // This break leads on to the type checks below when the player has a
+                        // league.
                         break;
                     }
             }
@@ -934,6 +952,7 @@ public class PropViewPanel : SUIMaskPanel
             }
 
         }
+        if (m_limitLvDesText == null) m_limitLvDesText = LbLimitLvDes.text;
         LbLimitLvDes.text = "[299100]"+lbstr;
         LbLimitLvDes.OutLineColor = UnityEngine.Color.white;
         LbLimitLvDes.OutLineSize = 0;

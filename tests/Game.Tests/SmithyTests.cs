@@ -265,10 +265,21 @@ public class SmithyTests : RequestLog
     [Fact]
     public void TheGuestsChestOpensWithItsKeyAndHisPackIsUsedFromTheBag()
     {
+        const string chest = "5500091", pack = "5500070";
+        // The chest asks for a league: the shipped guest has none, so it is refused and stays in the bag.
         using (var play = new Play())
         {
             var bag = OpenBag(play);
-            const string chest = "5500091", pack = "5500070";
+            int chests = Count(chest);
+            OpenBagTip(play, bag, chest);
+            play.Click("PropViewPanel.OnBtn1Click");
+            Assert.True(play.Says(Play.Word("PropViewPanel.cs_1")));
+            Assert.Empty(Sent("OpenBox"));
+            Assert.Equal(chests, Count(chest));
+        }
+        using (var play = new Play(Play.Replies(("Login.json", j => j["role"]["league_name"] = "Wei"))))
+        {
+            var bag = OpenBag(play);
             string key = ConfigManager.GetConfig<PropConfigItem>(chest).OpenKey;
             Assert.True(Count(key) > 0);
             foreach (var (id, api) in new[] { (chest, "OpenBox"), (pack, "UsePack") })

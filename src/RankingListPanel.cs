@@ -258,9 +258,22 @@ public class RankingListPanel : PopUIPanel
             {
                 for (int i = 0, iend = obj.rank.Count; i < iend; i++)
                 {
-                    RankControlUi rcu = m_rankGrid.transform.GetChild(i).GetComponent<RankControlUi>();
+                    if (i >= m_rankGrid.transform.childCount)
+                    {
+                        GameObject go = Instantiate(rankControl) as GameObject;
+                        go.transform.parent = m_rankGrid.transform;
+                        go.transform.localScale = Vector3.one;
+                    }
+                    Transform row = m_rankGrid.transform.GetChild(i);
+                    row.gameObject.SetActive(true);
+                    RankControlUi rcu = row.GetComponent<RankControlUi>();
                     rcu.SetRankInfo(obj.realrank[i].rongyu, obj.realrank[i].uid, obj.realrank[i].name, obj.realrank[i].level, obj.realrank[i].paiming_fresh, i + 1);
                 }
+                for (int i = obj.rank.Count; i < m_rankGrid.transform.childCount; i++)
+                {
+                    m_rankGrid.transform.GetChild(i).gameObject.SetActive(false);
+                }
+                m_rankGrid.Reposition();
 
             }
         }

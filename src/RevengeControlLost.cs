@@ -92,9 +92,10 @@ public class RevengeControlLost : MonoBehaviour
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_0")+string.Empty;
 		}
-		// The result is read at fixed positions: characters 0-1 as hours, 3-4 as minutes and 6-7
-		// as seconds. Only the first two characters are ever read as hours.
+		// The result is read as hours before the last six characters, minutes at 3-4 and seconds
+		// at 6-7.
 		string st=MathHelp.SecondsToString(now-mtime);
+		int hours=int.Parse(st.Substring(0,st.Length-6));
 		// Under one hour the text shows seconds or minutes with a single leading zero dropped, so
 		// "00:00:09" gives "9" plus cs_1.
 		if(st.Substring(0,2)=="00")
@@ -116,7 +117,7 @@ public class RevengeControlLost : MonoBehaviour
 				return st.Substring(3,2)+string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_4")+string.Empty;
 			}
 		}
-		else if(int.Parse(st.Substring(0,2))<24)
+		else if(hours<24)
 		{
 			// Under 24 hours the text shows hours. Each 24-hour band from 24 to 191 hours has its
 			// own key (cs_7 to cs_13), and anything else falls to cs_14.
@@ -126,31 +127,31 @@ public class RevengeControlLost : MonoBehaviour
 			}
 			return st.Substring(0,2)+string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_6")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=24 && int.Parse(st.Substring(0,2))<48)
+		else if(hours>=24 && hours<48)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_7")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=48 && int.Parse(st.Substring(0,2))<72)
+		else if(hours>=48 && hours<72)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_8")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=72 && int.Parse(st.Substring(0,2))<96)
+		else if(hours>=72 && hours<96)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_9")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=96 && int.Parse(st.Substring(0,2))<120)
+		else if(hours>=96 && hours<120)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_10")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=120 && int.Parse(st.Substring(0,2))<144)
+		else if(hours>=120 && hours<144)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_11")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=144 && int.Parse(st.Substring(0,2))<168)
+		else if(hours>=144 && hours<168)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_12")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=168 && int.Parse(st.Substring(0,2))<192)
+		else if(hours>=168 && hours<192)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlLost.cs_13")+string.Empty;
 		}

@@ -74,6 +74,7 @@ public class RevengeControlWin : MonoBehaviour
 		// Fixed positions: 0-1 are hours, 3-4 minutes, 6-7 seconds. A single leading zero is
 		// dropped, so "00:12:.." gives "12" plus cs_4.
 		string st=MathHelp.SecondsToString(now-mtime);
+		int hours=int.Parse(st.Substring(0,st.Length-6));
 		if(st.Substring(0,2)=="00")
 		{
 			if(st.Substring(3,2)=="00")
@@ -93,7 +94,7 @@ public class RevengeControlWin : MonoBehaviour
 				return st.Substring(3,2)+string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_4")+string.Empty;
 			}
 		}
-		else if(int.Parse(st.Substring(0,2))<24)
+		else if(hours<24)
 		{
 			// Each 24-hour band from 24 to 191 hours has its own key (cs_7 to cs_13). Anything
 			// else uses cs_14.
@@ -103,31 +104,31 @@ public class RevengeControlWin : MonoBehaviour
 			}
 			return st.Substring(0,2)+string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_6")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=24 && int.Parse(st.Substring(0,2))<48)
+		else if(hours>=24 && hours<48)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_7")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=48 && int.Parse(st.Substring(0,2))<72)
+		else if(hours>=48 && hours<72)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_8")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=72 && int.Parse(st.Substring(0,2))<96)
+		else if(hours>=72 && hours<96)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_9")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=96 && int.Parse(st.Substring(0,2))<120)
+		else if(hours>=96 && hours<120)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_10")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=120 && int.Parse(st.Substring(0,2))<144)
+		else if(hours>=120 && hours<144)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_11")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=144 && int.Parse(st.Substring(0,2))<168)
+		else if(hours>=144 && hours<168)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_12")+string.Empty;
 		}
-		else if(int.Parse(st.Substring(0,2))>=168 && int.Parse(st.Substring(0,2))<192)
+		else if(hours>=168 && hours<192)
 		{
 			return string.Empty+LocalizationManager.Instance.GATData.Get("RevengeControlWin.cs_13")+string.Empty;
 		}

@@ -33,7 +33,7 @@ public class SecretaryPanel : PopUIPanel
             {
                 if (mSCI == null)
                     continue;
-                if (stCt >= STypeList.Count - 1)
+                if (stCt >= STypeList.Count)
                 {
                     GameObject newSTObj = GameObject.Instantiate(SecretaryTypeControl) as GameObject;
                     STypeList.Add(newSTObj.GetComponent<SecretaryTypeControl>());

@@ -185,14 +185,14 @@ public class ShopControl : MonoBehaviour
                 Lab_yuanjia_xianjia_xd[2].text = "" + LocalizationManager.Instance.GATData.Get("ShopControl.cs_1") + "" + ":";
                 Spr_tiao.enabled = true;
             }
-            // Tag "8" shows the limited-time block and tag "9" the VIP block. This line needs
-            // m_ShopItems to be non-null.
-            if (m_ShopItems.tag_id == "8")
+            // Tag "8" shows the limited-time block and tag "9" the VIP block. Tiles without
+            // m_ShopItems show neither.
+            if (m_ShopItems != null && m_ShopItems.tag_id == "8")
             {
                 M_ShopLimitTime.gameObject.SetActive(true);
                 M_ShopLimitTime.Show(m_ShopItems, m_limitinfo);
             }
-            else if (m_ShopItems.tag_id == "9")
+            else if (m_ShopItems != null && m_ShopItems.tag_id == "9")
             {
                 M_ShopVip.gameObject.SetActive(true);
                 M_ShopVip.Show(m_ShopItems, m_limitinfo);

@@ -684,7 +684,7 @@ public class ShopPanel : PopUIPanel
         Lab_gold.text = PlayerData.Ingot.ToString();
 
         // Bought counts are keyed by shop_id, the same key ShopVip subtracts from buy_limit_count.
-        int itemId = int.Parse(nowSp.m_ShopItems.shop_id);
+        int itemId = int.Parse(nowSp.m_shop_id);
 
         // Time-limited items (server tag 8) are counted in the cache of local tag 6, and VIP items
         // (server tag 9) in local tag 4. A count is recorded only if that tab's list is cached;

@@ -381,27 +381,27 @@ public class ShopPanel : PopUIPanel
                     // Clicks stay blocked until a reply arrives. If none comes, OpenBox releases
                     // them after 3 seconds.
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 1));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 1));
                     break;
                 case 2:
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 2));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 2));
                     break;
                 case 3:
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 3));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 3));
                     break;
                 case 4:
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 9));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 9));
                     break;
                 case 5:
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 5));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 5));
                     break;
                 case 6:
                     M_box.enabled = true;
@@ -410,12 +410,12 @@ public class ShopPanel : PopUIPanel
                     // longer shows the dot.
                     Spr_redpoint.enabled = false;
                     PlayerData.shoptag8red = false;
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 8));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 8));
                     break;
                 case 7:
                     M_box.enabled = true;
                     Invoke("OpenBox", 3);
-                    StartCoroutine(Network.GetShopEquipList(OnGetShopListOneRes, 7));
+                    StartCoroutine(Network.GetShopEquipList(res => OnGetShopListReply(res, tag_id), 7));
                     break;
             }
         }
@@ -426,9 +426,15 @@ public class ShopPanel : PopUIPanel
     {
         M_box.enabled = false;
     }
+
+    private void OnGetShopListReply(ShopEquipRes obj, int tagId)
+    {
+        if (tagId != m_oldTagId || isClicked[m_nowChooseList]) return;
+        OnGetShopListOneRes(obj);
+    }
     /// <summary>
-    /// Handles both server replies and cache hits. The reply is cached under the most recently
-    /// requested local tag even when state is nonzero, and an existing entry is never replaced.
+    /// Handles both server replies and cache hits. A successful reply is cached under the most
+    /// recently requested local tag, and an existing entry is never replaced.
     /// </summary>
     private void OnGetShopListOneRes(ShopEquipRes obj)
     {
@@ -440,11 +446,12 @@ public class ShopPanel : PopUIPanel
         if (PlayerData.AppShopData == null)
         {
             PlayerData.AppShopData = new Dictionary<int, ShopEquipRes>();
-            PlayerData.AppShopData.Add(m_oldTagId, obj);
+            if (obj.state == 0)
+                PlayerData.AppShopData.Add(m_oldTagId, obj);
         }
         else
         {
-            if (!PlayerData.AppShopData.ContainsKey(m_oldTagId))
+            if (obj.state == 0 && !PlayerData.AppShopData.ContainsKey(m_oldTagId))
             {
                 PlayerData.AppShopData.Add(m_oldTagId, obj);
             }
@@ -667,6 +674,7 @@ public class ShopPanel : PopUIPanel
     }
     private void OnGetbuyShopItemRes(BuyShopRes obj)
     {
+        if (obj.state != 0) return;
         GameUIManager guiM = AppRoot.GetInstance<GameUIManager>();
         guiM.ShowWord("" + LocalizationManager.Instance.GATData.Get("ShopPanel.cs_1") + "", new Vector3(0, 140, 0), new Vector3(0, 200, 0), Color.green);
 

@@ -64,6 +64,13 @@ public class ShopVip : MonoBehaviour
             Lab_xianliang.enabled = false;
             Lab_count.enabled = false;
         }
+        else
+        {
+            Lab_vip1.gameObject.SetActive(false);
+            Spr_buy.gameObject.SetActive(true);
+            Lab_xianliang.enabled = obj1.buy_limit_count != "-1";
+            Lab_count.enabled = true;
+        }
     }
     /// <summary>
     /// Unity calls this on enable, and ShopPanel also calls it directly after a purchase to redraw

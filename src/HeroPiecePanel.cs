@@ -814,7 +814,7 @@ public class HeroPiecePanel : PopUIPanel
         Transform camTran = this.transform.Find("avatar/hero/" + Avatar.Model.name + "/Camera");
         SkillConfigItem skillcfg = ConfigManager.GetConfig<SkillConfigItem>(mci.BigSkillID);
         SkillListConfigItem slci = ConfigManager.GetConfig<SkillListConfigItem>(skillcfg.PlaySkillId);
-        if (camTran)
+        if (camTran && slci != null)
         {
             string cname = "avatar/hero/" + Avatar.Model.name;
             Transform attachTrans = this.transform.FindChild(cname);

@@ -325,7 +325,7 @@ public class SkillAction : BattleNodeAction
         {
             eManger.CamSkillUI.CreateSound(sci.SpSkill);
         }
-        if (PlayerData.IsActiveBigSkillCam)
+        if (PlayerData.IsActiveBigSkillCam && slci != null)
         {
             yield return StartCoroutine(PlayStartAnim(eManger, mci, slci, sci));
         }
@@ -342,8 +342,8 @@ public class SkillAction : BattleNodeAction
             m_ac = Node.GetComponent<AvatarCreator>();
         }
 
-        // The effect, self damage, buffs, count and cleanup below run only when the model has a
-        // "Camera" child.
+        // The effect, self damage, buffs and count below run only when the model has a
+        // "Camera" child; the cleanup runs either way.
         string skillResName = m_ac.Model.gameObject.name + "/Camera";
 
         Transform camTran = transform.parent.Find(skillResName);
@@ -351,7 +351,12 @@ public class SkillAction : BattleNodeAction
         {
             Transform attachTrans = m_ac.Model.transform;
             //创建特效
-            GameObject pref = Resources.Load("Skill/" + slci.ResName) as GameObject;
+            GameObject pref = slci == null ? null : Resources.Load("Skill/" + slci.ResName) as GameObject;
+            if (pref == null)
+            {
+                OnAniEnd();
+                yield break;
+            }
             GameObject obj = GameObject.Instantiate(pref) as GameObject;
             bool isLeft = "leftTeam" == transform.root.tag;
             Vector3 temp = attachTrans.root.localPosition;
@@ -454,6 +459,10 @@ public class SkillAction : BattleNodeAction
 
             AddSkillSecurityCount(true);
 
+            OnAniEnd();
+        }
+        else
+        {
             OnAniEnd();
         }
     }

@@ -63,8 +63,8 @@ public class SkillBehavior : MonoBehaviour
         IsOver = true;
         // The listener is removed right after notifying, so EffectEnd fires once. Then the whole
         // root hierarchy is destroyed.
-        NotifyEvery(BelongTrans, TargetTrans, gameObject);
-        NotifyEvery -= this.EffManager.EffectEnd;
+        if (NotifyEvery != null) NotifyEvery(BelongTrans, TargetTrans, gameObject);
+        if (this.EffManager != null) NotifyEvery -= this.EffManager.EffectEnd;
         if (IsOver)
         {
             Destroy(this.transform.root.gameObject);

@@ -110,6 +110,8 @@ public class SkillTipPanel : ConfirmPanelBase
                 m_labSkillHurt1.text = m_labSkillHurt1.text.Replace("&", bufferHurt1.ToString());
                 m_labSkillHurt2.text = m_labSkillHurt2.text.Replace("&", bufferHurt2.ToString());
             }
+            BindBtns(onYes, onNo);
+            BtnClose.SetActive(true);
         }
         else if (skillNum == 2)
         {
@@ -177,6 +179,8 @@ public class SkillTipPanel : ConfirmPanelBase
                 m_labSkillHurt1.text = m_labSkillHurt1.text.Replace("&", bufferHurt1.ToString());
                 m_labSkillHurt2.text = m_labSkillHurt2.text.Replace("&", bufferHurt2.ToString());
             }
+            BindBtns(onYes, onNo);
+            BtnClose.SetActive(true);
         }
         else if (skillNum == 3)//小招2
         {

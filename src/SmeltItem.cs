@@ -94,6 +94,7 @@ public class SmeltItem : MonoBehaviour
     private void OnDisable()
     {
         isPress = false;
+        CancelInvoke("add");
     }
 
 }

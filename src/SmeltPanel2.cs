@@ -173,6 +173,7 @@ public class SmeltPanel2 : PopUIPanel
         {
             BagpropdataListsort = new List<BagPropData>();
         }
+        BagpropdataListsort.Clear();
 
         m_page1 = 1;
         m_page2 = 0;
@@ -357,6 +358,10 @@ public class SmeltPanel2 : PopUIPanel
 
         BagpropdataListsort.Sort((x1, x2) =>
         {
+            if (x1.PropType == EmPropType.EquipExp && x2.PropType == EmPropType.EquipExp)
+            {
+                return int.Parse(x1.Cfg.ID).CompareTo(int.Parse(x2.Cfg.ID));
+            }
             if (x1.PropType == EmPropType.EquipExp)
             {
                 return 1;
@@ -1151,7 +1156,7 @@ public class SmeltPanel2 : PopUIPanel
 
         NetworkManager net = AppRoot.GetInstance<NetworkManager>();
         // The one-click upgrade sends empty index and count lists with the flag set to 1.
-        StartCoroutine(net.HeroWeaponUpgrade(OnHeroWeaponUpgradeRes, Data.BattleData.GeneralID.ToString(), string.Empty, string.Empty, isOneKey));
+        yield return StartCoroutine(net.HeroWeaponUpgrade(OnHeroWeaponUpgradeRes, Data.BattleData.GeneralID.ToString(), string.Empty, string.Empty, isOneKey));
 
         m_submitting = false;
     }

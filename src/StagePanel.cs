@@ -283,9 +283,7 @@ public class StagePanel : PopUIPanel, INetReciver	//7.31 bur区表验收
 	}
 
 	public void OnNo(){
-		StagePanel sp=(StagePanel)ObjectHelp.GetChildComponent<StagePanel>(transform.parent,"stage"); 		
-		sp.OnRes();
-		Close();
+		// Declining leaves the shop and the ingots as they are.
 	}
 
 	
@@ -324,10 +322,15 @@ public class StagePanel : PopUIPanel, INetReciver	//7.31 bur区表验收
         	
 	}
 	/// <summary>
-	/// Asks for the list again after an error. Add appends to m_shop and the grid without clearing
-	/// them.
+	/// Asks for the list again after an error. Add appends to m_shop and the grid, so both are
+	/// cleared first.
 	/// </summary>
 	public void StageErrorRes(){
+		for (int i = 0; i < m_gridOne.transform.childCount; i++)
+		{
+			Destroy(m_gridOne.transform.GetChild(i).gameObject);
+		}
+		m_shop.Clear();
 		StartCoroutine(Network.GetStageList(Add));
 	}
 	protected override void OnClose()

@@ -293,8 +293,8 @@ public class SBuildingData : PlayerStoreData
     }
 
     /// <summary>
-    /// Static, so every instance shares it, and it is keyed only by building id, not by account or
-    /// server. Entries survive a new Init.
+    /// Static, so every instance shares it; it is keyed by the full stored key, which includes
+    /// account and server. Entries survive a new Init.
     /// </summary>
     private static readonly Dictionary<string, int> s_buildings = new Dictionary<string, int>();
 
@@ -314,9 +314,10 @@ public class SBuildingData : PlayerStoreData
 
     public int GetBuildingLevel(string buildingid)
     {
-        if (s_buildings.ContainsKey(buildingid))
+        var ckey = MakeGenKey(buildingid);
+        if (s_buildings.ContainsKey(ckey))
         {
-            return s_buildings[buildingid];
+            return s_buildings[ckey];
         }
         var level = 1;
         if (!HasKey(buildingid))
@@ -335,11 +336,12 @@ public class SBuildingData : PlayerStoreData
 
     void Sync(string buildingid, int level)
     {
-        if (!s_buildings.ContainsKey(buildingid))
+        var ckey = MakeGenKey(buildingid);
+        if (!s_buildings.ContainsKey(ckey))
         {
-            s_buildings.Add(buildingid, 0);
+            s_buildings.Add(ckey, 0);
         }
-        s_buildings[buildingid] = level;
+        s_buildings[ckey] = level;
     }
 
     public void SetCollectTime(int buildType, DateTime now)

@@ -734,14 +734,14 @@ public class TownControl : TownBase
             Transform curtr = BarUi.transform.Find("04");
             Vector3 soffpos = curtr.position;
             soffpos.z = 0;
-            Shouzhi.transform.localPosition = soffpos;
+            Shouzhi.transform.position = soffpos;
         }
         else if(m_mGuideType == GuideType.BarTujian)
         {
             Transform curtr = BarUi.transform.Find("05");
             Vector3 soffpos = curtr.position;
             soffpos.z = 0;
-            Shouzhi.transform.localPosition = soffpos;
+            Shouzhi.transform.position = soffpos;
         }
     }
     /// <summary>

@@ -417,6 +417,7 @@ public sealed class TownMainUIPanel2 : GamePanel
             Spr_LineReward[0].gameObject.SetActive(false);
             Spr_LineReward[1].gameObject.SetActive(true);
             Lab_LineReward.text = string.Empty;
+            StartCoroutine("LineReward");
         }
         else
         {
@@ -939,9 +940,9 @@ public sealed class TownMainUIPanel2 : GamePanel
             m_cur.SetActive(false);
         }
         m_cur = needopen;
-        // Only the default menu gets the pop-in animation. Other menus are just hidden when
+        // Each opened menu gets the pop-in animation. Menus are just hidden when
         // switched away from.
-        if (m_cur != null && m_cur == MenuDefault)
+        if (m_cur != null)
         {
             StartCoroutine(PlayMenuItem());
         }
@@ -949,10 +950,10 @@ public sealed class TownMainUIPanel2 : GamePanel
 
     private IEnumerator PlayMenuItem()
     {
-        // Waits one frame before touching the menu. m_cur is checked again because another menu
-        // may have been opened in between.
+        // Waits one frame before touching the menu. m_cur is checked again because it may have
+        // been cleared in between.
         yield return 1;
-        if (m_cur == MenuDefault)
+        if (m_cur != null)
         {
             // Deactivating every descendant and then reactivating just the root leaves the root
             // visible with all children hidden, ready to pop in.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LinKingLib.ScriptCommon.Datas;
 
 /// <summary>
@@ -138,26 +139,26 @@ public class BuffConfigItem : ConfigItem
         this.ApdMoveSpeed = Convert.ToInt32(contents[13]) == 1;
         this.ApdAtkSpeed = Convert.ToInt32(contents[14]) == 1;
         this.SuckBlood = Convert.ToInt32(contents[15]) == 1;
-        // float.Parse and Convert.ToSingle follow the current culture's decimal separator.
-        this.ModelScale = float.Parse(contents[16]);
+        // float.Parse and Convert.ToSingle read a dot as the decimal separator.
+        this.ModelScale = float.Parse(contents[16], CultureInfo.InvariantCulture);
         this.CantMove = Convert.ToInt32(contents[17]) == 1;
         this.CantAttack = Convert.ToInt32(contents[18]) == 1;
         // AddHp and AddEnergy are signed, so a negative cell is accepted.
         this.AddHp = Convert.ToInt32(contents[19]);
         this.AddCount = Convert.ToInt32(contents[20]);
-        this.AddIntervalTime = Convert.ToSingle(contents[21]);
+        this.AddIntervalTime = Convert.ToSingle(contents[21], CultureInfo.InvariantCulture);
         this.SubDmg = Convert.ToInt32(contents[22]) == 1;
         this.AddDmg = Convert.ToInt32(contents[23]) == 1;
         this.AddEnergy = Convert.ToInt32(contents[24]);
         this.ReboundDmg = Convert.ToInt32(contents[25]) == 1;
-        this.Coefficient1 = float.Parse(contents[26]);
-        this.Coefficient2 = float.Parse(contents[27]);
-        this.Coefficient3 = float.Parse(contents[28]);
+        this.Coefficient1 = float.Parse(contents[26], CultureInfo.InvariantCulture);
+        this.Coefficient2 = float.Parse(contents[27], CultureInfo.InvariantCulture);
+        this.Coefficient3 = float.Parse(contents[28], CultureInfo.InvariantCulture);
         this.IsHalo = Convert.ToInt32(contents[29]) == 1;
         this.IsDizziness = Convert.ToInt32(contents[30]) == 1;
         this.IsAddWeapon = Convert.ToInt32(contents[31]) == 1;
         this.IsDance = Convert.ToInt32(contents[32]) == 1;
-        this.HpCheck = float.Parse(contents[33]);
+        this.HpCheck = float.Parse(contents[33], CultureInfo.InvariantCulture);
         this.AddBuffID = Convert.ToInt32(contents[34]);
     }
     #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LinKingLib.ScriptCommon.Datas;
 using Object = System.Object;
 
@@ -49,7 +50,7 @@ public class BuildingConfigItem : ConfigItem
         this.Icon = contents[2];
         this.Des = contents[3];
         this.Level = Convert.ToInt32(contents[4]);
-        this.AtkMax = Convert.ToSingle(contents[5]);
+        this.AtkMax = Convert.ToSingle(contents[5], CultureInfo.InvariantCulture);
         this.Hp = Convert.ToInt32(contents[6]);
         // These cells must hold whole numbers even though AtkX and AtkY are floats; "1.5" throws
         // FormatException.
@@ -59,12 +60,12 @@ public class BuildingConfigItem : ConfigItem
      
         // Columns 10 to 12, 16 to 19 and 21 are not read.
         this.GoldMax = Convert.ToInt32(contents[13]);
-        this.FoodAdd = Convert.ToDouble(contents[14]);
+        this.FoodAdd = Convert.ToDouble(contents[14], CultureInfo.InvariantCulture);
         this.FoodMax = Convert.ToInt32(contents[15]);
 
         this.CDTime = Convert.ToInt32(contents[20]);
         this.CostFood = Convert.ToInt32(contents[22]);
-        this.GoldAdd = Convert.ToDouble(contents[23]);
+        this.GoldAdd = Convert.ToDouble(contents[23], CultureInfo.InvariantCulture);
         this.CanUpLv = Convert.ToInt32(contents[24]);
         this.Pos_buildName = contents[25];
         this.Pos_buildUpBtn = contents[26];

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LinKingLib.ScriptCommon.Datas;
 
 [CfgType(EmCfgType.EquipmentData)]
@@ -97,7 +98,7 @@ public class EquipmentConfigItem : ConfigItem
         this.ID = contents[0];
         this.Level = Convert.ToInt32(contents[1]);          // LV1 LV2  LV3
         this.KeepTime = Convert.ToInt64(contents[2]);
-		this.FightPower = Convert.ToSingle(contents[3]);
+		this.FightPower = Convert.ToSingle(contents[3], CultureInfo.InvariantCulture);
         this.Part = Convert.ToInt32(contents[4]);
         this.Cmd = Convert.ToInt32(contents[5]);
         // Optional stat cells: an empty cell leaves the field at 0, while non-numeric text still
@@ -125,17 +126,17 @@ public class EquipmentConfigItem : ConfigItem
 
         if (!string.IsNullOrEmpty(contents[11]))
         {
-            this.HitAdd = Convert.ToSingle(contents[11]);//  Hit
+            this.HitAdd = Convert.ToSingle(contents[11], CultureInfo.InvariantCulture);//  Hit
         }
 
         if (!string.IsNullOrEmpty(contents[12]))
         {
-            this.DgeAdd = Convert.ToSingle(contents[12]);//  Dge
+            this.DgeAdd = Convert.ToSingle(contents[12], CultureInfo.InvariantCulture);//  Dge
         }
 
         if (!string.IsNullOrEmpty(contents[13]))
         {
-            this.CritAdd = Convert.ToSingle(contents[13]);//  Crit
+            this.CritAdd = Convert.ToSingle(contents[13], CultureInfo.InvariantCulture);//  Crit
         }
 
 		// Columns 14 to 20 are required; AtkX is a float but AtkY must be a whole number.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using LinKingLib.ScriptCommon.Datas;
 using UnityEngine;
@@ -64,7 +65,7 @@ public class EGuideStepsConfigItem : ConfigItem
     public string TargetName;    
 
     /// <summary>
-    /// Needs 20 columns, and columns 14 and 15 are never read. Convert.ToSingle uses the current
+    /// Needs 20 columns, and columns 14 and 15 are never read. Convert.ToSingle uses the invariant
     /// culture for PosX and PosY.
     /// </summary>
     public override void Init(string[] contents)
@@ -77,8 +78,8 @@ public class EGuideStepsConfigItem : ConfigItem
         this.GotoID = contents[5]; 
         this.Scene = contents[6]; 
         this.UI = contents[7]; 
-        this.PosX =System.Convert.ToSingle(contents[8]) ; 
-        this.PosY = System.Convert.ToSingle(contents[9]); 
+        this.PosX =System.Convert.ToSingle(contents[8], CultureInfo.InvariantCulture) ; 
+        this.PosY = System.Convert.ToSingle(contents[9], CultureInfo.InvariantCulture); 
         this.CooType = System.Convert.ToInt32(contents[10]); 
         this.Anchor = System.Convert.ToInt32(contents[11]); 
         this.Ori = System.Convert.ToInt32(contents[12]); 

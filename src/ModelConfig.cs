@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using LinKingLib.ScriptCommon.Datas;
 
@@ -182,24 +183,24 @@ public class ModelConfigItem : ConfigItem
         NeedGoldBond = Convert.ToInt32(contents[23]);
         CanBuy = Convert.ToInt32(contents[24]);
         Power = Convert.ToInt32(contents[28]);
-        Hit = Convert.ToSingle(contents[31]);
-        Dge = Convert.ToSingle(contents[32]);
-        Crit = Convert.ToSingle(contents[33]);
-        AtkX = Convert.ToSingle(contents[34]);
+        Hit = Convert.ToSingle(contents[31], CultureInfo.InvariantCulture);
+        Dge = Convert.ToSingle(contents[32], CultureInfo.InvariantCulture);
+        Crit = Convert.ToSingle(contents[33], CultureInfo.InvariantCulture);
+        AtkX = Convert.ToSingle(contents[34], CultureInfo.InvariantCulture);
         AtkY = Convert.ToInt32(contents[35]);
-        AtkRate = Convert.ToSingle(contents[36]);
-        MoveSpeed = Convert.ToSingle(contents[37]);
-        HP = Convert.ToSingle(contents[39]);
-        AtkMax = Convert.ToSingle(contents[41]);
-        Def = Convert.ToSingle(contents[42]);
+        AtkRate = Convert.ToSingle(contents[36], CultureInfo.InvariantCulture);
+        MoveSpeed = Convert.ToSingle(contents[37], CultureInfo.InvariantCulture);
+        HP = Convert.ToSingle(contents[39], CultureInfo.InvariantCulture);
+        AtkMax = Convert.ToSingle(contents[41], CultureInfo.InvariantCulture);
+        Def = Convert.ToSingle(contents[42], CultureInfo.InvariantCulture);
 
-        HeAtk = Convert.ToSingle(contents[43]);
-        HeDef = Convert.ToSingle(contents[44]);
-        HeHp = Convert.ToSingle(contents[45]);
-        HeHit = Convert.ToSingle(contents[46]);
+        HeAtk = Convert.ToSingle(contents[43], CultureInfo.InvariantCulture);
+        HeDef = Convert.ToSingle(contents[44], CultureInfo.InvariantCulture);
+        HeHp = Convert.ToSingle(contents[45], CultureInfo.InvariantCulture);
+        HeHit = Convert.ToSingle(contents[46], CultureInfo.InvariantCulture);
         // HeCrit is read from column 47 and HeDge from column 48, the reverse of the field order.
-        HeCrit = Convert.ToSingle(contents[47]);
-        HeDge = Convert.ToSingle(contents[48]);
+        HeCrit = Convert.ToSingle(contents[47], CultureInfo.InvariantCulture);
+        HeDge = Convert.ToSingle(contents[48], CultureInfo.InvariantCulture);
 
         HeName = contents[49];
         HeDes = contents[50];
@@ -224,12 +225,12 @@ public class ModelConfigItem : ConfigItem
 
         Kingdom = (EmHeroKindom)Convert.ToInt32(contents[56]);
 
-        GrowHp = Convert.ToSingle(contents[57]);
-        GrowAtk = Convert.ToSingle(contents[58]);
-        GrowDef = Convert.ToSingle(contents[59]);
-        GrowHit = Convert.ToSingle(contents[60]);
-        GrowDge = Convert.ToSingle(contents[61]);
-        GrowCrt = Convert.ToSingle(contents[62]);
+        GrowHp = Convert.ToSingle(contents[57], CultureInfo.InvariantCulture);
+        GrowAtk = Convert.ToSingle(contents[58], CultureInfo.InvariantCulture);
+        GrowDef = Convert.ToSingle(contents[59], CultureInfo.InvariantCulture);
+        GrowHit = Convert.ToSingle(contents[60], CultureInfo.InvariantCulture);
+        GrowDge = Convert.ToSingle(contents[61], CultureInfo.InvariantCulture);
+        GrowCrt = Convert.ToSingle(contents[62], CultureInfo.InvariantCulture);
         HeroTypeDes = contents[63];
 
         IsOpen = Convert.ToInt32(contents[64]);

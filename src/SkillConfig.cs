@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LinKingLib.ScriptCommon.Datas;
 
 [CfgType(EmCfgType.SkillData)]
@@ -113,37 +114,37 @@ public class SkillConfigItem : ConfigItem
         SkillType = contents[1];
 
         SubSkillType = contents[2];
-        CD = Convert.ToSingle(contents[3]);
-        Prob = Convert.ToSingle(contents[4]);
+        CD = Convert.ToSingle(contents[3], CultureInfo.InvariantCulture);
+        Prob = Convert.ToSingle(contents[4], CultureInfo.InvariantCulture);
         BufferID = Convert.ToInt32(contents[5]);
         BufferID2 = Convert.ToInt32(contents[6]);
         BufferID3 = Convert.ToInt32(contents[7]);
         TargetType = Convert.ToInt32(contents[8]);
 
         // float.Parse throws on a null cell, while Convert.ToSingle returns 0. Both throw on an
-        // empty cell, and both follow the current culture's decimal separator.
-        HurtCoefficient1 = float.Parse(contents[9]);
-        HurtCoefficient2 = float.Parse(contents[10]);
-        HurtCoefficient3 = float.Parse(contents[11]);
+        // empty cell, and both read a dot as the decimal separator.
+        HurtCoefficient1 = float.Parse(contents[9], CultureInfo.InvariantCulture);
+        HurtCoefficient2 = float.Parse(contents[10], CultureInfo.InvariantCulture);
+        HurtCoefficient3 = float.Parse(contents[11], CultureInfo.InvariantCulture);
         // Only 1 turns the flag on, and the same holds for isBinding and IsRotation. An empty cell
         // throws.
         Percentage = Convert.ToInt32(contents[12]) == 1;
-        SuckBlood = float.Parse(contents[13]);
-        HurtSelf = float.Parse(contents[14]);
+        SuckBlood = float.Parse(contents[13], CultureInfo.InvariantCulture);
+        HurtSelf = float.Parse(contents[14], CultureInfo.InvariantCulture);
         SeachType = Convert.ToInt32(contents[15]);
-        ApdHit = Convert.ToSingle(contents[16]);
-        X = Convert.ToSingle(contents[17]);
+        ApdHit = Convert.ToSingle(contents[16], CultureInfo.InvariantCulture);
+        X = Convert.ToSingle(contents[17], CultureInfo.InvariantCulture);
         RowType = Convert.ToInt32(contents[18]);
 
 
-        SuckEngry = float.Parse(contents[23]);
+        SuckEngry = float.Parse(contents[23], CultureInfo.InvariantCulture);
 
         SkillName = contents[24];
 
         PlaySkillId = contents[25];
         HitSkillId = contents[26];
         EffID = Convert.ToInt32(contents[27]);
-        PlayTime = float.Parse(contents[28]);
+        PlayTime = float.Parse(contents[28], CultureInfo.InvariantCulture);
         isBinding = Convert.ToInt32(contents[29]) == 1;
         Des = contents[30];
         Des2 = contents[32];

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LinKingLib.ScriptCommon.Datas;
 
 [CfgType(EmCfgType.TrapConfig)]
@@ -20,19 +21,19 @@ public class TrapConfigItem : ConfigItem
     public float DelayTime;
     public int Lv;
     /// <summary>
-    /// Needs 9 columns. Convert.ToSingle parses with the current culture, so a decimal such as 0.5
-    /// depends on that culture's separator.
+    /// Needs 9 columns. Convert.ToSingle parses with the invariant culture, so a decimal such as 0.5
+    /// always uses a dot separator.
     /// </summary>
     public override void Init(string[] contents)
     {
         ID = contents[0];
         BuffID = Convert.ToInt32(contents[1]);
-        CheckTime = Convert.ToSingle(contents[2]);
+        CheckTime = Convert.ToSingle(contents[2], CultureInfo.InvariantCulture);
         CheckCount = Convert.ToInt32(contents[3]);
         ResurrectionCount = Convert.ToInt32(contents[4]);
-        ResurrectionTime = Convert.ToSingle(contents[5]);
+        ResurrectionTime = Convert.ToSingle(contents[5], CultureInfo.InvariantCulture);
         EffID = contents[6];
-        DelayTime = Convert.ToSingle(contents[7]);
+        DelayTime = Convert.ToSingle(contents[7], CultureInfo.InvariantCulture);
         Lv = Convert.ToInt32(contents[8]);
     }
 }

@@ -48,6 +48,7 @@ public class UpLvReward : PopUIPanel
 		List<BussinessInfoConfig> list = Enumerable.ToList(obj1.config.Values);
 		list.Sort((x1, x2) => x1.done_value.CompareTo(x2.done_value));
 			list.Reverse ();
+		m_i = 0;
 		foreach (BussinessInfoConfig config in list)
 		{
 			m_lv = config.done_value;

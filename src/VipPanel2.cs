@@ -264,6 +264,7 @@ public class VipPanel2 : PopUIPanel
         // list creates nothing.
         if (cell.Count > 0 && m_VipRes != null && m_VipRes.info != null)
         {
+            ClearShopItems();
             foreach (ShopInfo shopi in m_VipRes.info)
             {
                 if (cell.ContainsKey(shopi.shop_id))//是否拿到这个商品的信息
@@ -302,6 +303,7 @@ public class VipPanel2 : PopUIPanel
         Debug.Log("OnNullShopListInfo");
         if (m_VipRes != null && m_VipRes.info != null)
         {
+            ClearShopItems();
             foreach (ShopInfo shopi in m_VipRes.info)
             {
                 GameObject go_btn = GameObject.Instantiate(Prefab_Shop) as GameObject;
@@ -322,6 +324,19 @@ public class VipPanel2 : PopUIPanel
             }
             Grid_panel1.Reposition();
         }
+    }
+
+    private void ClearShopItems()
+    {
+        foreach (VipControll item in List_VipControll)
+        {
+            if (item != null)
+            {
+                item.transform.parent = null;
+                GameObject.Destroy(item.gameObject);
+            }
+        }
+        List_VipControll.Clear();
     }
 
     /// <summary>
@@ -606,6 +621,10 @@ public class VipPanel2 : PopUIPanel
         }
         AppRoot.GetInstance<GameUIManager>().ShowWord(string.Empty + LocalizationManager.Instance.GATData.Get("VipPanel2.cs_9") + string.Empty);
         // Contains keeps the level from being added twice.
+        if (M_FetchedInfo.fetched == null)
+        {
+            M_FetchedInfo.fetched = new List<int>();
+        }
         if (!M_FetchedInfo.fetched.Contains(Last_lv))//有可能
         {
             M_FetchedInfo.fetched.Add(Last_lv);

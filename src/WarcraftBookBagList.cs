@@ -35,7 +35,7 @@ public class WarcraftBookBagList : MonoBehaviour {
     }
 
     /// <summary>
-    /// Creates pagemax*count items and hides those from index curpage*count on. E.g. count 8,
+    /// Creates pagemax*count items and shows only those of page curpage. E.g. count 8,
     /// curpage 1, pagemax 3 gives 24 items with 0–7 shown.
     /// </summary>
     public void Init(int curpage, int pagemax) {
@@ -65,9 +65,9 @@ public class WarcraftBookBagList : MonoBehaviour {
 
         CurrentPage = curpage;
         PageMax = pagemax;
-        for (int i = curpage * count; i < pagemax * count; ++i) {
+        for (int i = 0; i < pagemax * count; ++i) {
             GameObject go = mItemList[i];
-            go.SetActive(false);
+            go.SetActive(i >= (curpage - 1) * count && i < curpage * count);
         }
     }
 

@@ -576,6 +576,7 @@ public class WingPanel : PopUIPanel
                 // This stops pending model and avatar loads from the previous tab so they do not
                 // draw into the new one.
                 base.StopAllCoroutines();
+                m_creating = false;
                 GetWingList();
 
                 LeftWingShowDefoult(true);
@@ -592,6 +593,7 @@ public class WingPanel : PopUIPanel
                 break;
             case "2":
                 base.StopAllCoroutines();
+                m_creating = false;
                 GetConfigWing();
                 LeftWingShowDefoult(true);
                 MiddleSwingWearShowDefoult(false);
@@ -604,6 +606,7 @@ public class WingPanel : PopUIPanel
                 break;
             case "3":
                 base.StopAllCoroutines();
+                m_creating = false;
                 // Material craft uses its own list and pager, and hides the wing list.
                 // LeftWingShowDefoult(false) still clears m_curselectwing.
                 GetWingMatList();
@@ -618,6 +621,7 @@ public class WingPanel : PopUIPanel
                 break;
             case "4":
                 base.StopAllCoroutines();
+                m_creating = false;
                 GetWingList();
                 LeftWingShowDefoult(true);
                 MiddleSwingWearShowDefoult(false);
@@ -716,11 +720,10 @@ public class WingPanel : PopUIPanel
             yield return 1;
         }
 
-        // m_creating is set before the activeInHierarchy check and is cleared only after a model
-        // is built on an active Hero.
-        m_creating = true;
+        // m_creating is set only when Hero is active and is cleared after the model is built.
         if (this.Hero.gameObject.activeInHierarchy)
         {
+            m_creating = true;
             // A name of 0 or 1 characters is treated as no wing.
             if (wingmodelname.Length > 1)
             {
@@ -1287,8 +1290,9 @@ public class WingPanel : PopUIPanel
         {
             if (m_ownWingList != null)
             {
-                foreach (WingItem master in m_ownWingList)
+                for (int i = 0; i < m_ownWingList.Count; i++)
                 {
+                    WingItem master = m_ownWingList[i];
                     if (master.Wearing == WingHeroDate.Data.GeneralID)
                     {
                         master.Wearing = -1;
@@ -1296,6 +1300,11 @@ public class WingPanel : PopUIPanel
                         if (wing != null && obj.bagItem != null)
                         {
                             wing.Index = obj.bagItem.b_index;
+                        }
+                        else if (obj.bagItem != null)
+                        {
+                            m_ownWingList[i] = new WingItemProp(ConfigManager.GetConfig<WingItemConfig>(master.ID), obj.bagItem.b_index);
+                            m_ownWingList[i].Wearing = -1;
                         }
                     }
                 }
@@ -1827,6 +1836,7 @@ public class WingPanel : PopUIPanel
     /// </summary>
     private bool IsOwnWing(WingItem wingItem)
     {
+        m_wingownList.Clear();
         foreach (GameData.BagPropData item in PlayerData.GetBagProps())
         {
             if (item.PropType == EmPropType.Wing)

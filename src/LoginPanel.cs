@@ -353,7 +353,7 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
         LabelPswDes.enabled = string.IsNullOrEmpty(LabelPsw.text);
     }
 
-    void Test(string str)
+    void OnSignInReply(string str)
     {
         webLogin d = null;
         try
@@ -420,7 +420,7 @@ public class LoginPanel : MonoBehaviour, IGameUpdater
             OnLoginFailed();
             yield break;
         }
-        Test(req.text);
+        OnSignInReply(req.text);
     }
 
     private void OnLoginFailed()

@@ -59,7 +59,7 @@ public class BuffStatus : LastingEffect
 		this.fCloseATime = ibci.TimeOfDuration;
 	}
 	
-	protected virtual void DoSomething( GameObject c )
+	protected virtual void OnHit( GameObject c )
 	{
 		print("do someting...");
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// An effect that lasts a while and acts in ticks: it turns active after fActiveTime, strikes at
 /// most hitCount times fIntervalTime apart, each object it meets once a strike (LastingCheckHit ->
-/// DoSomething), and stops acting after fCloseATime (0 or less: no end). time is the seconds since
+/// OnHit), and stops acting after fCloseATime (0 or less: no end). time is the seconds since
 /// it began.
 /// </summary>
 public class LastingEffect : MonoBehaviour
@@ -64,10 +64,10 @@ public class LastingEffect : MonoBehaviour
             return;
         }
         m_struck.Add(go);
-        DoSomething(go);
+        OnHit(go);
     }
 
-    protected virtual void DoSomething(GameObject go)
+    protected virtual void OnHit(GameObject go)
     {
     }
 }

@@ -23,7 +23,7 @@ public class SkillCollider : LastingEffect {
     {
         aNode = node;
     }
-    protected override void DoSomething(GameObject go)
+    protected override void OnHit(GameObject go)
     {
         if (bNode != null)
         {
@@ -96,13 +96,13 @@ public class SkillCollider : LastingEffect {
                 if (HitObjs[cName] < hitCount)
                 {
                     HitObjs[cName] += 1;
-                    DoSomething(c.collider.gameObject);
+                    OnHit(c.collider.gameObject);
                 }
             }
             else
             {
                 HitObjs.Add(cName, 1);
-                DoSomething(c.collider.gameObject);
+                OnHit(c.collider.gameObject);
             }
         }
     }

@@ -621,7 +621,7 @@ public class BattleNode : MonoBehaviour
             case EmAnimationType.VictoryDancing:
                 break;
             case EmAnimationType.Skilling:
-                break; ;
+                break;
             default:
                 throw new ArgumentOutOfRangeException();
         }

@@ -164,7 +164,7 @@ public class JieyuanUIPanel : SUIMaskPanel {
             HasJieYuanDan = false;
             NorYuanGrey.SetActive(true);
             NorYuanGreen.SetActive(false);
-            return "[ff0000]" + num; ;
+            return "[ff0000]" + num;
         }
     }
     /// <summary>

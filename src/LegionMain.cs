@@ -220,7 +220,7 @@ public class LegionMain : MonoBehaviour {
             if (leg.lastSceonds2End != 0)
             {
                 AttackTime.spriteName = "LegiomMain19";
-                Bandit.GetComponent<Collider>().enabled = true; ;
+                Bandit.GetComponent<Collider>().enabled = true;
                 cache.AtckCD = 0;
                 cache.State = leg.status;
                 Rank.SetActive(true);

@@ -189,7 +189,7 @@ public class PropChildCompound : MonoBehaviour, INetReciver
             }
             else
             {
-                MapHardConfigItem item = ConfigManager.GetConfig<MapHardConfigItem>(LastSaodangId); ;
+                MapHardConfigItem item = ConfigManager.GetConfig<MapHardConfigItem>(LastSaodangId);
                 if (item != null)
                 {
                     VipDataConfigItem vitem = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel);
@@ -432,7 +432,7 @@ public class PropChildCompound : MonoBehaviour, INetReciver
         {
             // Repeats the checks of OnClickVipBtn now that the attack count for this stage is
             // known.
-            MapHardConfigItem item = ConfigManager.GetConfig<MapHardConfigItem>(LastSaodangId); ;
+            MapHardConfigItem item = ConfigManager.GetConfig<MapHardConfigItem>(LastSaodangId);
             if (item != null)
             {
                 VipDataConfigItem vitem = ConfigManager.GetConfig<VipDataConfigItem>(PlayerData.VipLevel);

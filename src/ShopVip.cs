@@ -31,7 +31,7 @@ public class ShopVip : MonoBehaviour
         }
         else
         {
-            Lab_time.text = "VIP" + obj1.vip_level + "开启"; ;
+            Lab_time.text = "VIP" + obj1.vip_level + "开启";
         }
         // Same limit rules as ShopLimitTime, but the sold-out texture is disabled rather than
         // deactivated.

@@ -23,7 +23,7 @@ public class UnlockSystemConfigItem : ConfigItem
        
         ID = contents[0];
         // Lv is parsed from the ID column, so every ID must be integer text or Init throws.
-        Lv = Convert.ToInt32(contents[0]); ;
+        Lv = Convert.ToInt32(contents[0]);
         Name = contents[1];
         Des = contents[2];
         SprName = contents[3];

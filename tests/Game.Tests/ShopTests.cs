@@ -164,6 +164,26 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
+    public void DecliningTheBurningShopsRefreshLeavesTheIngotsAndTheShop()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.SpecialBattle2);
+            Assert.True(play.Host.WaitUntil(() => play.Label("ResetCount") != null), "the burning map does not open");
+            play.Click("BruningUIPanel.StageShow");
+            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("obj(Clone)/spr_icon", 2) != null), "the shop lists no goods");
+            int ingot = PlayerData.Ingot;
+            play.Click("StagePanel.Restart");
+            play.Click("BcWarUI.OnCancelBtnClick");
+            play.Host.Frames(30);
+            Assert.Equal(ingot, PlayerData.Ingot);
+            Assert.Empty(Sent("GetBuyBurning"));
+            Assert.NotNull(play.Shown<StagePanel>());
+        }
+    }
+
+    [Fact]
     public void ASingleDrawShowsTheDrawnItemAndATenDrawWithoutIngotsIsRefused()
     {
         using (var play = new Play())
@@ -262,7 +282,7 @@ public class ShopTests : RequestLog
     public void ADrawnHeroShowsWithItsStarsAndJoinsTheHeroesOrBecomesPiecesWhenTheReplyHasNoHero()
     {
         const int hero = 4200003;
-        foreach (bool isNew in new[] { true, false })
+        foreach (var (isNew, items) in new[] { (true, true), (false, true), (false, false) })
         {
             string replies = Play.Replies(("Lottery.json", j =>
             {
@@ -270,6 +290,7 @@ public class ShopTests : RequestLog
                 j["rewards"][0]["item_id"] = hero;
                 j["generals"][0]["general_id"] = hero;
                 if (!isNew) j["generals"] = new JsonArray();
+                if (!items) j["items"] = null; // pieces with no item in the reply: none counted
             }));
             using (var play = new Play(replies))
             {
@@ -286,7 +307,7 @@ public class ShopTests : RequestLog
                 Assert.False(panel.Lof.gameObject.activeSelf);
                 Assert.Equal(isNew, PlayerData.GetRedHero(hero) != null);
                 Assert.Equal(!isNew, panel.Lbw.Lab_tip.enabled);
-                Assert.Contains((isNew ? 0 : (int)Play.Reply("Lottery")["itemCounts"][0]) + "個", panel.Lbw.Lab_tip.text);
+                Assert.Contains((isNew || !items ? 0 : (int)Play.Reply("Lottery")["itemCounts"][0]) + "個", panel.Lbw.Lab_tip.text);
             }
             Directory.Delete(replies, true);
         }

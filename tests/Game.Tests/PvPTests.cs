@@ -105,6 +105,29 @@ public class PvPTests : RequestLog
     }
 
     [Fact]
+    public void AFightThatReachesTheTopRankShowsItsPromotionAndLeadsBackToTheTown()
+    {
+        string dir = CopyReplies();
+        Set(dir, "Login", "role.level", 11);
+        Set(dir, "Login", "role.tokens", 3995); // the fight's tokens reach the last rank's level
+        using (var play = new Play(dir))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ToPvPScene);
+            Assert.True(play.Host.WaitUntil(() => !string.IsNullOrEmpty(play.Label("LbGold"))), "the search screen does not show");
+            play.Click("CfmCostPanel.OnBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Label("Lab_count") != null), "no rival is found");
+            FightAndGiveUp(play, Play.Reply("PvPSearchRequire", dir)["targetInfos"]);
+            var top = ConfigManager.GetConfigs<RankConfig>().Datas.Last();
+            Assert.True(PlayerData.Honor >= top.level);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<shengjie>() != null && play.Label("Post") != null, 600), "no promotion shows");
+            Assert.Equal(top.Name, play.Label("Post"));
+            play.Click("shengjie.Close");
+            Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == Const.TOWNLEVEL && play.Shown<TownMainUIPanel2>() != null), "the town does not come back");
+        }
+    }
+
+    [Fact]
     public void TheSearchIsRefusedWithNoAttackLeftOrTooLittleGold()
     {
         string dir = CopyReplies();
@@ -253,6 +276,29 @@ public class PvPTests : RequestLog
             Assert.True(play.Host.WaitUntil(() => Application.loadedLevelName == "Game_Jjc" && play.Label("LeftName") != null), "back does not reach the arena");
             play.Click("avatar2"); // a rival's figure shows his lineup
             Assert.True(play.Host.WaitUntil(() => play.Label("Label") == arena["rivalList"][1]["r_name"] + Play.Word("JjcForm.cs_3")), "the rival's lineup does not show");
+        }
+    }
+
+    [Fact]
+    public void TheDefenceLineupSavedTwiceSendsTheSameLineupTwice()
+    {
+        // the saved defence holds the heroes that the player's own hero view lists (the shipped one has a hero it lacks)
+        string replies = Play.Replies(("AthleticInit.json", j =>
+            j["athletic"]["athleticInfo"]["form"] = Play.Reply("ViewRankGeneral")["info"]["form"].DeepClone()));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.Jjc);
+            Assert.True(play.Host.WaitUntil(() => play.Label("LeftName") != null), "the arena does not show");
+            Assert.True(play.Host.WaitUntil(() => Sent("ViewRankGeneral").Length > 0), "one's own heroes are not asked for");
+            play.Host.Frames(10); // its reply gives the defence's heroes
+            play.Click("JjCmain.Defense");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<JjcForm>() != null), "the defence form does not show");
+            play.Click("JjcForm.OnSaveFormClick");
+            play.Click("JjcForm.OnSaveFormClick");
+            var saved = Sent("Fight");
+            Assert.Equal(2, saved.Length);
+            Assert.Equal((string)saved[0]["form"], (string)saved[1]["form"]);
         }
     }
 

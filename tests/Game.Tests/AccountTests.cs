@@ -88,6 +88,28 @@ public class AccountTests
     }
 
     [Fact]
+    public void AFailedSignInBringsTheInputsBackWithTheNetworkErrorWord()
+    {
+        string dir = Play.Replies(("signin.json", j =>
+        {
+            j.Remove("uid");
+            j.Remove("sid");
+            j["ret"] = "1";
+            j["msg"] = "wrong password";
+        }));
+        using (var play = new Play(dir))
+        {
+            Assert.True(play.Host.Type("LabelName", "alice"));
+            Assert.True(play.Host.Type("LabelPsw", "wrong"));
+            play.Click("LoginPanel.OnLoginClick");
+            Assert.True(play.Says(LocalizationManager.GetCommonWord("CommonError_Net")), "no error word");
+            var login = play.Shown<LoginPanel>();
+            Assert.True(login.InputGo.activeSelf && login.BtnInput.activeSelf, "the inputs do not come back");
+            Assert.Equal("alice", play.Label("LabelName"));
+        }
+    }
+
+    [Fact]
     public void WithTwentyFiveServersEachAreaRowListsItsServersAndOneChosenIsEntered()
     {
         string dir = Play.Replies(("serverlist.json", j =>

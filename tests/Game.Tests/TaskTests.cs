@@ -97,6 +97,24 @@ public class TaskTests : RequestLog
             Assert.Equal(count, play.Label("dayCount"));
             Assert.Equal(ingot, PlayerData.Ingot);
         }
+        // An award of gold, food or ingots alone (no bag item) is credited too.
+        string currencyOnly = Play.Replies(("DaySign.json", j => { j["award"].AsObject().Remove("bagItem"); j["award"]["gold"] = 500; j["award"]["food"] = 300; }),
+            ("ReplenishSign.json", j => j["award"].AsObject().Remove("bagItem")));
+        using (var play = new Play(currencyOnly))
+        {
+            play.EnterTown();
+            int gold = PlayerData.Gold, food = PlayerData.Food;
+            GameUIManager.Show(EmMainUIBtnFuncType.Daily);
+            string today = (Play.Reply("GetDaySignInfo")["signMsg"].AsObject().Count + 1).ToString();
+            Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") == today), "today is not signed");
+            Assert.Equal(gold + 500, PlayerData.Gold);
+            Assert.Equal(food + 300, PlayerData.Food);
+
+            JsonNode makeUp = Play.Reply("ReplenishSign", currencyOnly);
+            play.Click("DailyMaster.OnClickBuQian");
+            Assert.True(play.Host.WaitUntil(() => play.Label("dayCount") != today), "no make-up sign");
+            Assert.Equal((int)makeUp["gold_bond"] + (int)makeUp["award"]["gold_bond2"], PlayerData.Ingot);
+        }
     }
 
     [Fact]

@@ -282,10 +282,7 @@ public class PvPTests : RequestLog
     [Fact]
     public void TheDefenceLineupSavedTwiceSendsTheSameLineupTwice()
     {
-        // the saved defence holds the heroes that the player's own hero view lists (the shipped one has a hero it lacks)
-        string replies = Play.Replies(("AthleticInit.json", j =>
-            j["athletic"]["athleticInfo"]["form"] = Play.Reply("ViewRankGeneral")["info"]["form"].DeepClone()));
-        using (var play = new Play(replies))
+        using (var play = new Play())
         {
             play.EnterTown();
             GameUIManager.Show(EmMainUIBtnFuncType.Jjc);

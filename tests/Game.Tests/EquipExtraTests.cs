@@ -194,6 +194,14 @@ public class EquipExtraTests
             Assert.True(play.Host.WaitUntil(() => play.Label("mLblCount") == "1"));
             Assert.Equal("0", shown.mGemSypathizeShowItemUi.mSypathizeNum.spriteName);
 
+            // Wear it over the weapon's ruby: that one comes back to the bag, the hero's data holds the new one.
+            play.Click("GoWarcraftElement00");
+            play.Click("GemShowInfoUI.OnEqpmentBtnClick");
+            play.Click("GemItem1");
+            play.Host.Frames(80);
+            Assert.Equal("1", play.Label("mLblCount"));
+            Assert.Equal(gem.GemId, Assert.Contains((int)GemConfigItem.GemPosType.E_GEMPOS_WEAPON, PlayerData.GetRedHero(4200001).BattleData.GemEquipments));
+
             // Upgrade it with pieces, then decompose it.
             play.Click("GoWarcraftElement00");
             play.Click("GemShowInfoUI.OnUpgradeBtnClick");
@@ -374,6 +382,26 @@ public class EquipExtraTests
             play.Host.Frames(60);
             Assert.Null(play.Shown<SweepBattleTenPanel>());
             Assert.Equal(3, PlayerData.Ingot);
+        }
+    }
+
+    [Fact]
+    public void TheTipsTenSweepAgainAsksIngotsOnlyForTheStagesSweepsLeftToday()
+    {
+        using (var play = StoneTip(("GetBagList", j => j["bag"].AsObject().Remove("0")), ("SweepBattlePost", j => j["sweep_b_index"] = -1)))
+        {
+            play.Click("Spr_vipBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains("[FF0000]6[-]")), "the ingots are not asked");
+            play.Click("EquipViewPanel.OnClickTenOk");
+            Assert.True(play.Host.WaitUntil(() => play.Shown<SweepBattleTenPanel>() != null), "the ten sweeps' result does not show");
+            play.Click("SweepBattleTenPanel.OnClickQueren");
+            // Of the stage's three sweeps today the ten sweeps' reply made one, a single sweep one more: one is left.
+            play.Click("Btn_Lab0");
+            Assert.True(play.Host.WaitUntil(() => play.Label("LbGold") == "100"), "the sweep's result does not show");
+            play.Click("BtnReturn");
+            play.Click("Hc_childIcon1");
+            play.Click("Spr_vipBtn");
+            Assert.True(play.Host.WaitUntil(() => play.Host.Show().Contains("[FF0000]2[-]")), "the ingots are not asked for the one sweep left");
         }
     }
 }

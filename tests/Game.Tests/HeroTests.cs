@@ -85,6 +85,10 @@ public class HeroTests : RequestLog
             Assert.Equal("1", row.Lab_lv2.text);
             Assert.Equal("Maxレベル", row.Lab_manji.text);
             Assert.True(play.Says(LocalizationManager.Instance.GATData.Get("HeroExpControl.cs_13")));
+            // A capped hero takes no more: a second click spends nothing.
+            play.Click("4200001");
+            Assert.Single(Sent("UseHeroExp"));
+            Assert.Equal(before - 1, PlayerData.GetCountByCfgID("5500061"));
             play.Click("HeroListPanel2.OnPageClick:1"); // the page of heroes recruited from pieces
             Assert.StartsWith("Zhao Yun ", play.Label("4200003"));
         }
@@ -548,6 +552,8 @@ public class HeroTests : RequestLog
             play.Click("4200001");
             Assert.True(play.Host.WaitUntil(() => PlayerData.GetCountByCfgID("5500063") == 0), "the potion is not spent");
             Assert.Contains(Sent("UseHeroExp"), r => (int)r["b_index"] == 21 && (int)r["general_id"] == 4200001);
+            // the stack's one potion fills the hero up to the lord's level
+            Assert.Equal("Maxレベル", GameHost.FindShown("4200001").GetComponents<Component>().OfType<HeroExpControl>().Single().Lab_manji.text);
         }
     }
 

@@ -5,7 +5,7 @@ using GameData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Heroes (issue 14): hero list and screen, exp potions, star up, skills, pieces.</summary>
+/// <summary>Heroes: hero list and screen, exp potions, star up, skills, pieces.</summary>
 public class HeroTests : RequestLog
 {
     private static HeroPanel OpenHero(Play play, int id)

@@ -8,7 +8,7 @@ using GameData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>League, legion, world boss (issue 20), played from the town.</summary>
+/// <summary>League, legion, world boss, played from the town.</summary>
 public class LegionTests : RequestLog
 {
     [Fact]

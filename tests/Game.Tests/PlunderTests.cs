@@ -5,7 +5,7 @@ using GameData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Treasure plunder, its income, the rank-up, the burning map and the thieves (issue 20), played from the town.</summary>
+/// <summary>Treasure plunder, its income, the rank-up, the burning map and the thieves, played from the town.</summary>
 public class PlunderTests : RequestLog
 {
     static bool Greyed(GameObject go) { return go.GetComponents<Component>().OfType<UISprite>().First().Greyed; }

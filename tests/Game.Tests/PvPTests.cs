@@ -7,7 +7,7 @@ using GameData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>PvP search and fight, revenge, the arena (issue 19), played from the town.</summary>
+/// <summary>PvP search and fight, revenge, the arena, played from the town.</summary>
 public class PvPTests : RequestLog
 {
     /// <summary>A copy of the server's replies, to change some for one test.</summary>

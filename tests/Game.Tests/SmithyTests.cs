@@ -3,7 +3,7 @@ using GameData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 15: smithy, equipment compound, bag, equipment values.</summary>
+/// <summary>Smithy, equipment compound, bag, equipment values.</summary>
 public class SmithyTests : RequestLog
 {
     static int Count(string id)

@@ -145,26 +145,7 @@ public class ShopTests : RequestLog
     }
 
     [Fact]
-    public void ABurningShopGoodsIconShowsThatGoodsTip()
-    {
-        using (var play = new Play())
-        {
-            play.EnterTown();
-            GameUIManager.Show(EmMainUIBtnFuncType.SpecialBattle2);
-            Assert.True(play.Host.WaitUntil(() => play.Label("ResetCount") != null), "the burning map does not open");
-            play.Click("BruningUIPanel.StageShow");
-            Assert.True(play.Host.WaitUntil(() => GameHost.FindShown("obj(Clone)/spr_icon", 2) != null), "the shop lists no goods");
-            for (int row = 1; row <= 2; row++) // the rows in the order of their index
-            {
-                play.Click("obj(Clone)/spr_icon", row);
-                string item = (string)Play.Reply("GetStageList")["shop"][row.ToString()]["item_id"];
-                Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(item).Name, play.Shown<PropViewPanel>()?.LbName.text);
-            }
-        }
-    }
-
-    [Fact]
-    public void DecliningTheBurningShopsRefreshLeavesTheIngotsAndTheShop()
+    public void ABurningShopGoodsIconShowsThatGoodsTipAndDecliningItsRefreshLeavesTheIngots()
     {
         using (var play = new Play())
         {
@@ -180,6 +161,12 @@ public class ShopTests : RequestLog
             Assert.Equal(ingot, PlayerData.Ingot);
             Assert.Empty(Sent("GetBuyBurning"));
             Assert.NotNull(play.Shown<StagePanel>());
+            for (int row = 1; row <= 2; row++) // the rows in the order of their index
+            {
+                play.Click("obj(Clone)/spr_icon", row);
+                string item = (string)Play.Reply("GetStageList")["shop"][row.ToString()]["item_id"];
+                Assert.Equal(ConfigManager.GetConfig<PropConfigItem>(item).Name, play.Shown<PropViewPanel>()?.LbName.text);
+            }
         }
     }
 

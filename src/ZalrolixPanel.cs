@@ -318,6 +318,13 @@ public class ZalrolixPanel : PopUIPanel
                 ModelConfigItem mcfgi = ConfigManager.GetConfig<ModelConfigItem>(m_selectRole);
                 ui.ShowGetHeroPanel(mcfgi.DefaultModel, null, System.Convert.ToInt32(mcfgi.ID), this.gameObject, false);
 
+                PlayerCost cost = new PlayerCost();
+                // Drink is deducted locally only after the server reports success, using the
+                // recruited hero's DrinkMaxCount, and before the next hero is selected, so his
+                // drink check counts it.
+                cost.Food = mcfgi.DrinkMaxCount;
+                PlayerData.Cost(cost);
+
                 // Destroy takes effect at frame end, so the object can still be removed from Roles
                 // here. Removing it before SelectRole(Roles[0]) keeps the recruited hero from
                 // being selected again.
@@ -338,12 +345,6 @@ public class ZalrolixPanel : PopUIPanel
                     m_selectRole = string.Empty;
                 }
                 PlayerData.AddHero(new RedHeroBattleData(obj.general));
-
-                PlayerCost cost = new PlayerCost();
-                // Drink is deducted locally only after the server reports success, using the
-                // recruited hero's DrinkMaxCount.
-                cost.Food = mcfgi.DrinkMaxCount;
-                PlayerData.Cost(cost);
 
                 ShowFood();
                 UpdateAvarar();

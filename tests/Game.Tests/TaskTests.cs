@@ -591,6 +591,27 @@ public class TaskTests : RequestLog
     }
 
     [Fact]
+    public void ARecruitsDrinkIsTakenBeforeTheNextGeneralIsWeighed()
+    {
+        // honour for every general, drink (5 each) for one
+        using (var play = new Play(Play.Replies(("Login.json", j => { j["role"]["tokens"] = 200; j["role"]["food"] = 5; }))))
+        {
+            play.EnterTown();
+            GameUIManager.Show(EmMainUIBtnFuncType.ZalrolixUI);
+            Assert.True(play.Host.WaitUntil(() => play.Shown<ZalrolixPanel>() != null && !string.IsNullOrEmpty(play.Label("m_name"))), "the inn does not show");
+            string first = play.Label("m_name");
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Assert.True(play.Host.WaitUntil(() => play.Label("m_name") != first), "the next general is not chosen");
+            Assert.Equal("0", play.Label("Food"));
+            EngineHost.Step(1f);
+            EngineHost.Step(1f); // a second request waits a second
+            play.Click("ZalrolixPanel.OnStartDrink");
+            Assert.Contains(Play.Word("ZalrolixPanel.cs_1"), play.Host.Show());
+            Assert.Single(Sent("BuyHero"));
+        }
+    }
+
+    [Fact]
     public void TheOnlineRewardIsFetchedAndTheNextWaitsItsTime()
     {
         using (var play = new Play())

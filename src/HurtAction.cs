@@ -532,7 +532,7 @@ public class HurtAction : MonoBehaviour
                     }
                     else
                     {
-                        arrName = "s" + combatData.BigSkillData.SkillCount;
+                        arrName = "s" + combatData.SmallSkillData.SkillCount;
                         if (dic[heroID].SkillData.ContainsKey(arrName))
                         {
                             List<List<string>> lstHit = (List<List<string>>)dic[heroID].SkillData[arrName][1];

@@ -206,6 +206,10 @@ public class MapTests : RequestLog
             Assert.NotEmpty(Sent("BattlePost"));
             // each hero's rage skill and third skill struck (what AfterBattleSecurity1 recorded)
             Assert.All(heroes, hero => Assert.True(hero.BigSkillData.SkillHitCount > 0 && hero.BigSkillData.SkillDmgTotal > 0 && hero.SmallSkillData.SkillHitCount > 0));
+            // the hit rows of his small skills are filed under each small cast's own count
+            var smallRows = AppRoot.GetInstance<GameBattleSecurity>().ServerData.dic["4200001"].SkillData.Keys.Where(k => k[0] == 's').ToList();
+            Assert.NotEmpty(smallRows);
+            Assert.All(smallRows, k => Assert.InRange(int.Parse(k.Substring(1)), 1, heroes[0].SmallSkillData.SkillCount));
         }
     }
 

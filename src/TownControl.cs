@@ -886,8 +886,8 @@ public class TownControl : TownBase
         }
         m_cur = nextobj;
 
-        // DefaultUi becomes current but is not activated here.
-        if (m_cur != null && m_cur != DefaultUi)
+        // DefaultUi is shown again too, as a building menu hid it.
+        if (m_cur != null)
         {
             StartCoroutine(PlayMenuItem());
         }

@@ -274,12 +274,12 @@ public class SkillTipPanel : ConfirmPanelBase
     /// </summary>
     private void InitPanel(GameData.RedHeroData heroData, int skillID, int lv)
     {
-        // Same button-text thresholds as skill 2, read from the hero's SmallSkillLvl.
+        // Same button-text thresholds as skill 2, read from this skill's level lv.
         if (heroData.BattleData.Level < 10)
         {
             m_labYes.text = "" + LocalizationManager.Instance.GATData.Get("SkillTipPanel.cs_6") + "??";
         }
-        else if (heroData.BattleData.SmallSkillLvl < heroData.BattleData.Level - 9)
+        else if (lv < heroData.BattleData.Level - 9)
         {
             m_labYes.text = "" + LocalizationManager.Instance.GATData.Get("SkillTipPanel.cs_7") + "";
         }

@@ -183,6 +183,20 @@ public class HeroTests : RequestLog
     }
 
     [Fact]
+    public void AThirdStageShowsUnderItsOwnChapter()
+    {
+        using (var play = new Play())
+        {
+            play.EnterTown();
+            OpenHero(play, 4200002);
+            play.Click("HeroPanel.OnClickUpStar");
+            Assert.True(play.Host.WaitUntil(() => play.Label("NameMap2") != null), "the get-pieces screen lists no third stage");
+            Assert.Equal("Hulao Gate", play.Label("NameMap2"));
+            Assert.Equal("Chapter 2", play.Label("NameShodang2"));
+        }
+    }
+
+    [Fact]
     public void WithoutATicketTheSweepIsConfirmedAndCostsTwoIngots()
     {
         string replies = Play.Replies(("Login.json", j => j["role"]["level"] = 7),
@@ -217,6 +231,27 @@ public class HeroTests : RequestLog
             Assert.Equal("Zhao Yun", play.Label("Lab_heroName"));
             play.Click("btn_skill1");
             Assert.True(play.Host.WaitUntil(() => play.Label("lab_skillName") == ConfigManager.GetConfig<SkillConfigItem>(130005).SkillName), "his big skill's tip does not show");
+        }
+    }
+
+    [Fact]
+    public void TheThirdSkillsTipOffersItsUpgradeByItsOwnLevel()
+    {
+        // at hero level 12 a skill under level 3 can rise: his first small skill is at 0, the next at 3
+        string replies = Play.Replies(("GetGeneralList.json", j =>
+        {
+            var hero = j["generals"]["4200002"];
+            hero["level"] = 12;
+            hero["small_skill_lvl"] = 0;
+            hero["skill_lv3"] = 3;
+        }));
+        using (var play = new Play(replies))
+        {
+            play.EnterTown();
+            OpenHero(play, 4200002);
+            play.Click("m_spskillicon3");
+            Assert.True(play.Host.WaitUntil(() => play.Label("lab_skillLevel") == "ﾚﾍﾞﾙ 3"), "the third skill's tip does not show");
+            Assert.Equal(Play.Word("SkillTipPanel.cs_8") + "??", play.Label("yesbtn/Label"));
         }
     }
 

@@ -99,7 +99,7 @@ public class GetHeroPiece : SUIMaskPanel, INetReciver
                 {
                     MapHardConfigItem mapHardData3 = ConfigManager.GetConfig<MapHardConfigItem>(m_cfg.Guanka_id3);
 					ListShaodang[2].SetActive(true);
-                    NameShodang[2].text = m_cfg.Zhangjie2;
+                    NameShodang[2].text = m_cfg.Zhangjie3;
                     NameMap[2].text = mapHardData3.Name;
                     MapIcons[2].spriteName = mapHardData3.HeroIcon;
                 }

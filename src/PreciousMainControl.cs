@@ -142,22 +142,21 @@ public class PreciousMainControl : PopUIPanel
     /// <returns></returns>
     public static int ConvertDateTimeInt(DateTime time, int state)
     {
-        // Signed seconds from today's boundary to time: 23:59:59 when state is 1, else 06:00. The
-        // result is negative before the boundary. The boundary goes through ToLocalTime, so it can
-        // move by the local UTC offset.
+        // Signed seconds from today's boundary to time: 23:59:59 when state is 1, else 06:00, both
+        // local time. The result is negative before the boundary.
         var year = time.Year;
         var month = time.Month;
         var day = time.Day;
         int overtime;
         if (state == 1)
         {
-            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 23, 59, 59));
+            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 23, 59, 59, DateTimeKind.Local));
             var ts = time - lastDate;
             overtime = (int) ts.TotalSeconds;
         }
         else
         {
-            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 6, 0, 0));
+            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 6, 0, 0, DateTimeKind.Local));
             var ts = time - lastDate;
             overtime = (int) ts.TotalSeconds;
         }
@@ -315,13 +314,13 @@ public class PreciousMainControl : PopUIPanel
         int overtime;
         if (state == 1)
         {
-            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 23, 59, 59));
+            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 23, 59, 59, DateTimeKind.Local));
             var ts = time - lastDate;
             overtime = (int) ts.TotalSeconds;
         }
         else
         {
-            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 6, 0, 0));
+            DateTime lastDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 6, 0, 0, DateTimeKind.Local));
             var ts = time - lastDate;
             overtime = (int) ts.TotalSeconds;
         }

@@ -172,6 +172,26 @@ public class LegionTests : RequestLog
     }
 
     [Fact]
+    public void TheTreasureMapsSwitchTimesAreTheDevicesOwnHours()
+    {
+        // on a device nine hours east of UTC, 06:00 and 23:59:59 there are still the boundaries
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
+        try
+        {
+            DateTime today = DateTime.Now.Date;
+            Assert.Equal(0, PreciousMainControl.ConvertDateTimeInt(today.AddHours(6), 0));
+            Assert.Equal(0, PreciousMainControl.ConvertDateTimeInt(today.Add(new TimeSpan(23, 59, 59)), 1));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
+        }
+    }
+
+    [Fact]
     public void TheTreasureLogListsTheReplysEntriesNewestFirst()
     {
         string dir = PvPTests.CopyReplies();
